@@ -1,0 +1,14 @@
+namespace Common.Services
+{
+    public enum BitState
+    {
+        /// <summary>
+        /// Unselected is zero, so an unset state reads as not chosen.
+        /// </summary>
+        Unselected,
+        Planned,
+        InProgress,
+        Pass,
+        Fail
+    }
+}

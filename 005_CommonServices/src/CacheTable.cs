@@ -1,0 +1,11 @@
+namespace Common.Services
+{
+    public enum CacheTable
+    {
+        /// <summary>
+        /// Parameters is zero and is therefore the default table.
+        /// </summary>
+        Parameters,
+        Calibrations
+    }
+}

@@ -1,0 +1,433 @@
+using System;
+using Common.Services.Interfaces;
+using Newtonsoft.Json.Linq;
+using Newtonsoft.Json;
+using System.CodeDom;
+using Common.Services;
+using System.ComponentModel;
+
+namespace Common.Services
+{
+    #region enum definitions
+    /// <summary>
+    /// Each member is a per-model count used when no real machine is attached, so many members
+    /// share a value on purpose.
+    /// </summary>
+    public enum SimulatedMachineValues
+    {
+        ArbelNumberOfBays = 1,
+        SolvatoNumberOfBays = 2,
+        /// <summary>
+        /// This shares its value with SolvatoNumberOfBays, so C# treats them as the same enum value
+        /// and ToString may print either name; never switch on both.
+        /// </summary>
+        Solvato4KGNumberOfBays = 2,
+        ArbelNumberOfChannels = 4,
+        SolvatoNumberOfChannels = 6,
+        /// <summary>
+        /// This equals SolvatoNumberOfChannels, so the two names cannot be told apart at runtime.
+        /// </summary>
+        Solvato4KGNumberOfChannels = 6,
+        ArbelNumberOfCartridges = 4,
+        SolvatoNumberOfCartridges = 12,
+        /// <summary>
+        /// The Solvato4KG cartridge count is 6, half the Solvato count of 12, though both models have 2
+        /// bays and 6 channels.
+        /// </summary>
+        Solvato4KGNumberOfCartridges = 6,
+    }
+    /// <summary>
+    /// This is the outcome that ends a wizard run, and None means it has not stopped.
+    /// </summary>
+    public enum StopWizard
+    {
+        None,
+        Success,
+        Error,
+        Timeout,
+        UserCancel,
+    }
+     /// <summary>
+     /// Unknown (-2) and None (-1) sit below zero so that Status keeps 0 and the rest keep their
+     /// ordinals; insert new members only at the end so stored numbers stay valid.
+     /// </summary>
+     public enum SubCategory
+    {
+        Unknown = -2,
+        None = -1,
+        Status = 0,
+        PrintJob,
+        Lamps,
+        SingleDropMaterialWeight,
+        SingleDropVpp,
+        SingleDropVppMeasurment,
+        SingleDropNumPulses,
+        SingleDropFall1Time,
+        SingleDropDwell1Time,
+        SingleDropDelay1Time,
+        SingleDropWidth,
+        SingleDropMn2Time,
+        SingleDropHin2Time,
+        SingleDropStatesDelay,
+        DoubleDropVpp,
+        DoubleDropVppMeasurment,
+        DoubleDropNumPulses,
+        DoubleDropFall1Time,
+        DoubleDropDwell1Time,
+        DoubleDropDelay1Time,
+        DoubleDropWidth,
+        DoubleDropMn2Time,
+        DoubleDropHin2Time,
+        DoubleDropStatesDelay,
+        MaterialToHeadMap,
+        Thresholds,
+        PrintheadCalOffsets,
+        RAxisCalOffsets,
+        PrintheadCalX,
+        PrintheadCalY,
+        PrintheadCalAngles,
+        InterlaceVectors,
+        Calibration,
+        ExistingMaterial,
+    }
+    /// <summary>
+    /// The order sets the numeric values, so a persisted language index changes meaning if members
+    /// are reordered or inserted.
+    /// </summary>
+    public enum SupportedLanguages
+    {
+        English,
+        Spanish,
+        French,
+        German,
+        Portugese,
+        Italian,
+        Russian,
+        Japanese,
+        Korean,
+        ChineseSimplified,
+        ChineseTraditional
+    }
+    /// <summary>
+    /// Values are implicit ordinals, and ICoreValue.UnitsVal carries them as an Int32. Append new
+    /// units only at the end, even near duplicates such as MicronsPerSec beside MicronsPerSecond.
+    /// </summary>
+    public enum Units
+    {
+        None,
+        Amps,
+        Degrees,
+        DegreesC,
+        DegreesCPerSec,
+        DotsPerInch,
+        Grams,
+        Gravity,
+        Hours,
+        InchesH2O,
+        Kilohertz,
+        Kilopascals,
+        Microns,
+        MicronsPerSecond,
+        Microseconds,
+        MicrostepsPerSecond,
+        Milliamps,
+        Millidegrees,
+        MillidegreesPerSecond,
+        MillidegreesC,
+        Millilitres,
+        MillilitresPerTurn,
+        Millimeters,
+        MillimetersPerHour,
+        MillimetersPerSecond,
+        MillimetersPerSecondSquared,
+        Millipsi,
+        Milliseconds,
+        Nanograms,
+        Nanometers,
+        Percent,
+        RevolutionsPerMinute,
+        RevolutionsPerSecond,
+        MicroRevolutionsPerSecond,
+        Radians,
+        RadiansPerSecondSquared,
+        Seconds,
+        StepsPerSecond,
+        StepsPerSecondSquared,
+        ThoudandthsInchesH2O,
+        VoltsPeakToPeak,
+        Volts,
+        WattsPerCentimeterSquared,
+        Hertz,
+        Steps,
+        Microsteps,
+        Millivolts,
+        TensOfNanoseconds,
+        DegreesPerSec,
+        AdcCounts,
+        MilliGrams,
+        Psi,
+        Microlitres,
+        Litres,
+        PicoFarad,
+        MicronsPerSec,
+        MicrostepsPerSecondSquared,
+        A2D,
+        Nozzles,
+        Minutes,
+        StepsPerPixel,
+        KgPerMetreCube,
+        Drops,
+        NanoGramsPerVolt,
+    }
+    public enum UpgradeStage
+    {
+        None,
+        Stage1,
+        Stage2,
+    }
+    /// <summary>
+    /// This sets which buttons or inputs a prompt shows and whether the wizard blocks until the
+    /// user answers.
+    /// </summary>
+    public enum UserAction
+    {
+        None,
+        BlockingOkOnly,
+        BlockingCancelOnly,
+        BlockingOkAndCancel,
+        NonBlockingNoOkNoCancel,
+        NonBlockingOkOnly,
+        NonBlockingCancelOnly,
+        YesNo,
+        SelectFromList,
+        EnterValueAndContinue,
+        EnterParameterAndContinue,
+        SelectChannels,
+        SelectHeads,
+        SelectSingleChannel,
+        SelectSingleHead,
+        LoopFromList,
+    }
+    /// <summary>
+    /// The numeric values are implicit ordinals, so add prompts just before UserPromptsSize to keep
+    /// the existing numbers.
+    /// </summary>
+    public enum UserPrompts
+    {
+        None,
+        MaintenanceVersionPrompt,
+        FirmwareUpgradeFailed,
+        HDBVppFailure,
+        CloseDoor,
+        FanFailure,
+        PlatterControlInWrongMode,
+        PrintEnded,
+        ClearPlatter,
+        ClearPlatterAndCloseDoor,
+        OpenDoor,
+        ClearPlatterInsertPinkPaperAndCloseDoor,
+        InsertPinkPaperAndCloseDoor,
+        RemovePaperAndCheckResults,
+        EndOfTestPattern,
+        RerunTestPatternPrompt,
+        LowerServiceStationAndRemoveBath,
+        ReplaceWiperWithNew,
+        ReturnBathAndRetractSS,
+        YesToLoadParametersNoToPrint,
+        PathNotValid,
+        WizardCompletedWithFailure,
+        NotImplemented,
+        DataNotSaved,
+        WeightAndEnterValues,
+        CalculationCompleted,
+        DisplayZaxisTables,
+        DisplayRaxisTables,
+        OtherOptionsWithCompensationTable,
+        RestartCyclone,
+        Advise,
+        RollerSpeedNotOK,
+        InitializeHardware,
+        UnfinishedWizardDetected,
+        ReplaceAllCartridgesWithEmpty,
+        IsAllCartridgesEmpty,
+        EnterDontCareMode,
+        RecoverWizard,
+        CancelPrintJob,
+        WizardStartScreen,
+        WizardEndScreen,
+        HeadsReplacementWelcome,
+        HeadsReplacementInstruction,
+        HeadsReplacementShutdownConfirm,
+        HeadsReplacementCancelOrReplace,
+        HeadsReplacementOkOrReplace,
+        PowerDownMainBoard,
+        PurgeCheckHeads,
+        HowCleaningWizard,
+        RemoveWetWaste,
+        InsertEmptyWetWaste,
+        InsertFullWetWaste,
+        WetWasteCalibrationRestart,
+        WaitForPffAnalysis,
+        PrintValidation,
+        ExportParameters,
+        WaitForUSB,
+        UvLedOverTemperature,
+        UvIsNotConnected,
+        WetWasteContainerInplace,
+        WetWasteDoorOpen,
+        WetWasteFull,
+        MismatchSliceID,
+        HowStatusScreen,
+        AdvancedPatternTest,
+        ClearPlatterAndCheckResults,
+        PumpTimeOut,
+        FinishWizard,
+        JobAbortedDueCartridgeErrors,
+        JobAbortedDueWetWasteErrors,
+        JobAbortedDueErrors,
+        MechanicalPreconditions,
+        MaterialsPreconditions,
+        PleaseWaitSystemNowRestarting,
+        ServiceStationLed,
+        WiperCalibrationFailed,
+        ServiceStationBucketOpen,
+        ServiceStationBucketClose,
+        RemoveSelectedCartridges,
+        InsertSelectedFullCartridges,
+        LoadCellCalibrationRetry,
+        LoadCellCalibrationStatus,
+        LoadCellCalibrationNeeded,
+        EnvironmentSettingsStatus,
+        InsertRollerBath,
+        TopCoverClose,
+        RollerBathClose,
+        PrintedModelsAreNotRemoved,
+        CleaningWizardNeeded,
+        HaspCycloneVersionInvalid,
+        HowNeeded,
+        BadMrwConfiguration,
+        FailedPrintJobDetected,
+        HaspSerialNotFound,
+        HaspSerialMismatch,
+        PrepareMaterialCartridgesAndWaste,
+        RemoveAllCartridgesAndInsertMterialsToUpperBay,
+        RemoveAllCartridgesAndInsertMterialsWhenSingleBay,
+        RemoveLowerBayMaterialerUpperBayWasteEmpty,
+        MoveMaterialFromUpperToLowerBay,
+        WasteLevelSufficientForBootAfterShutDownLong,
+        RemoveUpperBayMaterialLowerBayWasteEmpty,
+        PrepareCleanserCartridgesAndWaste,
+        RemoveLowerBayCleanserUpperBayWasteEmpty,
+        MoveCleanserFromUpperToLowerBay,
+        RemoveUpperBayCleanserLowerBayWasteEmpty,
+        RemoveAllCartridges,
+        RemoveCartridgesAndWasteEmpty,
+        RemoveAllCartridgesAndInsertCleansersToUpperBay,
+        RemoveAllCartridgesAndInsertCleansers,
+        CheckCleansersLoadedAndWasteEmpty,
+        RemoveAllCartridgesWhenSingleBayOnly,
+        JobAbortedDueServiceStationErrors,
+        HeadsReplacementNeedToComplete,
+        PreventiveMaitenanceRoutine,
+        YesToGcFileNoToUsbFile,
+        YesToLoadNoToFinish,
+        CheckBlockFloodSensorAndVacuumTube,
+        PrintBlockWasFlooded,
+        ThermistorCalibrationNeeded,
+        BlockFloodSensorCalibrationNeeded,
+        InitialPrinterSetupStatus,
+        PrinterRestartAfterShutdown,
+        OpenDoorCoolDown,
+        ScaleError,
+        ScaleLocateOnly,
+        ScaleConnectUsb,
+        ScaleUnableToConnect,
+        ScalePlaceBath,
+        ScaleAndBathConfirm,
+        WetHowCalibrationResults,
+        ScaleRemoveAndDisconnectUsb,
+        BathRemove,
+        DrainBath,
+        ScaleCableConnectedPleaseDisconnect,
+        ScaleBathMaxWeightExceeded,
+        BathPlaceInsideFrame,
+        ClearJobQueueBeforeSwUpdate,
+        NoConnectionWithJobManager,
+        AmbientTemperatureTooHigh,
+        MTConnectAuthorizationNeeded,
+        WasteLoadCellIsDisconnected,
+        CartridgeLoadCellIsDisconnected,
+        PreheaterFlushFailed,
+        /// <summary>
+        /// This is a count sentinel that always stays last and equals the number of real prompts;
+        /// it is not a prompt to show.
+        /// </summary>
+        UserPromptsSize,
+    }
+    /// <summary>
+    /// This tags the concrete type behind the Boolean, Integer and Float value interfaces; it is
+    /// named ValueType, so files import it through an alias to avoid System.ValueType.
+    /// </summary>
+    public enum ValueType
+    {
+        Float,
+        Integer,
+        Boolean,
+        String,
+    }
+    /// <summary>
+    /// Action that will stop the Wizard while it's waiting.
+    /// </summary>
+    public enum WaitAction
+    {
+        None
+    }
+    /// <summary>
+    /// Location of the Waste Container and Pumps in relation to the Printer body.
+    /// SeparateUnit – The Waste Container and Pumps are NOT located in the Material Cabinet.
+    /// CenterOfMaterialCabinet – The Waste Container and Pumps are located in the middle of the Material Cabinet.
+    /// </summary>
+    public enum WasteLocation
+    {
+        SeparateUnit,
+        CenterOfMaterialCabinet
+    }
+    /// <summary>
+    /// Pump Id's
+    /// </summary>
+    public enum WastePumpIds
+    {
+        InnerRollerPump,
+        MiddleRollerPump,
+        OuterRollerPump,
+        ServiceStationPump,
+    }
+    /// <summary>
+    /// The numbers are explicit and may be persisted or exchanged, so never renumber them; new
+    /// modes take the next free value.
+    /// </summary>
+    public enum WorkingMode
+    {
+        DefaultMode = 0,
+        HighQuality = 1,
+        HighMix = 2,
+        Draft = 3,
+        LongPrint = 4,
+        Standard = 5,
+        HighMix_WaterSolubleSupport = 6,
+        LongPrint_WaterSolubleSupport = 7,
+        Standard_WaterSolubleSupport = 8,
+        HighMix_Dental = 9,
+        LongPrint_Dental = 10,
+        Standard_Dental = 11,
+        HighSpeed_Dental = 12,
+        SuperHighSpeed_Dental = 13,
+        Standard_HighSpeed = 14,
+        Standard_SuperHighSpeed = 15,
+        HighSpeed = 16,
+        SuperHighSpeed = 17,
+        HighSpeed_WaterSolubleSupport = 18
+    }
+    #endregion enum definitions
+
+};

@@ -1,0 +1,15 @@
+namespace Common.Services
+{
+    /// <summary>
+    /// This enum describes different kinds of behavior when cancelling on error
+    /// </summary>
+    public enum ErrorTerminationDefaultMode
+    {
+        /// <summary>
+        /// None is zero and is the default when no termination mode is given.
+        /// </summary>
+        None,
+        TerminateToIdle,   // The app should cancel and go back to idle mode 
+        TerminateToError,  // The app should cancel and go the the error handler to reraise the error dialog
+    }
+}

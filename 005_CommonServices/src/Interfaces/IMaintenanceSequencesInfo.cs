@@ -1,0 +1,9 @@
+using System;
+
+namespace Common.Services.Interfaces
+{
+    public interface IMaintenanceSequencesInfo
+    {
+        String[] MaintenanceSequences { get; }
+    }
+}

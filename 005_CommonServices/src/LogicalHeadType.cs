@@ -1,0 +1,11 @@
+namespace Common.Services
+{
+    public enum LogicalHeadType
+    {
+        /// <summary>
+        /// Even is zero.
+        /// </summary>
+        Even,
+        Odd
+    }
+}

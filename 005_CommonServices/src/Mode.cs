@@ -1,0 +1,12 @@
+namespace Common.Services
+{
+    public enum Mode
+    {
+        /// <summary>
+        /// NoneMode is zero.
+        /// </summary>
+        NoneMode,
+        MonitorMode,
+        ActuatorMode,
+    }
+}

@@ -1,0 +1,12 @@
+namespace Common.Services
+{
+    /// <summary>
+    /// NoError is 0, so an unset value reads as no error.
+    /// </summary>
+    public enum ScaleErrors
+    {
+        NoError,
+        ConnectivityError,
+        StabilizationError
+    }
+}

@@ -1,0 +1,12 @@
+namespace Common.Hardware
+{
+    /// <summary>
+    /// Off is the default value, 0.
+    /// </summary>
+    public enum EnvironmentControlState
+    {
+        Off,
+        Automatic,
+        Manual
+    }
+}

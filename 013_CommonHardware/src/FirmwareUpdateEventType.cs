@@ -1,0 +1,14 @@
+using System;
+
+namespace Common.Hardware
+{
+    /// <summary>
+    /// Values are implicit, starting at 0 with Progress.
+    /// </summary>
+    public enum FirmwareUpdateEventType
+    {
+        Progress,
+        Completed,
+        Cancelled
+    }
+}

@@ -1,0 +1,13 @@
+namespace Common.Hardware
+{
+    /// <summary>
+    /// Physical is 0, so a default value means real hardware.
+    /// </summary>
+    public enum HardwareType
+    {
+        Physical,
+        SimulatedSolvato,
+        SimulatedSolvato4KG,
+        SimulatedArbel
+    }
+}

@@ -1,0 +1,21 @@
+namespace Common.Hardware
+{
+    public enum ScaleCommunicationType
+    {
+        Connected,
+        Measuring
+    }
+
+    /// <summary>
+    /// Values are implicit, and unidentified is the last.
+    /// </summary>
+    public enum ScaleCommandType
+    {
+        Connect,
+        Read,
+        Reset,
+        Tarring,
+        ReadImmediately,
+        unidentified
+    }
+}

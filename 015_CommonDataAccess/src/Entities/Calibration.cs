@@ -1,0 +1,9 @@
+namespace Common.DataAccess.Entities
+{
+    /// <summary>
+    /// Calibration entity with no columns beyond CalibrationBase.
+    /// </summary>
+    public class Calibration : CalibrationBase
+    {
+    }
+}

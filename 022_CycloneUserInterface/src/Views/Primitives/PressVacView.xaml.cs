@@ -1,0 +1,10 @@
+namespace Cyclone.UserInterface.Views.Primitives;
+
+public partial class PressVacView : UserControl
+{
+    public PressVacView()
+    {
+        // Loads markup and assigns named fields; access them only after this call.
+        InitializeComponent();
+    }
+}

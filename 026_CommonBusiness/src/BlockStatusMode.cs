@@ -1,0 +1,12 @@
+namespace Common.Business
+{
+    /// <summary>
+    /// Block status to set, or reading the last status saved.
+    /// </summary>
+    public enum BlockStatusMode
+    {
+        Empty,
+        Full,
+        ReadLastStatus
+    }
+}

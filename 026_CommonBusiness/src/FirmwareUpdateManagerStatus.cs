@@ -1,0 +1,27 @@
+namespace Common.Business
+{
+    /// <summary>
+    /// Status values reported during a firmware update: progress, timeout, error and completion for
+    /// each board.
+    /// </summary>
+    public enum FirmwareUpdateManagerStatus
+    {
+        FirmwarePackageState,
+        HeadboardUpdateProgress,
+        MainboardUpdateProgress,
+        BootloaderUpdateProgress,
+        SecondaryboardUpdateProgress,
+        HeadboardUpdateTimeout,
+        MainboardUpdateTimeout,
+        SecondaryboardUpdateTimeout,
+        MainboardUpdateError,
+        BootloaderUpdateError,
+        MaterialboardUpdateError,
+        HeadboardUpdateCompleted,
+        MainboardUpdateCompleted,
+        BootloaderUpdateCompleted,
+        SecondaryboardUpdateCompleted,
+        Canceled,
+        Completed
+    }
+}

@@ -1,0 +1,12 @@
+namespace Common.Business
+{
+    /// <summary>
+    /// None is zero and is the default.
+    /// </summary>
+    public enum HRWStep
+    {
+        None,
+        Step1,
+        Step2
+    }
+}

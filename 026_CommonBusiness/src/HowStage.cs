@@ -1,0 +1,17 @@
+namespace Common.Business
+{
+    /// <summary>
+    /// Calibration stages: three Vpp settings, then calculations and finishing.
+    /// </summary>
+    public enum HowStage
+    {
+        Init,
+        SetFirstVpp,
+        SetsecondVpp,
+        SetThirdVpp,
+        Calculations,
+        Finalize,
+        Clear,
+        CheckPrevious
+    }
+}

@@ -1,0 +1,9 @@
+using Common.Business.Interfaces.Operations;
+
+namespace Common.Business.Interfaces.Configuration.Primitives
+{
+    public interface IBlockStatusConfiguration : IBlockStatus, IAsyncPrimitiveConfiguration
+    {
+        BlockStatusMode BlockStatusMode { get; set; }
+    }
+}

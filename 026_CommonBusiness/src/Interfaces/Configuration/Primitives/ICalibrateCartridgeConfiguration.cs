@@ -1,0 +1,9 @@
+using Common.Business.Interfaces.Operations;
+
+namespace Common.Business.Interfaces.Configuration.Primitives
+{
+    public interface ICalibrateCartridgeConfiguration : IAsyncPrimitiveConfiguration
+    {
+        bool CalibrateLevelSensors { get; set; }
+    }
+}

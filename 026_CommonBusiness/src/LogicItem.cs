@@ -1,0 +1,13 @@
+namespace Common.Business
+{
+    /// <summary>
+    /// Branch choices and logical combining items.
+    /// </summary>
+    public enum LogicItem
+    {
+        SelectTrueBranch,
+        SelectFalseBranch,
+        AND,
+        OR,
+    }
+}

@@ -1,0 +1,14 @@
+namespace Common.Business
+{
+    /// <summary>
+    /// Direction or mode for moving the material pump.
+    /// </summary>
+    public enum MoveMaterialPumpMode
+    {
+        IterativeMode,
+        ClockwiseMode,
+        CounterclockwiseMode,
+        LeftHalfMode,
+        RightHalfMode
+    }
+}

@@ -1,0 +1,14 @@
+namespace Common.Business
+{
+    /// <summary>
+    /// Enumeration of Raise Error Types
+    /// </summary>
+    public enum RaiseErrorType
+    {
+        /// <summary>
+        /// Zero is the default, so an unset value raises the error after the user cancels.
+        /// </summary>
+        RaiseErrorAfterUserCancel = 0,
+        RaiseErrorImmediately
+    }
+}

@@ -1,0 +1,29 @@
+namespace SecurityApi;
+
+public enum TDongleConnectionStatus 
+{ HsConnected=0, 
+    HsDisconnected, 
+    HsExpired, 
+    HsInvalid }
+
+public enum SECURITY_LICENSE_RC
+{
+    /// <summary>
+    /// RC_OK is zero, so a default value reads as success.
+    /// </summary>
+    RC_OK,
+    RC_FAIL
+}
+
+public enum LicenseManagerConnectionStatus
+{	
+    /// <summary>
+    /// Only lmConnected is zero; every nonzero value is an error.
+    /// </summary>
+    lmConnected = 0, 
+    lmErrorOpenFile, 
+    lmErrorLogin, 
+    lmErrorLogInit,
+    lmErrorNoPackage, 
+    lmErrorOther
+}

@@ -1,0 +1,9 @@
+namespace Common.Business.StateMachines.SystemDirector;
+
+internal class TelnedexSolvatoStateIdleErrorPreempt : TelnedexSolvatoStateErrorPreemptBase
+{
+    /// <summary>
+    /// When the preempt ends, control goes to IdleError.
+    /// </summary>
+    protected override TelnedexSolvatoStateId AfterErrorPreemptEndState() => TelnedexSolvatoStateId.IdleError;
+}

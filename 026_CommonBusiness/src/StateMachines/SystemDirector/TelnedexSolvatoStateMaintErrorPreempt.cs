@@ -1,0 +1,11 @@
+namespace Common.Business.StateMachines.SystemDirector;
+
+// A preempt version adds conditions to the Error state to go back to whatever
+//  interrupt we were started for, when the system is handling it 
+internal class TelnedexSolvatoStateMaintErrorPreempt : TelnedexSolvatoStateErrorPreemptBase
+{
+    /// <summary>
+    /// When the preempt ends, control goes to MaintError.
+    /// </summary>
+    protected override TelnedexSolvatoStateId AfterErrorPreemptEndState() => TelnedexSolvatoStateId.MaintError;
+}

@@ -1,0 +1,14 @@
+namespace Common.Business.StateMachines.SystemDirector
+{
+    /// <summary>
+    /// Preempt variant for maintenance printing; when the preempt ends it settles in the
+    /// maintenance print error state.
+    /// </summary>
+    internal class TelnedexSolvatoStateMaintPrintErrorPreempt : TelnedexSolvatoStateErrorPreemptBase
+    {
+        protected override TelnedexSolvatoStateId AfterErrorPreemptEndState()
+        {
+            return TelnedexSolvatoStateId.MaintPrintError;
+        }
+    }
+}

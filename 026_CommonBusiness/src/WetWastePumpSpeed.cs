@@ -1,0 +1,12 @@
+namespace Common.Business
+{
+    /// <summary>
+    /// Pump speeds without Stop; Stop is in WetWastePumpActivationMode.
+    /// </summary>
+    public enum WetWastePumpSpeed
+    {
+        NormalSpeed,
+        HighSpeed,
+        BackSpeed
+    }
+}

@@ -1,0 +1,11 @@
+namespace Common.Business
+{
+    /// <summary>
+    /// Off is zero and is the default.
+    /// </summary>
+    public enum WetWastePumpState
+    {
+        Off,
+        On
+    }
+}

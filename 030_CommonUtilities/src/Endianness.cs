@@ -1,0 +1,7 @@
+namespace Common.Utilities;
+
+public enum Endianness
+{
+    BigEndian,
+    LittleEndian
+}
