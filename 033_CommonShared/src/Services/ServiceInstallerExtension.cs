@@ -3,9 +3,9 @@ using System.Configuration.Install;
 using System.Runtime.InteropServices;
 using System.ServiceProcess;
 
-namespace Solvato.WatchDog
+namespace Common.Shared.Services
 {
-    class ServiceInstallerExtension : ServiceInstaller
+    public class ServiceInstallerExtension : ServiceInstaller
     {
         public enum eRecoverAction
         {

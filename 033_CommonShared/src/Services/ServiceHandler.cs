@@ -2,11 +2,11 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using System.ServiceProcess;
-using Jaldetia.Common.Utilities.Logging;
+using NLog;
 using System.Configuration.Install;
 using System.IO;
 
-namespace Solvato.WatchDog
+namespace Common.Shared.Services
 {
     /// <summary>
     /// Wraps one ServiceController for a named service; the static members work by name and need no
@@ -20,6 +20,8 @@ namespace Solvato.WatchDog
         private const int StartTimeoutInMilliseconds = 2000;
         private const int StopTimeoutInMilliseconds = 15000;
         private const int RestartTimeoutInMilliseconds = 17000;
+
+        private static readonly Logger Logger = LogManager.GetCurrentClassLogger();
 
         public ServiceHandler(string serviceName)
         {
@@ -58,7 +60,7 @@ namespace Solvato.WatchDog
             }
             catch (Exception e)
             {
-                Logger.Log(LogLevel.Critical, $"ServiceHandler.Start failed: {e}");
+                Logger.Log(LogLevel.Fatal, $"ServiceHandler.Start failed: {e}");
             }
             // Reached only after an exception, since success returns inside the try.
             Logger.Log(LogLevel.Info, $"exiting from ServiceHandler.Start");
@@ -164,7 +166,7 @@ namespace Solvato.WatchDog
             }
             catch (Exception e)
             {
-                Logger.Log(LogLevel.Critical, $"ServiceHandler.Install failed: {e}");
+                Logger.Log(LogLevel.Fatal, $"ServiceHandler.Install failed: {e}");
                 status = false;
             }
 
@@ -217,7 +219,7 @@ namespace Solvato.WatchDog
             }
             catch (Exception e)
             {
-                Logger.Log(LogLevel.Critical, $"ServiceHandler.Uninstall failed: {e}");
+                Logger.Log(LogLevel.Fatal, $"ServiceHandler.Uninstall failed: {e}");
                 status = false;
             }
 
@@ -241,7 +243,7 @@ namespace Solvato.WatchDog
 
                 if (!services.Any())
                 {
-                    Logger.Log(LogLevel.Critical,
+                    Logger.Log(LogLevel.Fatal,
                         $"Could not find service: " + serviceName + " in windows services.");
                     return false;
                 }
@@ -256,7 +258,7 @@ namespace Solvato.WatchDog
             }
             catch (Exception e)
             {
-                Logger.Log(LogLevel.Critical, $"ServiceHandler.IsInstalled failed: {e}");
+                Logger.Log(LogLevel.Fatal, $"ServiceHandler.IsInstalled failed: {e}");
                 return false;
             }
         }
