@@ -16,8 +16,8 @@ namespace _1_JM_GrabLogs
             // key wait still run.
             try
             {
-                var filePaths = FileGrabber.GrabFiles(E_FileType.JMLogs);
-                FileCompressor.ZipFiles(filePaths, E_FileType.JMLogs);
+                var filePaths = FileGrabber.GrabFiles(E_FileType.JobManagerLogs);
+                FileCompressor.ZipFiles(filePaths, E_FileType.JobManagerLogs);
             }
             catch (Exception ex)
             {

@@ -10,6 +10,8 @@ namespace Common
     {
         JobManagerLogs,
         EmbeddedLogs,
+        InstallerLogs,
+        Metadata,
         Unknown
     }
 
@@ -22,6 +24,8 @@ namespace Common
         private string machineName;
         private string embeddedLogsFolder;
         private string jmLogsFolder;
+        private string installerLogsFolder;
+        private string metadataFolder;
 
         /// <summary>
         /// Lazily created single instance with no locking; the constructor's checks run once, on
@@ -77,6 +81,9 @@ namespace Common
             {
                 throw new Exception("Job Manager logs directory was not found in machine. Path: '" + this.jmLogsFolder + "'");
             }
+
+            this.installerLogsFolder = ConfigurationManager.AppSettings["InstallerLogsFolder"];
+            this.metadataFolder = ConfigurationManager.AppSettings["MetadataFolder"];
         }
 
         public string getMachineName()
@@ -92,6 +99,10 @@ namespace Common
                     return this.jmLogsFolder;
                 case E_FileType.EmbeddedLogs:
                     return this.embeddedLogsFolder;
+                case E_FileType.InstallerLogs:
+                    return this.installerLogsFolder;
+                case E_FileType.Metadata:
+                    return this.metadataFolder;
                 default:
                     // Unknown has no folder, so asking for it is rejected.
                     throw new ArgumentException("Unknown file type!");
