@@ -1,0 +1,8 @@
+namespace Jaldetia.Common.Utilities.Interfaces
+{
+    /// <summary>An object that must be initialized after it has been built.</summary>
+    public interface IInitializable
+    {
+        void Initialize();
+    }
+}
