@@ -1,6 +1,7 @@
 using System;
 using System.Diagnostics;
 using System.Reflection;
+using System.Runtime.CompilerServices;
 using Jaldetia.Common.Utilities.Logging.Interfaces;
 
 namespace Jaldetia.Common.Utilities.Logging
@@ -17,34 +18,41 @@ namespace Jaldetia.Common.Utilities.Logging
 
         public static LoggerManager Manager { get; } = new LoggerManager();
 
+        [MethodImpl(MethodImplOptions.NoInlining)]
         public static void Log(string message)
         {
             Write(LogLevel.Info, message);
         }
 
+        [MethodImpl(MethodImplOptions.NoInlining)]
         public static void Log(Exception exception)
         {
             Write(LogLevel.Error, exception?.ToString());
         }
 
+        [MethodImpl(MethodImplOptions.NoInlining)]
         public static void Log(LogLevel level, string message)
         {
             Write(level, message);
         }
 
+        [MethodImpl(MethodImplOptions.NoInlining)]
         public static void Log(LogLevel level, string format, params object[] args)
         {
             Write(level, args == null || args.Length == 0 ? format : string.Format(format, args));
         }
 
+        [MethodImpl(MethodImplOptions.NoInlining)]
         public static void Debug(string message)
         {
             Write(LogLevel.Debug, message);
         }
 
+        [MethodImpl(MethodImplOptions.NoInlining)]
         private static void Write(LogLevel level, string text)
         {
-            if (level < LoggerSettings.LogLevel)
+            level = (LogLevel)((int)level & 0xFF);
+            if (level < (LogLevel)((int)LoggerSettings.LogLevel & 0xFF))
             {
                 return;
             }
@@ -53,16 +61,20 @@ namespace Jaldetia.Common.Utilities.Logging
             var frame = new StackFrame(2, true);
             MethodBase method = frame.GetMethod();
             Type type = method?.DeclaringType;
-            string methodName = method?.Name;
+            string methodName = InnerName(method?.Name);
 
-            // Lambdas, iterators and async methods run in compiler-made types named "<Method>d__N".
+            // Lambdas, iterators and async methods run in compiler-made types: "<Method>d__5",
+            // "<>c__DisplayClass5_0".
             while (type != null && type.Name.StartsWith("<") && type.DeclaringType != null)
             {
-                methodName = type.Name.Substring(1, Math.Max(0, type.Name.IndexOf('>') - 1));
+                if (!type.Name.StartsWith("<>"))
+                {
+                    methodName = InnerName(type.Name);
+                }
+
                 type = type.DeclaringType;
             }
 
-            var message = new LogMessage(level, text, type?.Name, methodName, frame.GetFileLineNumber());
             ILogger[] loggers = Manager.Loggers;
             if (loggers.Length == 0)
             {
@@ -70,16 +82,24 @@ namespace Jaldetia.Common.Utilities.Logging
                 return;
             }
 
+            var message = new LogMessage(level, text, type?.Name, methodName, frame.GetFileLineNumber());
             foreach (ILogger logger in loggers)
             {
                 logger.Publish(message);
             }
         }
 
+        /// <summary>"&lt;Run&gt;b__0" gives "Run"; a plain name is returned as it is.</summary>
+        private static string InnerName(string name)
+        {
+            return name != null && name.StartsWith("<") && name.IndexOf('>') > 1 ? name.Substring(1, name.IndexOf('>') - 1) : name;
+        }
+
         private static NLog.LogLevel ToNLogLevel(LogLevel level)
         {
             switch (level)
             {
+                case LogLevel.Sniff:
                 case LogLevel.Trace:
                     return NLog.LogLevel.Trace;
                 case LogLevel.Debug:
