@@ -1,6 +1,5 @@
 using Common.Business.Interfaces.Logging;
 using Jaldetia.Common.Utilities.Events;
-using Jaldetia.Common.Utilities.Logging;
 using Jaldetia.Common.Utilities.Logging.Interfaces;
 using NLog;
 using System;

@@ -10,7 +10,6 @@ using Cyclone.UserInterface.Interfaces.Factories;
 using Common.CommandClient.Interfaces;
 using Common.Services.Models;
 using Cyclone.UserInterface.Interfaces;
-using Jaldetia.Common.Utilities.Logger;
 
 namespace Cyclone.UserInterface.ViewModels.ParameterDomination
 {
