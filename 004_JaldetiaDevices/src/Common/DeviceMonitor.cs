@@ -2,6 +2,7 @@ namespace Jaldetia.Devices.Common;
 
 using Common.Interfaces;
 using Jaldetia.Common.Utilities.Win32;
+using NativeStructs = Jaldetia.Common.Utilities.Win32.NativeStructs;
 using System;
 using System.Diagnostics;
 using System.Runtime.InteropServices;

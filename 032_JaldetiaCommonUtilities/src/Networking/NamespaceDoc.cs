@@ -1,0 +1,7 @@
+namespace Jaldetia.Common.Utilities.Networking
+{
+    /// <summary>Networking helpers; files of the product import this namespace, none of its types is used yet.</summary>
+    internal static class NamespaceDoc
+    {
+    }
+}
