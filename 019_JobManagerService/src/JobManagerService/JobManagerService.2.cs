@@ -106,6 +106,9 @@ namespace JobManagerService {
         
         [System.Runtime.Serialization.EnumMemberAttribute()]
         OutOfMaterial = 15,
+        
+        [System.Runtime.Serialization.EnumMemberAttribute()]
+        Unrecoverable = 16,
     }
 
     [System.CodeDom.Compiler.GeneratedCodeAttribute("Microsoft.Tools.ServiceModel.Svcutil", "2.0.3-preview3.21351.2")]

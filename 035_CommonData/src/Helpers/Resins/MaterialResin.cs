@@ -1,0 +1,12 @@
+using System.Runtime.Serialization;
+
+namespace Common.Data.Helpers.Resins
+{
+    /// <summary>
+    /// A model material.
+    /// </summary>
+    [DataContract]
+    public class MaterialResin
+    {
+    }
+}
