@@ -2,7 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using System.ServiceProcess;
-using NLog;
+using Jaldetia.Common.Utilities.Logging;
 using System.Configuration.Install;
 using System.IO;
 
@@ -20,8 +20,6 @@ namespace Common.Shared.Services
         private const int StartTimeoutInMilliseconds = 2000;
         private const int StopTimeoutInMilliseconds = 15000;
         private const int RestartTimeoutInMilliseconds = 17000;
-
-        private static readonly Logger Logger = LogManager.GetCurrentClassLogger();
 
         public ServiceHandler(string serviceName)
         {
@@ -60,7 +58,7 @@ namespace Common.Shared.Services
             }
             catch (Exception e)
             {
-                Logger.Log(LogLevel.Fatal, $"ServiceHandler.Start failed: {e}");
+                Logger.Log(LogLevel.Critical, $"ServiceHandler.Start failed: {e}");
             }
             // Reached only after an exception, since success returns inside the try.
             Logger.Log(LogLevel.Info, $"exiting from ServiceHandler.Start");
@@ -166,7 +164,7 @@ namespace Common.Shared.Services
             }
             catch (Exception e)
             {
-                Logger.Log(LogLevel.Fatal, $"ServiceHandler.Install failed: {e}");
+                Logger.Log(LogLevel.Critical, $"ServiceHandler.Install failed: {e}");
                 status = false;
             }
 
@@ -219,7 +217,7 @@ namespace Common.Shared.Services
             }
             catch (Exception e)
             {
-                Logger.Log(LogLevel.Fatal, $"ServiceHandler.Uninstall failed: {e}");
+                Logger.Log(LogLevel.Critical, $"ServiceHandler.Uninstall failed: {e}");
                 status = false;
             }
 
@@ -243,7 +241,7 @@ namespace Common.Shared.Services
 
                 if (!services.Any())
                 {
-                    Logger.Log(LogLevel.Fatal,
+                    Logger.Log(LogLevel.Critical,
                         $"Could not find service: " + serviceName + " in windows services.");
                     return false;
                 }
@@ -258,7 +256,7 @@ namespace Common.Shared.Services
             }
             catch (Exception e)
             {
-                Logger.Log(LogLevel.Fatal, $"ServiceHandler.IsInstalled failed: {e}");
+                Logger.Log(LogLevel.Critical, $"ServiceHandler.IsInstalled failed: {e}");
                 return false;
             }
         }
