@@ -1,0 +1,10 @@
+namespace JobManager.SlicerWrapper.Utils
+{
+    /// <summary>
+    /// Details of the connected printer.
+    /// </summary>
+    public interface IPrinterDetailsProvider
+    {
+        int GetPrinterTypeId();
+    }
+}
