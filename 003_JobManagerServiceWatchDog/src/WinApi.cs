@@ -4,11 +4,6 @@ using JobManager.Logic.Interfaces;
 
 namespace JobManager.Service.WatchDog
 {
-    public interface IConfigurationWrapper
-    {
-        System.Collections.Specialized.NameValueCollection AppSettings { get; }
-    }
-
     public interface IJobManagerExecutableInfoProvider
     {
         string GetAssemblyName();

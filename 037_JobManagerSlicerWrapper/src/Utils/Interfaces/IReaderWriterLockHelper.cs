@@ -1,0 +1,9 @@
+namespace JobManager.SlicerWrapper.Utils.Interfaces
+{
+    /// <summary>
+    /// Reader/writer locking of shared job manager data.
+    /// </summary>
+    public interface IReaderWriterLockHelper
+    {
+    }
+}
