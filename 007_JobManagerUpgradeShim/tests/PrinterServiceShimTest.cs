@@ -1,5 +1,6 @@
 using System;
 using System.Diagnostics;
+using System.IO;
 using System.ServiceModel;
 using System.Threading;
 using FluentAssertions;
@@ -17,6 +18,7 @@ namespace JobManager.UpgradeShim.Tests
         {
             var exe = typeof(PrinterServiceShim).Assembly.Location;
             var info = new ProcessStartInfo("mono", $"\"{exe}\" TestPrinter") { UseShellExecute = false, RedirectStandardInput = true };
+            using (LockPort57001())
             using (var shim = Process.Start(info))
             {
                 try
@@ -60,6 +62,27 @@ namespace JobManager.UpgradeShim.Tests
 
             shim.GetPrinterUniqueId().UniqueId.Should().Be(shim.GetPrinterUniqueId().UniqueId)
                 .And.NotBe(((IPrinterService)new PrinterServiceShim()).GetPrinterUniqueId().UniqueId);
+        }
+
+        /// <summary>
+        /// 025's test serves port 57001 too, from another test assembly that may run at the same time:
+        /// both hold this file lock while they use the port.
+        /// </summary>
+        private static FileStream LockPort57001()
+        {
+            var file = new FileStream(Path.Combine(Path.GetTempPath(), "JobManager.57001.lock"), FileMode.OpenOrCreate, FileAccess.ReadWrite, FileShare.ReadWrite);
+            for (var attempt = 0; ; attempt++)
+            {
+                try
+                {
+                    file.Lock(0, 1);
+                    return file;
+                }
+                catch (IOException) when (attempt < 600)
+                {
+                    Thread.Sleep(100);
+                }
+            }
         }
 
         private static PrinterServiceClient WaitUntilServing()

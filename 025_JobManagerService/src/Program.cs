@@ -148,7 +148,11 @@ namespace JobManager.Service
             _consoleCtrlHandler = ConsoleCtrlCheck;
             // The delegate is kept in a static field so the garbage collector does not collect it
             // while native code still holds it.
-            SetConsoleCtrlHandler(_consoleCtrlHandler, true);
+            // Kernel32 exists only on Windows; elsewhere (Mono) the console events are not hooked.
+            if (Environment.OSVersion.Platform == PlatformID.Win32NT)
+            {
+                SetConsoleCtrlHandler(_consoleCtrlHandler, true);
+            }
 
             foreach (string arg in args)
             {
@@ -214,7 +218,7 @@ namespace JobManager.Service
                     string fileDetail = logfile.ToLower();
                     if (fileDetail.Contains("watchdog") == false && lookForNumberedLogfile.IsMatch(fileDetail) == false)
                     {
-                        AppendFileTail(fileDetail, 128, result); // However many lines we can fit
+                        AppendFileTail(logfile, 128, result); // However many lines we can fit
                     }
                 }
             }
