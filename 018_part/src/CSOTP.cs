@@ -2,6 +2,8 @@ using System.Linq;
 using System.Security.Cryptography;
 using System.Text;
 
+namespace CSPasswordGenerator;
+
 public class CSOTP
 {
     private static readonly byte[] secretkey = Encoding.ASCII.GetBytes("<SECRET_KEY_PLACEHOLDER>");

@@ -4,12 +4,12 @@ namespace Common.Utilities
 {
     public static class DataSignature
     {
-        public static string CreateSignature(string token)
+        public static string CreateSignature(this string token)
         {
             return CSOTP.CreateSignature(token);
         }
 
-        public static bool VerifySignature(string token, string signedData)
+        public static bool VerifySignature(this string token, string signedData)
         {
             var expectedSignature = CSOTP.CreateSignature(token);
             // Every character is compared whatever differences appear earlier, so the time taken

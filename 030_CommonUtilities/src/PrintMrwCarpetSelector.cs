@@ -160,11 +160,11 @@ public class PrintMrwCarpetSelector
                 // A fixed 100 layers: 36 model layers, then 8 blocks of 4 model and 4 support
                 // layers (36 + 8 * 8 = 100).
                 var printData2 = new int[100];
-                Array.Fill(printData2, preferedModelChan, 0, 36);
+                printData2.Fill(preferedModelChan, 0, 36);
                 for (int i = 36; i < 100; i += 8)
                 {
-                    Array.Fill(printData2, preferedModelChan, i, 4);
-                    Array.Fill(printData2, selectedSupportChan, i + 4, 4);
+                    printData2.Fill(preferedModelChan, i, 4);
+                    printData2.Fill(selectedSupportChan, i + 4, 4);
                 }
                 return printData2;
             

@@ -1,0 +1,52 @@
+using System;
+using System.Threading.Tasks;
+using FluentAssertions;
+using Microsoft.VisualStudio.TestTools.UnitTesting;
+
+namespace Common.Utilities.Tests
+{
+    [TestClass]
+    public class CollectionsTest
+    {
+        [TestMethod]
+        public void PriorityQueue_DequeuesSmallestFirst_AndThrowsWhenEmpty()
+        {
+            var queue = new PriorityQueue<int>();
+            foreach (var item in new[] { 5, 1, 4, 3, 1, 2 })
+                queue.Enqueue(item);
+
+            var order = new int[6];
+            for (int i = 0; i < order.Length; i++)
+                order[i] = queue.Dequeue();
+
+            order.Should().Equal(1, 1, 2, 3, 4, 5);
+            queue.Invoking(q => q.Dequeue()).Should().Throw<ArgumentOutOfRangeException>();
+        }
+
+        [TestMethod]
+        public void RollingAverage_AveragesTheLastCapacityValues()
+        {
+            var average = new RollingAverage(3);
+            average.Average.Should().Be(0);
+            foreach (var value in new double[] { 1, 2, 3, 4 })
+                average.Add(value);
+
+            average.Average.Should().Be(3);
+            average.Clear();
+            average.Add(8);
+            average.Average.Should().Be(8);
+            ((Action)(() => new RollingAverage(0))).Should().Throw<ArgumentOutOfRangeException>();
+        }
+
+        [TestMethod]
+        public void WaitQueue_WakesAWaiterWithTheEnqueuedItem()
+        {
+            var queue = new WaitQueue<string>();
+            var waiter = Task.Run(() => queue.WaitDequeue(out var item) ? item : null);
+            Task.Delay(100).Wait();
+            queue.Enqueue("job");
+            waiter.Wait(5000).Should().BeTrue();
+            waiter.Result.Should().Be("job");
+        }
+    }
+}
