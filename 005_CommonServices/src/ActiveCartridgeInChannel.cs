@@ -27,5 +27,21 @@ namespace Common.Services
         CartridgeIndex9,
         CartridgeIndex10,
         CartridgeIndex11,
+        BadMaterialNumber,
+        ContainerError,
+        Emulator,
+        IRRELEVANT,
+        Manual,
+        Missing,
+        MixClick,
+        NONE,
+        NoCartridge,
+        NoCartridgesFound,
+        NoInformation,
+        NotFound,
+        ReadError,
+        UnknownMaterial,
+        Unused,
+        UnusedUnlicensed
     }
 }

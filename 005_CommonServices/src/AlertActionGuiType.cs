@@ -12,6 +12,8 @@ namespace Common.Services
         RunWizard, // opens relevant wizard
         SoftwareUpgrade, // start a software upgrade
         SetParameter, // set a parameter based on a parameter defined in the alert. Open an update parameter window to the parameter
-        Snooze
+        Snooze,
+        NoGui,
+        SolvatoWarmUpPriorWarmUpPromptAfterOk
     }
 }

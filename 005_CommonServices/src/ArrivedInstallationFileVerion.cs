@@ -11,5 +11,11 @@ namespace Common.Services
         IsOldJobManagerVersion = 3,
         IsCurrentJobManagerVersion = 4,
         IsNewJobManagerVersion = 5,
+        CurrentCyclone = 6,
+        CurrentJobManager = 7,
+        NewerCyclone = 8,
+        NewerJobManager = 9,
+        OlderCyclone = 10,
+        OlderJobManager = 11
     }
 }

@@ -12,6 +12,14 @@ namespace Common.Services
         HotSwap,
         UpperOnly,
         LowerOnly,
-        Static
+        Static,
+        BAY1_AND_BAY2,
+        Double,
+        Fixed,
+        NoBaySelectedStart,
+        None,
+        SelectNone,
+        StaticCurrentPrint,
+        Undefined
     }
 }

@@ -9,6 +9,10 @@ namespace Common.Services
         Planned,
         InProgress,
         Pass,
-        Fail
+        Fail,
+        BITInProgress,
+        Failed,
+        Passed,
+        Unknown
     }
 }

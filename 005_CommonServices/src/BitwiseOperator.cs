@@ -9,6 +9,12 @@ namespace Common.Services
         /// OR is zero and is therefore the default operator.
         /// </summary>
         OR,
-        AND
+        AND,
+        And,
+        AndEqual,
+        BitwiseAnd,
+        BitwiseOr,
+        Or,
+        OrEqual
     }
 }

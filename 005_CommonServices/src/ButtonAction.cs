@@ -23,5 +23,21 @@ namespace Common.Services
         AcknowledgeAlertIndicator,      // Acknowledge the alert indication
         ExitServiceMode,                // Exit service mode
         CancelPlatterMovement,          // Cancel the platter movement
+        AcknowledgeBuzzer,
+        AlertAcknowledge,
+        EnterServiceMode,
+        MemjetDisable,
+        MemjetEnable,
+        OpenInstallerWindow,
+        Pause,
+        Play,
+        PlayPrint,
+        RefreshInstallerVersion,
+        Reset,
+        ServiceModeExit,
+        Start,
+        StartService,
+        Stop,
+        StopService
     }
 }

@@ -14,6 +14,7 @@ namespace Common.Services
         SubCategory,
         Type,
         FwName,
-        Id
+        Id,
+        FWName
     }
 }

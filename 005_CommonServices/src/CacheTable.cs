@@ -6,6 +6,10 @@ namespace Common.Services
         /// Parameters is zero and is therefore the default table.
         /// </summary>
         Parameters,
-        Calibrations
+        Calibrations,
+        Calibration,
+        CalibrationsCache,
+        Parameter,
+        ParameterDomination
     }
 }

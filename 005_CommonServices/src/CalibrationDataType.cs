@@ -20,5 +20,17 @@ namespace Common.Services
         PrintheadDropWeightCh3,
         PrintheadDropWeightCh4,
         PrintheadDropWeightCh5,
+        DensitometerCalBlackX,
+        DensitometerCalBlackY,
+        DensitometerCalSum,
+        DensitometerCalWhiteX,
+        DensitometerCalWhiteY,
+        DensitometerCalWhiteZ,
+        PrintHeadDropWeight0,
+        PrintHeadDropWeight1,
+        PrintHeadDropWeight2,
+        PrintHeadDropWeight3,
+        PrintHeadDropWeight4,
+        PrintHeadDropWeight5
     }
 }

@@ -13,6 +13,8 @@ namespace Common.Services
         CartridgeIndex8,
         CartridgeIndex9,
         CartridgeIndex10,
-        CartridgeIndex11
+        CartridgeIndex11,
+        None,
+        Unknown
     }
 }

@@ -27,5 +27,11 @@ namespace Common.Services
         Calibration = 12000,
         Internal = 13000,
         SystemPower = 15000,
+        Alert = 16000,
+        All = 17000,
+        Base = 18000,
+        DynamicData = 19000,
+        Misc = 20000,
+        Service = 21000
     }
 }

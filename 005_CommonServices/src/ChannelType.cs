@@ -29,5 +29,12 @@ namespace Common.Services
         Bone    = 0x10,
         [Description("TissueRed")]
         TissueRed    = 0x20,
+        Clear = 0x40,
+        Flexible = 0x80,
+        Material = 0x100,
+        Mix = 0x200,
+        MultiMaterial = 0x400,
+        Opaque = 0x800,
+        SUPPORT = 0x1000
     }
 }

@@ -14,5 +14,18 @@ namespace Common.Services
         UsbNotConnected = 2,
         InternalError = 3,
         Cancelled = 4,
+        Completed = 5,
+        Error = 6,
+        Failed = 7,
+        InProgress = 8,
+        LogHistoryNotCollected = 9,
+        NoUsbDrive = 10,
+        NotEnoughSpaceOnTheDrive = 11,
+        NotStarted = 12,
+        Ready = 13,
+        Skipped = 14,
+        Success = 15,
+        Uploaded = 16,
+        Uploading = 17
     }
 }

@@ -68,5 +68,25 @@ namespace Common.Services
         /// </summary>
         EmergencyStop = 0x32,
         Bit = 0x33,
+        AbortSpinAxisCommand = 0x34,
+        AxisDisable = 0x35,
+        AxisHome = 0x36,
+        AxisMove = 0x37,
+        ClearAllAlerts = 0x38,
+        DisableRotationalAxisCommand = 0x39,
+        EmergencyStopCommand = 0x3a,
+        Play = 0x3b,
+        PlayPauseButtonEvent = 0x3c,
+        PrintContinueCommand = 0x3d,
+        PrintPauseCommand = 0x3e,
+        REQUEST_POLL = 0x3f,
+        SetFanSpeed = 0x40,
+        SpinAxisCommand = 0x41,
+        StartBitRound = 0x42,
+        StopSpinAxisCommand = 0x43,
+        UserSelection = 0x44,
+        ValidatePassword = 0x45,
+        ValidateSuperUserPassword = 0x46,
+        WaitAxisCommand = 0x47
     }
 }

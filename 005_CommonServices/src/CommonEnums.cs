@@ -46,6 +46,7 @@ namespace Common.Services
         Error,
         Timeout,
         UserCancel,
+        ErrorStateStopWizard
     }
      /// <summary>
      /// Unknown (-2) and None (-1) sit below zero so that Status keeps 0 and the rest keep their
@@ -89,6 +90,12 @@ namespace Common.Services
         InterlaceVectors,
         Calibration,
         ExistingMaterial,
+        ALL,
+        ANALYZE,
+        All,
+        FILTER,
+        Invalid,
+        Misc
     }
     /// <summary>
     /// The order sets the numeric values, so a persisted language index changes meaning if members
@@ -178,12 +185,51 @@ namespace Common.Services
         KgPerMetreCube,
         Drops,
         NanoGramsPerVolt,
+        Bits,
+        BlockFloodSensorReading,
+        Celsius,
+        Counts,
+        Mg,
+        MicroGram,
+        MicroRotationsPerSec,
+        MicrodegreesPerSecond,
+        Microsecond,
+        MilliPsi,
+        MilliSeconds,
+        Millidegrees_C,
+        Millisecond,
+        Msec,
+        Msec_x_1000,
+        NONE,
+        NoUnit,
+        NotAssigned,
+        Percentage,
+        PumpRps,
+        PurePercent,
+        Rpm,
+        Rps,
+        Sec,
+        Second,
+        TemperatureC,
+        TenNanoseconds,
+        Time,
+        TimeSpan,
+        Undefined,
+        Unknown,
+        Unspecified,
+        cc,
+        in_H20,
+        psi
     }
     public enum UpgradeStage
     {
         None,
         Stage1,
         Stage2,
+        ConversionUpgrade,
+        StageOne,
+        StageTwo,
+        Upgrade
     }
     /// <summary>
     /// This sets which buttons or inputs a prompt shows and whether the wizard blocks until the
@@ -207,6 +253,47 @@ namespace Common.Services
         SelectSingleChannel,
         SelectSingleHead,
         LoopFromList,
+        Acknowledge,
+        AdjustwithMeasurement,
+        CallParentWithDataProvider,
+        Cancel,
+        CancelOk,
+        Continue,
+        ContinueOrCancel,
+        ContinueOrSkip,
+        EnterManualParameter,
+        EnterParameters,
+        EnterProperties,
+        List,
+        NonBlockingAdjustwithMeasurement,
+        NonBlockingCancel,
+        NonBlockingOK,
+        NonBlockingVisualInspection,
+        NotifyMessage,
+        OK,
+        OKAndCancel,
+        Ok,
+        OkCancel,
+        OpenDoor,
+        PrinterButton,
+        Prompt,
+        ResetMemjetJetPower,
+        Select,
+        SelectASingleChannel,
+        SelectASingleHead,
+        SelectItemFromList,
+        SelectLoopItemsFromList,
+        SelectOkCancel,
+        SelectPrintheads,
+        SelectRetryCancel,
+        SelectSinglePrinhead,
+        SelectYesNo,
+        SetParameter,
+        Update,
+        UpdateParameters,
+        UpdateProperties,
+        UpdatedParameters,
+        Wait
     }
     /// <summary>
     /// The numeric values are implicit ordinals, so add prompts just before UserPromptsSize to keep
@@ -363,6 +450,11 @@ namespace Common.Services
         /// it is not a prompt to show.
         /// </summary>
         UserPromptsSize,
+        CheckMaintenanceDoor,
+        HaspResultCycloneVersionInvalid,
+        HaspResultSerialNumberInValid,
+        PrintJobRecoveryFailed,
+        WizardRecoveryFailed
     }
     /// <summary>
     /// This tags the concrete type behind the Boolean, Integer and Float value interfaces; it is
@@ -374,13 +466,34 @@ namespace Common.Services
         Integer,
         Boolean,
         String,
+        BOOLEAN,
+        Bool,
+        Decimal,
+        Double,
+        FLOAT,
+        INTEGER,
+        Int,
+        STRING,
+        Single,
+        TYPE_BOOLEAN,
+        TYPE_FLOAT,
+        TYPE_INTEGER,
+        TYPE_STRING,
+        Text,
+        Type_Bool,
+        Type_Float,
+        Type_Int,
+        Type_String,
+        VALUE_TYPE_ENCODED,
+        VALUE_TYPE_FLOAT
     }
     /// <summary>
     /// Action that will stop the Wizard while it's waiting.
     /// </summary>
     public enum WaitAction
     {
-        None
+        None,
+        All
     }
     /// <summary>
     /// Location of the Waste Container and Pumps in relation to the Printer body.
@@ -401,6 +514,10 @@ namespace Common.Services
         MiddleRollerPump,
         OuterRollerPump,
         ServiceStationPump,
+        RollerInner,
+        RollerMiddle,
+        RollerOuter,
+        ServiceStation
     }
     /// <summary>
     /// The numbers are explicit and may be persisted or exchanged, so never renumber them; new
@@ -426,7 +543,34 @@ namespace Common.Services
         Standard_SuperHighSpeed = 15,
         HighSpeed = 16,
         SuperHighSpeed = 17,
-        HighSpeed_WaterSolubleSupport = 18
+        HighSpeed_WaterSolubleSupport = 18,
+        ABSM20 = 19,
+        ABSM30 = 20,
+        ABSM30Pro = 21,
+        ABSM40 = 22,
+        Cartridge_Calibration = 23,
+        Debug = 24,
+        DentaModel_0_DT = 25,
+        DentaModel_0_Textura = 26,
+        DentoGraphy_Mode = 27,
+        DualjettingMode = 28,
+        Dualjetting_HD_Mode = 29,
+        Dualjetting_Ivory_Mode = 30,
+        Dualjetting_QME_SL_Mode = 31,
+        HighSpeedEvacuationMrwV2 = 32,
+        J55_LegacyDJ = 33,
+        M360 = 34,
+        M450 = 35,
+        MonoLiquidEvacuationMrwV2 = 36,
+        NormalResolutionEvacuationMrwV2 = 37,
+        PreheatFluxRemovalMrw = 38,
+        QuadJettingMode = 39,
+        RandomMaterialsMode = 40,
+        TriJettingMode = 41,
+        TriJetting_QME_SL_Mode = 42,
+        Tri_QME_SL_Mode = 43,
+        UNKNOWN = 44,
+        fixedExposureMode = 45
     }
     #endregion enum definitions
 

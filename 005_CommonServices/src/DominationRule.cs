@@ -18,6 +18,8 @@ namespace Common.Services
         /// <summary>
         /// Perform max to all regions
         /// </summary>
-        Max
+        Max,
+        Error,
+        NotSet
     }
 }

@@ -11,5 +11,8 @@ namespace Common.Services
         None,
         TerminateToIdle,   // The app should cancel and go back to idle mode 
         TerminateToError,  // The app should cancel and go the the error handler to reraise the error dialog
+        DeviceLoadFailed,
+        Force,
+        JobCancelled
     }
 }

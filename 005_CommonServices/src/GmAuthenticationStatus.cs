@@ -12,5 +12,14 @@ namespace Common.Services
         Unauthenticated,
         Authenticating,
         Authenticated,
+        Approved,
+        AuthenticationInProgress,
+        Expired,
+        IsNotSynced,
+        None,
+        NotApproved,
+        NotAuthenticated,
+        TagNotPresent,
+        Unknown
     }
 }

@@ -27,6 +27,34 @@ namespace Common.Services
         /// </summary>
         WeightTooLow,
         GainInconsistent,
-        InvalidLayerHeight      // No change in drop weight between 2 layrr thickness at the last phase of tuning iterations 
+        InvalidLayerHeight,      // No change in drop weight between 2 layrr thickness at the last phase of tuning iterations 
+        Breakdown,
+        BreakdownOut,
+        Bypass,
+        CheckDosage,
+        ConstantOperate,
+        Fabrecirculating,
+        Failed,
+        Fault,
+        FileTapping,
+        HeadInitializeState,
+        Heating,
+        Invalid,
+        IsCalibrated,
+        MagnetRemoved,
+        Mask2Name,
+        MaxCalibrationIteration,
+        MaxPurgeAllowedReached,
+        MissingNozzles,
+        MissingNozzlesMaxExceeded,
+        NotCalibrated,
+        NotSet,
+        Off,
+        OnlyMajorChange,
+        OverMaxGain,
+        OverMaxMissingNozzles,
+        Standby,
+        VppTweakCalibrated,
+        WeightTooLowForMissingNozzles
     }
 }

@@ -9,5 +9,6 @@ namespace Common.Services
         SucceededRebootRequired = 0,
         NoChangeWasDone = 1,
         OtherErrors = 9999,     
+        HostNameToBeUpdated = 10000
     }
 }

@@ -11,5 +11,7 @@ namespace Common.Services
         None,
         DenturesAndTemporaries,
         TrueDentTough,
+        Standard,
+        TrueDent
     }
 }

@@ -15,5 +15,11 @@ namespace Common.Services
         DoorIsOpen = 0x10,
         CartridgeNotAuthenticated = 0x20,
         CartridgeUsageGroupNotAllowed = 0x40,
+        CartridgeIsInPlace = 0x80,
+        CartridgeIsNotAuthenticated = 0x100,
+        CartridgeIsNotInPlace = 0x200,
+        CartridgeUsageGroupIsWrong = 0x400,
+        FullWasteWeightIsWrongMask = 0x800,
+        MaterialDoorOpen = 0x1000
     }
 }

@@ -8,5 +8,14 @@ namespace Common.Services
         None = 0,       // LoadCellCalibration is none
         Succeeded,      // LoadCellCalibration succeeded
         Failed,          // LoadCellCalibration failed
+        CalibrationFailed,
+        CalibrationSuccessful,
+        NotDone,
+        NotStarted,
+        NotTested,
+        Ok,
+        Passed,
+        Success,
+        Uncalibrated
     }
 }

@@ -6,6 +6,10 @@ namespace Common.Services
         /// Even is zero.
         /// </summary>
         Even,
-        Odd
+        Odd,
+        EvenLogicalHead,
+        LogicalHeadType0,
+        LogicalHeadType1,
+        OddLogicalHead
     }
 }

@@ -382,7 +382,7 @@ namespace Common.Services
         };
         public override CounterIDs[] PrintingHeadPrintTimeCounters => _printingHeadPrintTimeCounters;
 
-        protected override IDictionary<(int index, CartridgeIndex cartridgeIndex), ParameterIDs> MaterialWeightToWashParamIdsMap => _materialWeightToWashParamIdsMap;
+        protected override IDictionary<(int channel, CartridgeIndex cartridgeIndex), ParameterIDs> MaterialWeightToWashParamIdsMap => _materialWeightToWashParamIdsMap;
         
         protected override string GeoCalibrationMotionFile => "MotionPlanArbel.json";
 

@@ -56,6 +56,7 @@ namespace Common.Services
         PWMChannel3,
         PWMChannel4,
         PWMChannel5,
-        PartialMrwWeightGrIfHowNotNeeded
+        PartialMrwWeightGrIfHowNotNeeded,
+        mcNumberOfBaysPerTray
     }
 }

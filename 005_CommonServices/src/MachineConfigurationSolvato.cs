@@ -17,7 +17,7 @@ namespace Common.Services
         public override CounterIDs[] PrintingHeadOnTimeCounters => _printingHeadOnTimeCounters;
         public override CounterIDs[] PrintingHeadPrintTimeCounters => _printingHeadPrintTimeCounters;
 
-        protected override IDictionary<(int channelNum, CartridgeIndex cartridgeIndex), ParameterIDs> MaterialWeightToWashParamIdsMap =>
+        protected override IDictionary<(int channel, CartridgeIndex cartridgeIndex), ParameterIDs> MaterialWeightToWashParamIdsMap =>
             _materialWeightToWashParamIdsMap;
 
         private List<List<CartridgeIndex>> _allCartridgesPerChannelList;

@@ -14,6 +14,16 @@ namespace Common.Services
         Data,
         CartridgeStatusChanged,
         HeadboardEepromInfoChanged,
-        PrintheadEepromInfoChanged
+        PrintheadEepromInfoChanged,
+        Add,
+        Modify,
+        PrintJob,
+        SaveSequenceInfo,
+        UpdatePrintJobInfo,
+        UpdateSchedMaintAlertResolved,
+        UpdateSchedMaintCartRefilled,
+        UpdateSchedMaintHbConfigSet,
+        UpdateSchedMaintPhConfigSet,
+        UpdateSchedMaintWiperReplaced
     }
 }

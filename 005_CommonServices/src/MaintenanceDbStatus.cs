@@ -25,5 +25,33 @@ namespace Common.Services
         /// </summary>
         Installed,  // Installed    -> to set the state for firmware package installation - at the installed session state (package sshould be installed right after the event recieved)
         Removed,    // Removed      -> to set the state for firmware package installation - at the scheduled state (when firmware package has installed once more)
+        Aborted,
+        All,
+        Archived,
+        CartridgeInserted,
+        CartridgeRemoved,
+        Closed,
+        Complete,
+        CompletedWOutIssue,
+        Done,
+        End,
+        Error,
+        InProgress,
+        Interruped,
+        NoAction,
+        Open,
+        Pending,
+        Planned,
+        Posted,
+        PrintAborted,
+        PrintCompleted,
+        Processing,
+        RecoverDataCalled,
+        Reset,
+        Started,
+        Stopped,
+        Success,
+        Unposted,
+        UserCancelled
     }
 }

@@ -10,5 +10,9 @@ namespace Common.Services
         NumOfMaterialPumps = 1,
         NumOfWastePumps = 2,
         NumOfChannels = 3,
+        MaterialPumpBoard = 4,
+        NoRelative = 5,
+        Printer = 6,
+        WasteWeight = 7
     }
 }

@@ -40,6 +40,12 @@ namespace Common.Services
         /// <summary>
         /// Error on monitor
         /// </summary>
-        Error
+        Error,
+        Axis,
+        Float,
+        Group,
+        Int,
+        State,
+        Thermistors
     }
 }

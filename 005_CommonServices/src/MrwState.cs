@@ -36,6 +36,30 @@ namespace Common.Services
         /// <summary>
         /// Job purge is not done
         /// </summary>
-        PurgeNotFinished
+        PurgeNotFinished,
+        CURRENT_JOB_FAILURE,
+        Completed,
+        DjMode,
+        EmptyingChannels,
+        FAILED,
+        HrwAfterPartialMrw,
+        HrwWhilePrint,
+        INIT,
+        InTransition,
+        InTransitionSealing,
+        Inactive,
+        Initializing,
+        MrwApproved,
+        MrwDisabled,
+        MrwWhileCleansersPurge,
+        NoMrwPossible,
+        None,
+        NormalMode,
+        PartialMrwApprovedAfterPrint,
+        Printing,
+        SUCCEEDED,
+        StoringValues,
+        UnapprovedMrw,
+        WaitingForHeatingWarmup
     }
 }

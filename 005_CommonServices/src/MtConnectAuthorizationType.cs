@@ -24,6 +24,12 @@ namespace Common.Services
         /// <summary>
         /// Decommission against gateway
         /// </summary>
-        DecommissionFromGW
+        DecommissionFromGW,
+        Commissioned,
+        Decommissioned,
+        Delegated,
+        Disabled,
+        MtConnectNotAuth,
+        not_defined
     }
 }

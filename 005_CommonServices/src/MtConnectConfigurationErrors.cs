@@ -46,6 +46,7 @@ namespace Common.Services
         /// <summary>
         /// Succeded decommissioning
         /// </summary>
-        DecommissionFromGW
+        DecommissionFromGW,
+        MtConnectValidAddress
     }
 }

@@ -62,6 +62,7 @@ namespace Common.Services
         /// <summary>
         /// Wrong password
         /// </summary>
-        WrongPassword= 1000
+        WrongPassword= 1000,
+        NetworkNoError = 10000
     }
 }

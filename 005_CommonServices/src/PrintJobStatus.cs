@@ -10,6 +10,12 @@ namespace Common.Services
         Paused,
         Cancelled,
         Complete,
-        Error
+        Error,
+        Aborting,
+        Canceled,
+        Completed,
+        Failed,
+        PrintingHasCompleted,
+        Running
     }
 }

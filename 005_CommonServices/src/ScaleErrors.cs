@@ -7,6 +7,15 @@ namespace Common.Services
     {
         NoError,
         ConnectivityError,
-        StabilizationError
+        StabilizationError,
+        CannotCalibrate,
+        None,
+        NotConnectedToScale,
+        NotReadingData,
+        OutOfRange,
+        ScaleError_OK,
+        TareError,
+        Threshold1,
+        Threshold2
     }
 }

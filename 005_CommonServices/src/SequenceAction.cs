@@ -8,6 +8,10 @@ namespace Common.Services
         None,
         Started,
         Aborted,
-        Completed
+        Completed,
+        Completing,
+        End,
+        Loading,
+        Terminating
     }
 }

@@ -7,7 +7,7 @@ namespace Common.Services.Errors
     /// </summary>
     public class ErrorData : IComparable<ErrorData>
     {
-        public ErrorData(uint code, int timesThrown, bool isFwTimeStampSupported, string file = null, string function = null, uint line = 0, string extraInfo = null, uint fwTimeStamp = 0)
+        public ErrorData(uint code, int timesThrown = 1, bool isFwTimeStampSupported = false, string file = null, string function = null, uint line = 0, string extraInfo = null, uint fwTimeStamp = 0)
         {
             Code = code;
             TimesThrown = timesThrown;

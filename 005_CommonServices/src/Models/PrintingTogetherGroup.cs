@@ -111,7 +111,7 @@ namespace Common.Services.Models
             try
             {
                 isInErrorState = _channels?
-                    .Any(channel => currentAllChannelsStatuses[channel] != ChannelErrorStatus.None &&
+                    .Any(channel => currentAllChannelsStatuses[channel] != ChannelErrorStatus.NoError &&
                                     currentAllChannelsStatuses[channel] != ChannelErrorStatus.AlmostEmpty && currentAllChannelsStatuses[channel] != ChannelErrorStatus.AlmostExpired) ?? true;
             }
             catch (Exception exp)

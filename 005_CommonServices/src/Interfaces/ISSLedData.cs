@@ -1,0 +1,9 @@
+using System;
+
+namespace Common.Services.Interfaces
+{
+    /// <summary>Service station LED data.</summary>
+    public interface ISSLedData
+    {
+    }
+}

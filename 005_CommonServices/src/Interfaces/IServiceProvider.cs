@@ -1,0 +1,9 @@
+using System;
+
+namespace Common.Services.Interfaces
+{
+    /// <summary>Service provider of the materials manager.</summary>
+    public interface IServiceProvider
+    {
+    }
+}

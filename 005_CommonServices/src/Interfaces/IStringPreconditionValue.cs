@@ -1,0 +1,9 @@
+using System;
+
+namespace Common.Services.Interfaces
+{
+    /// <summary>Precondition value holding a string.</summary>
+    public interface IStringPreconditionValue : IPreconditionValue, IValueType
+    {
+    }
+}
