@@ -24,9 +24,9 @@ namespace Common.Services
         HaspInvalid = -16,
         HaspIsDisconnected = -17,
         InternalError = -18,
-        OK = -19,
+        OK = Success,
         ObjectDoesntExist = -20,
-        Ok = -21,
+        Ok = Success,
         OperationComplete = -22,
         OperationFailed = -23,
         ParameterIsNull = -24,
@@ -34,8 +34,8 @@ namespace Common.Services
         ParameterRepositoryFailure = -26,
         ParameterTypeIsIncorrect = -27,
         ParameterValueIncorrect = -28,
-        Succeeded = -29,
-        Successful = -30,
+        Succeeded = Success,
+        Successful = Success,
         Undefined = -31,
         UnknownError = -32
     }
