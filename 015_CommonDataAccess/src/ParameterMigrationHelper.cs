@@ -1350,7 +1350,7 @@ namespace Common.DataAccess
         {
             try
             {
-                Rule ruleData;
+                Entities.Rule ruleData;
                 lock (_DBReadWriteMigrationLock)
                     ruleData = migrationDb.Rules.FirstOrDefault(i => i.Id == ruleId);
 

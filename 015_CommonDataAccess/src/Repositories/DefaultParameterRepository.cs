@@ -52,7 +52,7 @@ namespace Common.DataAccess.Repositories
                         {
                             configParams = new List<ParameterBase>(parameterContext.Solvato4KGConfigurations.ToList());
                         }
-                        else if (MachineConfiguration!.MachineType == MachineType.Solvato7K)
+                        else if (MachineConfiguration!.MachineType == MachineType.Solvato)
                         {
                             configParams = new List<ParameterBase>(parameterContext.SolvatoConfigurations.ToList());
                         }
@@ -160,7 +160,7 @@ namespace Common.DataAccess.Repositories
                         {
                             configParams = new List<ParameterBase>(parameterContext.Solvato4KGConfigurations.ToList());
                         }
-                        else if(MachineConfiguration.MachineType == MachineType.Solvato7K)
+                        else if(MachineConfiguration.MachineType == MachineType.Solvato)
                         {
                             configParams = new List<ParameterBase>(parameterContext.SolvatoConfigurations.ToList());
                         }

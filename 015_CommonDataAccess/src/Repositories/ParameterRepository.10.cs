@@ -279,7 +279,7 @@ namespace Common.DataAccess.Repositories
 
         #region Caching
         /// <summary>
-        /// Only Parameters and ParameterDomination have cache tables. The enum name is used as the
+        /// Only Parameters and Calibrations have cache tables. The enum name is used as the
         /// SQL table name, so renaming a member renames the table that is queried.
         /// </summary>
         private CacheQuery GenerateCacheQuery(CacheTable table, IList<CacheColumn> columns = null, IList<string> values = null)
@@ -287,7 +287,7 @@ namespace Common.DataAccess.Repositories
             IList<string> columnNames = columns?.Select(a => a.ToString()).ToList();
             return table switch
             {
-                CacheTable.Parameters or CacheTable.ParameterDomination => new CacheQuery(table.ToString(), columnNames, values),
+                CacheTable.Parameters or CacheTable.Calibrations => new CacheQuery(table.ToString(), columnNames, values),
                 _ => throw new InvalidEnumArgumentException(nameof(table)),
             };
         }
@@ -480,13 +480,13 @@ namespace Common.DataAccess.Repositories
                         ParameterBase data;
                         switch (machineType)
                         {
-                            case MachineType.ARBLEMachine:
+                            case MachineType.Arbel:
                                 data = db.ArbelConfigurations.FirstOrDefault(i => i.Id == (long)parameterType);
                                 break;
-                            case MachineType.SOLVATOMachine:
+                            case MachineType.Solvato:
                                 data = db.SolvatoConfigurations.FirstOrDefault(i => i.Id == (long)parameterType);
                                 break;
-                            case MachineType.SOLVATO4KGMachine:
+                            case MachineType.Solvato4KG:
                             // Any unlisted machine type reads from the Solvato 4KG table.
                             default:
                                 data = db.Solvato4KGConfigurations.FirstOrDefault(i => i.Id == (long)parameterType);
@@ -540,7 +540,7 @@ namespace Common.DataAccess.Repositories
             throw new ArgumentOutOfRangeException(parameterType.ToString(), error);
         }
 
-        public IParameter GetMachineConfigurationParameter(MachineConfigurationIDs parameterType, bool isMigration = false, MachineType machineType = MachineType.SOLVATOMachine)
+        public IParameter GetMachineConfigurationParameter(MachineConfigurationIDs parameterType, bool isMigration = false, MachineType machineType = MachineType.Solvato)
         {
             IParameter parameter = null;
             try
@@ -560,7 +560,7 @@ namespace Common.DataAccess.Repositories
             return parameter;
         }
 
-        private IParameter GetMachineConfigurationParameter(MachineConfigurationIDs parameterType, ParameterDbContext db, bool isMigration = false, MachineType machineType = MachineType.SOLVATOMachine)
+        private IParameter GetMachineConfigurationParameter(MachineConfigurationIDs parameterType, ParameterDbContext db, bool isMigration = false, MachineType machineType = MachineType.Solvato)
         {
             ParameterBase dbParameter = null;
             // Outside a migration the table comes from the current MachineConfiguration, and the
@@ -568,13 +568,13 @@ namespace Common.DataAccess.Repositories
             // this.
             switch (!isMigration ? MachineConfiguration.MachineType : machineType)
             {
-                case MachineType.ARBLEMachine:
+                case MachineType.Arbel:
                     dbParameter = db.ArbelConfigurations.FirstOrDefault(i => i.Id == (long)parameterType);
                     break;
-                case MachineType.SOLVATOMachine:
+                case MachineType.Solvato:
                     dbParameter = db.SolvatoConfigurations.FirstOrDefault(i => i.Id == (long)parameterType);
                     break;
-                case MachineType.SOLVATO4KGMachine:
+                case MachineType.Solvato4KG:
                 default:
                     dbParameter = db.Solvato4KGConfigurations.FirstOrDefault(i => i.Id == (long)parameterType);
                     break;

@@ -28,7 +28,7 @@ namespace Common.DataAccess.Repositories
                     {
                         // The cache is validated for this category and subcategory before the
                         // lookup, so the cached table reflects them when bypassCache is false.
-                        ValidCache(context, GenerateCacheQuery(CacheTable.Parameter, new[] { CacheColumn.Category, CacheColumn.SubCategory }, new[] { ((int)category).ToString(), ((int)subCategory).ToString() }));
+                        ValidCache(context, GenerateCacheQuery(CacheTable.Parameters, new[] { CacheColumn.Category, CacheColumn.SubCategory }, new[] { ((int)category).ToString(), ((int)subCategory).ToString() }));
 
                         // The lock covers only the id lookup. Each value is then read one at a
                         // time through GetParameterValue, and ids whose value comes back null are
@@ -69,7 +69,7 @@ namespace Common.DataAccess.Repositories
                     {
                         // The whole name list is validated in one cache query before the names are
                         // looked up one by one.
-                        ValidCache(context, GenerateCacheQuery(CacheTable.Parameter, new[] { CacheColumn.FWName }, rawFwNames));
+                        ValidCache(context, GenerateCacheQuery(CacheTable.Parameters, new[] { CacheColumn.FWName }, rawFwNames));
                         foreach (string rawName in rawFwNames)
                         {
                             // A name with no matching row is skipped without an error. The result
@@ -279,7 +279,7 @@ namespace Common.DataAccess.Repositories
                             SaveChanges(context);
                             // With bypassCache the row was read from Parameters, so the cache
                             // entry is refreshed by passing true to ValidCache.
-                            if (bypassCache) ValidCache(context, GenerateCacheQuery(CacheTable.Parameter, new[] { CacheColumn.Id }, new[] { parameter.Name }), true);
+                            if (bypassCache) ValidCache(context, GenerateCacheQuery(CacheTable.Parameters, new[] { CacheColumn.Id }, new[] { parameter.Name }), true);
                         }
 
                         return ResponseCode.OK;
@@ -327,7 +327,7 @@ namespace Common.DataAccess.Repositories
                             context.ParametersHistories.Add(parameterHis);
                             SaveChanges(context);
                             res = ResponseCode.OK;
-                            if (bypassCache) ValidCache(context, GenerateCacheQuery(CacheTable.Parameter, new[] { CacheColumn.Id }, new[] { parameter.Name }), true);
+                            if (bypassCache) ValidCache(context, GenerateCacheQuery(CacheTable.Parameters, new[] { CacheColumn.Id }, new[] { parameter.Name }), true);
                         }
                         else
                         {
@@ -359,7 +359,7 @@ namespace Common.DataAccess.Repositories
                 using (ParameterDbContext context = new ParameterDbContext())
                 {
                     // The cache is validated for this one id before the row is read.
-                    ValidCache(context, GenerateCacheQuery(CacheTable.Parameter, new[] { CacheColumn.Id }, new[] { parameterId.ToString() }));
+                    ValidCache(context, GenerateCacheQuery(CacheTable.Parameters, new[] { CacheColumn.Id }, new[] { parameterId.ToString() }));
                     parameter = bypassCache ? context.Parameters.FirstOrDefault(i => i.Id == (long)parameterId) : context.ParametersCache.FirstOrDefault(i => i.Id == (long)parameterId);
                 }
             }
@@ -540,7 +540,7 @@ namespace Common.DataAccess.Repositories
                 {
                     using (ParameterDbContext context = new ParameterDbContext())
                     {
-                        ValidCache(context, GenerateCacheQuery(CacheTable.Parameter, new[] { CacheColumn.Id }, new[] { parameterType.ToString() }));
+                        ValidCache(context, GenerateCacheQuery(CacheTable.Parameters, new[] { CacheColumn.Id }, new[] { parameterType.ToString() }));
                         parameter = bypassCache ? context.Parameters.FirstOrDefault(i => i.Id == (long)parameterType) : context.ParametersCache.FirstOrDefault(i => i.Id == (long)parameterType);
                         if (parameter != null)
                         {

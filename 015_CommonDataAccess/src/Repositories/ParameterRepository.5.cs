@@ -316,10 +316,10 @@ namespace Common.DataAccess.Repositories
                         {
                             // new CacheColumn[1] holds a single default-valued column, paired with
                             // the one value, the calibration name.
-                            string query = GenerateCacheQuery(CacheTable.CalibrationsCache, new CacheColumn[1], new string[] { calibrationData.Name });
+                            var query = GenerateCacheQuery(CacheTable.Calibrations, new CacheColumn[1], new string[] { calibrationData.Name });
                             // Brings the cache row for each name up to date before the lookup
                             // below reads it, without forcing a refresh.
-                            ValidCache(dbContext, query, force: false, transferOffline: false);
+                            ValidCache(dbContext, query, updateCache: false, delete: false);
                         }
                         List<string> namesList = calibrationDataArray.Select(calibrationData => calibrationData.Name).ToList();
                         // The lookup goes to the same table the write will go to, so an update
@@ -430,8 +430,8 @@ namespace Common.DataAccess.Repositories
                             // the cache need no refresh.
                             if (bypassCache)
                             {
-                                string query = GenerateCacheQuery(CacheTable.CalibrationsCache, new CacheColumn[1], new string[] { calibrationData.Name });
-                                ValidCache(dbContext, query, force: true, transferOffline: false);
+                                var query = GenerateCacheQuery(CacheTable.Calibrations, new CacheColumn[1], new string[] { calibrationData.Name });
+                                ValidCache(dbContext, query, updateCache: true, delete: false);
                             }
                         }
                     };
@@ -478,10 +478,10 @@ namespace Common.DataAccess.Repositories
                 {
                     using (var dbContext = new ParameterDbContext())
                     {
-                        string query = GenerateCacheQuery(CacheTable.CalibrationsCache, new CacheColumn[1], new string[] { name });
+                        var query = GenerateCacheQuery(CacheTable.Calibrations, new CacheColumn[1], new string[] { name });
                         // Runs even when bypassCache is set, so the cache row is refreshed before
                         // either table is read.
-                        ValidCache(dbContext, query, force: false, transferOffline: false);
+                        ValidCache(dbContext, query, updateCache: false, delete: false);
                         CalibrationBase entity = !bypassCache ? dbContext.CalibrationsCache.FirstOrDefault(i => i.Name == name) : (CalibrationBase)dbContext.Calibrations.FirstOrDefault(i => i.Name == name);
                         // Returning here still releases the lock and disposes the context.
                         if (entity == null)
@@ -505,8 +505,8 @@ namespace Common.DataAccess.Repositories
                         // in AddUpdateCalibration.
                         if (bypassCache)
                         {
-                            query = GenerateCacheQuery(CacheTable.CalibrationsCache, new CacheColumn[1], new string[] { name });
-                            ValidCache(dbContext, query, force: true, transferOffline: false);
+                            query = GenerateCacheQuery(CacheTable.Calibrations, new CacheColumn[1], new string[] { name });
+                            ValidCache(dbContext, query, updateCache: true, delete: false);
                         }
                     };
                 }

@@ -32,7 +32,7 @@ namespace Common.DataAccess.Repositories
                     {
                         // ValidCache is called with the calibration name before the lookup, so the
                         // cache table row can be used directly when bypassCache is false.
-                        ValidCache(context, GenerateCacheQuery(CacheTable.Calibration, new CacheColumn[1], new[] { calibrationData.Name }));
+                        ValidCache(context, GenerateCacheQuery(CacheTable.Calibrations, new CacheColumn[1], new[] { calibrationData.Name }));
                         if (!bypassCache)
                         {
                             current = context.CalibrationsCache.FirstOrDefault(i => i.Name == calibrationData.Name);
@@ -86,7 +86,7 @@ namespace Common.DataAccess.Repositories
                         // keeping the old values.
                         if (bypassCache)
                         {
-                            ValidCache(context, GenerateCacheQuery(CacheTable.Calibration, new CacheColumn[1], new[] { calibrationData.Name }), true);
+                            ValidCache(context, GenerateCacheQuery(CacheTable.Calibrations, new CacheColumn[1], new[] { calibrationData.Name }), true);
                         }
                     }
                 }
@@ -116,7 +116,7 @@ namespace Common.DataAccess.Repositories
                 {
                     using var context = new ParameterDbContext();
                     {
-                        ValidCache(context, GenerateCacheQuery(CacheTable.Calibration, new CacheColumn[1], new[] { calibrationName }));
+                        ValidCache(context, GenerateCacheQuery(CacheTable.Calibrations, new CacheColumn[1], new[] { calibrationName }));
                         CalibrationBase? calibration;
                         if (!bypassCache)
                         {
@@ -146,7 +146,7 @@ namespace Common.DataAccess.Repositories
                             // The second extra flag passed to ValidCache here is the only
                             // difference from the update path, where the row is changed instead of
                             // removed.
-                            ValidCache(context, GenerateCacheQuery(CacheTable.Calibration, new CacheColumn[1], new[] { calibrationName }), true, true);
+                            ValidCache(context, GenerateCacheQuery(CacheTable.Calibrations, new CacheColumn[1], new[] { calibrationName }), true, true);
                         }
                     }
                 }

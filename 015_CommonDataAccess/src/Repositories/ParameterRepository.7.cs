@@ -657,7 +657,7 @@ namespace Common.DataAccess.Repositories
                     {
                         // The cache is validated for this calibration name before reading, so that
                         // CalibrationsCache is in step when bypassCache is false.
-                        ValidCache(db, GenerateCacheQuery(CacheTable.Calibration, new CacheColumn[1], new[] { calibrationName }), writeBlockedByZeroAffinityQueries: false, calledFromDbBackupConflictResolution: false);
+                        ValidCache(db, GenerateCacheQuery(CacheTable.Calibrations, new CacheColumn[1], new[] { calibrationName }), updateCache: false, delete: false);
 
                         CalibrationBase dbCalibration = bypassCache
                             ? db.Calibrations.FirstOrDefault(i => i.Name == calibrationName)
@@ -733,7 +733,7 @@ namespace Common.DataAccess.Repositories
                 {
                     using (var db = new ParameterDbContext())
                     {
-                        ValidCache(db, GenerateCacheQuery(CacheTable.Calibration, null, null), writeBlockedByZeroAffinityQueries: false, calledFromDbBackupConflictResolution: false);
+                        ValidCache(db, GenerateCacheQuery(CacheTable.Calibrations, null, null), updateCache: false, delete: false);
                         dbCalibrations = bypassCache
                             ? new List<CalibrationBase>(db.Calibrations.ToList())
                             : new List<CalibrationBase>(db.CalibrationsCache.ToList());

@@ -84,7 +84,7 @@ public partial class ParameterRepository : RepositoryBase, IParameterRepository,
 
                     // This check on the cache rows for this name runs before the lookup below, so
                     // the lookup sees whatever it leaves in place.
-                    ValidCache( db, GenerateCacheQuery( CacheTable.Parameter, new[]
+                    ValidCache( db, GenerateCacheQuery( CacheTable.Parameters, new[]
                     {
                         CacheColumn.Name
                     }, new[]
@@ -234,7 +234,7 @@ public partial class ParameterRepository : RepositoryBase, IParameterRepository,
                     // because the cached copy of this name may now differ from what was just
                     // written. A write to the cache table skips this step.
                     if (bypassCache)
-                        ValidCache( db, GenerateCacheQuery( CacheTable.Parameter, new[]
+                        ValidCache( db, GenerateCacheQuery( CacheTable.Parameters, new[]
                         {
                             CacheColumn.Name
                         }, new[]
@@ -265,7 +265,7 @@ public partial class ParameterRepository : RepositoryBase, IParameterRepository,
                 {
                     // The cache check is keyed by the enum name, so ParameterIDs names must match
                     // the stored parameter names.
-                    ValidCache( db, GenerateCacheQuery( CacheTable.Parameter, new[]
+                    ValidCache( db, GenerateCacheQuery( CacheTable.Parameters, new[]
                     {
                         CacheColumn.Name
                     }, new[]
@@ -295,7 +295,7 @@ public partial class ParameterRepository : RepositoryBase, IParameterRepository,
             {
                 using (var db = new ParameterDbContext())
                 {
-                    ValidCache( db, GenerateCacheQuery( CacheTable.Parameter, new[]
+                    ValidCache( db, GenerateCacheQuery( CacheTable.Parameters, new[]
                     {
                         CacheColumn.Name
                     }, new[]
@@ -325,7 +325,7 @@ public partial class ParameterRepository : RepositoryBase, IParameterRepository,
             {
                 using (var db = new ParameterDbContext())
                 {
-                    ValidCache( db, GenerateCacheQuery( CacheTable.Parameter ) );
+                    ValidCache( db, GenerateCacheQuery( CacheTable.Parameters ) );
 
                     // Only parameters with a non-blank FwName are returned. Rows whose FwName is
                     // null, empty or whitespace are left out.
@@ -361,7 +361,7 @@ public partial class ParameterRepository : RepositoryBase, IParameterRepository,
                 {
                     // With no filter columns, the cache check covers the whole parameter table
                     // before the full read.
-                    ValidCache( db, GenerateCacheQuery( CacheTable.Parameter ) );
+                    ValidCache( db, GenerateCacheQuery( CacheTable.Parameters ) );
 
                     List<ParameterBase> parameterBases = bypassCache
                         ? new List<ParameterBase>( db.Parameters.ToList() )
@@ -393,7 +393,7 @@ public partial class ParameterRepository : RepositoryBase, IParameterRepository,
                 {
                     // The category is passed as its integer text because the Category column
                     // stores the enum as int.
-                    ValidCache( db, GenerateCacheQuery( CacheTable.Parameter, new[]
+                    ValidCache( db, GenerateCacheQuery( CacheTable.Parameters, new[]
                     {
                         CacheColumn.Category
                     }, new[]
@@ -431,7 +431,7 @@ public partial class ParameterRepository : RepositoryBase, IParameterRepository,
                 {
                     // Both filter columns and both values are passed in the same order, so each
                     // value matches its column.
-                    ValidCache( db, GenerateCacheQuery( CacheTable.Parameter, new[]
+                    ValidCache( db, GenerateCacheQuery( CacheTable.Parameters, new[]
                     {
                         CacheColumn.Category, CacheColumn.SubCategory
                     }, new[]
@@ -470,7 +470,7 @@ public partial class ParameterRepository : RepositoryBase, IParameterRepository,
                 {
                     // Each value type gets its own cache check right before its query, so the four
                     // reads are checked one type at a time.
-                    ValidCache( db, GenerateCacheQuery( CacheTable.Parameter, new[]
+                    ValidCache( db, GenerateCacheQuery( CacheTable.Parameters, new[]
                     {
                         CacheColumn.Type
                     }, new[]
@@ -491,7 +491,7 @@ public partial class ParameterRepository : RepositoryBase, IParameterRepository,
                         parameterValues.Add( ipv );
                     }
 
-                    ValidCache( db, GenerateCacheQuery( CacheTable.Parameter, new[]
+                    ValidCache( db, GenerateCacheQuery( CacheTable.Parameters, new[]
                     {
                         CacheColumn.Type
                     }, new[]
@@ -512,7 +512,7 @@ public partial class ParameterRepository : RepositoryBase, IParameterRepository,
                         parameterValues.Add( fpv );
                     }
 
-                    ValidCache( db, GenerateCacheQuery( CacheTable.Parameter, new[]
+                    ValidCache( db, GenerateCacheQuery( CacheTable.Parameters, new[]
                     {
                         CacheColumn.Type
                     }, new[]
@@ -530,7 +530,7 @@ public partial class ParameterRepository : RepositoryBase, IParameterRepository,
                         parameterValues.Add( bpv );
                     }
 
-                    ValidCache( db, GenerateCacheQuery( CacheTable.Parameter, new[]
+                    ValidCache( db, GenerateCacheQuery( CacheTable.Parameters, new[]
                     {
                         CacheColumn.Type
                     }, new[]
@@ -571,7 +571,7 @@ public partial class ParameterRepository : RepositoryBase, IParameterRepository,
             {
                 using (var db = new ParameterDbContext())
                 {
-                    ValidCache( db, GenerateCacheQuery( CacheTable.Parameter, new[]
+                    ValidCache( db, GenerateCacheQuery( CacheTable.Parameters, new[]
                     {
                         CacheColumn.Category
                     }, new[]
