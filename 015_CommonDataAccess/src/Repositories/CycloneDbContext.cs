@@ -20,5 +20,14 @@ namespace Common.DataAccess.Repositories
         public DbSet<WasteChannelVolume> WasteChannelVolumes { get; set; } = null!;
         public DbSet<ShutdownState> ShutdownStates { get; set; } = null!;
         public DbSet<MaintenanceOperationData> MaintenanceOperationDatas { get; set; } = null!;
+
+        /// <summary>
+        /// A print job's Start and End are computed by the database: the time its row is written.
+        /// </summary>
+        protected override void OnModelCreating(ModelBuilder modelBuilder)
+        {
+            modelBuilder.Entity<PrintJob>().Property(job => job.Start).HasDefaultValueSql("CURRENT_TIMESTAMP");
+            modelBuilder.Entity<PrintJob>().Property(job => job.End).HasDefaultValueSql("CURRENT_TIMESTAMP");
+        }
     }
 }

@@ -279,7 +279,7 @@ namespace Common.DataAccess.Repositories
                             SaveChanges(context);
                             // With bypassCache the row was read from Parameters, so the cache
                             // entry is refreshed by passing true to ValidCache.
-                            if (bypassCache) ValidCache(context, GenerateCacheQuery(CacheTable.Parameters, new[] { CacheColumn.Id }, new[] { parameter.Name }), true);
+                            if (bypassCache) ValidCache(context, GenerateCacheQuery(CacheTable.Parameters, new[] { CacheColumn.Name }, new[] { parameter.Name }), true);
                         }
 
                         return ResponseCode.OK;
@@ -327,7 +327,7 @@ namespace Common.DataAccess.Repositories
                             context.ParametersHistories.Add(parameterHis);
                             SaveChanges(context);
                             res = ResponseCode.OK;
-                            if (bypassCache) ValidCache(context, GenerateCacheQuery(CacheTable.Parameters, new[] { CacheColumn.Id }, new[] { parameter.Name }), true);
+                            if (bypassCache) ValidCache(context, GenerateCacheQuery(CacheTable.Parameters, new[] { CacheColumn.Name }, new[] { parameter.Name }), true);
                         }
                         else
                         {
@@ -359,7 +359,7 @@ namespace Common.DataAccess.Repositories
                 using (ParameterDbContext context = new ParameterDbContext())
                 {
                     // The cache is validated for this one id before the row is read.
-                    ValidCache(context, GenerateCacheQuery(CacheTable.Parameters, new[] { CacheColumn.Id }, new[] { parameterId.ToString() }));
+                    ValidCache(context, GenerateCacheQuery(CacheTable.Parameters, new[] { CacheColumn.Name }, new[] { parameterId.ToString() }));
                     parameter = bypassCache ? context.Parameters.FirstOrDefault(i => i.Id == (long)parameterId) : context.ParametersCache.FirstOrDefault(i => i.Id == (long)parameterId);
                 }
             }
@@ -540,7 +540,7 @@ namespace Common.DataAccess.Repositories
                 {
                     using (ParameterDbContext context = new ParameterDbContext())
                     {
-                        ValidCache(context, GenerateCacheQuery(CacheTable.Parameters, new[] { CacheColumn.Id }, new[] { parameterType.ToString() }));
+                        ValidCache(context, GenerateCacheQuery(CacheTable.Parameters, new[] { CacheColumn.Name }, new[] { parameterType.ToString() }));
                         parameter = bypassCache ? context.Parameters.FirstOrDefault(i => i.Id == (long)parameterType) : context.ParametersCache.FirstOrDefault(i => i.Id == (long)parameterType);
                         if (parameter != null)
                         {

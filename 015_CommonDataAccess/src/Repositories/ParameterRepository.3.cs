@@ -344,6 +344,7 @@ namespace Common.DataAccess.Repositories
                             // Type is written only when a new counter row is created.
                             Counter newCounter = new Counter()
                             {
+                                Id = (long)counter.CounterIDs,
                                 Name = counter.Name,
                                 Description = counter.Description,
                                 Category = (int)counter.Category,

@@ -108,6 +108,7 @@ public partial class ParameterRepository : RepositoryBase, IParameterRepository,
                         {
                             parameterBase = new Parameter
                             {
+                                Id = (long)parameter.ParameterIDs,
                                 Name = parameter.Name,
                                 Description = parameter.Description,
                                 Category = (int)parameter.Category,
@@ -130,6 +131,7 @@ public partial class ParameterRepository : RepositoryBase, IParameterRepository,
                         {
                             parameterBase = new ParameterCache
                             {
+                                Id = (long)parameter.ParameterIDs,
                                 Name = parameter.Name,
                                 Description = parameter.Description,
                                 Category = (int)parameter.Category,
@@ -158,18 +160,9 @@ public partial class ParameterRepository : RepositoryBase, IParameterRepository,
                             db.ParametersCache.Add( (ParameterCache)parameterBase );
                         }
 
-                        // The first save makes the database assign the new row's Id. The history
-                        // entry below reads parameterBase.Id, so it must come after this save.
+                        // The row is keyed by its ParameterIDs value, as every reader expects. The
+                        // history entry below is added only after the row is saved.
                         SaveChanges( db );
-
-                        if (bypassCache)
-                        {
-                            db.Parameters.Add( (Parameter)parameterBase );
-                        }
-                        else
-                        {
-                            db.ParametersCache.Add( (ParameterCache)parameterBase );
-                        }
 
                         // History timestamps use local time.
                         var history = new ParametersHistory
