@@ -7,6 +7,8 @@ using Common.DataAccess.Parameters;
 using Common.DataAccess.Repositories;
 using Common.DataAccess.Values;
 using Common.Services;
+using Common.Services.Interfaces;
+using Common.Services.Models;
 using Common.Services.Interfaces.Errors;
 using FluentAssertions;
 using Microsoft.VisualStudio.TestTools.UnitTesting;
@@ -135,6 +137,21 @@ namespace Common.DataAccess.Tests
             _repository.GetMaintenanceData(MaintenanceDbAction.Alert, MaintenanceDbStatus.Active).Should().ContainSingle().Which.Id.Should().Be(first);
             _repository.GetMaintenanceData(MaintenanceDbAction.Alert, MaintenanceDbStatus.NoAction, 8).Should().ContainSingle().Which.Status.Should().Be(MaintenanceDbStatus.Cleared);
             updates.Should().Be(3);
+        }
+    
+        [TestMethod]
+        public void Calibrations_AreWrittenToTheCache_AndReachTheDatabaseOnCommit()
+        {
+            _machine.Setup(m => m.MaxChannelsNum).Returns(6);
+            _machine.Setup(m => m.NumberOfChannels).Returns(6);
+            var calibration = new CalibrationData(6) { Name = "head", PrintHeadVppArr = new[] { 1f, 2, 3, 4, 5, 6 }, PrintheadDropWeightArr = new float[6] };
+
+            _repository.AddUpdateCalibration(new ICalibrationData[] { calibration }).Should().ContainSingle();
+            _repository.GetCalibration("head").PrintHeadVppArr.Should().Equal(1f, 2, 3, 4, 5, 6);
+            _repository.GetCalibration("head", bypassCache: true).Should().BeNull();
+            _repository.CommitCache(CacheTable.Calibrations).Should().Be(ResponseCode.Success);
+            _repository.UpdatePrintHeadVppValues("head", new[] { 9f, 9, 9, 9, 9, 9 }, bypassCache: true).Should().Be(ResponseCode.Success);
+            _repository.GetCalibration("head").PrintHeadVppArr.Should().OnlyContain(vpp => vpp == 9f);
         }
     }
 }
