@@ -49,7 +49,11 @@ namespace Common.Services
         Two = 36,
         UniJet = 37,
         Unknown = 38,
-        e132 = 39
+        e132 = 39,
+        eArbel = Arbel,
+        eAdamGen3 = Solvato,
+        eAdamGen3_4KG = Solvato4KG,
+        MachineTypeUnrecognizable = Unrecognizable
     }
 
     /// <summary>

@@ -10,6 +10,7 @@ namespace Common.Services
     public enum Restrictions
     {
         None = 0,
-        PowerCycle = 1 << 0
+        PowerCycle = 1 << 0,
+        MAINBOARD_IS_MB2_OR_MB1_NO_VERSION = 1 << 1
     }
 }

@@ -14,5 +14,7 @@ namespace Common.Hardware
         SecondaryBoard    = 1 << 5,
         Bootloader        = 1 << 6,
         ExpansionBoard    = 1 << 7,
+        FirmwarePlusFpga  = MainboardFwPlusFpga,
+        SecondaryboardFpga = SecondaryBoard,
     }
 }

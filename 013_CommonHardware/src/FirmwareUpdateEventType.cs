@@ -9,6 +9,11 @@ namespace Common.Hardware
     {
         Progress,
         Completed,
-        Cancelled
+        Cancelled,
+        UpdateProgress = Progress,
+        UpdateSuccessful = Completed,
+        Finished = Completed,
+        UpdateCancelled = Cancelled,
+        UserCancelled = Cancelled
     }
 }

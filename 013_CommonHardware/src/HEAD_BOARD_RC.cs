@@ -3,6 +3,7 @@ namespace Common.Hardware
     public enum HEAD_BOARD_RC
     {
         RC_OK = 0,
+        HEAD_BOARD_SUCCESS = RC_OK,
         RC_FAIL = 1,
         /// <summary>
         /// Data-unit codes 0x101 to 0x10B sit between RC_DATA_UNIT_START (0x100) and

@@ -7,6 +7,7 @@ namespace Common.Hardware
     public enum MessageFormat : byte
     {
         Manager = 0,
+        DataManager = Manager,
         Json = 1,
         Tcl = 2,
         Binary = 3,

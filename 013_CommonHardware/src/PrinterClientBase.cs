@@ -10,7 +10,7 @@ namespace Common.Hardware
     /// Base for printer clients. Every notification is an empty virtual method, so a subclass
     /// overrides only the events it cares about and can ignore the rest.
     /// </summary>
-    public abstract class PrinterClientBase : DisposableModelBase
+    public abstract class PrinterClientBase : DisposableModelBase, Interfaces.Printer.IPrinterComponentClient
     {
         public virtual void PrinterStatusUpdateEnded(uint fwSystemStatusTimeStamp, bool isFwTimestampSupported, bool isUpgradeStage) {}
         public virtual void UpdateTravelDone(int travelId, float platterPosition) {}

@@ -45,6 +45,16 @@ namespace Common.Hardware.Devices
         private bool _isDisposing;
         private readonly HashSet<IPrinterComponentClient> _mainBoardClients;
 
+        public MainBoard(IHardwareFactory hardwareFactory, IErrorHandler errorHandler, uint mainBoardConnectionTimeout)
+        {
+            _hardwareFactory = hardwareFactory ?? throw new ArgumentNullException(nameof(hardwareFactory));
+            _errorHandler = errorHandler ?? throw new ArgumentNullException(nameof(errorHandler));
+            _mainBoardConnectionTimeout = mainBoardConnectionTimeout;
+            _sendLock = new object();
+            _mainBoardClients = new HashSet<IPrinterComponentClient>();
+            ErrorEvent += _errorHandler.OnError;
+        }
+
         public bool DuringReconnection { get; private set; }
 
         public bool IsInitialized
@@ -72,7 +82,7 @@ namespace Common.Hardware.Devices
 
                 _isConnected = value;
 
-                NotifyPropertyChanged(string.Empty);
+                NotifyPropertyChanged();
             }
         }
 
@@ -330,7 +340,7 @@ namespace Common.Hardware.Devices
                
                 // Only the timeout is reported here. This method never throws on a failed
                 // connection.
-                ErrorEvent.RaiseEvent(this, new ErrorEventArgs(new ErrorData(CycloneErrorsAlerts.CommunicationsWithMainboardError.Code)));
+                ErrorEvent.RaiseEvent(this, new ErrorEventArgs(new[] { new ErrorData(CycloneErrorsAlerts.CommunicationsWithMainboardError.Code) }));
             }
 
             // Stops the background loop after a timeout. The flag is a captured local with no
@@ -340,6 +350,16 @@ namespace Common.Hardware.Devices
         #endregion Connect
 
         #region Dispose
+
+        protected override void Dispose(bool disposing)
+        {
+            if (disposing)
+            {
+                IsDisposing = true;
+                CleanUpCommunications();
+            }
+            base.Dispose(disposing);
+        }
 
         private void CreateDevice()
         {           

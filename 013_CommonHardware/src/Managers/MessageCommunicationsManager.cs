@@ -612,6 +612,7 @@ namespace Common.Hardware.Managers
         #endregion
     }
 
+#if false // Common.Hardware.FirmwareUpdateEventType is the copy that is built.
     /// <summary>
     /// Indicates the firmware update event type being triggered.
     /// </summary>
@@ -631,4 +632,5 @@ namespace Common.Hardware.Managers
         /// </summary>
         Reset
     }
+#endif
 }

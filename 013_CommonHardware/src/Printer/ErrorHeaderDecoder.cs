@@ -63,7 +63,7 @@ namespace Common.Hardware.Printer
             // previously defined error codes, that we don't have to worry about using this driver with that firmware version.
             // Each error line will be parsed to get only the error name and its value.  The error name and value will be added to a temporary
             // dictionary where after all errors have been parsed, the descriptions will be parsed.
-            var lines = ErrorFile.Split(new[] { Environment.NewLine, "\n", "\r", "\r\n" }, StringSplitOptions.RemoveEmptyEntries);
+            var lines = ErrorFile.Split(new[] { System.Environment.NewLine, "\n", "\r", "\r\n" }, StringSplitOptions.RemoveEmptyEntries);
             // A line that fails to parse is swallowed by the catch below, so any name it defines
             // is unknown and later references to it fail as well.
             foreach (var line in lines)
@@ -342,7 +342,7 @@ namespace Common.Hardware.Printer
         {
             // Only "\n" and the platform newline split here, unlike ParseErrors; a lone "\r" stays
             // in the line.
-            var lines = ErrorTableFile.Split(new[] { Environment.NewLine, "\n" }, StringSplitOptions.RemoveEmptyEntries);
+            var lines = ErrorTableFile.Split(new[] { System.Environment.NewLine, "\n" }, StringSplitOptions.RemoveEmptyEntries);
 
             foreach (var line in lines)
                 if (!string.IsNullOrEmpty(line))

@@ -15,7 +15,7 @@ namespace Common.Hardware.Printer
     /// <summary>
     /// Integer key mapped to a label and four float values.
     /// </summary>
-    public class FanThresholdsMap : Dictionary<int, (string, float, float, float, float)>
+    public class FanThresholdsMap : Dictionary<int, (string FanDescription, float UpperThresholdsSlope, float UpperThresholdsIntercept, float LowerThresholdsSlope, float LowerThresholdsIntercept)>
     {
     }
 }

@@ -141,7 +141,7 @@ namespace Common.Hardware.Printer
         }
 
         [Description("Setpoint level")]
-        [Units]
+        [Units(Common.Services.Units.None)]
         
         public float SetLevel
         {
@@ -159,7 +159,7 @@ namespace Common.Hardware.Printer
         }
 
         [Description("Valve Status")]
-        [Units]
+        [Units(Common.Services.Units.None)]
         
         public uint ValveStatus
         {

@@ -27,6 +27,7 @@ using Jaldetia.Common.Utilities.Events;
 using Jaldetia.Common.Utilities.Helpers.Interfaces;
 using Jaldetia.Common.Utilities.Interfaces;
 using Jaldetia.Common.Utilities.Logging;
+using JsonConstants = Common.Hardware.Json;
 
 namespace Common.Hardware.Printer
 {
@@ -171,6 +172,90 @@ namespace Common.Hardware.Printer
         private int _fwVersionTimeStamp;
         private AutoResetEvent _travelAppendSuccessUpdated;
         private bool _travelAppendSuccess;
+
+        /// <summary>
+        /// Builds the printer's parts, subscribes to the main board, the router, the parts and the
+        /// polling timers, starts the status thread and connects to the main board.
+        /// </summary>
+        public Printer(IMainBoard mainBoard, IMessageFactory messageFactory, IMessageRouter messageRouter,
+            IHardwareFactory hardwareFactory, IEnumerable<Interfaces.Configuration.IRgbLedStripConfiguration> rgbLedStripConfigurations,
+            IErrorHandler errorHandler, ITimer statusTimer, ITimer cartridgesStatusTimer, TimeSpan storedPrintTime,
+            TimeSpan storedUvOnTime, TimeSpan storedUvEquivalentOnTime, bool isUpgradeStage, HardwareType printerHardwareType,
+            FanThresholdsMap fanThresholdsMap, int fwVersionStabilizationTime, MachineType installedDBMachineType)
+        {
+            _mainBoard = mainBoard ?? throw new ArgumentNullException(nameof(mainBoard));
+            _messageFactory = messageFactory ?? throw new ArgumentNullException(nameof(messageFactory));
+            MessageRouter = messageRouter ?? throw new ArgumentNullException(nameof(messageRouter));
+            _hardwareFactory = hardwareFactory ?? throw new ArgumentNullException(nameof(hardwareFactory));
+            _errorHandler = errorHandler ?? throw new ArgumentNullException(nameof(errorHandler));
+            _statusTimer = statusTimer ?? throw new ArgumentNullException(nameof(statusTimer));
+            _cartridgesStatusTimer = cartridgesStatusTimer ?? throw new ArgumentNullException(nameof(cartridgesStatusTimer));
+            _fanThresholdsMap = fanThresholdsMap ?? throw new ArgumentNullException(nameof(fanThresholdsMap));
+            _printTime = storedPrintTime;
+            _initDbPrintTime = storedPrintTime;
+            _isUpgradeStage = isUpgradeStage;
+            _printerHardwareType = printerHardwareType;
+            _fwVersionStabilizationTime = fwVersionStabilizationTime;
+            _installedDBmachineType = installedDBMachineType;
+
+            _printheads = new List<IPrinthead>();
+            _levelSenseChannelsEnabled = new List<bool>();
+            _blockHeaters = new List<IChannelHeater>();
+            _environments = new List<IEnvironment>();
+            _fans = new List<IFan>();
+            _axisStatuses = new List<IAxisStatus>();
+            _rgbLedStrips = rgbLedStripConfigurations.Select(strip => _hardwareFactory.CreateRgbLedStrip(strip.Name, strip.Index)).ToList();
+            _preHeater = _hardwareFactory.CreateHeater();
+            _pressVac = _hardwareFactory.CreatePressVac();
+            _mainUvStatus = _hardwareFactory.CreateMainUvStatus(storedUvOnTime, storedUvEquivalentOnTime);
+            _ssLedStatus = _hardwareFactory.CreateSSLedStatus();
+            _safety = _hardwareFactory.CreateSafety();
+            _maintenance = _hardwareFactory.CreateMaintenance();
+            _wasteLoadCellCalibration = new WasteLoadCellCalibration();
+            _environmentSettingsInfo = new EnvironmentSettingsInfo();
+            _printerClients = new HashSet<IPrinterClient>();
+            _printerStatusClients = new HashSet<IPrinterStatusClient>();
+            _versionResponseArrived = new ManualResetEvent(false);
+            _travelAppendSuccessUpdated = new AutoResetEvent(false);
+            UpdateLock = new object();
+            CreatePumpOrderDictionaries();
+
+            Error += _errorHandler.OnError;
+            MessageRouter.ResourceReceived += OnMessageRouterResourceReceived;
+            _mainBoard.PropertyChanged += OnMainBoardPropertyChanged;
+            _mainBoard.AsyncResponseReceived += OnAsyncResponseReceived;
+            _mainBoard.FirmwareUpdateEventHandler += OnFirmwareUpdateReceived;
+            _mainBoard.InvalidPacketReceived += OnInvalidPacketReceived;
+            _mainBoard.JsonResponseTimeoutHandler += OnJsonResponseTimeout;
+            _preHeater.PropertyChanged += OnPreHeaterPropertyChanged;
+            _pressVac.PropertyChanged += OnPressVacPropertyChanged;
+            _safety.PropertyChanged += OnSafetyPropertyChanged;
+            _maintenance.PropertyChanged += OnMaintenancePropertyChanged;
+            _statusTimer.Elapsed += OnStatusTimerElapsed;
+            _cartridgesStatusTimer.Elapsed += OnCartridgesStatusTimerElapsed;
+
+            new Thread(UpdateStatusLoop) { IsBackground = true, Name = "Printer status" }.Start();
+            InitMainboard();
+        }
+
+        /// <summary>
+        /// Stops the polling and the status thread and lets go of the main board.
+        /// </summary>
+        protected override void Dispose(bool disposing)
+        {
+            if (disposing)
+            {
+                IsDisposing = true;
+                _systemStatusUpdated.Set();
+                _statusTimer.Stop();
+                _cartridgesStatusTimer.Stop();
+                MessageRouter.ResourceReceived -= OnMessageRouterResourceReceived;
+                _mainBoard.PropertyChanged -= OnMainBoardPropertyChanged;
+                _mainBoard.AsyncResponseReceived -= OnAsyncResponseReceived;
+                Uninitialize();
+            }
+            base.Dispose(disposing);
+        }
 
         public Restrictions Restrictions
         {
@@ -3002,7 +3087,7 @@ namespace Common.Hardware.Printer
                         // cartridge fails validation below.
                         _fwValidMaterialPump.Add((int)pumpIndex);
                         var cartridgesPerChannel = _machineConfiguration.AllCartridgesPerChannelList;
-                        var cartridgeIndexes = Array.ConvertAll(Enum.GetValues<CartridgeIndex>(), item => (uint)item);
+                        var cartridgeIndexes = Array.ConvertAll((CartridgeIndex[])Enum.GetValues(typeof(CartridgeIndex)), item => (uint)item);
                         if (channel >= cartridgesPerChannel.Count)
                         {
                             Logger.Log(LogLevel.Error, $"Received wrong channel {channel} ('dst') in UtilsPumpOrder message from FW");

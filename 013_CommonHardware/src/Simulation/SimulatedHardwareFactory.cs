@@ -51,7 +51,7 @@ namespace Common.Hardware.Simulation
         }
 
 
-        public override IDeviceMonitor CreateDeviceMonitor(IntPtr mainWindowHandle)
+        public override IDeviceMonitor CreateDeviceMonitor(nint mainWindowHandle)
         {
             // Uses the same VID and PID as MainBoardVendorId and MainBoardProductId in
             // HardwareConstants.

@@ -20,6 +20,8 @@ namespace Common.Hardware.Interfaces.Devices
 
         void DisableUsb();
 
+        void Uninitialize();
+
         void Reconnect();
 
         void RegisterToMainBoardClients(IPrinterComponentClient client);

@@ -11,7 +11,7 @@ namespace Common.Hardware.Simulation.Devices
     /// Stands in for the head board data path. It does no DMA and only counts the travels that are
     /// still in flight.
     /// </summary>
-    public class SimulatedDataPathWrapper : PrinterClientBase, IDataPathWrapper
+    public class SimulatedDataPathWrapper : PrinterClientBase, IDataPathWrapper, IPrinterClient
     {
         /// <summary>
         /// WriteTravel blocks once 45 travels are outstanding, until a travel-done event frees a

@@ -648,6 +648,8 @@ namespace Common.Hardware.Simulation.Devices
             }
         }
 
+        private bool MaintActionRunning { get; set; }
+
         /// <summary>
         /// Handles "maint" actions. Most send the immediate reply, then keep MaintActionRunning
         /// true on a task while the simulated durations pass, and finally send a completion reply.

@@ -12,6 +12,9 @@ using Newtonsoft.Json;
 using Newtonsoft.Json.Linq;
 using Jaldetia.Common.Utilities.MVVM;
 using Jaldetia.Devices.Common;
+using Actions = Common.Hardware.Json;
+using JsonMessageKeys = Common.Hardware.Json;
+using JsonStatus = Common.Services.ResponseCode;
 
 namespace Common.Hardware.Simulation.Devices
 {
@@ -54,7 +57,7 @@ namespace Common.Hardware.Simulation.Devices
             // field.
             var message = 
             $"{{" +
-            $"  \"{JsonMessageKeys.Resource}\": \"{Resource.HDB}\"," +
+            $"  \"{JsonMessageKeys.Resource}\": \"{Json.Hdb}\"," +
             $"  \"{JsonMessageKeys.Action}\": \"{Actions.HeadInfoRead}\"," +
             $"  \"{JsonMessageKeys.Method}\": \"{method.ToDescription()}\"," +
             $"  \"{JsonMessageKeys.Error}\": {(int)JsonStatus.Success}," +
@@ -94,84 +97,84 @@ namespace Common.Hardware.Simulation.Devices
             $"         }}]," +
             $"        \"{JsonMessageKeys.SinglePulseVppLog}\": [" +
             $"         {{" +
-            $"          \"{JsonMessageKeys.Millivolts}\": {24000}," +
+            $"          \"{JsonMessageKeys.MilliVolts}\": {24000}," +
             $"          \"{JsonMessageKeys.Timestamp}\": {1233}," +
             $"         }}," +
             $"         {{" +
-            $"          \"{JsonMessageKeys.Millivolts}\": {24100}," +
+            $"          \"{JsonMessageKeys.MilliVolts}\": {24100}," +
             $"          \"{JsonMessageKeys.Timestamp}\": {1234}," +
             $"         }}," +
             $"         {{" +
-            $"          \"{JsonMessageKeys.Millivolts}\": {24200}," +
+            $"          \"{JsonMessageKeys.MilliVolts}\": {24200}," +
             $"          \"{JsonMessageKeys.Timestamp}\": {1235}," +
             $"         }}," +
             $"         {{" +
-            $"          \"{JsonMessageKeys.Millivolts}\": {24300}," +
+            $"          \"{JsonMessageKeys.MilliVolts}\": {24300}," +
             $"          \"{JsonMessageKeys.Timestamp}\": {1236}," +
             $"         }}," +
             $"         {{" +
-            $"          \"{JsonMessageKeys.Millivolts}\": {24400}," +
+            $"          \"{JsonMessageKeys.MilliVolts}\": {24400}," +
             $"          \"{JsonMessageKeys.Timestamp}\": {1237}," +
             $"         }}," +
             $"         {{" +
-            $"          \"{JsonMessageKeys.Millivolts}\": {24500}," +
+            $"          \"{JsonMessageKeys.MilliVolts}\": {24500}," +
             $"          \"{JsonMessageKeys.Timestamp}\": {1238}," +
             $"         }}," +
             $"         {{" +
-            $"          \"{JsonMessageKeys.Millivolts}\": {24600}," +
+            $"          \"{JsonMessageKeys.MilliVolts}\": {24600}," +
             $"          \"{JsonMessageKeys.Timestamp}\": {1239}," +
             $"         }}," +
             $"         {{" +
-            $"          \"{JsonMessageKeys.Millivolts}\": {24700}," +
+            $"          \"{JsonMessageKeys.MilliVolts}\": {24700}," +
             $"          \"{JsonMessageKeys.Timestamp}\": {1240}," +
             $"         }}," +
             $"         {{" +
-            $"          \"{JsonMessageKeys.Millivolts}\": {24800}," +
+            $"          \"{JsonMessageKeys.MilliVolts}\": {24800}," +
             $"          \"{JsonMessageKeys.Timestamp}\": {1241}," +
             $"         }}," +
             $"         {{" +
-            $"          \"{JsonMessageKeys.Millivolts}\": {24900}," +
+            $"          \"{JsonMessageKeys.MilliVolts}\": {24900}," +
             $"          \"{JsonMessageKeys.Timestamp}\": {1242}," +
             $"         }}]," +
             $"        \"{JsonMessageKeys.DoublePulseVppLog}\": [" +
             $"         {{" +
-            $"          \"{JsonMessageKeys.Millivolts}\": {25000}," +
+            $"          \"{JsonMessageKeys.MilliVolts}\": {25000}," +
             $"          \"{JsonMessageKeys.Timestamp}\": {1233}," +
             $"         }}," +
             $"         {{" +
-            $"          \"{JsonMessageKeys.Millivolts}\": {25100}," +
+            $"          \"{JsonMessageKeys.MilliVolts}\": {25100}," +
             $"          \"{JsonMessageKeys.Timestamp}\": {1234}," +
             $"         }}," +
             $"         {{" +
-            $"          \"{JsonMessageKeys.Millivolts}\": {25200}," +
+            $"          \"{JsonMessageKeys.MilliVolts}\": {25200}," +
             $"          \"{JsonMessageKeys.Timestamp}\": {1235}," +
             $"         }}," +
             $"         {{" +
-            $"          \"{JsonMessageKeys.Millivolts}\": {25300}," +
+            $"          \"{JsonMessageKeys.MilliVolts}\": {25300}," +
             $"          \"{JsonMessageKeys.Timestamp}\": {1236}," +
             $"         }}," +
             $"         {{" +
-            $"          \"{JsonMessageKeys.Millivolts}\": {25400}," +
+            $"          \"{JsonMessageKeys.MilliVolts}\": {25400}," +
             $"          \"{JsonMessageKeys.Timestamp}\": {1237}," +
             $"         }}," +
             $"         {{" +
-            $"          \"{JsonMessageKeys.Millivolts}\": {25500}," +
+            $"          \"{JsonMessageKeys.MilliVolts}\": {25500}," +
             $"          \"{JsonMessageKeys.Timestamp}\": {1238}," +
             $"         }}," +
             $"         {{" +
-            $"          \"{JsonMessageKeys.Millivolts}\": {25600}," +
+            $"          \"{JsonMessageKeys.MilliVolts}\": {25600}," +
             $"          \"{JsonMessageKeys.Timestamp}\": {1239}," +
             $"         }}," +
             $"         {{" +
-            $"          \"{JsonMessageKeys.Millivolts}\": {25700}," +
+            $"          \"{JsonMessageKeys.MilliVolts}\": {25700}," +
             $"          \"{JsonMessageKeys.Timestamp}\": {1240}," +
             $"         }}," +
             $"         {{" +
-            $"          \"{JsonMessageKeys.Millivolts}\": {25800}," +
+            $"          \"{JsonMessageKeys.MilliVolts}\": {25800}," +
             $"          \"{JsonMessageKeys.Timestamp}\": {1241}," +
             $"         }}," +
             $"         {{" +
-            $"          \"{JsonMessageKeys.Millivolts}\": {25900}," +
+            $"          \"{JsonMessageKeys.MilliVolts}\": {25900}," +
             $"          \"{JsonMessageKeys.Timestamp}\": {1242}," +
             $"         }}]" +
             $"      }}," +
@@ -201,84 +204,84 @@ namespace Common.Hardware.Simulation.Devices
             $"         }}]," +
             $"        \"{JsonMessageKeys.SinglePulseVppLog}\": [" +
             $"         {{" +
-            $"          \"{JsonMessageKeys.Millivolts}\": {26000}," +
+            $"          \"{JsonMessageKeys.MilliVolts}\": {26000}," +
             $"          \"{JsonMessageKeys.Timestamp}\": {1233}," +
             $"         }}," +
             $"         {{" +
-            $"          \"{JsonMessageKeys.Millivolts}\": {26100}," +
+            $"          \"{JsonMessageKeys.MilliVolts}\": {26100}," +
             $"          \"{JsonMessageKeys.Timestamp}\": {1234}," +
             $"         }}," +
             $"         {{" +
-            $"          \"{JsonMessageKeys.Millivolts}\": {26200}," +
+            $"          \"{JsonMessageKeys.MilliVolts}\": {26200}," +
             $"          \"{JsonMessageKeys.Timestamp}\": {1235}," +
             $"         }}," +
             $"         {{" +
-            $"          \"{JsonMessageKeys.Millivolts}\": {26300}," +
+            $"          \"{JsonMessageKeys.MilliVolts}\": {26300}," +
             $"          \"{JsonMessageKeys.Timestamp}\": {1236}," +
             $"         }}," +
             $"         {{" +
-            $"          \"{JsonMessageKeys.Millivolts}\": {26400}," +
+            $"          \"{JsonMessageKeys.MilliVolts}\": {26400}," +
             $"          \"{JsonMessageKeys.Timestamp}\": {1237}," +
             $"         }}," +
             $"         {{" +
-            $"          \"{JsonMessageKeys.Millivolts}\": {26500}," +
+            $"          \"{JsonMessageKeys.MilliVolts}\": {26500}," +
             $"          \"{JsonMessageKeys.Timestamp}\": {1238}," +
             $"         }}," +
             $"         {{" +
-            $"          \"{JsonMessageKeys.Millivolts}\": {26600}," +
+            $"          \"{JsonMessageKeys.MilliVolts}\": {26600}," +
             $"          \"{JsonMessageKeys.Timestamp}\": {1239}," +
             $"         }}," +
             $"         {{" +
-            $"          \"{JsonMessageKeys.Millivolts}\": {26700}," +
+            $"          \"{JsonMessageKeys.MilliVolts}\": {26700}," +
             $"          \"{JsonMessageKeys.Timestamp}\": {1240}," +
             $"         }}," +
             $"         {{" +
-            $"          \"{JsonMessageKeys.Millivolts}\": {26800}," +
+            $"          \"{JsonMessageKeys.MilliVolts}\": {26800}," +
             $"          \"{JsonMessageKeys.Timestamp}\": {1241}," +
             $"         }}," +
             $"         {{" +
-            $"          \"{JsonMessageKeys.Millivolts}\": {26900}," +
+            $"          \"{JsonMessageKeys.MilliVolts}\": {26900}," +
             $"          \"{JsonMessageKeys.Timestamp}\": {1242}," +
             $"         }}]," +
             $"        \"{JsonMessageKeys.DoublePulseVppLog}\": [" +
             $"         {{" +
-            $"          \"{JsonMessageKeys.Millivolts}\": {27000}," +
+            $"          \"{JsonMessageKeys.MilliVolts}\": {27000}," +
             $"          \"{JsonMessageKeys.Timestamp}\": {1233}," +
             $"         }}," +
             $"         {{" +
-            $"          \"{JsonMessageKeys.Millivolts}\": {27100}," +
+            $"          \"{JsonMessageKeys.MilliVolts}\": {27100}," +
             $"          \"{JsonMessageKeys.Timestamp}\": {1234}," +
             $"         }}," +
             $"         {{" +
-            $"          \"{JsonMessageKeys.Millivolts}\": {27200}," +
+            $"          \"{JsonMessageKeys.MilliVolts}\": {27200}," +
             $"          \"{JsonMessageKeys.Timestamp}\": {1235}," +
             $"         }}," +
             $"         {{" +
-            $"          \"{JsonMessageKeys.Millivolts}\": {27300}," +
+            $"          \"{JsonMessageKeys.MilliVolts}\": {27300}," +
             $"          \"{JsonMessageKeys.Timestamp}\": {1236}," +
             $"         }}," +
             $"         {{" +
-            $"          \"{JsonMessageKeys.Millivolts}\": {27400}," +
+            $"          \"{JsonMessageKeys.MilliVolts}\": {27400}," +
             $"          \"{JsonMessageKeys.Timestamp}\": {1237}," +
             $"         }}," +
             $"         {{" +
-            $"          \"{JsonMessageKeys.Millivolts}\": {27500}," +
+            $"          \"{JsonMessageKeys.MilliVolts}\": {27500}," +
             $"          \"{JsonMessageKeys.Timestamp}\": {1238}," +
             $"         }}," +
             $"         {{" +
-            $"          \"{JsonMessageKeys.Millivolts}\": {27600}," +
+            $"          \"{JsonMessageKeys.MilliVolts}\": {27600}," +
             $"          \"{JsonMessageKeys.Timestamp}\": {1239}," +
             $"         }}," +
             $"         {{" +
-            $"          \"{JsonMessageKeys.Millivolts}\": {27700}," +
+            $"          \"{JsonMessageKeys.MilliVolts}\": {27700}," +
             $"          \"{JsonMessageKeys.Timestamp}\": {1240}," +
             $"         }}," +
             $"         {{" +
-            $"          \"{JsonMessageKeys.Millivolts}\": {27800}," +
+            $"          \"{JsonMessageKeys.MilliVolts}\": {27800}," +
             $"          \"{JsonMessageKeys.Timestamp}\": {1241}," +
             $"         }}," +
             $"         {{" +
-            $"          \"{JsonMessageKeys.Millivolts}\": {27900}," +
+            $"          \"{JsonMessageKeys.MilliVolts}\": {27900}," +
             $"          \"{JsonMessageKeys.Timestamp}\": {1242}," +
             $"         }}]" +
             $"      }}" +
@@ -299,7 +302,7 @@ namespace Common.Hardware.Simulation.Devices
             // 123456 up to 123470.
             var message =
             $"{{" +
-            $"  \"{JsonMessageKeys.Resource}\": \"{Resource.HDB}\"," +
+            $"  \"{JsonMessageKeys.Resource}\": \"{Json.Hdb}\"," +
             $"  \"{JsonMessageKeys.Action}\": \"{Actions.HeadboardInfoRead}\"," +
             $"  \"{JsonMessageKeys.Method}\": \"{method.ToDescription()}\"," +
             $"  \"{JsonMessageKeys.Error}\": {(int)JsonStatus.Success}," +
@@ -655,7 +658,7 @@ namespace Common.Hardware.Simulation.Devices
 
             var jObject = new JObject
             {
-                    { JsonMessageKeys.Resource, Resource.HDB },
+                    { JsonMessageKeys.Resource, Json.Hdb },
                     { JsonMessageKeys.Action, Actions.HeadboardBitSerdes },
                     { JsonMessageKeys.Method, JsonMethod.Async.ToDescription() },
                 {JsonMessageKeys.Async, true},
@@ -675,6 +678,20 @@ namespace Common.Hardware.Simulation.Devices
             return new JsonResponseMessage(bytes);
         }
 
+        // The compensation tables the simulated board reports for both axes: 281 floats each, the
+        // actual positions equal to the expected ones, so no compensation is applied.
+        private static readonly string base64PositiveLookupTableExpected = SimulatedLookupTable(1f);
+        private static readonly string base64PositiveLookupTableActual = SimulatedLookupTable(1f);
+        private static readonly string base64NegativeLookupTableExpected = SimulatedLookupTable(-1f);
+        private static readonly string base64NegativeLookupTableActual = SimulatedLookupTable(-1f);
+        private static readonly string rBase64PositiveLookupTableExpected = base64PositiveLookupTableExpected;
+        private static readonly string rBase64PositiveLookupTableActual = base64PositiveLookupTableActual;
+        private static readonly string rBase64NegativeLookupTableExpected = base64NegativeLookupTableExpected;
+        private static readonly string rBase64NegativeLookupTableActual = base64NegativeLookupTableActual;
+
+        private static string SimulatedLookupTable(float sign) =>
+            Convert.ToBase64String(Enumerable.Range(0, 281).SelectMany(i => BitConverter.GetBytes(sign * i)).ToArray());
+
         /// <summary>
         /// The reply to the get-table call embeds a complete set-table request object under the
         /// response key, carrying the R axis base64 tables.
@@ -691,10 +708,10 @@ namespace Common.Hardware.Simulation.Devices
                     { JsonMessageKeys.Axis,  "printhead_r" },
                     { JsonMessageKeys.Base64, true },
 
-                    {JsonMessageKeys.PositiveLookupExpected, rBase64PositiveLookupTableExpected},
-                    {JsonMessageKeys.PositiveLookupActual, rBase64PositiveLookupTableActual },
-                    {JsonMessageKeys.NegativeLookupExpected, rBase64NegativeLookupTableExpected },
-                    {JsonMessageKeys.NegativeLookupActual, rBase64NegativeLookupTableActual }
+                    {JsonMessageKeys.PositiveLookupTableExpected, rBase64PositiveLookupTableExpected},
+                    {JsonMessageKeys.PositiveLookupTableActual, rBase64PositiveLookupTableActual },
+                    {JsonMessageKeys.NegativeLookupTableExpected, rBase64NegativeLookupTableExpected },
+                    {JsonMessageKeys.NegativeLookupTableActual, rBase64NegativeLookupTableActual }
                 } }
             };
 
@@ -732,10 +749,10 @@ namespace Common.Hardware.Simulation.Devices
                     { JsonMessageKeys.Axis,  "platter_z" },
                     { JsonMessageKeys.Base64, true },
 
-                    {JsonMessageKeys.PositiveLookupExpected, base64PositiveLookupTableExpected},
-                    {JsonMessageKeys.PositiveLookupActual, base64PositiveLookupTableActual },
-                    {JsonMessageKeys.NegativeLookupExpected, base64NegativeLookupTableExpected },
-                    {JsonMessageKeys.NegativeLookupActual, base64NegativeLookupTableActual }
+                    {JsonMessageKeys.PositiveLookupTableExpected, base64PositiveLookupTableExpected},
+                    {JsonMessageKeys.PositiveLookupTableActual, base64PositiveLookupTableActual },
+                    {JsonMessageKeys.NegativeLookupTableExpected, base64NegativeLookupTableExpected },
+                    {JsonMessageKeys.NegativeLookupTableActual, base64NegativeLookupTableActual }
                 } }
             };
 

@@ -118,7 +118,7 @@ namespace Common.Hardware.Simulation.Devices
         string _tmbConnectionMask = string.Empty;
         string _daughterBoardType = string.Empty;
         readonly object _sendingLastTravelBeforeIjmLock = new object();
-        (int, float) _lastPrintedTravelData = (0, 0f);
+        (int travelId, float platterAbsolutePosition) _lastPrintedTravelData = (0, 0f);
 
         public SimulatedMainBoardDevice(IDeviceMonitor deviceMonitor, string simulatedFwCartridgesFilePath, MachineType machineType, int bayCount, int cartridgeCount, int channelCount, ISimulatedFirmwareErrors simulatedFirmwareErrors, PrinterStatus status = PrinterStatus.PowerUp)
         {
@@ -156,6 +156,8 @@ namespace Common.Hardware.Simulation.Devices
             StartUpdatingEnvironments();
             StartUpdatingMaintenance();
             CreateWastePumpsStatusesStorage();
+            // Empty until the pump order is asked for, so a status before it lists no pumps.
+            CreatePumpsStatusesStorage();
             StartUpdatingPressVac();
             StartUpdatingSafety();
             StartPrintheadSimulation();

@@ -82,6 +82,14 @@ namespace Common.Hardware.Simulation.Interfaces
         void SendLogMessage(FirmwareLogLevel level, string message);
 
         /// <summary>
+        /// True when a simulated device monitor is attached; the two fire methods raise its
+        /// arrival and removal events and do nothing without it.
+        /// </summary>
+        bool IsSimulatedDeviceMonitor { get; }
+        void FireDeviceConnectedEvent();
+        void FireDeviceDisconnectedEvent();
+
+        /// <summary>
         /// Setting Error cancels any running cancellable simulated work.
         /// </summary>
         void SetStatus(PrinterStatus status);
