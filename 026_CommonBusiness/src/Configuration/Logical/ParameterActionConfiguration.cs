@@ -6,7 +6,7 @@ namespace Common.Business.Configuration.Logical
 {
     using Common.Business.Interfaces.Configuration.Logical;
     using Common.Business.Operations;
-    using Common.Hardware.Configuration.VersionedConfiguration;
+    using static Common.Hardware.Configuration.VersionedConfiguration;
     using Common.Services;
 
     /// <summary>

@@ -2,7 +2,7 @@ using System;
 using System.Collections.Generic;
 using Common.Business.Interfaces.Configuration.Logical;
 using Common.Business.Operations;
-using Common.Hardware.Configuration.VersionedConfiguration;
+using static Common.Hardware.Configuration.VersionedConfiguration;
 using Common.Services;
 
 namespace Common.Business.Configuration.Logical

@@ -3,7 +3,7 @@ using System.Collections.Generic;
 using System.Linq;
 using Common.Business.Interfaces.Configuration.Logical;
 using Common.Business.Operations;
-using Common.Hardware.Configuration.VersionedConfiguration;
+using static Common.Hardware.Configuration.VersionedConfiguration;
 
 namespace Common.Business.Configuration.Logical
 {

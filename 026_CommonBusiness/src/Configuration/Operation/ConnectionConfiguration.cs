@@ -14,8 +14,8 @@ namespace Common.Business.Configuration.Operation
         }
         
         public int Id { get; }
-        public (double x, double y) Control1 { get; set; }
-        public (double x, double y) Control2 { get; set; }
-        public (double x, double y) ToOffset { get; set; }
+        public (double X, double Y) Control1 { get; set; }
+        public (double X, double Y) Control2 { get; set; }
+        public (double X, double Y) ToOffset { get; set; }
     }
 }

@@ -17,7 +17,7 @@ namespace Common.Business.Configuration.Operation
         /// <summary>
         /// Constructor
         /// </summary>
-        protected OperationConfiguration(Version version, string alias, int index, int nextOperationIndex) : base(version)
+        protected OperationConfiguration(Version version, string alias, int index = 1, int nextOperationIndex = -1) : base(version)
         {
             // Index and NextOperationIndex link nodes into the graph; -1 marks no following step.
             Alias = alias;

@@ -1,7 +1,7 @@
 using Common.Business.Interfaces.Configuration.Primitives;
 using Common.Business.Interfaces.Operations;
 using Common.Business.Operations;
-using Common.Hardware.Configuration.VersionedConfiguration;
+using static Common.Hardware.Configuration.VersionedConfiguration;
 using System.Collections.Generic;
 
 namespace Common.Business.Configuration.Primitives

@@ -1,6 +1,6 @@
 using Common.Business.Interfaces.Configuration.Primitives;
 using Common.Business.Operations;
-using Common.Hardware.Configuration.VersionedConfiguration;
+using static Common.Hardware.Configuration.VersionedConfiguration;
 using System;
 using System.Collections.Generic;
 

@@ -5,7 +5,7 @@ using Common.Business.Interfaces.Configuration.Primitives;
 using Common.Business.Interfaces.Devices;
 using Common.Business.Interfaces.Operations;
 using Common.Business.Operations;
-using Common.Hardware.Configuration.VersionedConfiguration;
+using static Common.Hardware.Configuration.VersionedConfiguration;
 using Common.Utilities.Helpers;
 
 namespace Common.Business.Configuration.Primitives

@@ -4,7 +4,7 @@ using Common.Business.Configuration.Logical;
 using Common.Business.Interfaces.Configuration.Logical;
 using Common.Business.Interfaces.Configuration.Primitives;
 using Common.Business.Operations;
-using Common.Hardware.Configuration.VersionedConfiguration;
+using static Common.Hardware.Configuration.VersionedConfiguration;
 using Common.Services;
 using Newtonsoft.Json;
 

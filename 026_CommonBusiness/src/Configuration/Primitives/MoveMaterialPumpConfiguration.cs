@@ -3,7 +3,7 @@ using Common.Business.Configuration.Operation;
 using Common.Business.Interfaces.Configuration.Operation;
 using Common.Business.Interfaces.Configuration.Primitives;
 using Common.Business.Operations;
-using Common.Hardware.Configuration.VersionedConfiguration;
+using static Common.Hardware.Configuration.VersionedConfiguration;
 using Common.Utilities.Helpers;
 
 namespace Common.Business.Configuration.Primitives

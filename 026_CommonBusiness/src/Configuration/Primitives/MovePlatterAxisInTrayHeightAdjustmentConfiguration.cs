@@ -2,7 +2,7 @@ using System;
 using Common.Business.Configuration.Operation;
 using Common.Business.Interfaces.Configuration.Primitives;
 using Common.Business.Operations;
-using Common.Hardware.Configuration.VersionedConfiguration;
+using static Common.Hardware.Configuration.VersionedConfiguration;
 
 namespace Common.Business.Configuration.Primitives
 {

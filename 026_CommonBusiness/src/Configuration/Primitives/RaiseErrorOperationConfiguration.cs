@@ -4,7 +4,7 @@ using Common.Business.Configuration.Primitives.Subsystems;
 using Common.Business.Interfaces.Configuration.Primitives;
 using Common.Business.Interfaces.Operations;
 using Common.Business.Operations;
-using Common.Hardware.Configuration.VersionedConfiguration;
+using static Common.Hardware.Configuration.VersionedConfiguration;
 
 namespace Common.Business.Configuration.Primitives
 {

@@ -3,7 +3,7 @@ using Common.Business.Configuration.Logical;
 using Common.Business.Interfaces.Configuration.Logical;
 using Common.Business.Interfaces.Configuration.Primitives;
 using Common.Business.Operations;
-using Common.Hardware.Configuration.VersionedConfiguration;
+using static Common.Hardware.Configuration.VersionedConfiguration;
 using Common.Services;
 
 namespace Common.Business.Configuration.Primitives

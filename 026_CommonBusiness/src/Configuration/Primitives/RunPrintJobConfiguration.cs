@@ -2,7 +2,7 @@ using Common.Business.Configuration.Operation;
 using Common.Business.Configuration.Primitives.Subsystems;
 using Common.Business.Interfaces.Configuration.Primitives;
 using Common.Business.Operations;
-using Common.Hardware.Configuration.VersionedConfiguration;
+using static Common.Hardware.Configuration.VersionedConfiguration;
 using Common.Services;
 using System;
 using Common.Business.Interfaces.Operations;

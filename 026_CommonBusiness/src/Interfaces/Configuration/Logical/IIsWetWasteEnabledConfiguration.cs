@@ -1,0 +1,9 @@
+namespace Common.Business.Interfaces.Configuration.Logical
+{
+    /// <summary>
+    /// Settings of the is wet waste enabled step.
+    /// </summary>
+    public interface IIsWetWasteEnabledConfiguration : IConditionalConfiguration
+    {
+    }
+}

@@ -1,0 +1,9 @@
+namespace Common.Business.Interfaces.Configuration.Logical
+{
+    /// <summary>
+    /// Settings of the recover print job step.
+    /// </summary>
+    public interface IRecoverPrintJobConfiguration : IPromptToContinueConfiguration
+    {
+    }
+}

@@ -1,0 +1,9 @@
+namespace Common.Business.Interfaces.Configuration.Primitives
+{
+    /// <summary>
+    /// Settings of the air blast finalize primitive.
+    /// </summary>
+    public interface IAirBlastFinalizeConfiguration : IAsyncPrimitiveConfiguration
+    {
+    }
+}

@@ -1,0 +1,9 @@
+namespace Common.Business.Interfaces.Configuration.Primitives
+{
+    /// <summary>
+    /// Settings of the cleansers MRW successful primitive.
+    /// </summary>
+    public interface ICleansersMrwSuccessfulConfiguration : IPrimitiveConfiguration
+    {
+    }
+}

@@ -1,0 +1,9 @@
+namespace Common.Business.Interfaces.Configuration.Primitives
+{
+    /// <summary>
+    /// Settings of the disable platter theta primitive.
+    /// </summary>
+    public interface IDisablePlatterThetaConfiguration : IDisableAxisPrimitiveConfiguration
+    {
+    }
+}

@@ -1,0 +1,9 @@
+namespace Common.Business.Interfaces.Configuration.Primitives
+{
+    /// <summary>
+    /// Settings of the disable service station axis primitive.
+    /// </summary>
+    public interface IDisableServiceStationAxisConfiguration : IDisableAxisPrimitiveConfiguration
+    {
+    }
+}

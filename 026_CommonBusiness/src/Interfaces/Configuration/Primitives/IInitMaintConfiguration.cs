@@ -1,0 +1,9 @@
+namespace Common.Business.Interfaces.Configuration.Primitives
+{
+    /// <summary>
+    /// Settings of the init maintenance primitive.
+    /// </summary>
+    public interface IInitMaintConfiguration : IAsyncPrimitiveConfiguration
+    {
+    }
+}

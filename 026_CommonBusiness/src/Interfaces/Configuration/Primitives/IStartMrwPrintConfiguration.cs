@@ -1,0 +1,9 @@
+namespace Common.Business.Interfaces.Configuration.Primitives
+{
+    /// <summary>
+    /// Settings of the start MRW print primitive.
+    /// </summary>
+    public interface IStartMrwPrintConfiguration : IRunPrintJobConfiguration
+    {
+    }
+}

@@ -1,0 +1,9 @@
+namespace Common.Business.Interfaces.Configuration.Primitives
+{
+    /// <summary>
+    /// Settings of the vacuum calibration primitive.
+    /// </summary>
+    public interface IVacuumCalibrationConfiguration : IAsyncPrimitiveConfiguration
+    {
+    }
+}
