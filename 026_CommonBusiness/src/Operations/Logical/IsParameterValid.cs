@@ -156,7 +156,7 @@ namespace Common.Business.Operations.Logical
                     if (status != null)
                     {
                         var type = ((IValueType) parameter).ValueType;
-                        if (item.Item2 != MathOperation.NoMath &&
+                        if (item.Item2 != MathOperation.None &&
                             (type == Services.ValueType.Float || type == Services.ValueType.Int))
                         {
                             if (type == Services.ValueType.Float) //float
@@ -247,7 +247,7 @@ namespace Common.Business.Operations.Logical
                         object value = 0;
 
                         var type = ((IValueType) item.Item4).ValueType;
-                        if (item.Item2 != MathOperation.NoMath && (type == Services.ValueType.Float || type == Services.ValueType.Int))
+                        if (item.Item2 != MathOperation.None && (type == Services.ValueType.Float || type == Services.ValueType.Int))
                         {
                             if (type == Services.ValueType.Float) //float
                             {

@@ -2,6 +2,7 @@ using System;
 using System.Linq;
 using System.Threading;
 using System.Threading.Tasks;
+using Common.Business.Interfaces;
 using Common.Business.Interfaces.Configuration.Logical;
 using Common.Business.Interfaces.Managers;
 using Common.Business.Interfaces.Models;

@@ -162,7 +162,7 @@ namespace Common.Business.Operations.Logical
                     if (current > total)
                         current = total;
 
-                    GenericProgressEvent.RaiseEvent(this, new GenericProgressEventArgs(current, (int)(current * 100 / total), DateTime.Now + (total - current) * estimate));
+                    GenericProgressEvent.RaiseEvent(this, new GenericProgressEventArgs(current, (int)(current * 100 / total), DateTime.Now + TimeSpan.FromTicks((total - current) * estimate.Ticks)));
                 }
             }
         }

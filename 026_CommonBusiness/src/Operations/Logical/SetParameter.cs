@@ -125,7 +125,7 @@ namespace Common.Business.Operations.Logical
                         {
                             // After the user edits, only non-null values are written back. A
                             // parameter left unset keeps its stored value.
-                            object value = GetValue(parameter);
+                            object value = ParameterManager.GetValue(parameter);
                             if (value != null)
                             {
                                 ParameterManager.SetValue(parameter.ParameterIDs, value, _bypassCache);

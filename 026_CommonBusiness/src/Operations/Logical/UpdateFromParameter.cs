@@ -113,7 +113,7 @@ namespace Common.Business.Operations.Logical
                         var parameter = ParameterManager.GetParameter(property.Item3, false);
                         // A missing parameter leaves the target property at its current value.
                         if (parameter is null) continue;
-                        var newValue = GetParameterValue(parameter);
+                        var newValue = ParameterManager.GetValue(parameter);
                         SetValue(operation, prop.Name, newValue, parameter);
                     }
                 }

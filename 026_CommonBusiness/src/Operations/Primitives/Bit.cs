@@ -467,7 +467,7 @@ namespace Common.Business.Operations.Primitives
         /// </summary>
         private bool CheckFwParameters()
         {
-            var result = ParameterManager.AreAllFwParametersEqualToDbValues(out var parametersOnHasp, calledFromGui: false);
+            var result = ParameterManager.AreAllFwParametersEqualToDbValues(out var parametersOnHasp, bypassCache: false);
             if (!result)
             {
                 var sb = new StringBuilder();
@@ -475,7 +475,7 @@ namespace Common.Business.Operations.Primitives
                 foreach (var parameterOnHasp in parametersOnHasp)
                 {
                     sb.AppendLine();
-                    sb.Append(BitMessages.DifferentFwAndDbValues(parameterOnHasp.Key, parameterOnHasp.Value.FwValue, parameterOnHasp.Value.DbValue));
+                    sb.Append(BitMessages.DifferentFwAndDbValues(parameterOnHasp.Key, parameterOnHasp.Value.fwValue, parameterOnHasp.Value.dbValue));
                 }
 
                 _diagnosticReportManager.SetBitResult(false, sb.ToString());
@@ -505,8 +505,8 @@ namespace Common.Business.Operations.Primitives
                 foreach (var levelSensorsValue in levelSensorsValues)
                 {
                     sb.AppendLine();
-                    sb.Append(BitMessages.LiquidLevelSensorReadingIsOutOfRange(levelSensorsValue.index, 
-                                                                               levelSensorsValue.levelSensorValue,
+                    sb.Append(BitMessages.LiquidLevelSensorReadingIsOutOfRange(levelSensorsValue.Item1, 
+                                                                               levelSensorsValue.Item2,
                                                                                LevelSenseThermistorShortCounts,
                                                                                LevelSenseThermistorOpenCounts));
                 }
@@ -526,7 +526,7 @@ namespace Common.Business.Operations.Primitives
         /// </summary>
         private bool CheckDbParametersValidity()
         {
-            var result = ParameterManager.AreAllDbParametersValid(out var parametersOnHasp, calledFromGui: false);
+            var result = ParameterManager.AreAllDbParametersValid(out var parametersOnHasp, bypassCache: false);
             if (!result)
             {
                 var sb = new StringBuilder();
@@ -534,7 +534,7 @@ namespace Common.Business.Operations.Primitives
                 foreach (var parameterOnHasp in parametersOnHasp)
                 {
                     sb.AppendLine();
-                    sb.Append(BitMessages.DbValueIsNotInRange(parameterOnHasp.Key, parameterOnHasp.Value.DbValue, parameterOnHasp.Value.Min, parameterOnHasp.Value.Max));
+                    sb.Append(BitMessages.DbValueIsNotInRange(parameterOnHasp.Key, parameterOnHasp.Value.value, parameterOnHasp.Value.min, parameterOnHasp.Value.max));
                 }
 
                 _diagnosticReportManager.SetBitResult(false, sb.ToString());
@@ -594,7 +594,7 @@ namespace Common.Business.Operations.Primitives
                 ParameterIDs.Fan1UsePidControlServiceBay
             };
 
-            var result = ParameterManager.CheckIfAllParametersEqualToDefaultValues(parametersList, out var parametersOnHasp, calledFromGui: false);
+            var result = ParameterManager.CheckIfAllParametersEqualToDefaultValues(parametersList, out var parametersOnHasp, bypassCache: false);
             if (!result)
             {
                 var sb = new StringBuilder();
@@ -603,7 +603,7 @@ namespace Common.Business.Operations.Primitives
                 foreach (var parameterOnHasp in parametersOnHasp)
                 {
                     sb.AppendLine();
-                    sb.Append(BitMessages.ParameterValueAndExpectedValue(parameterOnHasp.Key, parameterOnHasp.Value.ActualValue, parameterOnHasp.Value.ExpectedValue));
+                    sb.Append(BitMessages.ParameterValueAndExpectedValue(parameterOnHasp.Key, parameterOnHasp.Value.currentValue, parameterOnHasp.Value.defaultValue));
                 }
 
                 _diagnosticReportManager.SetBitResult(false, sb.ToString());
@@ -677,7 +677,7 @@ namespace Common.Business.Operations.Primitives
             string dbParamName = setPointString.Substring(2, setPointString.Length - 3).Trim();
 
             var parameter = ParameterManager
-                .GetParameters(getBackup: false)
+                .GetParameters(bypassCache: false)
                 .FirstOrDefault(param => param.Name.Equals(dbParamName));
 
             if (parameter is null)

@@ -1,5 +1,6 @@
 using Common.Business.Configuration.Operation;
 using Common.Business.Configuration.Primitives;
+using Common.Business.Interfaces;
 using Common.Business.Interfaces.Configuration.Primitives;
 using Common.Business.Interfaces.Managers;
 using Common.Business.Interfaces.Models;

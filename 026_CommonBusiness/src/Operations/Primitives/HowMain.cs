@@ -1338,7 +1338,7 @@ namespace Common.Business.Operations.Primitives
                     // Calculations opens and fills an unposted status record, and Finalize later
                     // closes it by its id.
                     _maintenanceDataManager.AddSequenceRecord(_sequenceName, _guid, CycloneErrorsAlerts.HOWChannelStatusAlert.Code,
-                        timeSpan: TimeSpan.Zero, postTime: TimeSpan.Zero);
+                        printTime: TimeSpan.Zero, systemOnTime: TimeSpan.Zero);
                     _maintenanceDataManager.UpdateSequenceRecord(CycloneErrorsAlerts.HOWChannelStatusAlert.Code, maintenanceDataBases);
                     break;
                 case HowStage.Finalize:

@@ -17,6 +17,7 @@ using System.Threading;
 using System.Threading.Tasks;
 using Jaldetia.Common.Utilities.Helpers;
 using Jaldetia.Common.Utilities.Logging;
+using UsageGroup = Common.Services.ChannelType;
 
 namespace Common.Business.Operations.Primitives
 {

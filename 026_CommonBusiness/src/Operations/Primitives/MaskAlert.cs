@@ -4,7 +4,7 @@ using Common.Business.Interfaces.Configuration.Primitives;
 using Common.Business.Interfaces.Managers;
 using Common.Business.Managers;
 using Common.Hardware.Interfaces.Printer;
-using Common.Services.Errors.Alert;
+using static Common.Services.Errors.Alert;
 using Common.Services.Interfaces.Errors;
 using Jaldetia.Common.Utilities.Logging;
 

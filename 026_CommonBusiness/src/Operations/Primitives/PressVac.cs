@@ -7,6 +7,7 @@ using Common.Business.Interfaces.Managers;
 using Common.Business.Interfaces.Operations;
 using Common.Hardware.Interfaces.Printer;
 using Common.Services.Interfaces.Errors;
+using IPressVac = Common.Business.Interfaces.Operations.IPressVac;
 using Jaldetia.Common.Utilities.Logging;
 
 namespace Common.Business.Operations.Primitives

@@ -308,7 +308,7 @@ namespace Common.Business.Operations.Primitives
                             foreach (string filePath in allFiles)
                             {
                                 cancellationToken.ThrowIfCancellationRequested();
-                                string relativePath = Path.GetRelativePath(unpackedPrintingJobFolder, filePath).Replace('\\', '/');
+                                string relativePath = filePath.Substring(unpackedPrintingJobFolder.Length).TrimStart('\\', '/').Replace('\\', '/');
                                 string entryName = $"Print Job History/unpacked_printing_job/{relativePath}";
                                 AddFileToArchive(zip, filePath, entryName, cancellationToken, reportZipProgress);
                             }

@@ -1,0 +1,8 @@
+namespace Common.Business.Interfaces.Operations;
+
+/// <summary>
+/// Identifies the Bit step.
+/// </summary>
+public interface IBit
+{
+}

@@ -1,0 +1,8 @@
+namespace Common.Business.Interfaces.Operations;
+
+/// <summary>
+/// Identifies the BitCheckFanSpeed step.
+/// </summary>
+public interface IBitCheckFanSpeed
+{
+}

@@ -1,0 +1,8 @@
+namespace Common.Business.Interfaces.Operations;
+
+/// <summary>
+/// Identifies the BlockFloodSensorCalibration step.
+/// </summary>
+public interface IBlockFloodSensorCalibration
+{
+}

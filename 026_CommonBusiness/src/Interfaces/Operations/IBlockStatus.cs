@@ -1,0 +1,8 @@
+namespace Common.Business.Interfaces.Operations;
+
+/// <summary>
+/// Identifies the BlockStatus step.
+/// </summary>
+public interface IBlockStatus
+{
+}

@@ -1,0 +1,8 @@
+namespace Common.Business.Interfaces.Operations;
+
+/// <summary>
+/// Identifies the CancelAllJobs step.
+/// </summary>
+public interface ICancelAllJobs
+{
+}

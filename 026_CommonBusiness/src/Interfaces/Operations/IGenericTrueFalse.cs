@@ -1,0 +1,8 @@
+namespace Common.Business.Interfaces.Operations;
+
+/// <summary>
+/// Identifies the GenericTrueFalse step.
+/// </summary>
+public interface IGenericTrueFalse
+{
+}

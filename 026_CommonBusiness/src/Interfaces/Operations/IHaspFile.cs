@@ -1,0 +1,8 @@
+namespace Common.Business.Interfaces.Operations;
+
+/// <summary>
+/// Identifies the HaspFile step.
+/// </summary>
+public interface IHaspFile
+{
+}

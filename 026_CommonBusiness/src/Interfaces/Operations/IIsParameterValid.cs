@@ -1,0 +1,8 @@
+namespace Common.Business.Interfaces.Operations;
+
+/// <summary>
+/// Identifies the IsParameterValid step.
+/// </summary>
+public interface IIsParameterValid
+{
+}

@@ -1,0 +1,8 @@
+namespace Common.Business.Interfaces.Operations;
+
+/// <summary>
+/// Identifies the PrimitiveDuration step.
+/// </summary>
+public interface IPrimitiveDuration
+{
+}

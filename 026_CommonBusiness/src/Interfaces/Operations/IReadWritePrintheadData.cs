@@ -1,0 +1,8 @@
+namespace Common.Business.Interfaces.Operations;
+
+/// <summary>
+/// Identifies the ReadWritePrintheadData step.
+/// </summary>
+public interface IReadWritePrintheadData
+{
+}

@@ -1,0 +1,8 @@
+namespace Common.Business.Interfaces.Operations;
+
+/// <summary>
+/// Identifies the SaveStatusToParameter step.
+/// </summary>
+public interface ISaveStatusToParameter
+{
+}

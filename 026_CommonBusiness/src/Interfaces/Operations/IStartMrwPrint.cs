@@ -1,0 +1,8 @@
+namespace Common.Business.Interfaces.Operations;
+
+/// <summary>
+/// Identifies the StartMrwPrint step.
+/// </summary>
+public interface IStartMrwPrint
+{
+}

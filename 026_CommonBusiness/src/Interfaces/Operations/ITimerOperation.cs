@@ -1,0 +1,8 @@
+namespace Common.Business.Interfaces.Operations;
+
+/// <summary>
+/// Identifies the TimerOperation step.
+/// </summary>
+public interface ITimerOperation
+{
+}

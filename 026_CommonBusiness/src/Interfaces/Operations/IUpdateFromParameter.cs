@@ -1,0 +1,8 @@
+namespace Common.Business.Interfaces.Operations;
+
+/// <summary>
+/// Identifies the UpdateFromParameter step.
+/// </summary>
+public interface IUpdateFromParameter
+{
+}

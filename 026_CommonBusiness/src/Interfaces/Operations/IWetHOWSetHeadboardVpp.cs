@@ -1,0 +1,8 @@
+namespace Common.Business.Interfaces.Operations;
+
+/// <summary>
+/// Identifies the WetHOWSetHeadboardVpp step.
+/// </summary>
+public interface IWetHOWSetHeadboardVpp
+{
+}
