@@ -6,7 +6,6 @@ using System.Reflection;
 using System.Threading;
 using System.Threading.Tasks;
 using Common.Business.Constants;
-using Common.Business.EventArgs;
 using Common.Business.Interfaces.Configuration.Primitives;
 using Common.Business.Interfaces.Managers;
 using Common.Business.Interfaces.Operations;

@@ -1,4 +1,3 @@
-using Common.Business.Configuration.Operations.Primitives;
 using Common.Business.Configuration.Primitives;
 using Common.Business.Interfaces;
 using Common.Business.Interfaces.Configuration.Primitives;
