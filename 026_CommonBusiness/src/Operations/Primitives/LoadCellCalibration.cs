@@ -1,4 +1,3 @@
-using Common.Business.Configuration.Operations.Primitives;
 using Common.Business.Configuration.Primitives;
 using Common.Business.Interfaces;
 using Common.Business.Interfaces.Configuration.Primitives;
@@ -17,6 +16,7 @@ using System.Threading;
 using System.Threading.Tasks;
 using Jaldetia.Common.Utilities.Helpers;
 using Jaldetia.Common.Utilities.Logging;
+using UsageGroup = Common.Services.ChannelType;
 
 namespace Common.Business.Operations.Primitives
 {
