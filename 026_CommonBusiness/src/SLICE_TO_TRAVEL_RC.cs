@@ -6,6 +6,7 @@ namespace Common.Business
     public enum SLICE_TO_TRAVEL_RC
     {
         RC_OK = 0,
+        SLICE_TO_TRAVEL_OP_SUCCESS = RC_OK,
         RC_FAIL = 1,
         RC_SLICE_TO_TRAVEL_START = 512,
         RC_INIT_NOT_PERFORMED = 513,

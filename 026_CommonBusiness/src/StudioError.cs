@@ -16,6 +16,7 @@ namespace Common.Business
         CantPrintFromThisStateErrorId = -10188,
         TimeoutWaitingEndOfModelErrorId = -10195,
         ParamIllegalValueErrorId = -10200,
-        HaspLicenseNotValidErrorId = -10201
+        HaspLicenseNotValidErrorId = -10201,
+        StopPrintCodeErrorId = PrintAbortedByUserErrorId
     }
 }

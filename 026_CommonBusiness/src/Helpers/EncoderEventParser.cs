@@ -37,8 +37,8 @@ public class EncoderEventParser
 
                     allFragments.Add(
                         new TravelFragment(
-                            startPosition: (uint)this._lastFragmentStart,
-                            endPosition: this._currentPosition - 1));
+                            startIndex: (uint)this._lastFragmentStart,
+                            endIndex: this._currentPosition - 1));
                     this._lastFragmentStart = NotInFragment;
                     break;
 
@@ -65,7 +65,7 @@ public class EncoderEventParser
         {
             // An open run is closed at the current position, one past its last bit, unlike the end
             // used in AddData.
-            allFragments.Add(new TravelFragment(startPosition: (uint)this._lastFragmentStart, endPosition: this._currentPosition));
+            allFragments.Add(new TravelFragment(startIndex: (uint)this._lastFragmentStart, endIndex: this._currentPosition));
         }
 
         this._lastFragmentStart = NotInFragment;

@@ -44,10 +44,10 @@ public static class FansHelper
             // Parameters are read with the cache bypassed, so each call fetches current values; a
             // missing parameter fails here before any map is built.
             paramsSet.Add(pair.Key, (
-            parameterManager.GetFloatValue(pair.Value.MaxThresholdSlope, readFromCache: false),
-            parameterManager.GetFloatValue(pair.Value.MaxThresholdIntercept, readFromCache: false),
-            parameterManager.GetFloatValue(pair.Value.MinThresholdSlope, readFromCache: false),
-            parameterManager.GetFloatValue(pair.Value.MinThresholdIntercept, readFromCache: false)));
+            parameterManager.GetFloatValue(pair.Value.MaxThresholdSlope, bypassCache: true),
+            parameterManager.GetFloatValue(pair.Value.MaxThresholdIntercept, bypassCache: true),
+            parameterManager.GetFloatValue(pair.Value.MinThresholdSlope, bypassCache: true),
+            parameterManager.GetFloatValue(pair.Value.MinThresholdIntercept, bypassCache: true)));
         }
 
         var map = new FanThresholdsMap();

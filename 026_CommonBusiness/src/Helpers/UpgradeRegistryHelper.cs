@@ -438,9 +438,7 @@ namespace Common.Business.Helpers
 			}
 			catch (Exception ex)
 			{
-				// The log text names the different machines type key, although
-				// ForceRestartAfterUpgrade is the value being deleted.
-				Logger.Log(LogLevel.Error, $"Can't delete the different machines type upgrade key{ex.InnerException}");
+				Logger.Log(LogLevel.Error, $"Can't delete the force restart after upgrade key{ex.InnerException}");
 			}
 		}
 

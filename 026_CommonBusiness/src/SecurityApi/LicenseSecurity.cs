@@ -12,7 +12,8 @@ public enum SECURITY_LICENSE_RC
     /// RC_OK is zero, so a default value reads as success.
     /// </summary>
     RC_OK,
-    RC_FAIL
+    RC_FAIL,
+    SAPI_OK = RC_OK
 }
 
 public enum LicenseManagerConnectionStatus

@@ -1,5 +1,7 @@
 #pragma warning disable 1591
 
+using SecurityApi;
+
 namespace ServiceReference1 {
     /// <remarks/>
     [System.Diagnostics.DebuggerStepThroughAttribute()]

@@ -7,7 +7,7 @@ using Common.Services.Errors;
 using Common.Utilities;
 using Jaldetia.Common.Utilities.Logging;
 using System.Runtime.InteropServices;
-using static SecurityApi;
+using SecurityApi;
 
 namespace Common.Business.Wrappers;
 
@@ -124,7 +124,7 @@ public class MaterialsLicenseWrapper : IMaterialsLicenseApiWrapper, IDisposable
 
             // The out buffer is read only after SAPI_OK. On any other return code the method falls
             // through and returns null.
-            if (CallSucceeded(returnCode: _licenseServer.GetLicensedPackagesTypeList(buffer: out var packageTypeList)))
+            if (CallSucceeded(returnCode: _licenseServer.GetLicensedPackagesTypeList(out var packageTypeList)))
             {
                 return Split(packageTypeList.ToString());
             }
@@ -153,7 +153,7 @@ public class MaterialsLicenseWrapper : IMaterialsLicenseApiWrapper, IDisposable
             Logger.Log(LogLevel.Debug,
                 "Calling GetLicensedHaspFeatureList()");
 
-            var returnCode = _licenseServer.GetLicensedHaspFeatureList(pklist: out var haspFeatureList);
+            var returnCode = _licenseServer.GetLicensedHaspFeatureList(out var haspFeatureList);
 
             if (CallSucceeded(returnCode))
             {
@@ -191,7 +191,7 @@ public class MaterialsLicenseWrapper : IMaterialsLicenseApiWrapper, IDisposable
             Logger.Log(LogLevel.Debug,
                 "Calling GetLicensedPackageNameList()");
 
-            if (CallSucceeded(returnCode: _licenseServer.GetLicensedPackageNameList(buffer: out var licensedPackages)))
+            if (CallSucceeded(returnCode: _licenseServer.GetLicensedPackageNameList(out var licensedPackages)))
             {
                 return Split(licensedPackages.ToString());
             }
@@ -234,7 +234,7 @@ public class MaterialsLicenseWrapper : IMaterialsLicenseApiWrapper, IDisposable
             }
 
             if (CallSucceeded(returnCode: _licenseServer.GetLicensedMaterialList(
-                    packageName: packageName, buffer: out var materialList)))
+                    packageName: packageName, out var materialList)))
                 return Split(materialList.ToString());
             
             Logger.Log(LogLevel.Error, "Failed to get material list");
@@ -293,7 +293,7 @@ public class MaterialsLicenseWrapper : IMaterialsLicenseApiWrapper, IDisposable
             }
 
             if (CallSucceeded(returnCode: _licenseServer.GetLicensedDigitalMaterialsList(
-                    packageName: packageName, buffer: out var materialList)))
+                    packageName: packageName, out var materialList)))
                 return Split(materialList.ToString());
             
             Logger.Log(LogLevel.Error, "Failed to get digital material list");
@@ -327,7 +327,7 @@ public class MaterialsLicenseWrapper : IMaterialsLicenseApiWrapper, IDisposable
             }
 
             if (CallSucceeded(returnCode: _licenseServer.GetLicensedTrayPropertiesName(
-                    packageName: packageName, buffer: out var trayPropertiesName)))
+                    packageName: packageName, out var trayPropertiesName)))
                 return Split(trayPropertiesName.ToString());
             
             Logger.Log(LogLevel.Error, "Failed to get tray properties name list");
@@ -361,7 +361,7 @@ public class MaterialsLicenseWrapper : IMaterialsLicenseApiWrapper, IDisposable
             }
             
             if (CallSucceeded(returnCode: _licenseServer.GetLicensedTrayPropertiesBitMask(
-                    packageName: packageName, buffer: out var trayPropertiesBitMask)))
+                    packageName: packageName, out var trayPropertiesBitMask)))
             {
                 uint trayPropertiesBitMaskUInt = 0;
                 // The native result is a comma list of numeric flags, which are ORed into one
@@ -409,7 +409,7 @@ public class MaterialsLicenseWrapper : IMaterialsLicenseApiWrapper, IDisposable
             }
 
             if (CallSucceeded(returnCode: _licenseServer.GetLicensedAdditionalHostParamsList(
-                    packageName: packageName, buffer: out var alhpl)))
+                    packageName: packageName, out var alhpl)))
                 return alhpl.ToString();
             
             Logger.Log(LogLevel.Error, "Failed to get additional host params list");
@@ -443,7 +443,7 @@ public class MaterialsLicenseWrapper : IMaterialsLicenseApiWrapper, IDisposable
             }
 
             if (CallSucceeded(returnCode: _licenseServer.GetLicensedModesListShortName(
-                    packageName: packageName, buffer: out var modeList)))
+                    packageName: packageName, out var modeList)))
                 return Split(modeList.ToString());
             
             Logger.Log(LogLevel.Error, "Failed to get modes list short name");
@@ -481,7 +481,7 @@ public class MaterialsLicenseWrapper : IMaterialsLicenseApiWrapper, IDisposable
                 "Calling GetLicensedModesListFullName()");
 
             if (CallSucceeded(returnCode: _licenseServer.GetLicensedModesListFullName(
-                    packageName: packageName, buffer: out var modeList)))
+                    packageName: packageName, out var modeList)))
                 return Split(modeList.ToString());
             
             Logger.Log(LogLevel.Error, "Failed to get modes list full name");
@@ -516,7 +516,7 @@ public class MaterialsLicenseWrapper : IMaterialsLicenseApiWrapper, IDisposable
                 "Calling GetLicensedModesListTag()");
 
             if (CallSucceeded(returnCode: _licenseServer.GetLicensedModesListTag(
-                    packageName: packageName, buffer: out var modeList)))
+                    packageName: packageName, out var modeList)))
                 return Split(modeList.ToString());
             
             Logger.Log(LogLevel.Error, "Failed to get modes tag list");
@@ -576,7 +576,7 @@ public class MaterialsLicenseWrapper : IMaterialsLicenseApiWrapper, IDisposable
             Logger.Log(LogLevel.Debug,
                 "Calling GetPlugID()");
 
-            if (CallSucceeded(returnCode: _licenseServer.GetPlugID(buffer: out var plugId)))
+            if (CallSucceeded(returnCode: _licenseServer.GetPlugID(out var plugId)))
                 return plugId.ToString();
             
             Logger.Log(LogLevel.Error, "Failed to get plug ID");
@@ -597,7 +597,7 @@ public class MaterialsLicenseWrapper : IMaterialsLicenseApiWrapper, IDisposable
             Logger.Log(LogLevel.Debug,
                 "Calling GetPlugModel()");
 
-            if (CallSucceeded(returnCode: _licenseServer.GetPlugModel(buffer: out var plugModel)))
+            if (CallSucceeded(returnCode: _licenseServer.GetPlugModel(out var plugModel)))
                 return plugModel.ToString();
             
             Logger.Log(LogLevel.Error, "Failed to get plug model");
@@ -618,7 +618,7 @@ public class MaterialsLicenseWrapper : IMaterialsLicenseApiWrapper, IDisposable
             Logger.Log(LogLevel.Debug,
                 "Calling GetLicenseType()");
 
-            if (CallSucceeded(returnCode: _licenseServer.GetLicenseType(buffer: out var licenseType)))
+            if (CallSucceeded(returnCode: _licenseServer.GetLicenseType(out var licenseType)))
                 return licenseType.ToString();
             
             Logger.Log(LogLevel.Error, "Failed to get license type");
@@ -738,7 +738,7 @@ public class MaterialsLicenseWrapper : IMaterialsLicenseApiWrapper, IDisposable
             Logger.Log(LogLevel.Debug,
                 "Calling HaspReadRWFileSize()");
 
-            if (CallSucceeded(returnCode: _licenseServer.HaspReadRWFileSize(theValue: out var theValue)))
+            if (CallSucceeded(returnCode: _licenseServer.HaspReadRWFileSize(out var theValue)))
             {
                 Logger.Log(LogLevel.Trace,
                     $"Successful read data from hasp: HaspReadRWFileSize(), output = {theValue}");
@@ -859,9 +859,8 @@ public class MaterialsLicenseWrapper : IMaterialsLicenseApiWrapper, IDisposable
 
             if (CallSucceeded(returnCode: _licenseServer.HaspReadFileFloat(position: position, output: out var output)))
             {
-                // The trace text names HaspReadFileInt even though this is the float read.
                 Logger.Log(LogLevel.Trace,
-                    $"Successful read data from hasp: HaspReadFileInt({position}), output = {output}");
+                    $"Successful read data from hasp: HaspReadFileFloat({position}), output = {output}");
                 return output;
             }
             else

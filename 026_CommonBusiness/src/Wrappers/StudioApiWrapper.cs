@@ -15,7 +15,7 @@ using Jaldetia.Common.Utilities.Events;
 using Jaldetia.Common.Utilities.Logging;
 using StudioApi;
 using ICommandHandler = Common.Services.Interfaces.ICommandHandler;
-using PrintModeData = Common.Services.PrintModeData;
+using PrintModeData = Common.Services.Models.PrintModeData;
 using Jaldetia.Common.Utilities.Interfaces;
 using Common.Hardware.Interfaces.Printer;
 using Common.Business.Interfaces.Configuration;
@@ -1546,7 +1546,7 @@ namespace Common.Business.Wrappers
                 byte[] data = new byte[dataSize];
                 IntPtr ptr = new IntPtr(sliceData);
                 Marshal.Copy(ptr, data, 0, dataSize);
-                Slice slice = new Slice(data, sliceNum, sliceZ, rowOffset, colOffset, numRows, numCols);
+                Slice slice = new Slice(data, sliceNum, sliceZ, rowOffset, colOffset, numRows, numCols, false);
                 Logger.Log(LogLevel.Info, "Received slice: " + slice);
                 UnifiedLogger.Log(LogLevel.Info, "Received slice: " + slice);
                 _sliceQueue.Enqueue(slice);

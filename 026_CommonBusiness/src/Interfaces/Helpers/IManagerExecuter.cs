@@ -1,3 +1,4 @@
+using System;
 using Common.Business.ManagersArgs;
 
 namespace Common.Business.Interfaces.Helpers;

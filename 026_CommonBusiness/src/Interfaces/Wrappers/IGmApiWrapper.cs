@@ -1,3 +1,4 @@
+using System;
 using Jaldetia.Common.Utilities.Interfaces;
 
 namespace Common.Business.Interfaces.Wrappers;
