@@ -44,6 +44,7 @@ namespace Common.Services
         Y = 0x1e,
         Z = 0x1f,
         gantryy = 0x20,
-        itop = 0x21
+        itop = 0x21,
+        Tz = 0x22
     }
 }

@@ -13,6 +13,7 @@ namespace Common.Services
         BITInProgress,
         Failed,
         Passed,
-        Unknown
+        Unknown,
+        NotExecuted
     }
 }

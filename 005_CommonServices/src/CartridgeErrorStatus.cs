@@ -9,7 +9,7 @@ namespace Common.Services
     /// Sending a log alerts requires reversed order.
     /// </summary>
     [Flags]
-    public enum CartridgeErrorStatus
+    public enum CartridgeErrorStatus : long
     {
         /// <summary>
         /// NoError is zero, so it can only be tested by equality, because HasFlag(NoError) is
@@ -17,8 +17,8 @@ namespace Common.Services
         /// </summary>
         NoError = 0x0000,
         /// <summary>
-        /// Every member is a single bit from 0x0001 to 0x8000, so all sixteen fit in 16 bits and
-        /// can be combined.
+        /// The first sixteen members are single bits from 0x0001 to 0x8000; every member can be
+        /// combined.
         /// </summary>
         AlmostEmpty = 0x0001,                       // A2D is lower than threshold for almost empty (higher than empty).
         /// <summary>
@@ -48,5 +48,57 @@ namespace Common.Services
         Leak = 0x2000,                              // Cartridge leaks. Set by camera.
         Block = 0x4000,                             // Cartridge is blocked. Set by camera.
         Disabled = 0x8000,                          // Cartridge disabled due to filling timeout (currently internal use only)
+        UnknownMaterial = 1L << 16,
+        MaterialNotSame = 1L << 17,
+        Suspicious = 1L << 18,
+        InvalidLeftoverWeight = 1L << 19,
+        MaterialLoadCellCalibrated = 1L << 20,
+        Overcurrent = 1L << 21,
+        JhTempNotInRange = 1L << 22,
+        HeadEepromError = 1L << 23,
+        LowVoltage = 1L << 24,
+        HighVoltage = 1L << 25,
+        FwUpgradeInterrupted = 1L << 26,
+        HeadResistorInvalid = 1L << 27,
+        HeadNotDetected = 1L << 28,
+        HeadBrokenDown = 1L << 29,
+        FireTimeout = 1L << 30,
+        DriverFpgaCrc = 1L << 31,
+        JetDisabled = 1L << 32,
+        PulseFlowFault = 1L << 33,
+        JhCompensationInvalid = 1L << 34,
+        JhWakeupFailed = 1L << 35,
+        UnknownError = 1L << 36,
+        None = NoError,
+        CARTRIDGE_OK = NoError,
+        LowWeightMaterial = AlmostEmpty,
+        LevelCellDisconnected = LoadCellDisconnected,
+        CalibrationDataInvalid = NotCalibrated,
+        LoadCellNotCalibrated = NotCalibrated,
+        DeviationIsIllegal = Mismatch,
+        CartrdigeMismatch = Mismatch,
+        DirectoryMismatchStatus = Mismatch,
+        CartridgeLevelInconsistent = Conflict,
+        VolumeInconsistency = Conflict,
+        WeightCounterExceeded = Conflict,
+        LoadCellAccuracyError = LoadCellAccuracy,
+        LoadCellOutOfSlope = LoadCellAccuracy,
+        InvalidSlope = LoadCellAccuracy,
+        EmptyTag = Empty,
+        ChannelLevelEmpty = Empty,
+        Exiperd = Expired,
+        ExpiredStatus = Expired,
+        MaterialUnlicensed = Unlicensed,
+        UnlicensedStatus = Unlicensed,
+        InvalidLicense = Unlicensed,
+        NotAuthenticated = Unlicensed,
+        MaterialOrCartridgeInvalid = Invalid,
+        InvalidStatus = Invalid,
+        CartridgeMissing = Missing,
+        NotInPlace = Missing,
+        ChannelMissing = Missing,
+        DisabledDueToFillingTimeout = Disabled,
+        DisabledDueToExplicitTimeoutVolume = Disabled,
+        Unexpected = MaterialNotSame,
     }
 }

@@ -8,7 +8,7 @@ namespace Common.Services
     /// Status is set according to error with _the lowest value_ (among the ones that apply).
     /// </summary>
     [Flags]
-    public enum ChannelErrorStatus
+    public enum ChannelErrorStatus : long
     {
         /// <summary>
         /// As in CartridgeErrorStatus, the lowest set bit decides the status, and NoError must be
@@ -43,5 +43,24 @@ namespace Common.Services
         /// numeric value means a different error in each enum.
         /// </summary>
         LoadCellDisconnected = 0x8000,              // Load cell's A2D is off-scale.
+        Overcurrent = 1L << 16,
+        JhTempNotInRange = 1L << 17,
+        HeadEepromError = 1L << 18,
+        LowVoltage = 1L << 19,
+        HighVoltage = 1L << 20,
+        FwUpgradeInterrupted = 1L << 21,
+        HeadResistorInvalid = 1L << 22,
+        HeadNotDetected = 1L << 23,
+        HeadBrokenDown = 1L << 24,
+        FireTimeout = 1L << 25,
+        DriverFpgaCrc = 1L << 26,
+        JetDisabled = 1L << 27,
+        PulseFlowFault = 1L << 28,
+        JhCompensationInvalid = 1L << 29,
+        JhWakeupFailed = 1L << 30,
+        UnknownError = 1L << 31,
+        None = NoError,
+        NoCartridgesMount = Missing,
+        Warning = AlmostEmpty,
     }
 }

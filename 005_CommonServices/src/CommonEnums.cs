@@ -46,7 +46,8 @@ namespace Common.Services
         Error,
         Timeout,
         UserCancel,
-        ErrorStateStopWizard
+        ErrorStateStopWizard,
+        User = UserCancel
     }
      /// <summary>
      /// Unknown (-2) and None (-1) sit below zero so that Status keeps 0 and the rest keep their
@@ -514,10 +515,10 @@ namespace Common.Services
         MiddleRollerPump,
         OuterRollerPump,
         ServiceStationPump,
-        RollerInner,
-        RollerMiddle,
-        RollerOuter,
-        ServiceStation
+        RollerInner = InnerRollerPump,
+        RollerMiddle = MiddleRollerPump,
+        RollerOuter = OuterRollerPump,
+        ServiceStation = ServiceStationPump
     }
     /// <summary>
     /// The numbers are explicit and may be persisted or exchanged, so never renumber them; new

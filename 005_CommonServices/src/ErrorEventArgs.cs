@@ -10,7 +10,7 @@ namespace Common.Services
         /// <summary>
         /// Stores the caller's array as given, without copying it.
         /// </summary>
-        public ErrorEventArgs(ErrorData[] errorData)
+        public ErrorEventArgs(params ErrorData[] errorData)
         {
             ErrorData = errorData;
         }

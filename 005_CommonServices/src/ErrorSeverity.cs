@@ -36,6 +36,11 @@ namespace Common.Services
         PrintJob = 0x1300000,                   // Errors that occurred while a print job was in progress. This should be added on top of error severity.
 
         // ID mask
-        IdMask = 0xF0000
+        IdMask = 0xF0000,
+
+        /// <summary>
+        /// A class nibble that no error uses.
+        /// </summary>
+        NotSet = 0xF0000000
     }
 }

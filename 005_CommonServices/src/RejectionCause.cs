@@ -24,6 +24,21 @@ namespace Common.Services
         LowerUnexpected = 1 << 26,
         UpperUnexpected = 1 << 27,
         LowerInsufficient = 1 << 30,
-        UpperInsufficient = 1 << 31
+        UpperInsufficient = 1 << 31,
+        MrwQualityProblemsForFirstBay = 1 << 9,
+        MrwQualityProblemsForSecondBay = 1 << 10,
+        MrwExpiredCurrentWasteFirstBay = 1 << 11,
+        MrwExpiredCurrentWasteSecondBay = 1 << 12,
+        MrwNotSupportedForHymeChannel = 1 << 13,
+        MrwTooMuchTimeSinceLastInitializeTanks = 1 << 14,
+        MrwSystemCleansersOnlyEmptyForBay1 = 1 << 15,
+        MrwSystemCleansersOnlyEmptyForBay2 = 1 << 16,
+        MrwBadMaterialState = 1 << 17,
+        MrwEmptyForFirstBay = LowerDisabled,
+        MrwEmptyForSecondBay = UpperDisabled,
+        MrwUnexpectedForFirstBay = LowerUnexpected,
+        MrwUnexpectedForSecondBay = UpperUnexpected,
+        MrwInSufficientForFirstBay = LowerInsufficient,
+        MrwInSufficientForSecondBay = UpperInsufficient
     }
 }

@@ -18,20 +18,32 @@ namespace MTConnectCycloneAdapter
 			Complete,
 			Interrupted,
 			Cancelled,
-			Failed
+			Failed,
+			READY = Ready,
+			EXECUTING = Active,
+			COMPLETE = Complete,
+			ABORTED = Cancelled,
+			ERROR = Failed
 		}
 
 		public enum MTConnectErrorAction
 		{
 			Added,
-			Cleared
+			Cleared,
+			Add = Added,
+			Remove = Cleared
 		}
 		public enum WizardAction
 		{
 			None,
 			Active,
 			Aborted,
-			Complete
+			Complete,
+			Begin = Active,
+			Started = Active,
+			Abort = Aborted,
+			CompletedWithoutError = Complete,
+			CompletedWithError = Aborted
 		}
 
 		public enum DataItemIds
@@ -147,6 +159,99 @@ namespace MTConnectCycloneAdapter
 			EncodedPositiveLookupActual,
 			EncodedNegativeLookupExpected,
 			EncodedNegativeLookupActual,
+			MACHINE_SERIAL_NUMBER,
+			NONE = None,
+			APPLICATION_MODE = FunctionalMode,
+			PROGRAM_STATE = PathExecution,
+			EXECUTION = PathExecution,
+			hPthT = PathExecution,
+			MACHINE_MODE = ApplicationState,
+			PRINTER_STATUS = PrinterStatus,
+			POWER_STATE = PowerState,
+			MAIN_BOARD_VERSION = MainBoardVersion,
+			HEAD_BOARD_VERSION = HeadBoardVersion,
+			SECONDARY_BOARD_REVISION = SecondaryBoardVersion,
+			HEAD_BOARD_REVISION = HeadBoardRevision,
+			MAIN_BOARD_REVISION = MainBoardRevision,
+			EXPANSION_BOARD_VERSION = ExpansionBoardVersion,
+			CYCLONE_SERVICES_VERSION = CycloneVersion,
+			CYCLONE_SERVICES_VERSION_IN_HASP = CycloneVersionInHasp,
+			JOB_MANAGER_VERSION = JobManagerVersion,
+			OS_PRODUCT_NAME = OsProductName,
+			OS_VERSION = OsVersion,
+			COMPUTER_NAME = HostName,
+			BLOCK_HEATER = BlockHeaterTemperature,
+			PRINTHEAD_TEMPERATURE = PrintHeadTemperature,
+			PRINTHEAD_TEMPERATURE_SETTING = PrintHeadSetPointTemperature,
+			PRINTHEAD_HEATER_PWM = PrintHeadPWM,
+			PRINTHEAD_VOLTAGE = PrintHeadVoltageCalibration,
+			ID_DESIGNATION = PrintHeadSerialNumber,
+			PercentageOfMissingNozzles = MissingNozzles,
+			PUMP_LEVEL_SENSOR = ThermistorLevel,
+			PUMP_LEVEL_SENSOR_THRESHOLD = ThermistorThreshold,
+			EXTERNAL_TEMP = EnvironmentTemperatureUpper,
+			INTERNAL_TEMP_CELSIUS = EnvironmentTemperatureBuild,
+			VACUUM_LEVEL = VacuumLevel,
+			PRESSURE_LEVEL = Pressure,
+			BLOCK_FLOOD_LEVEL = BlockFloodSensorReading,
+			COUNTER_VALUE = Counter,
+			COUNTER_THRESHOLD = CounterThreshold,
+			CALIBRATION_PARAMETERS = Parameter,
+			HASP_BACKUP_PARAMETERS = HaspBackupParameters,
+			HASP_BACKUP_CALIBRATION = HaspBackupHeadsCalibrations,
+			PATH_PROGRAM_STATUS = PathProgramStatus,
+			JOB_NAME = PathProgram,
+			JOBNAME = PathProgram,
+			PRINT_JOB_ID = PathProgramID,
+			JOBID = PathProgramID,
+			CURRENT_LAYER = CurrentLayer,
+			SLICE_NUMBER = CurrentLayer,
+			TOTAL_NUM_OF_LAYERS = Layers,
+			PATH_EXECUTION_DATA = PathExecutionJobData,
+			TelneDexSolvato_PrintPath = PathExecutionJobData,
+			SLICE_COMPLETE = PathExecutionSliceData,
+			CURRENT_MAINTENANCE_FUNCTION_AND_STATUS = Wizard,
+			CURRENT_MAINTENANCE_TYPE = UpdateRunningWizardType,
+			MATERIAL_COMPATIBILITY = PrintMode,
+			CARTRIDGE_ACTIVE = MaterialIsActive,
+			CARTRIDGE_USER_FRIENDLY_NAME = MaterialName,
+			CARTRIDGE_LICENSE_NAME = MaterialLicenseName,
+			CARTRIDGE_ID = MaterialId,
+			CARTRIDGE_SERIAL_NUMBER = MaterialSerialNumber,
+			CARTRIDGE_WEIGHT_COUNTER = MaterialNetWeightLoadCell,
+			CARTRIDGE_NET_NOMINAL_WEIGHT = MaterialInitialWeight,
+			CARTRIDGE_SUPPORT = MaterialIsSupport,
+			CARTRIDGE_LOAD_CELL = MaterialLoadCellA2D,
+			CARTRIDGE_EXPIRATION_DATE = MaterialExpirationDate,
+			CARTRIDGE_BATCH_NUMBER = MaterialBatchNumber,
+			CARTRIDGE_STATUS = MaterialCartridgeStatus,
+			CARTRIDGE_INFO = MaterialCartridgeInfoJson,
+			EXPECTED_MATERIAL_INFO = ExpectedMaterial,
+			PRINTER_LICENSE = LicensePackageNames,
+			HASP_SERIAL_NUMBER = HaspSerialNumber,
+			BOFA_INSTALLED = BofaIsInstalled,
+			REMAINING_DISK_SPACE = RemainingDiskSpace,
+			DOWNLOAD_FIRMWARE_DATE_TIME = HeartbeatTimestamp,
+			ESTIMATED_MATERIAL = JobMaterialInfoMaterialLicenseName,
+			ESTIMATED_MATERIAL_WEIGHT = JobMaterialInfoEstimatedtWeight,
+			ESTIMATED_PRINT_TIME = EstimatedJobTime,
+			PRINT_TIME_REMAINING = RemainingJobTime,
+			LOAD_CELL_DISCONNETCTED = WetWasteLoadCellDisconnected,
+			WET_WASTE_PRESENT = WetWasteInPlace,
+			WET_WASTE_LOAD_CELL = WetWasteLoadCellA2D,
+			WET_WASTE_WEIGHT = WetWasteWeightGramm,
+			WET_WASTE_WEIGHT_PERCENTAGE = WetWasteWeightPercent,
+			CURRENT_ERROR_RECOVERY_SEQUENCE_STATUS = PrinterSequences,
+			PRINTER_SERIAL_NUMBER_IN_HASP = PrinterSerialNumberInHasp,
+			PRINTER_CONNECTIVITY_CONFIGURATION = PrinterConnectivityConfiguration,
+			POSITIVE_COMPENSATION_TABLE_EXPECTED_VALUES = PositiveLookupExpected,
+			POSITIVE_COMPENSATION_TABLE_ACTUAL_VALUES = PositiveLookupActual,
+			NEGATIVE_COMPENSATION_TABLE_EXPECTED_VALUES = NegativeLookupExpected,
+			NEGATIVE_COMPENSATION_TABLE_ACTUAL_VALUES = NegativeLookupActual,
+			POSITIVE_COMPENSATION_TABLE_EXPECTED_BASE64 = EncodedPositiveLookupExpected,
+			POSITIVE_COMPENSATION_TABLE_ACTUAL_BASE64 = EncodedPositiveLookupActual,
+			NEGATIVE_COMPENSATION_TABLE_EXPECTED_BASE64 = EncodedNegativeLookupExpected,
+			NEGATIVE_COMPENSATION_TABLE_ACTUAL_BASE64 = EncodedNegativeLookupActual,
 
 		}
 
@@ -154,7 +259,11 @@ namespace MTConnectCycloneAdapter
 		{
 			JobCompleted,
 			JobStopped,
-			JobResumed
+			JobResumed,
+			Completed = JobCompleted,
+			PROGRAM_COMPLETED = JobCompleted,
+			Cancel = JobStopped,
+			PrintCanceled = JobStopped
 		}
 
 		public enum GatewayMonitorStatuses
@@ -168,7 +277,15 @@ namespace MTConnectCycloneAdapter
 			Healthy,
 			Unhealthy,
 			ConnectedSince,
-			DisconnectedSince
+			DisconnectedSince,
+			ConnectedStatus = Online,
+			UnableToReach = GatewayUnavailable,
+			DisconnectedStatus = DisconnectedFromGateway,
+			NotConnectedToCloudStatus = GatewayNotConnectedToCloud,
+			RunningStatus = Healthy,
+			ConnectedSinceStatus = ConnectedSince,
+			DisconnectedSinceStatus = DisconnectedSince,
+			NoLastConnectionTimestamp = NotConfigured
 		}
 
 		#endregion Enums

@@ -7,6 +7,9 @@ namespace Common.Hardware
     {
         None,
         Manual,
-        Automatic
+        Automatic,
+        BootloaderIsTheReason,
+        UpgradeOnlyMandatoryForBootloaderProblem,
+        NoUpgrade = None
     }
 }

@@ -7,6 +7,9 @@ namespace Common.Hardware
     {
         Off,
         Automatic,
-        Manual
+        Manual,
+        Operational = Automatic,
+        Start = Automatic,
+        On = Manual
     }
 }

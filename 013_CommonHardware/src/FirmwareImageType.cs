@@ -16,5 +16,9 @@ namespace Common.Hardware
         ExpansionBoard    = 1 << 7,
         FirmwarePlusFpga  = MainboardFwPlusFpga,
         SecondaryboardFpga = SecondaryBoard,
+        MucFpga           = HeadboardFpga,
+        Mainboard         = MainboardFpga,
+        Mainboard_plus    = MainboardFwPlusFpga,
+        SecondaryBrdFpga  = SecondaryBoard,
     }
 }

@@ -8,6 +8,11 @@ namespace Common.Hardware
         Physical,
         SimulatedSolvato,
         SimulatedSolvato4KG,
-        SimulatedArbel
+        SimulatedArbel,
+        SimulatedHardware,
+        SimulatedD2HardwareWithI3,
+        SimulatedJ55Hardware,
+        Stub,
+        StandardRealHardware = Physical
     }
 }

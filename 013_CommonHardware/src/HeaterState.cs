@@ -43,6 +43,11 @@ namespace Common.Hardware
         /// <summary>
         /// Something unexpected happened
         /// </summary>
-        Error
+        Error,
+
+        /// <summary>
+        /// The heaters hold the set points taken from the hottest heater
+        /// </summary>
+        OnMaxTemp
     }
 }

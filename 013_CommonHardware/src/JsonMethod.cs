@@ -15,5 +15,8 @@ namespace Common.Hardware
 
         [Description("ASYNC")]
         Async,
+
+        [Description("GET")]
+        get = Get,
     }
 }

@@ -8,6 +8,9 @@ namespace Common.Hardware
         Off,
         Printing,
         Standby,
-        Maintenance
+        Maintenance,
+        Continuous,
+        Low,
+        Disabled = Off
     }
 }

@@ -6,6 +6,7 @@ namespace Common.Hardware
     public enum MessageDirection
     {
         Transmit = 0,
-        Received = 1
+        Received = 1,
+        Sent = Transmit
     }
 }

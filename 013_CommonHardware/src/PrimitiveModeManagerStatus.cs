@@ -8,5 +8,8 @@ namespace Common.Hardware
 		Prohibited = 0,
 		Idle,
 		Active,
+		NotReady = Prohibited,
+		ReadyToEnter = Idle,
+		ReadyToLeave = Active,
 	}
 }

@@ -3,7 +3,8 @@ namespace Common.Hardware
     public enum ScaleCommunicationType
     {
         Connected,
-        Measuring
+        Measuring,
+        SerialPort
     }
 
     /// <summary>
@@ -16,6 +17,7 @@ namespace Common.Hardware
         Reset,
         Tarring,
         ReadImmediately,
-        unidentified
+        unidentified,
+        Tare = Tarring
     }
 }

@@ -8,6 +8,13 @@ namespace Common.Hardware
         None = 0,
         ServiceStationHighRate = 1,
         ServiceStationLowRate = 2,
-        Roller = 3
+        Roller = 3,
+        ServiceStationHighRateInlet = ServiceStationHighRate,
+        ServiceStationLowRateInlet = ServiceStationLowRate,
+        RollerInlet = Roller,
+        ServiceStationRoller = Roller,
+        Combined = ServiceStationHighRate,
+        HeadCleanEmptying = ServiceStationHighRate,
+        Right = ServiceStationLowRate
     }
 }

@@ -21,6 +21,16 @@ namespace Common.Hardware
         WastePump0,
         WastePump1,
         WastePump2,
-        WastePump3
+        WastePump3,
+        ServiceStation = WastePump0,
+        ServiceStationPump = WastePump0,
+        SERVICE_STATION_PUMP = WastePump0,
+        Roller = WastePump1,
+        RollerInnerPump = WastePump1,
+        ROLLER_PUMP_INNER = WastePump1,
+        RollerMiddlePump = WastePump2,
+        ROLLER_PUMP_MIDDLE = WastePump2,
+        RollerOuterPump = WastePump3,
+        ROLLER_PUMP_OUTER = WastePump3
     }
 }

@@ -2,3 +2,9 @@
 namespace Common.DataAccess.DataAccessImplementation.Repositories { internal static class NamespaceDoc { } }
 namespace Common.DataAccess.TemporaryNewParameters { internal static class NamespaceDoc { } }
 namespace Common.GlobalContext { internal static class NamespaceDoc { } }
+namespace Common.DataAccess.Interfaces.Utils { internal static class NamespaceDoc { } }
+namespace Common.DataAccess.Models.Channels { internal static class NamespaceDoc { } }
+namespace Common.DataAccess.Models.Present { internal static class NamespaceDoc { } }
+namespace Common.Control.Managers { internal static class NamespaceDoc { } }
+namespace Common.Domain { internal static class NamespaceDoc { } }
+namespace Common.Domain.Helpers { internal static class NamespaceDoc { } }

@@ -108,6 +108,21 @@ namespace Common.DataAccess.Tests
         }
 
         [TestMethod]
+        public void ParametersAndCounters_GiveTheirValueThroughTheServiceInterfaces()
+        {
+            IParameter parameter = _repository.GetParameter(ParameterIDs.PlatterPosition);
+            parameter.GetValue(false).Should().Be(5);
+            parameter.SetValue(8.0f);
+            parameter.GetValue(true).Should().Be($"8 {parameter.Units}");
+
+            ICounter counter = new FloatCounter(CounterIDs.UvLampDose, "dose", CountersCategory.Cleaning, CountersSubCategory.None, Units.None,
+                "", "", AccessRights.Full, false, 0, 50, 0, 3.7f, true, 10, 0, 0, null);
+            counter.Value.Should().Be(3);
+            _repository.SetIntegerCountersValue(CounterIDs.Downtime, 9);
+            _repository.GetCounter(CounterIDs.Downtime).Value.Should().Be(9);
+        }
+
+        [TestMethod]
         public void Counters_AreSetAndReadBack()
         {
             _repository.SetIntegerCountersValue(CounterIDs.Downtime, 9).Should().Be(ResponseCode.Success);

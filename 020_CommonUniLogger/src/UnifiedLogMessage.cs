@@ -16,7 +16,8 @@ namespace Common.UniLogger {
         HeadVacuum = 6,
         Power = 7,
         HASP= 8,
-        VacuumValues = 9
+        VacuumValues = 9,
+        Purchase = 10
     }
 }
 

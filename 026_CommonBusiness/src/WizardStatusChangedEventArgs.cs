@@ -1,5 +1,5 @@
 using System;
-using MTConnectCycloneAdapter.MTConnectCommon;
+using static MTConnectCycloneAdapter.MTConnectCommon;
 
 namespace Common.Business
 {

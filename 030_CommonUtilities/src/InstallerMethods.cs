@@ -124,7 +124,8 @@ namespace Common.Utilities
         public enum InstallerSource
         {
             Cyclone,
-            USB
+            USB,
+            NewVersionsFolder = Cyclone
         }
         
         public static void CreateHistoryVersionFolder()

@@ -19,7 +19,21 @@ namespace Common.Services.Errors
             Recovery = (1 << 2), // 4
             Detector = (1 << 3), // 8
             StartActivityEvent = (1 << 4), // 16
-            All = Timeout | User | Recovery | Detector | StartActivityEvent
+            All = Timeout | User | Recovery | Detector | StartActivityEvent,
+            Alerts = Detector,
+            AlertsClear = Detector,
+            Warning = Detector,
+            Button = User,
+            Popup = User,
+            UiUserBtn = User,
+            EmbeddedUi = User,
+            AllAlertsClear = User,
+            EventClear = Recovery,
+            PrinterIdle = Recovery,
+            RecoverySequenceError = Recovery,
+            Maintenance = Recovery,
+            BeginPrint = StartActivityEvent,
+            AllClear = All
         }
 
         public ClearSource ClearableBy { get; set; }

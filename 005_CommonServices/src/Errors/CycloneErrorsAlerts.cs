@@ -299,6 +299,12 @@ namespace Common.Services.Errors
             /// Appended last so that no existing code shifts.
             /// </summary>
             ChannelInTransition,
+            FrontWasteContainerIsGettingFull,
+            SideWasteContainerIsGettingFull,
+            PrintheadRightWasteContainerIsAlmostFull,
+            PrintheadLeftWasteContainerIsAlmostFull,
+            PrintheadSideWasteContainerIsAlmostFull,
+            PrintheadBackWasteContainerIsAlmostFull,
         }
 
         public static Error None { get; }
@@ -639,6 +645,12 @@ namespace Common.Services.Errors
         public static Error AmbientTemperatureTooHighError { get; }
         public static Error InitialPrinterSetupWizardNeededWarning { get; }
         public static Error UnableRecognizeHW { get; }
+        public static Error FrontWasteContainerIsGettingFull { get; }
+        public static Error SideWasteContainerIsGettingFull { get; }
+        public static Error PrintheadRightWasteContainerIsAlmostFull { get; }
+        public static Error PrintheadLeftWasteContainerIsAlmostFull { get; }
+        public static Error PrintheadSideWasteContainerIsAlmostFull { get; }
+        public static Error PrintheadBackWasteContainerIsAlmostFull { get; }
 
         /// <summary>
         /// Filled once by the static constructor, in construction order. Callers can search it by
@@ -1593,6 +1605,12 @@ namespace Common.Services.Errors
                     "Initial Printer Setup Wizard should be performed", "InitialPrinterSetupWizardNeededWarning"));
             // The last entry built. Its code has no high-nibble constant.
             Errors.Add(UnableRecognizeHW = new Error((uint)ErrorsEnum.UnableRecognizeHW + ErrorStart, "Unable to recognize HW", "UnableRecognizeHW"));
+            Errors.Add(FrontWasteContainerIsGettingFull = new Error((uint)ErrorsEnum.FrontWasteContainerIsGettingFull + ErrorStart + 0x80000000u, "Front waste container is getting full", "FrontWasteContainerIsGettingFull"));
+            Errors.Add(SideWasteContainerIsGettingFull = new Error((uint)ErrorsEnum.SideWasteContainerIsGettingFull + ErrorStart + 0x80000000u, "Side waste container is getting full", "SideWasteContainerIsGettingFull"));
+            Errors.Add(PrintheadRightWasteContainerIsAlmostFull = new Error((uint)ErrorsEnum.PrintheadRightWasteContainerIsAlmostFull + ErrorStart + 0x80000000u, "Printhead right waste container is almost full", "PrintheadRightWasteContainerIsAlmostFull"));
+            Errors.Add(PrintheadLeftWasteContainerIsAlmostFull = new Error((uint)ErrorsEnum.PrintheadLeftWasteContainerIsAlmostFull + ErrorStart + 0x80000000u, "Printhead left waste container is almost full", "PrintheadLeftWasteContainerIsAlmostFull"));
+            Errors.Add(PrintheadSideWasteContainerIsAlmostFull = new Error((uint)ErrorsEnum.PrintheadSideWasteContainerIsAlmostFull + ErrorStart + 0x80000000u, "Printhead side waste container is almost full", "PrintheadSideWasteContainerIsAlmostFull"));
+            Errors.Add(PrintheadBackWasteContainerIsAlmostFull = new Error((uint)ErrorsEnum.PrintheadBackWasteContainerIsAlmostFull + ErrorStart + 0x80000000u, "Printhead back waste container is almost full", "PrintheadBackWasteContainerIsAlmostFull"));
         }
 
         #endregion

@@ -31,6 +31,10 @@ namespace Common.Services.Interfaces
         /// </summary>
         DateTime? LastUpdatedTime { get; set; }
         Boolean IsResetable { get; set; }
+        /// <summary>
+        /// The current value as an Int32.
+        /// </summary>
+        Int32 Value { get; }
 
     }
 }

@@ -17,5 +17,10 @@ namespace Common.Services.Interfaces
         Boolean FactoryUpdate { get; }
         Boolean DoCopy { get; }
         Boolean BackupToHasp { get; }
+        /// <summary>
+        /// The typed value; withUnits gives it as text followed by the units.
+        /// </summary>
+        Object GetValue(Boolean withUnits);
+        void SetValue(Object value);
     }
 }

@@ -14,7 +14,7 @@ namespace Common.Services.Models
     {
         #region Constructors and Destructors
 
-        public PrintingTogetherGroup(uint[] channels)
+        public PrintingTogetherGroup(params uint[] channels)
         {
             // Copies the array so later changes to the caller's array do not reach the group; a
             // null array stays null.

@@ -99,6 +99,28 @@ namespace Common.Hardware.Printer
 
         #endregion public fields / properties.
 
+        /// <summary>
+        /// The pause, cancel and travel-complete events start unsignalled.
+        /// </summary>
+        public PrintController(IDataPathWrapper dataPathWrapper, IFileSystem fileSystem, TimeSpan writeTravelTimeout,
+            TimeSpan pauseCancelTimeout, bool pciEnabled, int travelBufferSize, IErrorHandler errorHandler,
+            bool verboseHeadboardProgramming, ManualResetEvent firstTravelInSliceEvent)
+        {
+            _dataPathWrapper = dataPathWrapper;
+            _fileSystem = fileSystem;
+            _writeTravelTimeout = writeTravelTimeout;
+            _pauseCancelTimeout = pauseCancelTimeout;
+            _pciEnabled = pciEnabled;
+            _travelBufferSize = travelBufferSize;
+            _errorHandler = errorHandler;
+            _verboseHeadboardProgramming = verboseHeadboardProgramming;
+            FirstTravelInSliceEvent = firstTravelInSliceEvent;
+            _pauseEvent = new ManualResetEvent(false);
+            _cancelEvent = new ManualResetEvent(false);
+            _travelCompleteEvent = new ManualResetEvent(false);
+            _sync = new object();
+        }
+
         #region public methods.
 
         public void Reset()

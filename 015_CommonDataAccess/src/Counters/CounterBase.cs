@@ -2,6 +2,7 @@ using System;
 using Common.Services;
 using Common.Services.Interfaces;
 using Common.DataAccess.Values;
+using Common.DataAccess.Interfaces;
 
 namespace Common.DataAccess.Counters;
 
@@ -102,4 +103,14 @@ public class CounterBase : CoreValue, ICounter
     public DateTime? LastUpdatedTime { get; set; }
 
     public bool IsResetable { get; set; }
+
+    /// <summary>
+    /// Integer counters give their own Value; float and boolean counters give theirs as an int.
+    /// </summary>
+    int ICounter.Value => this switch
+    {
+        IFloatCoreValue single => (int)single.Value,
+        IBooleanCoreValue boolean => boolean.Value ? 1 : 0,
+        _ => 0
+    };
 }

@@ -10,5 +10,6 @@ namespace Common.DataAccess.Interfaces;
 public interface IBooleanCounter : ICounter, IBooleanCoreValue
 {
     bool DefaultValue { get; set; }
+    new bool Value { get; set; }
 }
 #pragma warning restore CA1040 // Avoid empty interfaces

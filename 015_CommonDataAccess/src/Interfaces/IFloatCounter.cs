@@ -13,5 +13,6 @@ namespace Common.DataAccess.Interfaces
         float MinValue { get; set; }
         float MaxValue { get; set; }
         float DefaultValue { get; set; }
+        new float Value { get; set; }
     }
 }

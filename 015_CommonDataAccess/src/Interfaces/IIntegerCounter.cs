@@ -10,5 +10,6 @@ namespace Common.DataAccess.Interfaces
         int MinValue { get; set; }
         int MaxValue { get; set; }
         int DefaultValue { get; set; }
+        new int Value { get; set; }
     }
 }

@@ -8,5 +8,6 @@ namespace Common.DataAccess.Interfaces
     public interface IStringCounter : ICounter, IStringCoreValue
     {
         string DefaultValue { get; set; }
+        new string Value { get; set; }
     }
 }

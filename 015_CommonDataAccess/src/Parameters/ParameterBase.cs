@@ -1,4 +1,5 @@
 using System;
+using Common.DataAccess.Interfaces;
 using Common.DataAccess.Values;
 using Common.Services;
 using Common.Services.Interfaces;
@@ -123,5 +124,35 @@ namespace Common.DataAccess.Parameters
         // ReSharper disable once MemberCanBePrivate.Global - property is used!
         public bool DoCopy { get; set; }
         public bool BackupToHasp { get; set; }
+
+        /// <summary>
+        /// The typed value of the derived parameter; withUnits gives "value units" text.
+        /// </summary>
+        public object GetValue(bool withUnits)
+        {
+            object value = this switch
+            {
+                IIntegerCoreValue integer => integer.Value,
+                IFloatCoreValue single => single.Value,
+                IBooleanCoreValue boolean => boolean.Value,
+                IStringCoreValue text => text.Value,
+                _ => null
+            };
+            return withUnits ? $"{value} {Units}" : value;
+        }
+
+        /// <summary>
+        /// Sets the typed value of the derived parameter, converting value to its type.
+        /// </summary>
+        public void SetValue(object value)
+        {
+            switch (this)
+            {
+                case IIntegerCoreValue integer: integer.Value = Convert.ToInt32(value); break;
+                case IFloatCoreValue single: single.Value = Convert.ToSingle(value); break;
+                case IBooleanCoreValue boolean: boolean.Value = Convert.ToBoolean(value); break;
+                case IStringCoreValue text: text.Value = Convert.ToString(value); break;
+            }
+        }
     }
 }

@@ -9,7 +9,7 @@ namespace Common.DataAccess.Values
     /// </summary>
     public class FloatCoreValue : CoreValue, IFloatCoreValue
     {
-        public FloatCoreValue(string name, string description, Units units, float value)
+        public FloatCoreValue(string name, string description, Units units, float value = 0)
             : base(name, description, ValueType.Float, units)
         {
             this.Value = value;

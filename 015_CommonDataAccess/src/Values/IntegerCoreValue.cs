@@ -9,7 +9,7 @@ namespace Common.DataAccess.Values
     /// </summary>
     public class IntegerCoreValue : CoreValue, IIntegerCoreValue
     {
-        public IntegerCoreValue(string name, string description, Units units, int value)
+        public IntegerCoreValue(string name, string description, Units units, int value = 0)
             : base(name, description, ValueType.Integer, units)
         {
             this.Value = value;

@@ -9,6 +9,20 @@ namespace Common.DataAccess.Values
     /// </summary>
     public class MaintenanceData : IMaintenanceData
     {
+        public MaintenanceData()
+        {
+        }
+
+        /// <summary>
+        /// A record of the given action, status and alert.
+        /// </summary>
+        public MaintenanceData(MaintenanceDbAction action, MaintenanceDbStatus status, uint alert)
+        {
+            Action = action;
+            Status = status;
+            Alert = alert;
+        }
+
         public long Id { get; set; }
         public MaintenanceDbAction Action { get; set; }
         public DateTime StartDateTime { get; set; }

@@ -39,6 +39,13 @@ namespace JobManagerService {
         
         [System.Runtime.Serialization.EnumMemberAttribute()]
         Failed = 9,
+
+        ERROR_CLIENT_EXCEPTION = 10,
+        eErrorNotInitialized = 11,
+        ERROR_JOBTOKEN_IS_PART_OF_A_DIRECT_PRINT_REQUEST = 12,
+        NO_ERROR = NoError,
+        eSuccess = NoError,
+        ERROR_JOB_NOT_FOUND = NotFound,
     }
 
     [System.CodeDom.Compiler.GeneratedCodeAttribute("Microsoft.Tools.ServiceModel.Svcutil", "2.0.3-preview3.21351.2")]

@@ -4,7 +4,7 @@ using System.ComponentModel;
 using System.Linq;
 using System.Reflection;
 using System.Threading.Tasks;
-using MTConnectCycloneAdapter.MTConnectCommon;
+using static MTConnectCycloneAdapter.MTConnectCommon;
 using Jaldetia.Common.Utilities.Logging;
 using Common.Utilities;
 using Common.Business.Interfaces.Managers;

@@ -25,7 +25,7 @@ using Common.Services.Errors;
 using Common.Services.Interfaces;
 using Common.UniLogger.Logging;
 using Common.Utilities;
-using MTConnectCycloneAdapter.MTConnectCommon;
+using static MTConnectCycloneAdapter.MTConnectCommon;
 using Jaldetia.Common.Utilities;
 using Jaldetia.Common.Utilities.Events;
 using Jaldetia.Common.Utilities.Logging;

@@ -1,4 +1,4 @@
-using MTConnectCycloneAdapter.MTConnectCommon;
+using static MTConnectCycloneAdapter.MTConnectCommon;
 using System;
 
 #pragma warning disable CS0067

@@ -24,7 +24,7 @@ using Common.Hardware.Messages;
 using Common.Services;
 using Common.Services.Configuration;
 using Common.Services.Interfaces;
-using MTConnectCycloneAdapter.MTConnectCommon;
+using static MTConnectCycloneAdapter.MTConnectCommon;
 using Jaldetia.Common.Utilities.Events;
 using Jaldetia.Common.Utilities.Interfaces;
 using Jaldetia.Common.Utilities.Logging;

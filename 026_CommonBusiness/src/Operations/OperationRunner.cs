@@ -11,7 +11,7 @@ using Common.Services;
 using Common.Services.Errors;
 using Common.Services.Interfaces.Errors;
 using Common.UniLogger.Logging;
-using MTConnectCycloneAdapter.MTConnectCommon;
+using static MTConnectCycloneAdapter.MTConnectCommon;
 using Jaldetia.Common.Utilities;
 using Jaldetia.Common.Utilities.Events;
 using Jaldetia.Common.Utilities.Logging;

@@ -31,9 +31,9 @@ namespace Jaldetia.Common.Utilities.Logging
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
-        public static void Log(LogLevel level, string message)
+        public static void Log(LogLevel logLevel, string message)
         {
-            Write(level, message);
+            Write(logLevel, message);
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]

@@ -428,7 +428,7 @@ namespace Common.Hardware.Interfaces.Printer
         /// <summary>
         /// Keyed by a pair of uints; each value is a uint with a float.
         /// </summary>
-        IDictionary<(uint, uint), (uint, float)> FwMaterialPumpMap { get; }
+        IDictionary<(uint, uint), (uint fwPumpIndex, float speedFactor)> FwMaterialPumpMap { get; }
 
         bool AnyPumpIsConnectedToSeveralCartridges { get; }
 

@@ -14,7 +14,7 @@ using Common.Hardware.Messages;
 using Common.Services;
 using Common.Services.Errors;
 using Common.Services.Interfaces;
-using MTConnectCycloneAdapter.MTConnectCommon;
+using static MTConnectCycloneAdapter.MTConnectCommon;
 using Jaldetia.Common.Utilities.Interfaces;
 
 namespace Common.Business.Interfaces.Managers

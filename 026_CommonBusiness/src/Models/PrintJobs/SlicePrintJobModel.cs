@@ -19,7 +19,7 @@ using Common.Services.Interfaces.Errors;
 using Common.Utilities;
 using Jaldetia.Common.Utilities.Logging;
 using MTConnectCycloneAdapter;
-using MTConnectCycloneAdapter.MTConnectCommon;
+using static MTConnectCycloneAdapter.MTConnectCommon;
 using Common.UniLogger.Logging;
 using System.Collections;
 

@@ -13,7 +13,7 @@ using Common.Services;
 using Common.Services.Errors;
 using Common.Services.Interfaces.Errors;
 using MTConnectCycloneAdapter;
-using MTConnectCycloneAdapter.MTConnectCommon;
+using static MTConnectCycloneAdapter.MTConnectCommon;
 using Jaldetia.Common.Utilities.Logging;
 using System;
 using System.Collections.Generic;
