@@ -18,6 +18,8 @@ using Common.Hardware.Interfaces.Printer;
 using CalibrationValue = Common.Services.Models.CalibrationValue;
 using ValueType = Common.Services.ValueType;
 using Common.Business.Models;
+using Common.DataAccess.Counters;
+using Common.DataAccess.Parameters;
 
 namespace Common.Business
 {
@@ -423,7 +425,7 @@ namespace Common.Business.Helpers
                 Logger.Log(LogLevel.Info, "HaspFileInit; HaspFirstInitAfterInstallation - Reset in master flow;");
                 // The master key still consumes the first-init flag, so the next start takes the
                 // normal flow.
-                _parameterManager.SetValue(ParameterIDs.HaspFirstInitAfterInstallation, false, allowUpdateVersion: true, false);
+                _parameterManager.SetValue(ParameterIDs.HaspFirstInitAfterInstallation, false, bypassCache: true, false);
                 return ResponseCode.Successful;
             }
             
@@ -469,13 +471,13 @@ namespace Common.Business.Helpers
                         Logger.Log(LogLevel.Info, "HaspFileInit; BLOCK #15; Version Error;");
                         // Recording the version error makes the next first-init start take the
                         // restore path in the else branch below.
-                        _parameterManager.SetValue(ParameterIDs.HaspPreviousStartupVersionValid, false, allowUpdateVersion: true, false);
+                        _parameterManager.SetValue(ParameterIDs.HaspPreviousStartupVersionValid, false, bypassCache: true, false);
                         HaspFileStatus |= HaspFileStatus.VersionError;
                         _errorHandler.OnError(this, new ErrorEventArgs(CycloneErrorsAlerts.HaspCycloneVersionInvalidError.Code));
                     }
                     
                     Logger.Log(LogLevel.Info, "HaspFileInit; HaspFirstInitAfterInstallation - Reset;");
-                    _parameterManager.SetValue(ParameterIDs.HaspFirstInitAfterInstallation, false, allowUpdateVersion: true, false);
+                    _parameterManager.SetValue(ParameterIDs.HaspFirstInitAfterInstallation, false, bypassCache: true, false);
                 }
                 else
                 {
@@ -504,7 +506,7 @@ namespace Common.Business.Helpers
                             
                             // Clears the recorded version error, so a later first-init start
                             // pushes the database to the key again.
-                            _parameterManager.SetValue(ParameterIDs.HaspPreviousStartupVersionValid, true, allowUpdateVersion: true, false);
+                            _parameterManager.SetValue(ParameterIDs.HaspPreviousStartupVersionValid, true, bypassCache: true, false);
                             InitCompleted();
                             // Set after InitCompleted, so the flag is only in place for the
                             // UpdateHaspStatus call that follows in Initialize.
@@ -517,12 +519,12 @@ namespace Common.Business.Helpers
                             _errorHandler.OnError(this, new ErrorEventArgs(CycloneErrorsAlerts.HaspDataFileError.Code));
                         }
                         Logger.Log(LogLevel.Info, "HaspFileInit; HaspFirstInitAfterInstallation - Reset;");
-                        _parameterManager.SetValue(ParameterIDs.HaspFirstInitAfterInstallation, false, allowUpdateVersion: true, false);
+                        _parameterManager.SetValue(ParameterIDs.HaspFirstInitAfterInstallation, false, bypassCache: true, false);
                     }
                     else
                     {
                         Logger.Log(LogLevel.Info, "HaspFileInit; HaspFirstInitAfterInstallation - Reset;");
-                        _parameterManager.SetValue(ParameterIDs.HaspFirstInitAfterInstallation, false, allowUpdateVersion: true, false);
+                        _parameterManager.SetValue(ParameterIDs.HaspFirstInitAfterInstallation, false, bypassCache: true, false);
                         // A key whose version does not match can still be claimed if it is blank
                         // past the serial. Otherwise a version error is raised.
                         ContinueHaspCycloneVersionIsNotValidCase();
@@ -638,7 +640,7 @@ namespace Common.Business.Helpers
                     Logger.Log(LogLevel.Info, "HaspFileInit; BLOCK #17; Continue Startup;");
                     // Marks the startup as version-valid, so a later first-init start treats the
                     // database as the source.
-                    _parameterManager.SetValue(ParameterIDs.HaspPreviousStartupVersionValid, true, allowUpdateVersion: true, false);
+                    _parameterManager.SetValue(ParameterIDs.HaspPreviousStartupVersionValid, true, bypassCache: true, false);
                     InitCompleted();
                 }
                 else if (result == ResponseCode.Failed)
@@ -651,7 +653,7 @@ namespace Common.Business.Helpers
             else
             {
                 Logger.Log(LogLevel.Info, "HaspFileInit; BLOCK #15; Version Error;");
-                _parameterManager.SetValue(ParameterIDs.HaspPreviousStartupVersionValid, false, allowUpdateVersion: true, false);
+                _parameterManager.SetValue(ParameterIDs.HaspPreviousStartupVersionValid, false, bypassCache: true, false);
                 HaspFileStatus |= HaspFileStatus.VersionError;
                 _errorHandler.OnError(this, new ErrorEventArgs(CycloneErrorsAlerts.HaspCycloneVersionInvalidError.Code));
             }
@@ -780,7 +782,7 @@ namespace Common.Business.Helpers
                 {
                     var offset = psnParams.Length - _numHeads;
                     for (var s = 0; s < _numHeads; s++)
-                        _parameterManager.SetValue(psnParams[s + offset], _printer.HeadSerialNumber[s].SerialNumbers, allowUpdateVersion: true, false);
+                        _parameterManager.SetValue(psnParams[s + offset], _printer.HeadSerialNumber[s].SerialNumbers, bypassCache: true, false);
                 }
             }
             else
@@ -1360,9 +1362,9 @@ namespace Common.Business.Helpers
                     Logger.Log(LogLevel.Info, "Serial from DB is zero - Write serial from hasp to DB!");
 
                     var value = 0;
-                    _parameterManager.SetValue(ParameterIDs.MachineSerialPrefix, serialEncodedFirstPart, allowUpdateVersion: true, field: false);  // Prefix
+                    _parameterManager.SetValue(ParameterIDs.MachineSerialPrefix, serialEncodedFirstPart, bypassCache: true, bypassWriteToHasp: false);  // Prefix
                     int.TryParse(serialEncodedSecondPart, out value);
-                    _parameterManager.SetValue(ParameterIDs.MachineSerial, value, allowUpdateVersion: true, field: false);  // Number
+                    _parameterManager.SetValue(ParameterIDs.MachineSerial, value, bypassCache: true, bypassWriteToHasp: false);  // Number
                     readResult = ResponseCode.Successful;
                     HaspFileStatus |= HaspFileStatus.PrinterSerialNumberIsValid;
                 }
@@ -1564,6 +1566,93 @@ namespace Common.Business.Helpers
             return result;
         }
         
+        /// <summary>
+        /// Compares each backed-up parameter stored on the key with the database value and stops at
+        /// the first read failure or mismatch.
+        /// </summary>
+        public ResponseCode ValidateAllParameters()
+        {
+            if (_isSerialMaster)
+            {
+                Logger.Log(LogLevel.Warn, "Master hasp inserted - Ignored");
+                HaspFileStatus |= HaspFileStatus.ParametersAreValid;
+                return ResponseCode.Successful;
+            }
+
+            if (_isSimulated && !_enableHaspInSimulation)
+            {
+                Logger.Log(LogLevel.Warn, "InSimulation - Ignored");
+                return ResponseCode.Successful;
+            }
+
+            InitParametersDictionary();
+            var memoryIsValid = ParametersEndMemoryAddress[0] - ParametersStartMemoryAddress == ParametersVariables * ParameterBytes;
+            var result = memoryIsValid && ParametersAreReadable ? ResponseCode.Successful : ResponseCode.Failed;
+
+            foreach (var p in ParametersDictionary)
+            {
+                if (result != ResponseCode.Successful) break;
+                var (readResult, valueFromHasp) = ReadFromHaspParameter(p.Value.ParameterIDs, p.Value.ValueType);
+                result = readResult == ResponseCode.Successful && IsSameValue(valueFromHasp, _parameterManager.GetValue(p.Value)) ? ResponseCode.Successful : ResponseCode.Failed;
+                if (result == ResponseCode.Failed) Logger.Log(LogLevel.Debug, $"Validation failed; parameter = {p.Value.ParameterIDs}; valueFromHasp = {valueFromHasp}");
+            }
+
+            if (result == ResponseCode.Successful)
+                HaspFileStatus |= HaspFileStatus.ParametersAreValid;
+            else
+                HaspFileStatus &= ~HaspFileStatus.ParametersAreValid;
+
+            return result;
+        }
+
+        /// <summary>
+        /// Compares each counter value stored on the key with the database value and stops at the
+        /// first read failure or mismatch.
+        /// </summary>
+        public ResponseCode ValidateAllCounters()
+        {
+            if (_isSerialMaster)
+            {
+                Logger.Log(LogLevel.Warn, "Master hasp inserted - Ignored");
+                HaspFileStatus |= HaspFileStatus.CountersAreValid;
+                return ResponseCode.Successful;
+            }
+
+            if (_isSimulated && !_enableHaspInSimulation)
+            {
+                Logger.Log(LogLevel.Warn, "InSimulation - Ignored");
+                return ResponseCode.Successful;
+            }
+
+            InitCountersDictionary();
+            var memoryIsValid = CountersEndMemoryAddress[0] - CountersStartMemoryAddress == CountersVariables * new CounterBytes().TotalBytes;
+            var result = memoryIsValid && CountersAreReadable ? ResponseCode.Successful : ResponseCode.Failed;
+
+            foreach (var c in CountersDictionary)
+            {
+                if (result != ResponseCode.Successful) break;
+                var (readResult, valueFromHasp, _, _, _) = ReadFromHaspCounter(c.Value.CounterIDs, c.Value.ValueType);
+                result = readResult == ResponseCode.Successful && IsSameValue(valueFromHasp, _parameterManager.GetCountersValue(c.Value)) ? ResponseCode.Successful : ResponseCode.Failed;
+                if (result == ResponseCode.Failed) Logger.Log(LogLevel.Debug, $"Validation failed; counter = {c.Value.CounterIDs}; valueFromHasp = {valueFromHasp}");
+            }
+
+            if (result == ResponseCode.Successful)
+                HaspFileStatus |= HaspFileStatus.CountersAreValid;
+            else
+                HaspFileStatus &= ~HaspFileStatus.CountersAreValid;
+
+            return result;
+        }
+
+        /// <summary>
+        /// Floats are compared with the same float.Epsilon tolerance as the calibrations.
+        /// </summary>
+        private static bool IsSameValue(object valueFromHasp, object valueFromDb)
+        {
+            if (valueFromHasp is float f && valueFromDb is float d) return Math.Abs(f - d) < float.Epsilon;
+            return Equals(valueFromHasp, valueFromDb);
+        }
+
         /// <summary>
         /// Serial first. If it fails, nothing else is validated and the other Valid flags keep
         /// their earlier values. A master key marks everything valid.
@@ -2049,13 +2138,13 @@ namespace Common.Business.Helpers
                 {
                     var calibrations = readResult.Item2;
                     // The manager signals failure with -1.
-                    result = _parameterManager.AddUpdateCalibration(calibrations, forceUpdate: true, allowUpdateVersion: true) != -1 ? ResponseCode.Successful : ResponseCode.Failed;
+                    result = _parameterManager.AddUpdateCalibration(calibrations, bypassCache: true, bypassWriteToHasp: true) != -1 ? ResponseCode.Successful : ResponseCode.Failed;
                     Logger.Log(LogLevel.Info, $"Calibrations was updated: {result == ResponseCode.Successful}");
 
                     if (result != ResponseCode.Failed)
                     {
                         var parameters = readResult.Item3;
-                        result = _parameterManager.SetParameters(parameters.ToArray(), forceUpdate: true, allowUpdateVersion: true);
+                        result = _parameterManager.SetParameters(parameters.ToArray(), bypassCache: true, bypassWriteToHasp: true);
                         Logger.Log(LogLevel.Info, $"Parameters was updated: {result == ResponseCode.Successful}");
                    
                         SetVirtualChannelsConfiguration(); // needs cleanser and print mode parameters to be initializes (e.g. ReferenceBlack,ReferenceWhite) as well
@@ -2067,7 +2156,7 @@ namespace Common.Business.Helpers
                     if (result != ResponseCode.Failed)
                     {
                         var counters = readResult.Item4;
-                        result = _parameterManager.SetCounters(counters.ToArray(), forceUpdate: true, allowUpdateVersion: true);
+                        result = _parameterManager.SetCounters(counters.ToArray(), bypassWriteToHasp: true, forceUpdateByHasp: true);
                         Logger.Log(LogLevel.Info, $"Counters was updated: {result == ResponseCode.Successful}");
                     }
                         
@@ -2346,22 +2435,22 @@ namespace Common.Business.Helpers
                     switch (calibration)
                     {
                         case CalibrationDataType.PrintHeadDropWeight0:
-                            calibrations.PrintheadDropWeightArr[0] = (double) calibrationValue;
+                            calibrations.PrintheadDropWeightArr[0] = (float) calibrationValue;
                             break;
                         case CalibrationDataType.PrintHeadDropWeight1:
-                            calibrations.PrintheadDropWeightArr[1] = (double) calibrationValue;
+                            calibrations.PrintheadDropWeightArr[1] = (float) calibrationValue;
                             break;
                         case CalibrationDataType.PrintHeadDropWeight2:
-                            calibrations.PrintheadDropWeightArr[2] = (double) calibrationValue;
+                            calibrations.PrintheadDropWeightArr[2] = (float) calibrationValue;
                             break;
                         case CalibrationDataType.PrintHeadDropWeight3:
-                            calibrations.PrintheadDropWeightArr[3] = (double) calibrationValue;
+                            calibrations.PrintheadDropWeightArr[3] = (float) calibrationValue;
                             break;
                         case CalibrationDataType.PrintHeadDropWeight4:
-                            calibrations.PrintheadDropWeightArr[4] = (double) calibrationValue;
+                            calibrations.PrintheadDropWeightArr[4] = (float) calibrationValue;
                             break;
                         case CalibrationDataType.PrintHeadDropWeight5:
-                            calibrations.PrintheadDropWeightArr[5] = (double) calibrationValue;
+                            calibrations.PrintheadDropWeightArr[5] = (float) calibrationValue;
                             break;
                         case CalibrationDataType.DensitometerCalBlackX:
                             calibrations.PrintHeadVppArr[0] = (float) calibrationValue;
@@ -2393,6 +2482,80 @@ namespace Common.Business.Helpers
             return new Tuple<ResponseCode, ICalibrationData>(result, calibrations);
         }
            
+        /// <summary>
+        /// Reads every backed-up parameter from the key into a copy of its database parameter. The
+        /// first read failure stops the loop.
+        /// </summary>
+        private Tuple<ResponseCode, IList<IParameter>> ReadFromHaspAllParameters()
+        {
+            InitParametersDictionary();
+            IList<IParameter> parameters = new List<IParameter>();
+            var result = ParametersDictionary.Count > 0 ? ResponseCode.Successful : ResponseCode.Failed;
+
+            foreach (var p in ParametersDictionary)
+            {
+                var (readResult, value) = ReadFromHaspParameter(p.Value.ParameterIDs, p.Value.ValueType);
+                result = readResult;
+                if (result != ResponseCode.Successful) break;
+
+                switch (p.Value)
+                {
+                    case IntegerParameter integerParameter:
+                        parameters.Add(new IntegerParameter(integerParameter) { Value = (int)value });
+                        break;
+                    case FloatParameter floatParameter:
+                        parameters.Add(new FloatParameter(floatParameter) { Value = (float)value });
+                        break;
+                    case BooleanParameter booleanParameter:
+                        parameters.Add(new BooleanParameter(booleanParameter) { Value = (bool)value });
+                        break;
+                }
+            }
+
+            return new Tuple<ResponseCode, IList<IParameter>>(result, parameters);
+        }
+
+        /// <summary>
+        /// Reads every counter record from the key into a copy of its database counter; zero ticks
+        /// give no last-updated time. The first read failure stops the loop.
+        /// </summary>
+        private Tuple<ResponseCode, IList<ICounter>> ReadFromHaspAllCounters()
+        {
+            InitCountersDictionary();
+            IList<ICounter> counters = new List<ICounter>();
+            var result = CountersDictionary.Count > 0 ? ResponseCode.Successful : ResponseCode.Failed;
+
+            foreach (var c in CountersDictionary)
+            {
+                var (readResult, value, lastSystemOnTime, lastPrintTime, lastUpdatedTime) = ReadFromHaspCounter(c.Value.CounterIDs, c.Value.ValueType);
+                result = readResult;
+                if (result != ResponseCode.Successful) break;
+
+                ICounter counter;
+                switch (c.Value)
+                {
+                    case IntegerCounter integerCounter:
+                        counter = new IntegerCounter(integerCounter) { Value = (int)value };
+                        break;
+                    case FloatCounter floatCounter:
+                        counter = new FloatCounter(floatCounter) { Value = (float)value };
+                        break;
+                    case BooleanCounter booleanCounter:
+                        counter = new BooleanCounter(booleanCounter) { Value = (bool)value };
+                        break;
+                    default:
+                        continue;
+                }
+
+                counter.LastSystemOnTime = lastSystemOnTime.GetValueOrDefault();
+                counter.LastPrintTime = lastPrintTime.GetValueOrDefault();
+                counter.LastUpdatedTime = lastUpdatedTime > 0 ? new DateTime(lastUpdatedTime.Value) : (DateTime?)null;
+                counters.Add(counter);
+            }
+
+            return new Tuple<ResponseCode, IList<ICounter>>(result, counters);
+        }
+
         /// <summary>
         /// Reads calibrations, parameters and counters in that order and stops at the first
         /// failure. Items for sections that were not reached stay null.

@@ -7,7 +7,7 @@ namespace Common.Business
     /// </summary>
     public struct PrintJobMetadata
     {
-        public PrintJobMetadata(int totalSlices, float totalHeightInMm, bool shift600Dpi, bool isResumedJob, string jobName, uint jobId, float boundingRMin, float boundingRMax, float takenDeadZoneAngle, string[] modelNames, string printmode,float startHeightOffsetMicrons, bool hasAirPixels, int[] stopSlices, int pedestalCompletionSlice, int actionAfterPedestalCompleted)
+        public PrintJobMetadata(int totalSlices, float totalHeightInMm, bool shift600Dpi, bool isResumedJob, string jobName, uint jobId, float boundingRMin, float boundingRMax, float takenDeadZoneAngle, string[] modelNames, string printmode,float startHeightOffsetMicrons = 0, bool hasAirPixels = false, int[] stopSlices = null, int pedestalCompletionSlice = 0, int actionAfterPedestalCompleted = 0)
         {
             TotalSlices = totalSlices;
             TotalHeightInMm = totalHeightInMm;

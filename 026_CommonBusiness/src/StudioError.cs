@@ -16,6 +16,14 @@ namespace Common.Business
         CantPrintFromThisStateErrorId = -10188,
         TimeoutWaitingEndOfModelErrorId = -10195,
         ParamIllegalValueErrorId = -10200,
-        HaspLicenseNotValidErrorId = -10201
+        HaspLicenseNotValidErrorId = -10201,
+        NoError = NoErrorErrorId,
+        PrintJobCompleteSuccess = NoErrorErrorId,
+        PrintJobCompleteFail = FatalErrorErrorId,
+        InternalError = FatalErrorErrorId,
+        StopPrintCodeErrorId = PrintAbortedByUserErrorId,
+        InvalidPrintJobData = ParamIllegalValueErrorId,
+        UnlicensedModelType = HaspLicenseNotValidErrorId,
+        StudioRestart = CantPrintFromThisStateErrorId
     }
 }

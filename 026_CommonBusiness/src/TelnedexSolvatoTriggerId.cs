@@ -83,6 +83,11 @@ namespace Common.Business
         OperationRunnerStopSequence = 52,
         OperationRunnerBeginPrimitive = 53,
         OperationRunnerEndPrimitive = 54,
-        ReportUpgrade = 55
+        ReportUpgrade = 55,
+        ErrorManagerAfterResumeWaitForCleanup = 56,
+        ErrorManagerAfterResumeWaitForCleanupThenIdle = 57,
+        ErrorManagerResumePrintError = 58,
+        ErrorManagerCancelPrintError = 59,
+        CloseCommServer = 60
     }
 }

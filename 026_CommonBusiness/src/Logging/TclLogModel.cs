@@ -21,7 +21,7 @@ namespace Common.Business.Logging
             if (!(e.Resource is ILogResource log))
                 return;
 
-            if (log.Level == LogLevel.Error || log.Level == LogLevel.Warn)
+            if (log.Level == Common.Hardware.FirmwareLogLevel.Error || log.Level == Common.Hardware.FirmwareLogLevel.Warning)
                 NotifyMessageReady(FormatLogMessage(log));
         }
 

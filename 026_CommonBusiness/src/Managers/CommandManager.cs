@@ -745,6 +745,27 @@ namespace Common.Business.Managers
             }
         }
         
+        public ResponseCode UpdateParameters(IParameterValue[] parameterValues)
+        {
+            const string responseString = nameof(UpdateParameters);
+            lock (_lock)
+            {
+                if (!CanExecute(CommandType.UpdateParameters))
+                {
+                    Logger.Log(LogLevel.Debug, $"Cannot execute {responseString}");
+                    return ResponseCode.CommandCannotExecute;
+                }
+
+                Logger.Log(LogLevel.Trace, responseString);
+                Task.Run(() =>
+                         {
+                             _applicationManager.HandleUserResponse(UserResponse.UpdateParameters, parameterValues);
+                         }).ContinueWith((t) => LogException(t.Exception, responseString), TaskContinuationOptions.OnlyOnFaulted);
+
+                return ResponseCode.Success;
+            }
+        }
+
         public ResponseCode UpdateProperties(IPropertyValue[] propertyValues)
         {
 	        const string responseString = nameof(UpdateParameters);

@@ -172,7 +172,7 @@ namespace Common.Business.Managers
         /// <summary>
         /// Offers only selectable entries that the given user level is allowed to run.
         /// </summary>
-        public (IGlobalTestId Id, string Text)[] GetBitDataList(string currentUserLevel)
+        public (IGlobalTestId bitId, string bitName)[] GetBitDataList(string currentUserLevel)
         {
             var bitDataList = new List<(IGlobalTestId Id, string Text)>();
 

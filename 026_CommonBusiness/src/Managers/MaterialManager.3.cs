@@ -17,7 +17,6 @@ using Common.Hardware.Simulation.Models;
 using Common.Services;
 using Common.Services.Errors;
 using Common.Services.Interfaces;
-using MaterialExpirationState = Common.Hardware.Enums.Devices.Printer.MaterialExpirationState;
 using Common.Services.Resources;
 using Documents = Genuine.Material.Documents;
 using Jaldetia.Common.Utilities.Events;

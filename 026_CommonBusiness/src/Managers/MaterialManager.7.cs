@@ -2,7 +2,6 @@ using Common.Business.Factories;
 using Common.Business.Interfaces;
 using Common.Business.Interfaces.Managers;
 using Common.Business.Interfaces.MonitorFaults;
-using Common.Business.Interfaces.Services;
 using Common.Business.Models;
 using Common.Business.Monitors;
 using Common.DataAccess.Interfaces;

@@ -353,6 +353,28 @@ namespace Common.Business.Managers
         }
 
         /// <summary>
+        /// Gets the actual value of a parameter, read through the interface of its value type.
+        /// </summary>
+        /// <param name="parameter">The parameter.</param>
+        /// <returns>An actual value; null for an unknown value type.</returns>
+        public object GetValue(IParameter parameter)
+        {
+            switch (parameter.ValueType)
+            {
+                case ValueType.Boolean:
+                    return ((IBooleanParameter)parameter).Value;
+                case ValueType.Float:
+                    return ((IFloatParameter)parameter).Value;
+                case ValueType.Integer:
+                    return ((IIntegerParameter)parameter).Value;
+                case ValueType.String:
+                    return ((IStringParameter)parameter).Value;
+                default:
+                    return null;
+            }
+        }
+
+        /// <summary>
         /// Gets a integer value according to the parameter type.
         /// </summary>
         /// <param name="parameterType">The parameter type.</param>
@@ -1690,6 +1712,38 @@ namespace Common.Business.Managers
         }
 
         /// <summary>
+        /// Gets the threshold of a counter.
+        /// </summary>
+        /// <param name="counter">The counter.</param>
+        /// <returns>The threshold.</returns>
+        public object GetCountersThreshold(ICounter counter)
+        {
+            return counter.Threshold;
+        }
+
+        /// <summary>
+        /// Gets the actual value of a counter, read through the interface of its value type.
+        /// </summary>
+        /// <param name="counter">The counter.</param>
+        /// <returns>An actual value; null for an unknown value type.</returns>
+        public object GetCountersValue(ICounter counter)
+        {
+            switch (counter.ValueType)
+            {
+                case ValueType.Boolean:
+                    return ((IBooleanCounter)counter).Value;
+                case ValueType.Float:
+                    return ((IFloatCounter)counter).Value;
+                case ValueType.Integer:
+                    return ((IIntegerCounter)counter).Value;
+                case ValueType.String:
+                    return ((IStringCounter)counter).Value;
+                default:
+                    return null;
+            }
+        }
+
+        /// <summary>
         /// Gets a integer value according to the counter type.
         /// </summary>
         /// <param name="counterType">The counter type.</param>
@@ -2278,7 +2332,7 @@ namespace Common.Business.Managers
         {
             // The machine type is fixed by this cast rather than passed in, unlike the typed
             // getters below.
-            return _parameterRepository.GetMachineConfigurationParameter(machineConfigType, bypassCache: false, machineType: (MachineType)1);
+            return _parameterRepository.GetMachineConfigurationParameter(machineConfigType, isMigration: false, machineType: (MachineType)1);
         }
 
         /// <summary>
@@ -2951,7 +3005,7 @@ namespace Common.Business.Managers
 
             // The dongle is read back and validated after every full write. A write failure skips
             // validation and returns the write code.
-            ResponseCode responseCode = HaspDataStorageApi.WriteToHaspAllCalibrations(bypassCache: false);
+            ResponseCode responseCode = HaspDataStorageApi.WriteToHaspAllCalibrations(forceUpdate: false);
             if (responseCode == ResponseCode.Success)
                 responseCode = HaspDataStorageApi.ValidateAllCalibrations();
             return responseCode;
@@ -2966,7 +3020,7 @@ namespace Common.Business.Managers
             }
             Logger.Log(LogLevel.Information, "Start update all parameters in hasp");
 
-            ResponseCode responseCode = HaspDataStorageApi.WriteToHaspAllParameters(bypassCache: false);
+            ResponseCode responseCode = HaspDataStorageApi.WriteToHaspAllParameters(forceUpdate: false);
             if (responseCode == ResponseCode.Success)
                 responseCode = HaspDataStorageApi.ValidateAllParameters();
             return responseCode;

@@ -32,7 +32,6 @@ using System.Diagnostics.CodeAnalysis;
 using System.Linq;
 using System.Threading.Tasks;
 using Common.UniLogger.Logging;
-using static Common.Business.Constants.PMConstants;
 
 namespace Common.Business.Managers
 {

@@ -5,7 +5,6 @@ using Common.Business.Interfaces.Operations;
 using Common.Business.Models;
 using Common.Business.Models.PrintJobs;
 using Common.Business.Utilities;
-using Common.Common.DTO.Api;
 using Common.Data;
 using Common.Hardware;
 using Common.Hardware.Interfaces.Printer;
@@ -140,7 +139,7 @@ namespace Common.Business.Managers
                 _knockCountForCurrJob, _thetaStallForCurrentJob, _thetaEncoderErrorForCurrentJob, _airSliceOffsetForCurrJob);
         }
 
-        public (IPrintJobMaintenanceData printJobData, long recordId) GetFailedPrintJob(bool saveRecordId = false, bool getEvenCleared = false)
+        public (IPrintJobMaintenanceData PrintJobMaintenanceData, long DbRecordId) GetFailedPrintJob(bool saveRecordId = false, bool getEvenCleared = false)
         {
             IMaintenanceData failedPrintJobData = _maintenanceDataManager.GetLastRecord(MaintenanceDbAction.PrintJob);
             if (failedPrintJobData != null)

@@ -24,6 +24,7 @@ using Common.Hardware.Messages;
 using Common.Services;
 using Common.Services.Configuration;
 using Common.Services.Interfaces;
+using Common.Services.Interfaces.Errors;
 using MTConnectCycloneAdapter.MTConnectCommon;
 using Jaldetia.Common.Utilities.Events;
 using Jaldetia.Common.Utilities.Interfaces;

@@ -542,6 +542,15 @@ namespace Common.Business.StateMachines
 			CurrentError = _currentState is IErrorState ? (uint)((IErrorState)_currentState).Error : 0;
 		}
 
+		/// <summary>
+		/// Checks the move against the table of valid transitions; an unlisted move is only logged.
+		/// </summary>
+		private bool Transition(ApplicationState nextState)
+		{
+			IsValidTransition(nextState);
+			return true;
+		}
+
 		private void OnPromptUser(object sender, PromptUserEventArgs e)
 		{
 			lock (_stateLock)

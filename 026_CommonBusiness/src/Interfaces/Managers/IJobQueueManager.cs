@@ -1,5 +1,6 @@
 using Common.JobManagerClient.Interfaces;
 using Common.Services;
+using Common.Services.Interfaces;
 using Common.Services.Interfaces.Errors;
 using System.Threading.Tasks;
 using System.Collections.Generic;

@@ -310,7 +310,7 @@ namespace Common.Business.Interfaces.Managers
         /// </summary>
         /// <param name="pausingForInJobMaintenance">if set to <c>true</c> [pausing for in job maintenance].</param>
         /// <returns></returns>
-        Task<bool> EnterInJobMaintenance(bool pausingForInJobMaintenance);
+        Task<bool> EnterInJobMaintenance(bool pausingForInJobMaintenance = false);
 
         /// <summary>
         /// Moves the manager into its error state. PrepareForErrorHandling does the clean-up before

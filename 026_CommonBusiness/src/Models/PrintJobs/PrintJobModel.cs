@@ -418,7 +418,7 @@ namespace Common.Business.Models.PrintJobs
             Status = PrintJobStatus.Printing;
         }
 
-        protected void RaiseSliceComplete(uint numOfSkippedSlices)
+        protected void RaiseSliceComplete(uint numOfSkippedSlices = 0)
         {
             SliceComplete.RaiseEvent(numOfSkippedSlices);
         }

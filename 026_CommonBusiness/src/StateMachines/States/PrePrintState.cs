@@ -240,7 +240,7 @@ namespace Common.Business.StateMachines.States
                                 {
                                     Logger.Log(LogLevel.Debug, "PrePrintState running PrePrint maintenance");
                                     _maintenanceManager.PrepareForMaintenance(
-                                        _maintenanceManager.PrePrintSequence.UniqueName, user: false);
+                                        _maintenanceManager.PrePrintSequence.UniqueName, logToDb: false);
                                 }
                                 else
                                     _startedPrePrintSequence = false;

@@ -74,7 +74,7 @@ namespace Common.Business.StateMachines.States
             // Unsubscribing before the change keeps this state from handling events raised during
             // or after the transition.
             UnSubscribe();
-            StateMachine.ChangeState(state, permit: permit);
+            StateMachine.ChangeState(state, permission: permit);
         }
 
         /// <summary>

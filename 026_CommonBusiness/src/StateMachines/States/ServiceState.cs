@@ -50,7 +50,7 @@ namespace Common.Business.StateMachines.States
             if (!_maintenanceManager.IsBitRunning)
             {
                 Logger.Log(LogLevel.Debug, "Service state: unlock the front door");
-                _printManager.Printer.LockUnlockDoor(lockState: false);
+                _printManager.Printer.LockUnlockDoor(lockDoor: false);
             }
         }
 
@@ -67,9 +67,9 @@ namespace Common.Business.StateMachines.States
                 // A parameter that is not an IParameter array yields null here, and the response
                 // then returns false without touching the parameter manager.
                 var parameters = parameter as IParameter[];
-                // Parameters are stored as defaults but not applied; true only when the manager
-                // returns Success.
-                return parameters != null && _parameterManager.SetParameters(parameters, setDefault: true, apply: false) == ResponseCode.Success;
+                // Parameters are written past the cache, as in the idle state; true only when the
+                // manager returns Success.
+                return parameters != null && _parameterManager.SetParameters(parameters, bypassCache: true, bypassWriteToHasp: false) == ResponseCode.Success;
             }
 
             // Every answer other than UpdateParameters is decided by the maintenance manager.

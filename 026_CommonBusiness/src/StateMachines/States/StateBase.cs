@@ -197,7 +197,7 @@ namespace Common.Business.StateMachines.States
         {
             // With permit false the state machine changes state without asking for permission
             // first.
-            StateMachine.ChangeState(ApplicationState.Idle, permit: permit);
+            StateMachine.ChangeState(ApplicationState.Idle, permission: permit);
         }
 
         /// <summary>
@@ -206,7 +206,7 @@ namespace Common.Business.StateMachines.States
         /// <param name="permit">determines whether the state machine needs permission to enter the state</param>
         protected void EnterMaintenanceState(bool permit = false)
         {
-            StateMachine.ChangeState(ApplicationState.Maintenance, permit: permit);
+            StateMachine.ChangeState(ApplicationState.Maintenance, permission: permit);
         }
 
         #endregion

@@ -6,7 +6,7 @@ namespace Common.Business.StateMachines.SystemDirector
     /// This class represent the system state where system is 
     /// at maintenance print operation and the state is error.
     /// </summary>
-    internal class TelnedexSolvatoStateMaintPrintError : TelnedexSolvatoStateErrorBase
+    internal partial class TelnedexSolvatoStateMaintPrintError : TelnedexSolvatoStateErrorBase
     {
         /// <summary>
         /// Accepts the trigger.

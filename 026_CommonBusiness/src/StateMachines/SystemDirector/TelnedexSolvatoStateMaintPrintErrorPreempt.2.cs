@@ -4,7 +4,7 @@ namespace Common.Business.StateMachines.SystemDirector
     /// Preempt variant for maintenance printing; when the preempt ends it settles in the
     /// maintenance print error state.
     /// </summary>
-    internal class TelnedexSolvatoStateMaintPrintErrorPreempt : TelnedexSolvatoStateErrorPreemptBase
+    internal partial class TelnedexSolvatoStateMaintPrintErrorPreempt : TelnedexSolvatoStateErrorPreemptBase
     {
         protected override TelnedexSolvatoStateId AfterErrorPreemptEndState()
         {

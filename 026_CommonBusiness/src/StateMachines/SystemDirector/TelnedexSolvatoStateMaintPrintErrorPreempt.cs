@@ -4,7 +4,7 @@ namespace Common.Business.StateMachines.SystemDirector;
 
 // A preempt version adds conditions to the Error state to go back to whatever
 //  interrupt we were started for, when the system is handling it 
-internal class TelnedexSolvatoStateMaintPrintErrorPreempt : TelnedexSolvatoStateBase
+internal partial class TelnedexSolvatoStateMaintPrintErrorPreempt : TelnedexSolvatoStateErrorPreemptBase
 {
     /// <summary>
     /// Set by ErrorManagerAddErrorInProcess and cleared only on Entry; it gates only the

@@ -1,5 +1,5 @@
 using Common.Hardware;
-using static Common.Business.Models.PrintJobModel;
+using static Common.Business.Models.PrintJobs.PrintJobModel;
 
 
 
