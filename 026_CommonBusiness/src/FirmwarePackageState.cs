@@ -12,6 +12,10 @@ namespace Common.Business
         HeadboardFpgaInvalid,
         BootloaderInvalid,
         SecondaryFwInvalid,
-        AllInvalid
+        AllInvalid,
+        MainboardFwPlusFpgaInvalid = MainboardPlusFpgaInvalid,
+        SecondaryFpgaInvalid = SecondaryFwInvalid,
+        PackageIssueOccurred = 8,
+        Error = 9
     }
 }

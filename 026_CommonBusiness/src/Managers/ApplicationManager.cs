@@ -696,7 +696,7 @@ namespace Common.Business.Managers
             // Expects "source:fileName", where source is an integer (0 means the local installer,
             // any other value means USB). A missing ':' or a non-numeric source throws. Text after
             // a second ':' is dropped; for example "1:pkg:v2" gives source 1 and file "pkg".
-            string[] filesParam = installerSourceAndFileName.Split(":");
+            string[] filesParam = installerSourceAndFileName.Split(':');
             _fileSourceOfInstall = int.Parse(filesParam[0]);
             _fileNameOfInstall = filesParam[1];
             PrepareForMaintenance(TELNEDEX_LAUNCH_INSTALLER);

@@ -32,7 +32,7 @@ using Common.Hardware.Devices.Materials.Dongle.Constants;
 
 namespace Common.Business.Managers
 {
-    public partial class CommandManager : PrinterClientBase, ICommandHandler
+    public partial class CommandManager : PrinterClientBase, ICommandHandler, IPrinterClient
     {
         private enum ManagerQueues
         {
@@ -1678,9 +1678,9 @@ namespace Common.Business.Managers
                 Logger.Log(LogLevel.Trace, "Error Power Down");
                 Task.Run(() =>
                 {
-                    // force: true with a one-minute argument. The power-down runs in the
-                    // background, so Success only means it was requested.
-                    _systemPowerManager.PowerDown(false, false, TimeSpan.FromMinutes(1.0), false, force: true);
+                    // Reported as an error power-down with a one-minute argument. The power-down
+                    // runs in the background, so Success only means it was requested.
+                    _systemPowerManager.PowerDown(false, false, TimeSpan.FromMinutes(1.0), false, isErrorPowerButtonPressed: true);
                 }).ContinueWith(t => LogException(t.Exception, "PowerDown"), TaskContinuationOptions.OnlyOnFaulted);
                 return ResponseCode.Success;
             }

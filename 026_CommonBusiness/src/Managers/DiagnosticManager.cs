@@ -1137,8 +1137,8 @@ namespace Common.Business.Managers
         {
             bool foodDoorIsOpened = false;
             // Either front door being open counts as open.
-            if (_printer.Safety.Doors[(int)DoorIndexes.OutputFrontDoor] ||
-                _printer.Safety.Doors[(int)DoorIndexes.Thermal1FrontDoor])
+            if (_printer.Safety.Doors[(int)SafetyDoors.FrontDoorA] ||
+                _printer.Safety.Doors[(int)SafetyDoors.FrontDoorB])
                 foodDoorIsOpened = true;
             return new BitPreconditions(foodDoorIsOpened);
         }

@@ -57,7 +57,7 @@ namespace Common.Business.Managers
     /// sequence is run. Afterwards the machine resumes the state recorded with the error, or enters
     /// the Error state.
     /// </summary>
-    public class ErrorManager : ManagerBase, IErrorManager
+    public class ErrorManager : ManagerBase, IErrorManager, IPrinterStatusClient, IPrinterClient
     {
         private readonly IOperationFactory _operationFactory;
         private readonly IStateMachine _stateMachine;
@@ -503,7 +503,7 @@ namespace Common.Business.Managers
         {
             ManagerArgsCheckForError args = new ManagerArgsCheckForError(resource, action, method, response, error);
             Action<ManagerArgsBase> OnMessage = OnUpdateCheckForError;
-            _managerExecuter.AddEventToQueue((uint)ManagerQueues.GeneralMessageQueue, args, OnMessage);
+            _managerExecuter.AddEventToQueue((int)ManagerQueues.GeneralMessageQueue, args, OnMessage);
         }
 
         private void OnUpdateCheckForError(ManagerArgsBase args)
@@ -2699,7 +2699,7 @@ namespace Common.Business.Managers
                     {
                         Logger.Log(LogLevel.Info, "Cancelling sequence " + opRunner?.CurrentSequenceName);
                         // A cancel of the child passes on to the parent, keeping the warning flag.
-                        opRunner?.Cancel(false, false, false, false, cancelByWarning: cancelledByWarning);
+                        opRunner?.Cancel(false, false, false, false, cancelledByWarning: cancelledByWarning);
                         (opRunner?.CurrentOperation as IEmbeddedSequenceContinue)?.Continue();
                     }
                 }

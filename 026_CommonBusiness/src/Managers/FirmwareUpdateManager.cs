@@ -37,7 +37,7 @@ using Common.Services.Interfaces.Errors;
 
 namespace Common.Business.Managers
 {
-    public class FirmwareUpdateManager : ManagerBase, IFirmwareUpdateManager
+    public class FirmwareUpdateManager : ManagerBase, IFirmwareUpdateManager, IPrinterStatusClient
     {
         private readonly TimeSpan _mainboardFpgaUpdateTimeout;
         private readonly TimeSpan _headboardFpgaUpdateTimeout;

@@ -13,7 +13,7 @@ namespace Common.Business.Managers
   /// <summary>
   /// Business layer of the heaters
   /// </summary>
-  internal class HeaterManager : ManagerBase, IHeaterManager
+  internal class HeaterManager : ManagerBase, IHeaterManager, IPrinterStatusClient
   {
     /// <summary>
     /// Reference to the printer

@@ -1163,7 +1163,7 @@ namespace Common.Business.Managers
                     3,
                     System.Net.Dns.GetHostName(),
                     name,
-                    0, 0, 0, 1, ref model_name, ref fail_reason);
+                    0, 0, 0, 1, out model_name, out fail_reason);
 
             if (false == status)
             {

@@ -212,7 +212,7 @@ namespace Common.Business.Managers
             // The path program status is forced to ERROR only when a recovery sequence ends
             // without the Completed termination mode. A completed end, and every other step,
             // leaves the path status alone.
-            if (errorRecoverySequenceStatus.ErrorRecoverySequenceStatus == SequenceAction.End && errorRecoverySequenceStatus.TerminationMode != TerminationMode.Completed)
+            if (errorRecoverySequenceStatus.ErrorRecoverySequenceStatus == SequenceAction.End && errorRecoverySequenceStatus.TerminationMode != ErrorTerminationDefaultMode.Completed)
             {
                 Logger.Log(LogLevel.Info, "MT CONNECT: PathProgramStatus " + MtConnectPathProgramStatus.ERROR);
                 MTConnectCycloneAdapter.MTConnectCycloneAdapter.GetInstance.UpdateDataItem(DataItemIds.PATH_PROGRAM_STATUS, MtConnectPathProgramStatus.ERROR.ToString(), DataItemIds.NONE);

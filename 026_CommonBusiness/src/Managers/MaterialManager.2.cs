@@ -155,7 +155,7 @@ namespace Common.Business.Managers
         /// <summary>
         /// Every call returns a new list, and an empty one when nothing is recorded.
         /// </summary>
-        public IList<string> AllLicensedMaterials => _licensedMaterialNamesList?.ConvertAll(val => new string(val)) ?? new List<string>();
+        public IList<string> AllLicensedMaterials => _licensedMaterialNamesList?.ConvertAll(val => new string(val.ToCharArray())) ?? new List<string>();
 
         /// <summary>
         /// Returns an array of size of number of heads.assigned material indexes. For multi material configuration (e.g: Harmony), a material index will repeat in the array as the counter of the heads that support it.

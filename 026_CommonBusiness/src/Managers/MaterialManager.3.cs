@@ -143,7 +143,7 @@ namespace Common.Business.Managers
                 return;
             }
 
-            var cartridgeIndToWeightIndexForQt = _channels[channel].RelatedCartridgesInTransitionInfoListForQt.FindIndex(x => x.Cartridge == cartridgeIndex);
+            var cartridgeIndToWeightIndexForQt = _channels[channel].RelatedCartridgesInTransitionInfoListForQt.FindIndex(x => x.Item1 == cartridgeIndex);
             if (cartridgeIndToWeightIndexForQt < 0)
             {
                 Logger.Log(LogLevel.Error, $"Cannot find cartridge {cartridgeIndex} for channel {channel} in _channels info");

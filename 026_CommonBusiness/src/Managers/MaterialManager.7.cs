@@ -23,6 +23,7 @@ using Jaldetia.Common.Utilities.Logging;
 using Jaldetia.Lib.Printing.v2;
 using Newtonsoft.Json;
 using static System.FormattableString;
+using MaterialUsageType = Common.Services.ChannelType;
 
 using System;
 using System.Collections.Concurrent;
@@ -573,7 +574,7 @@ namespace Common.Business.Managers
                     userIntendedWorkingMode = intendedWorkingModeStr;
                 // A non-default preset skips all usage matching and pins each channel to the
                 // single material taken from the preset.
-                if (_mrwManager.IntendedMrwPreset != MrwPreset.Default)
+                if (_mrwManager.IntendedMrwPreset != IntendedMrwPreset.None)
                 {
                     Logger.Log(LogLevel.Info, "Materials with preset for TrueDent: ");
                     UpdateCompatibleMaterialIDs(selectedMrwPreset);
@@ -679,7 +680,7 @@ namespace Common.Business.Managers
             }
         }
 
-        public bool OverrideExpectedMaterialParameterWithCurrentlyLoadedCartridge(int channel, int channelCartridgeIndex)
+        public bool OverrideExpectedMaterialParameterWithCurrentlyLoadedCartridge(int channel, int channelCartridgeIndex = 0)
         {
             if (0 > channel || _channelCount <= channel)
                 return false;

@@ -21,7 +21,6 @@ using Common.Services.Interfaces;
 using Common.UniLogger;
 using Common.Utilities;
 using Common.Utilities.Models;
-using JobManagerClient;
 using MaterialsLicenseApiWrapper;
 using MtconnectHandler.Business.Models;
 using Jaldetia.Common.Utilities.Interfaces;

@@ -435,7 +435,7 @@ namespace Common.Business.Managers
 
             _workingMode = (WorkingMode)_parameterManager.GetIntegerValue(ParameterIDs.MATERIAL_WORKING_MODE);
             string workingModeName = _workingMode.ToString();
-            PrintMode printMode = _parameterManager.GetPrintMode(workingModeName);
+            IPrintModeData printMode = _parameterManager.GetPrintMode(workingModeName);
             _standardMaintenancePrintModeName = printMode.StandardPrintMode;
 
             _isCurDongleGeneric = false;

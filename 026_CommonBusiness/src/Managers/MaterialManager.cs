@@ -79,8 +79,8 @@ namespace Common.Business.Managers
         private uint[] _currentChannelAlert;
         private bool[] _channelErrorHistory;
         private float[] _currentFlushingWeightCycleCounterMg;
-        private Dictionary<int, List<(CartridgeIndex, float)>> _channelToCartridgesInTransitionCountersMgMap;
-        private Dictionary<int, List<(CartridgeIndex, float)>> _intendedChannelToCartridgesInTransitionCountersMgMap;
+        private Dictionary<int, List<(CartridgeIndex Cartridge, float WeightCounterMg)>> _channelToCartridgesInTransitionCountersMgMap;
+        private Dictionary<int, List<(CartridgeIndex Cartridge, float WeightCounterMg)>> _intendedChannelToCartridgesInTransitionCountersMgMap;
         private readonly AutoResetEvent[] _recalculateActiveCartridgeNeededEvent;
         private readonly int _flushingWeightMgInTransitionPerBayCycle;
         private readonly object _flushingCounterUpdateLock;
@@ -370,7 +370,7 @@ namespace Common.Business.Managers
 
             // registration to printer client name
             _registeredClassName = MethodBase.GetCurrentMethod().DeclaringType.FullName;
-            _managerExecuter = new ManagerExecuter(threadGroupSize: 1, _registeredClassName);
+            _managerExecuter = new ManagerExecuter(numOfQueues: 1, _registeredClassName);
             _virtualChannelConfiguration = new VirtualChannelConfiguration(_parameterManager, _machineConfiguration);
             if (isSimulated) InitSimulatedCalibrations();
             ReadCartridgesLoadCellParameters();

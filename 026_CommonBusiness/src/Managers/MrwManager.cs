@@ -523,7 +523,7 @@ namespace Common.Business.Managers
         /// <returns> The list of isHowRequired per channel after calculation. </returns>
         private bool[] ValidateMaterialWorkingPointsForEvaluation(int[] finalMaterials, ref WorkingMode selectedMode)
         {
-            var modeValues = Enum.GetValues<WorkingMode>();
+            var modeValues = (WorkingMode[])Enum.GetValues(typeof(WorkingMode));
             var channelWorkingPoints = new bool[_channelCount, modeValues.Length];
             var supportedWorkingPoints = new bool[modeValues.Length];
             var wpIntersection = new bool[supportedWorkingPoints.Length];
@@ -1183,7 +1183,7 @@ namespace Common.Business.Managers
                         // always switch into static mode at first travel of actual material print
                         if (_channels[channel].ActiveBaySelectionMode != BaySelectionMode.StaticCurrentPrint || _activeBaySelectionMode != BaySelectionMode.StaticCurrentPrint)
                         {
-                            _materialManager.StartStaticCurrentPrintBaySelectionMode(fromMrw: true);
+                            _materialManager.StartStaticCurrentPrintBaySelectionMode(isKeepIndex: true);
                         }
 
                         // Bays switch on the last travel of each cycle. Example: with 4 travels
@@ -1710,6 +1710,93 @@ namespace Common.Business.Managers
             var dropNum = MrwMotionPlanGenerator.NumOfPedestalDrops(channel, GetCarpetSelector());
             var weight = dropNum * potentialDropWeightNL * material.Density * 1e-6f; //nl to g to mg (gram to milligram)
             return weight;
+        }
+
+        /// <summary>
+        /// Evaluates a material replacement: the print mode the materials share, the travels and
+        /// HOW each replaced channel needs, the weight left to wash after the run, and why a bay's
+        /// cartridges cannot serve it. With preparation set, the mode becomes the intended one.
+        /// </summary>
+        private (IMrwSelectionEvaluation evaluation, bool isRejected, uint[,] cartridgeTravelsPerChannelPerMode, bool[] isHowPerChannel,
+            List<IVirtualChannelInfo> virtualChannelConfig, WorkingMode printMode, float[] additionalWeightsPerChannel)
+            MrwConfigurationEvaluationLogic(WorkingMode mode, int[] selectedMaterials, WorkingMode[] supportedModes, IntendedMrwPreset preset,
+                bool mrwWithoutFlush, string currentUserLevel, bool partialMrw, bool preparation)
+        {
+            var evaluation = new MrwSelectionEvaluation((uint)_channelCount);
+            var travels = new uint[2, _channelCount];
+            var weightsToWash = Enumerable.Repeat(-1f, _channelCount).ToArray();
+            var printMode = mode;
+            if (selectedMaterials == null || selectedMaterials.Length != _channelCount)
+            {
+                Logger.Log(LogLevel.Error, $"MRW: bad material selection: {string.Join(", ", selectedMaterials ?? new int[0])}");
+                return (evaluation, true, travels, new bool[_channelCount], null, printMode, weightsToWash);
+            }
+
+            var expectedIds = _materialManager.GetExpectedMaterialIds().ToArray();
+            var finalMaterials = selectedMaterials.Select((material, chan) => material == -1 ? expectedIds[chan] : material).ToArray();
+            var mixSelector = GetPrintMrwMixSelector(selectedMaterials, finalMaterials);
+            var isHowPerChannel = ValidateMaterialWorkingPointsForEvaluation(finalMaterials, ref printMode);
+            if (preparation)
+                _materialManager.SetIntendedMode(printMode);
+
+            var mrwData = _parameterManager.GetMrwData();
+            var additionalWeights = CalculateAdditionalWeightsNeededForMrw(finalMaterials,
+                expectedIds.Select(id => _parameterManager.GetMaterialById(id)).ToArray());
+            var cartridgeLists = _machineConfiguration.GetCartridgeListByMode(printMode);
+            var withoutFlushAvailable = true;
+            for (var chan = 0; chan < _channelCount; chan++)
+            {
+                if (selectedMaterials[chan] == -1 || selectedMaterials[chan] == expectedIds[chan])
+                    continue;
+
+                var path = mrwData.FirstOrDefault(d => d.MaterialFromId == expectedIds[chan] && d.MaterialToId == selectedMaterials[chan]);
+                var fullTravelCount = path != null && path.TravelCount > 0 ? path.TravelCount : -1;
+                isHowPerChannel[chan] |= path?.IsHowNeeded == true;
+                withoutFlushAvailable &= path?.CanShareHead == true;
+
+                var (fullTravels, fullWeightMg) = fullTravelCount == -1 ? (0u, 0f) : CalculateChannelWeightToPrintInFullMrw(chan, selectedMaterials[chan], expectedIds[chan], fullTravelCount);
+                var channelTravels = fullTravels;
+                if (partialMrw && _partialMrwWeightMgPerChannelIfHowNotNeeded != -1 && fullTravels > 0)
+                    channelTravels = Math.Min(fullTravels, CalculateNumberOfTravelsInPartialMrw(fullWeightMg / fullTravels, _partialMrwWeightMgPerChannelIfHowNotNeeded));
+                travels[mixSelector.IsActive && chan == mixSelector.TargetChannel ? 1 : 0, chan] = channelTravels;
+                weightsToWash[chan] = CalculateInitialValueOfChannelInTransitionWeightCounterMg(chan, selectedMaterials[chan], expectedIds[chan],
+                    fullTravelCount, _partialMrwWeightMgPerChannelIfHowNotNeeded, isHowPerChannel[chan], preparation);
+
+                var rejections = RejectionCause.None;
+                var bays = cartridgeLists?[chan] ?? new List<CartridgeIndex>();
+                var sufficient = GetTotalWeightForChannelInMrw(chan, true, printMode) >= fullWeightMg + additionalWeights[chan];
+                for (var bay = 0; bay < bays.Count; bay++)
+                {
+                    var cartridge = _materialManager.GetMaterialForCartridge((int)bays[bay])?.CartridgeInfo;
+                    if (cartridge == null || !cartridge.Enabled)
+                        rejections |= _disabledRejectionCausePerBay.TryGetValue(bay, out var disabled) ? disabled : RejectionCause.None;
+                    else if (cartridge.Id != selectedMaterials[chan])
+                        rejections |= _unexpectedRejectionCausePerBay.TryGetValue(bay, out var unexpected) ? unexpected : RejectionCause.None;
+                    else if (!sufficient)
+                        rejections |= _insufficientRejectionCausePerBay.TryGetValue(bay, out var insufficient) ? insufficient : RejectionCause.None;
+                }
+
+                ThinOutRejections(ref rejections);
+                evaluation.Rejections[chan] = rejections;
+            }
+
+            evaluation.HowNeeded = isHowPerChannel.Any(how => how);
+            evaluation.SufficientWasteCapacity = !_printer.Maintenance.WetWasteContainerFull;
+            evaluation.IsMrwWithoutFlushAvailable = withoutFlushAvailable;
+            evaluation.IsPartialMrwAvailable = _partialMrwWeightMgPerChannelIfHowNotNeeded != -1 && !evaluation.HowNeeded;
+            evaluation.IntendedMrwWithoutFlush = mrwWithoutFlush;
+            evaluation.IntendedPartialMrw = partialMrw;
+            evaluation.ExpectedMaterialsIds = expectedIds;
+            evaluation.LoadedMrwPreset = LoadedMrwPreset();
+            evaluation.TrueDentMaterialsIds = _parameterManager.GetTrueDentMaterials().ToArray();
+            evaluation.TrueDentToughMaterialsIds = _parameterManager.GetTrueDentToughMaterials().ToArray();
+            evaluation.IsTrueDentToughExists = PrintModeHelper.IsTrueDentToughExists(_materialsLicenseApi);
+            evaluation.IntendedPresetsNeeded = PrintModeHelper.CheckIntendedPresetsNeeded(printMode, preset, _materialsLicenseApi, _materialManager);
+
+            var isRejected = evaluation.Rejections.Any(r => r != RejectionCause.None) || supportedModes?.Contains(printMode) == false;
+            Logger.Log(LogLevel.Info, $"MRW evaluation: mode {mode}->{printMode}, user {currentUserLevel}, rejected {isRejected}, HOW {string.Join(",", isHowPerChannel)}, rejections {string.Join(",", evaluation.Rejections)}");
+            var virtualChannelConfig = PrintModeHelper.CalculateVirtualChannelInfoSetup(printMode, finalMaterials, _channels.ToArray(), _parameterManager);
+            return (evaluation, isRejected, travels, isHowPerChannel, virtualChannelConfig, printMode, weightsToWash);
         }
 
         #region IMrwManager interface

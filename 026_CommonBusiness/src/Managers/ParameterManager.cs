@@ -1883,7 +1883,7 @@ namespace Common.Business.Managers
             foreach (var counter in counters)
             {
                 // save parameters to list of new parameters to be added
-                countersList.Add(new KeyValuePair<CounterIDs, object>(counter.CounterIDs, CounterValueObject(counter)));
+                countersList.Add(new KeyValuePair<CounterIDs, object>(counter.CounterIDs, GetCountersValue(counter)));
 
                 Logger.Log(LogLevel.Information, "Set database counter " + counter.Name + " ");
             }
@@ -2070,7 +2070,7 @@ namespace Common.Business.Managers
                 }
 
                 // save parameters to list of new parameters to be added
-                countersList.Add(new KeyValuePair<CounterIDs, object>(((ICounterValue)moveCounters.Item2).CounterIDs, CounterValueObject(moveCounters.Item2)));
+                countersList.Add(new KeyValuePair<CounterIDs, object>(((ICounterValue)moveCounters.Item2).CounterIDs, GetCountersValue(moveCounters.Item2)));
 
                 Logger.Log(LogLevel.Information, "Set database counter " + ((ICoreValue)moveCounters.Item2).Name + " ");
 
@@ -2125,7 +2125,7 @@ namespace Common.Business.Managers
                 }
 
                 // save parameters to list of new parameters to be added
-                countersList.Add(new KeyValuePair<CounterIDs, object>(((ICounterValue)counter).CounterIDs, CounterValueObject(counter)));
+                countersList.Add(new KeyValuePair<CounterIDs, object>(((ICounterValue)counter).CounterIDs, GetCountersValue(counter)));
 
                 Logger.Log(LogLevel.Information, "Set database counter " + ((ICoreValue)counter).Name + " ");
 
@@ -2198,7 +2198,7 @@ namespace Common.Business.Managers
                 }
 
                 // save parameters to list of new parameters to be added
-                countersList.Add(new KeyValuePair<CounterIDs, object>(((ICounterValue)counter).CounterIDs, CounterValueObject(counter)));
+                countersList.Add(new KeyValuePair<CounterIDs, object>(((ICounterValue)counter).CounterIDs, GetCountersValue(counter)));
 
                 Logger.Log(LogLevel.Information, "Set database counter " + ((ICoreValue)counter).Name + " ");
 
@@ -2267,7 +2267,7 @@ namespace Common.Business.Managers
                 }
 
                 // save counter to list of new counter to be added
-                countersList.Add(new KeyValuePair<CounterIDs, object>(((ICounterValue)counter).CounterIDs, CounterValueObject(counter)));
+                countersList.Add(new KeyValuePair<CounterIDs, object>(((ICounterValue)counter).CounterIDs, GetCountersValue(counter)));
 
                 // The log casts to an integer counter, so this path assumes integer counters.
                 Logger.Log(LogLevel.Information, $"Set database counter {((ICoreValue)counter).Name} = {((IIntegerCoreValue)(counter as IIntegerCounter)).Value}");

@@ -177,9 +177,9 @@ namespace Common.Business.Managers
                         MTConnectCycloneAdapter.MTConnectCommon.DataItemIds.TelneDexSolvato_PrintPath,
                         new MTConnectCycloneAdapter.MtConnectPathExecutionData(
                             jobName: _jobDataInfo.JobName,
-                            jobId: _jobDataInfo.PrintJobId,
-                            totalSliceCount: _jobDataInfo.SliceTotal,
-                            sliceIndex: PrintJob.CurrentSliceId,
+                            printJobId: _jobDataInfo.PrintJobId,
+                            sliceTotal: _jobDataInfo.SliceTotal,
+                            currentSliceId: PrintJob.CurrentSliceId,
                             startTime: PrintJob.StartTime,
                             endTime: PrintJob.EndTime,
                             timeRemaining: PrintJob.TimeRemaining)));

@@ -358,12 +358,12 @@ namespace Common.Business.Managers
         {
             Logger.Log(LogLevel.Debug, "---------UpdatePrinterStatus printer manager---------");
             var act = new Action<ManagerArgsBase>(OnUpdatePrinterStatus);
-            _managerExecuter.AddEventToQueue((PrintManagerQueueIds)PrintManagerQueueIds.DefaultQueueID, new ManagerArgsBase(), act);
+            _managerExecuter.AddEventToQueue((int)ManagerQueues.GeneralMessageQueue, new ManagerArgsBase(), act);
         }
         private void OnUpdatePrinterStatus(ManagerArgsBase args)
         {
             Logger.Log(LogLevel.Trace, $"PropertyChanged; PrintManagerStatus = {Status}; PrinterStatus = {Printer?.Status}");
-            _stateChanger.Dispatch(OnPrinterStatusPropertyChangedFromStateChanger, Printer, new PropertyChangedEventArgs(nameof(Printer.Status)));
+            _stateChanger.Dispatch(UpdatePrinterStatus, Printer, new PropertyChangedEventArgs(nameof(Printer.Status)));
             NotifyPropertyChanged(nameof(PrinterStatus));
         }
 
@@ -371,7 +371,7 @@ namespace Common.Business.Managers
         {
             ManagerArgsBase args = new ManagerArgsBase();
             var act = new Action<ManagerArgsBase>(OnUpdateDoors);
-            _managerExecuter.AddEventToQueue((PrintManagerQueueIds)PrintManagerQueueIds.DefaultQueueID, args, act);
+            _managerExecuter.AddEventToQueue((int)ManagerQueues.GeneralMessageQueue, args, act);
         }
 
         /// <summary>
@@ -409,7 +409,7 @@ namespace Common.Business.Managers
         {
             ManagerArgsBase args = new ManagerArgsBase();
             var act = new Action<ManagerArgsBase>(OnUpdateServiceStationOpen);
-            _managerExecuter.AddEventToQueue((PrintManagerQueueIds)PrintManagerQueueIds.DefaultQueueID, args, act);
+            _managerExecuter.AddEventToQueue((int)ManagerQueues.GeneralMessageQueue, args, act);
         }
 
         private void OnUpdateServiceStationOpen(ManagerArgsBase args)
@@ -578,7 +578,7 @@ namespace Common.Business.Managers
         {
             ManagerArgsBase args = new ManagerArgsBase();
             var act = new Action<ManagerArgsBase>(OnMainBoardTravelQueueEmpty);
-            _managerExecuter.AddEventToQueue((PrintManagerQueueIds)PrintManagerQueueIds.DefaultQueueID, args, act);
+            _managerExecuter.AddEventToQueue((int)ManagerQueues.GeneralMessageQueue, args, act);
         }
 
         private void OnMainBoardTravelQueueEmpty(ManagerArgsBase args)
@@ -596,7 +596,7 @@ namespace Common.Business.Managers
         {
             var args = new ManagerArgsMechPlatterMoveZ(platterPosition);
             var act = new Action<ManagerArgsBase>(OnMechPlatterMoveZ);
-            _managerExecuter.AddEventToQueue((PrintManagerQueueIds)PrintManagerQueueIds.DefaultQueueID, args, act);
+            _managerExecuter.AddEventToQueue((int)ManagerQueues.GeneralMessageQueue, args, act);
         }
 
         private void OnMechPlatterMoveZ(ManagerArgsBase args)
@@ -616,7 +616,7 @@ namespace Common.Business.Managers
         {
             var args = new ManagerArgsLastTravelBeforeIjm(travelId);
             var act = new Action<ManagerArgsBase>(OnLastTravelBeforeIjm);
-            _managerExecuter.AddEventToQueue((PrintManagerQueueIds)PrintManagerQueueIds.DefaultQueueID, args, act);
+            _managerExecuter.AddEventToQueue((int)ManagerQueues.GeneralMessageQueue, args, act);
         }
         private void OnLastTravelBeforeIjm(ManagerArgsBase args)
         {
@@ -644,7 +644,7 @@ namespace Common.Business.Managers
         {
             ManagerArgsBase args = ManagerArgsBase.NoArgs;
             var act = new Action<ManagerArgsBase>(OnReconnectToMainBoardDone);
-            _managerExecuter.AddEventToQueue((PrintManagerQueueIds)PrintManagerQueueIds.DefaultQueueID, args, act);
+            _managerExecuter.AddEventToQueue((int)ManagerQueues.GeneralMessageQueue, args, act);
         }
 
         private void OnReconnectToMainBoardDone(ManagerArgsBase args)
@@ -661,7 +661,7 @@ namespace Common.Business.Managers
         {
             var args = new ManagerArgsTravelDone(travelId, platterPosition);
             var act = new Action<ManagerArgsBase>(OnPrinterTravelDoneSync);
-            _managerExecuter.AddEventToQueue((PrintManagerQueueIds)PrintManagerQueueIds.DefaultQueueID, args, act);
+            _managerExecuter.AddEventToQueue((int)ManagerQueues.GeneralMessageQueue, args, act);
         }
 
         private void OnPrinterTravelDoneSync(ManagerArgsBase args)
@@ -694,7 +694,7 @@ namespace Common.Business.Managers
         {
             var args = new ManagerArgsTravelDone(travelId, platterPosition);
             var act = new Action<ManagerArgsBase>(OnPrinterTravelDone);
-            _managerExecuter.AddEventToQueue((PrintManagerQueueIds)PrintManagerQueueIds.DefaultQueueID, args, act);
+            _managerExecuter.AddEventToQueue((int)ManagerQueues.GeneralMessageQueue, args, act);
         }
 
         private void OnPrinterTravelDone(ManagerArgsBase args)

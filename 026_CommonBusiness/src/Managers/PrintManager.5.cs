@@ -20,6 +20,7 @@ namespace Common.Business.Managers
     using Common.Business.Models;
     using Common.Business.Models.PlatformAlignments;
     using Common.Business.Models.PrintJobs;
+    using Common.Hardware;
     using Common.Hardware.Interfaces.Printer;
     using Common.Hardware.Interfaces.Stations;
     using Common.Services;
@@ -317,15 +318,15 @@ namespace Common.Business.Managers
 
                         // Usage is grouped by channel slot, then by license name and batch, so a
                         // batch change mid-job starts a new entry.
-                        var currentBatch = _cartridgeBatches.FirstOrDefault((batch) =>(batch.LinedUpSlot == i));
+                        var currentBatch = _cartridgeBatches.FirstOrDefault((batch) =>(batch.Position == i));
 
                         if (currentBatch == null)
                         {
                             _cartridgeBatches.Add(new CartridgeBatch(i));
-                            currentBatch = _cartridgeBatches.First((batch) => (batch.LinedUpSlot == i));
+                            currentBatch = _cartridgeBatches.First((batch) => (batch.Position == i));
                         }
 
-                        var currentMaterial = currentBatch.Info.FirstOrDefault((material) => material.Name == nameAndBatch);
+                        var currentMaterial = currentBatch.Info.FirstOrDefault((material) => material.NameAndBatch == nameAndBatch);
 
                         if (currentMaterial == null)
                         {

@@ -77,9 +77,9 @@ namespace Common.Business.Managers
             {
                 // We can't print.
                 Logger.Log(LogLevel.Error, "Cannot create PrintJobData. Cannot start job printing. Ignore Play command...");
-                // The rejection carries the fatal error id as text, so the client sees why Play
-                // was ignored.
-                _quavaVioWrapper.RejectNewPrintJob($"{StudioError.FatalErrorErrorId}");
+                // The rejection carries the fatal error id, so the client sees why Play was
+                // ignored.
+                _quavaVioWrapper.RejectNewPrintJob(StudioError.FatalErrorErrorId);
                 StateMachine.SetCriticalSection(false);
                 return;
             }
@@ -121,7 +121,7 @@ namespace Common.Business.Managers
             if (initS2TOk == false)
             {
                 Logger.Log(LogLevel.Info, "Send stop print to GCP due to Error");
-                _quavaVioWrapper.StopPrintJob(PrintJob.CurrentSliceId, $"{StudioError.HostTcpErrorErrorId}");
+                _quavaVioWrapper.StopPrintJob(PrintJob.CurrentSliceId, StudioError.HostTcpErrorErrorId);
                 _cancelledBySliceToTravelError = true;
                 StateMachine.SetCriticalSection(false);
                 // The critical section is released before Cancel runs. The flag set above lets the

@@ -604,7 +604,7 @@ namespace Common.Business.Managers
         private void SwitchVirtualChannelsConfiguration(WorkingMode printMode)
         {
             var virtualChannels = PrintModeHelper.CalculateVirtualChannelInfoSetup(printMode, _materialManager.GetExpectedMaterialIds().ToArray(), _materialManager.Channels.Select(ch => ch as ChannelInfo).ToArray(), _parameterManager);
-            _materialManager.VirtualChannelConfiguration.SetConfiguration(virtualChannels);
+            _materialManager.VirtualChannelConfiguration.SetConfiguration(virtualChannels, false);
         }
 
         public float PlatterPositionTrayHeightAdjustment

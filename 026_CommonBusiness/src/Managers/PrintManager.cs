@@ -44,6 +44,7 @@ namespace Common.Business.Managers
         public const byte FpgaPaddingByte = 0xFF;
         public const int FpgaBlockSize = 256;
         public const int TmbVersionShift = 16;
+        private const int FlashPageSizeFpga = 256;
 
         #endregion
 

@@ -785,6 +785,66 @@ namespace Common.Business.Managers
 			}
 		}
 
+		/// <summary>
+		/// Hands each printer part's property change to the check for that part.
+		/// </summary>
+		private void OnPrinterStatusPropertyChanged(object sender, PropertyChangedEventArgs e)
+		{
+			if (sender is IHeater heater)
+			{
+				if (e.PropertyName == "CurrentTemperature")
+					ProcessHeaterPropertyChange(HeaterType.Preheater, heater.CurrentTemperature);
+			}
+			else if (sender is IEnvironment environment)
+			{
+				if (e.PropertyName == "CurrentTemperature")
+					ProcessHeaterPropertyChange(HeaterType.Environment, environment.CurrentTemperature, environment.Id);
+			}
+			else if (sender is IFan)
+			{
+				ProcessFanOnTime();
+			}
+			else if (sender is ICartridgeLevel cartridge)
+			{
+				ProcessCartridgePropertyChange(cartridge);
+			}
+			else if (sender is IMaintenance maintenance)
+			{
+				if (e.PropertyName == "PumpSpeeds")
+					PrintPumpSpeedChanged(maintenance);
+				else
+					ProcessMaintenancePropertyChange(maintenance);
+			}
+			else if (sender is ISafety safety)
+			{
+				if (e.PropertyName == "Doors")
+					ProcessSafetyPropertyChange(safety);
+			}
+			else if (sender is IPressVac pressVac)
+			{
+				switch (e.PropertyName)
+				{
+					case "CurrentLevel":
+						_pressureVacuum.VacuumLevelIH2O = pressVac.CurrentLevel;
+						break;
+					case "CurrentPressurePsi":
+						_pressureVacuum.PressurePsi = pressVac.CurrentPressurePsi;
+						ProcessAirPressureChange(_pressureVacuum);
+						break;
+					case "PumpRps":
+						_pressureVacuum.PumpSpeed = pressVac.PumpRps;
+						break;
+				}
+			}
+			else if (sender is IPrinter printer)
+			{
+				if (e.PropertyName == "ThetaEncoderErrorBuffer")
+					ProcessThetaEncoderErrorBufferPropertyChange(printer.ThetaEncoderErrorBuffer);
+				else
+					ProcessPrinterPropertyChange(printer, e.PropertyName);
+			}
+		}
+
 		private void ProcessHeaterPropertyChange(HeaterType heater, float temperature, int channel = -1)
 		{
 			float lowerThreshold;

@@ -132,9 +132,9 @@ namespace Common.Business.Managers
 
             // If several accumulators share an inlet, only the first one's offset sets the index,
             // while Draw is still called on every accumulator.
-            _serviceStationHighRateIndex = accumulators.First(a => a.Inlet == WasteInlet.ServiceStationHighRate).Offset;
-            _serviceStationLowRateIndex = accumulators.First(a => a.Inlet == WasteInlet.ServiceStationLowRate).Offset;
-            _rollerIndex = accumulators.First(a => a.Inlet == WasteInlet.ServiceStationRoller).Offset;
+            _serviceStationHighRateIndex = (int)accumulators.First(a => a.Inlet == WasteInlet.ServiceStationHighRate).Offset;
+            _serviceStationLowRateIndex = (int)accumulators.First(a => a.Inlet == WasteInlet.ServiceStationLowRate).Offset;
+            _rollerIndex = (int)accumulators.First(a => a.Inlet == WasteInlet.ServiceStationRoller).Offset;
             _wastCartridgeIndex = 0;
 
             _maxWasteVolume = configuration.MaxWasteVolume;
@@ -197,8 +197,8 @@ namespace Common.Business.Managers
 
             _registeredClassName = System.Reflection.MethodBase.GetCurrentMethod().DeclaringType.FullName;
 
-            _managerExecuter = new ManagerExecuter(numberOfQueuesWanted: (int)ManagerQueues.NumOfQueues,
-                                                   parentClassName: _registeredClassName);
+            _managerExecuter = new ManagerExecuter(numOfQueues: (int)ManagerQueues.NumOfQueues,
+                                                   registeredClassName: _registeredClassName);
         }
         #endregion
 

@@ -503,6 +503,44 @@ namespace Common.Business.Models
             return result;
         }
 
+        /// <summary>
+        /// Writes the database parameters that follow the print mode and the channels' materials:
+        /// the print block temperature, model fan duties and build minimum fan duty take the highest
+        /// material value; each channel's PWM comes from its own material.
+        /// </summary>
+        public static void SetPrintModeDependentDbParameters(string logPrefix, IModeMaterialData[] modeMaterialData,
+            IParameterManager parameterManager, IMachineConfiguration machineConfiguration)
+        {
+            var data = modeMaterialData.Where(m => m != null).ToArray();
+            if (data.Length == 0)
+            {
+                Logger.Log(LogLevel.Error, $"{logPrefix}no mode material data; print mode parameters not set");
+                return;
+            }
+
+            var values = new List<(ParameterIDs Id, int Value)>
+            {
+                (ParameterIDs.PrintBlocksTemperature, data.Max(m => m.PrintblockMillidegC)),
+                (ParameterIDs.FansModelFanDuty1Swath, data.Max(m => m.ModelFanDuty1Swath)),
+                (ParameterIDs.FansModelFanDuty2Swath, data.Max(m => m.ModelFanDuty2Swath)),
+                (ParameterIDs.FansModelFanDuty3Swath, data.Max(m => m.ModelFanDuty3Swath)),
+                (ParameterIDs.TemperatureBuildMinFanDuty, data.Max(m => m.BuildMinFanDuty))
+            };
+            var pwmIds = new[] { ParameterIDs.PWMChannel0, ParameterIDs.PWMChannel1, ParameterIDs.PWMChannel2, ParameterIDs.PWMChannel3, ParameterIDs.PWMChannel4, ParameterIDs.PWMChannel5 };
+            for (var channel = 0; channel < Math.Min(machineConfiguration.NumberOfChannels, Math.Min(modeMaterialData.Length, pwmIds.Length)); channel++)
+            {
+                var material = modeMaterialData[channel];
+                if (material != null)
+                    values.Add((pwmIds[channel], new[] { material.PWMCh0, material.PWMCh1, material.PWMCh2, material.PWMCh3, material.PWMCh4, material.PWMCh5 }[channel]));
+            }
+
+            foreach (var (id, value) in values)
+            {
+                parameterManager.SetValue(id, value);
+                Logger.Log(LogLevel.Info, $"{logPrefix}{id} = {value}");
+            }
+        }
+
         public static string ToCsv(uint[] array)
         {
             // A null array gives an empty string.

@@ -274,7 +274,7 @@ namespace Common.Business.Interfaces.Managers
 
         // End BaySelection for HOW
 
-        bool OverrideExpectedMaterialParameterWithCurrentlyLoadedCartridge(int channel, int channelCartridgeIndex);
+        bool OverrideExpectedMaterialParameterWithCurrentlyLoadedCartridge(int channel, int channelCartridgeIndex = 0);
 
         /// <summary>
         /// Sets every channel's expected material to a cleanser.

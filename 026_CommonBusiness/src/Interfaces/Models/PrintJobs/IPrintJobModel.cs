@@ -5,11 +5,19 @@ using Newtonsoft.Json;
 using Newtonsoft.Json.Linq;
 using Jaldetia.Common.Utilities.Interfaces;
 using System;
+using System.ComponentModel;
 
 namespace Common.Business.Interfaces.Models.PrintJobs
 {
-    public interface IPrintJobModel : IPrintJob
+    public interface IPrintJobModel : IPrintJob, INotifyPropertyChanged, IDisposable
     {
+        string JobName { get; }
+        string StartTime { get; }
+        string EndTime { get; }
+        int TimeRemaining { get; }
+        double PercentComplete { get; }
+        void Initialize();
+
         /// <summary>
         /// Raised with the id of each slice once it has finished printing.
         /// </summary>
