@@ -1,0 +1,64 @@
+using System;
+using System.ComponentModel;
+using System.Threading;
+using Common.Business.Interfaces.Managers;
+using Common.Business.Interfaces.Operations;
+using Common.Services;
+using FluentAssertions;
+using Microsoft.VisualStudio.TestTools.UnitTesting;
+using Moq;
+
+namespace Common.Business.Tests
+{
+    [TestClass]
+    public class SystemDirectorTests
+    {
+        private static void WaitFor(Func<bool> condition)
+        {
+            for (var i = 0; i < 100 && !condition(); i++)
+                Thread.Sleep(20);
+        }
+
+        [TestMethod]
+        public void ManagerChanges_DriveTheStates_AndMaintenancePermission()
+        {
+            using (var director = new SystemDirector())
+            {
+                var application = new Mock<IApplicationManager>();
+                var maintenance = new Mock<IMaintenanceManager>();
+                director.Watch(application.Object, maintenance.Object, Mock.Of<IPrintManager>());
+                director.CurrentProperties.Should().Be(TelnedexSolvatoStateProperty.None);
+
+                application.Setup(a => a.State).Returns(ApplicationState.PowerUp);
+                application.Raise(a => a.PropertyChanged += null, new PropertyChangedEventArgs("State"));
+                WaitFor(() => director.CurrentState == TelnedexSolvatoStateId.PowerUp);
+                director.CurrentState.Should().Be(TelnedexSolvatoStateId.PowerUp);
+
+                maintenance.Setup(m => m.StartupSequence).Returns(Mock.Of<IOperationSequence>(s => s.UniqueName == "Startup"));
+                maintenance.Setup(m => m.CurrentMaintenanceSequence).Returns("Startup");
+                maintenance.Raise(m => m.PropertyChanged += null, new PropertyChangedEventArgs("CurrentMaintenanceSequence"));
+                WaitFor(() => director.CurrentState == TelnedexSolvatoStateId.PowerUpSeq);
+                director.CurrentProperties.Should().HaveFlag(TelnedexSolvatoStateProperty.CanRunMaintenance);
+            }
+        }
+
+        [TestMethod]
+        public void ErrorInPowerUp_GoesToPowerUpError_AndResumeIdleReachesIdle()
+        {
+            using (var director = new SystemDirector())
+            {
+                // Ignored before power-up: SetUp has no error state.
+                director.EnqueueTrigger(TelnedexSolvatoTriggerId.ErrorManagerAddErrorInProcess);
+                director.EnqueueTrigger(TelnedexSolvatoTriggerId.ApplicationManagerStatePowerUp);
+                director.EnqueueTrigger(TelnedexSolvatoTriggerId.ErrorManagerAddErrorInProcess);
+                WaitFor(() => director.CurrentState == TelnedexSolvatoStateId.PowerUpError);
+                director.CurrentState.Should().Be(TelnedexSolvatoStateId.PowerUpError);
+                director.CurrentProperties.Should().Be(TelnedexSolvatoStateProperty.CanHandleError);
+
+                director.EnqueueTrigger(TelnedexSolvatoTriggerId.ErrorManagerResumeIdle);
+                WaitFor(() => director.CurrentState == TelnedexSolvatoStateId.Idle);
+                director.CurrentState.Should().Be(TelnedexSolvatoStateId.Idle);
+            }
+        }
+    }
+}
