@@ -7,6 +7,8 @@ namespace Common.Business
     {
         Empty,
         Full,
-        ReadLastStatus
+        ReadLastStatus,
+        Reset = Empty,
+        Update = Full
     }
 }

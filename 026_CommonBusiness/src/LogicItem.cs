@@ -9,5 +9,7 @@ namespace Common.Business
         SelectFalseBranch,
         AND,
         OR,
+        EvaluateBranches,
+        NOTSET,
     }
 }

@@ -20,6 +20,7 @@ namespace Common.Business
         Multiply,
 
         [Description("/")]
-        Divide
+        Divide,
+        NoMath = None
     }
 }

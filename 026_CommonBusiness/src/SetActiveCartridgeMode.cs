@@ -7,6 +7,7 @@ namespace Common.Business
     {
         AllModeSelection,
         CurrentPrintModeSelection,
-        ExitSelectionMode
+        ExitSelectionMode,
+        CurrentPrintSelection = CurrentPrintModeSelection
     }
 }

@@ -7,6 +7,9 @@ namespace Common.Business
     {
         Ok,
         Warning,
-        Failed
+        Failed,
+        FactoryCal,
+        OptimizationCompleted,
+        HowInaccurateClean
     }
 }
