@@ -17,6 +17,13 @@ namespace Common.Business
         TimeoutWaitingEndOfModelErrorId = -10195,
         ParamIllegalValueErrorId = -10200,
         HaspLicenseNotValidErrorId = -10201,
-        StopPrintCodeErrorId = PrintAbortedByUserErrorId
+        NoError = NoErrorErrorId,
+        PrintJobCompleteSuccess = NoErrorErrorId,
+        PrintJobCompleteFail = FatalErrorErrorId,
+        InternalError = FatalErrorErrorId,
+        StopPrintCodeErrorId = PrintAbortedByUserErrorId,
+        InvalidPrintJobData = ParamIllegalValueErrorId,
+        UnlicensedModelType = HaspLicenseNotValidErrorId,
+        StudioRestart = CantPrintFromThisStateErrorId
     }
 }

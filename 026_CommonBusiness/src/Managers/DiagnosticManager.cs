@@ -172,7 +172,7 @@ namespace Common.Business.Managers
         /// <summary>
         /// Offers only selectable entries that the given user level is allowed to run.
         /// </summary>
-        public (IGlobalTestId Id, string Text)[] GetBitDataList(string currentUserLevel)
+        public (IGlobalTestId bitId, string bitName)[] GetBitDataList(string currentUserLevel)
         {
             var bitDataList = new List<(IGlobalTestId Id, string Text)>();
 
@@ -1137,8 +1137,8 @@ namespace Common.Business.Managers
         {
             bool foodDoorIsOpened = false;
             // Either front door being open counts as open.
-            if (_printer.Safety.Doors[(int)DoorIndexes.OutputFrontDoor] ||
-                _printer.Safety.Doors[(int)DoorIndexes.Thermal1FrontDoor])
+            if (_printer.Safety.Doors[(int)SafetyDoors.FrontDoorA] ||
+                _printer.Safety.Doors[(int)SafetyDoors.FrontDoorB])
                 foodDoorIsOpened = true;
             return new BitPreconditions(foodDoorIsOpened);
         }

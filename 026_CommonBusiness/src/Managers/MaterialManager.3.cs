@@ -17,7 +17,6 @@ using Common.Hardware.Simulation.Models;
 using Common.Services;
 using Common.Services.Errors;
 using Common.Services.Interfaces;
-using MaterialExpirationState = Common.Hardware.Enums.Devices.Printer.MaterialExpirationState;
 using Common.Services.Resources;
 using Documents = Genuine.Material.Documents;
 using Jaldetia.Common.Utilities.Events;
@@ -144,7 +143,7 @@ namespace Common.Business.Managers
                 return;
             }
 
-            var cartridgeIndToWeightIndexForQt = _channels[channel].RelatedCartridgesInTransitionInfoListForQt.FindIndex(x => x.Cartridge == cartridgeIndex);
+            var cartridgeIndToWeightIndexForQt = _channels[channel].RelatedCartridgesInTransitionInfoListForQt.FindIndex(x => x.Item1 == cartridgeIndex);
             if (cartridgeIndToWeightIndexForQt < 0)
             {
                 Logger.Log(LogLevel.Error, $"Cannot find cartridge {cartridgeIndex} for channel {channel} in _channels info");

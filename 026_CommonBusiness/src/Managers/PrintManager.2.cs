@@ -32,7 +32,6 @@ using System.Diagnostics.CodeAnalysis;
 using System.Linq;
 using System.Threading.Tasks;
 using Common.UniLogger.Logging;
-using static Common.Business.Constants.PMConstants;
 
 namespace Common.Business.Managers
 {
@@ -178,9 +177,9 @@ namespace Common.Business.Managers
                         MTConnectCycloneAdapter.MTConnectCommon.DataItemIds.TelneDexSolvato_PrintPath,
                         new MTConnectCycloneAdapter.MtConnectPathExecutionData(
                             jobName: _jobDataInfo.JobName,
-                            jobId: _jobDataInfo.PrintJobId,
-                            totalSliceCount: _jobDataInfo.SliceTotal,
-                            sliceIndex: PrintJob.CurrentSliceId,
+                            printJobId: _jobDataInfo.PrintJobId,
+                            sliceTotal: _jobDataInfo.SliceTotal,
+                            currentSliceId: PrintJob.CurrentSliceId,
                             startTime: PrintJob.StartTime,
                             endTime: PrintJob.EndTime,
                             timeRemaining: PrintJob.TimeRemaining)));

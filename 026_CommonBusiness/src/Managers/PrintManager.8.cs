@@ -25,6 +25,7 @@ using Common.Services;
 using Common.Services.Configuration;
 using Common.Services.Interfaces;
 using static MTConnectCycloneAdapter.MTConnectCommon;
+using Common.Services.Interfaces.Errors;
 using Jaldetia.Common.Utilities.Events;
 using Jaldetia.Common.Utilities.Interfaces;
 using Jaldetia.Common.Utilities.Logging;
