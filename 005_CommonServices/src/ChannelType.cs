@@ -35,6 +35,17 @@ namespace Common.Services
         Mix = 0x200,
         MultiMaterial = 0x400,
         Opaque = 0x800,
-        SUPPORT = 0x1000
+        SUPPORT = 0x1000,
+        Base = 0x2000,
+        Build = 0x4000,
+        SupportBase = 0x8000,
+        DownFacing = 0x10000,
+        Color = 0x20000,
+        SupportBody = 0x40000,
+        SupportTop = 0x80000,
+        Fill = 0x100000,
+        Generic = 0x200000,
+        Shell = 0x400000,
+        Interface = 0x800000
     }
 }

@@ -13,6 +13,7 @@ namespace Common.Services
         TerminateToError,  // The app should cancel and go the the error handler to reraise the error dialog
         DeviceLoadFailed,
         Force,
-        JobCancelled
+        JobCancelled,
+        Completed
     }
 }

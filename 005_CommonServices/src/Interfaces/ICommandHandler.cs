@@ -16,5 +16,6 @@ namespace Common.Services.Interfaces
         (Boolean, String, String) TranslationModeData { get; }
         void OpenGuiScreenInTranslationMode(string wizardName, string screenName);
         void ExitTranslationMode();
+        void LaunchPreSetInstallerCommand();
     }
 }

@@ -149,6 +149,14 @@ namespace Common.Services.Models
             return result;
         }
 
+        /// <summary>
+        /// Two groups are equal when they hold the same channels in the same order.
+        /// </summary>
+        public bool IsEqual(IPrintingTogetherGroup other)
+        {
+            return other != null && (_channels ?? new uint[0]).SequenceEqual(other.Channels ?? new uint[0]);
+        }
+
         #endregion
     }
 }

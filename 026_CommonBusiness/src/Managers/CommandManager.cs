@@ -16,7 +16,7 @@ using Common.DataAccess;
 using Common.Hardware;
 using Common.Hardware.Interfaces.Printer;
 using Common.Services;
-using Common.Services.Errors.Alert;
+using static Common.Services.Errors.Alert;
 using Common.Services.Interfaces;
 using Common.Services.Interfaces.Configurations;
 using Common.Services.Interfaces.Errors;

@@ -16,7 +16,7 @@ using Common.Business.ManagersArgs;
 using Common.Business.Operations;
 using Common.Services;
 using Common.Services.Errors;
-using Common.Services.Errors.Alert;
+using static Common.Services.Errors.Alert;
 using Common.Services.Interfaces.Errors;
 using Common.Services.Utilities;
 using Common.UniLogger;
@@ -46,7 +46,6 @@ using Common.DataAccess.Interfaces;
 using Common.Services.Interfaces.Printer;
 using Common.Hardware.Command;
 using Jaldetia.Devices.Communications.Ethernet.Interfaces;
-using Common.Hardware.Stream;
 using Common.Business.Operations.Factory;
 
 namespace Common.Business.Managers

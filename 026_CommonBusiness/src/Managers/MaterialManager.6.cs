@@ -22,7 +22,6 @@ namespace Common.Business.Managers
     using Jaldetia.Common.Utilities.Logging;
 
     using SecurityApi;
-    using XmlReader = Common.Utilities.XmlReader;
     using System.Data;
     using System.Diagnostics;
     using Jaldetia.Common.Utilities.Events;

@@ -37,6 +37,12 @@ namespace Jaldetia.Common.Utilities.Logging
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
+        public static void Log(LogLevel logLevel, Func<string> message)
+        {
+            Write(logLevel, message?.Invoke());
+        }
+
+        [MethodImpl(MethodImplOptions.NoInlining)]
         public static void Log(LogLevel level, string format, params object[] args)
         {
             Write(level, args == null || args.Length == 0 ? format : string.Format(format, args));

@@ -11,10 +11,10 @@ public interface IClearAlert
     /// forceClear lets a caller clear an alert whose clear source would otherwise not permit it;
     /// src records who asked.
     /// </summary>
-    void ClearAlert(uint alert, bool forceClear = false, Alert.ClearSource src = Alert.ClearSource.Button);
+    void ClearAlert(uint alert, bool forceClear = false, Alert.ClearSource source = Alert.ClearSource.Button);
 	/// <summary>
 	/// The default source is BeginPrint, so calling with no argument treats the clear as coming
 	/// from a print start.
 	/// </summary>
-	void ClearAllAlerts(Alert.ClearSource src = Alert.ClearSource.BeginPrint);
+	void ClearAllAlerts(Alert.ClearSource source = Alert.ClearSource.BeginPrint);
 }

@@ -70,7 +70,7 @@ public class SharedOperationData : ISharedOperationData
             .OrderByDescending(keySelector: pairValue => pairValue.Value.TimeStamp)
             .FirstOrDefault();
 
-        Logger.Log(level: LogLevel.Trace, message: $"SharedDataOperation: TryFind - _sharedDataContainer.Count: {this._sharedDataContainer.Count}");
+        Logger.Log(logLevel: LogLevel.Trace, message: $"SharedDataOperation: TryFind - _sharedDataContainer.Count: {this._sharedDataContainer.Count}");
 
         // FirstOrDefault on no match gives a default pair whose Key is null, which marks "nothing
         // found".

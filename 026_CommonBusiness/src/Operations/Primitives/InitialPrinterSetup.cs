@@ -130,7 +130,7 @@ namespace Common.Business.Operations.Primitives
             var flagResetValue = false;
 
             // Update critical setting
-            ParameterManager.SetValue(EnvironmentIsInitialPrinterSetupWizardEnabled, flagResetValue);
+            ParameterManager.SetValue(IsInitialPrinterSetupWizardEnable, flagResetValue);
 
             // Update periphery
             if (Printer.EnvironmentSettingsInfo != null)

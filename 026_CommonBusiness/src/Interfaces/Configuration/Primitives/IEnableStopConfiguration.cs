@@ -2,7 +2,7 @@ using Common.Business.Interfaces.Operations;
 
 namespace Common.Business.Interfaces.Configuration.Primitives
 {
-    public interface IEnableStopConfiguration : IEnableStop
+    public interface IEnableStopConfiguration : IEnableStop, IPrimitiveConfiguration
     {
         EnableStopStageId EnableStopStage { get; set; }
     }

@@ -4,7 +4,7 @@ using Common.Hardware.Interfaces.Configuration;
 
 namespace Common.Business.Interfaces.Configuration.Primitives
 {
-    public interface IHRWMainConfiguration : IHRWMain
+    public interface IHRWMainConfiguration : IHRWMain, IPrimitiveConfiguration
     {
         HRWStage HrwStage { get; set; }
     }
