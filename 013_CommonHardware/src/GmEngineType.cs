@@ -7,5 +7,6 @@ namespace Common.Hardware
     {
         Physical,
         Simulated,
+        Golden,
     }
 }

@@ -1,7 +1,6 @@
 using Cyclone.Business.Interfaces.Factories;
 using Cyclone.Business.Interfaces.Managers;
 using Cyclone.Business.Managers;
-using Cyclone.Business.Interfaces.Sync;
 using Common.Business.Interfaces.Configuration;
 using Common.Business.Interfaces.Managers;
 using Common.Business.Interfaces.StateMachines;

@@ -1,5 +1,4 @@
 using Cyclone.Business.Interfaces.Managers;
-using Cyclone.Business.Interfaces.Sync;
 using Common.Business.Interfaces.Configuration;
 using Common.Business.Interfaces.Managers;
 using Common.Business.Interfaces.Sync;

@@ -4,7 +4,6 @@ using Newtonsoft.Json;
 using System.Runtime;
 using System;
 using Newtonsoft.Json.Linq;
-using Cyclone.Business.Interfaces.Sync;
 
 namespace Cyclone.Business.Configurations.Converters
 {

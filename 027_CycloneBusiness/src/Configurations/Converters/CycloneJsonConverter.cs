@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using Common.Business;
 using Common.Business.Configuration;
 using Common.Business.Configuration.Logical;
 using Common.Business.Configuration.Operation;
@@ -329,7 +330,7 @@ public partial class CycloneJsonConverter : JsonConverter
         { OperationPrimitive.RaiseErrorOperation.ToString().ToLower(), typeof(RaiseErrorOperationConfiguration) },
         { OperationPrimitive.PressVac.ToString().ToLower(), typeof(PressVacConfiguration) },
         { OperationPrimitive.SetBlockAutofill.ToString().ToLower(), typeof(SetBlockAutofillConfiguration) },
-        { OperationPrimitive.Roller.ToString().ToLower(), typeof(RollerConfiguration)},
+        { OperationPrimitive.RunRoller.ToString().ToLower(), typeof(RollerConfiguration)},
         { OperationPrimitive.AlongWasteCure.ToString().ToLower(), typeof(AlongWasteCureConfiguration)},
         { OperationPrimitive.FreezeWaste.ToString().ToLower(), typeof(FreezeWasteConfiguration)},
         { OperationPrimitive.RetractMaterial.ToString().ToLower(), typeof(RetractMaterialConfiguration)},
@@ -347,10 +348,10 @@ public partial class CycloneJsonConverter : JsonConverter
         { OperationPrimitive.PromptYesNo.ToString().ToLower(), typeof(PromptYesNoConfiguration)},
         { OperationPrimitive.Repeat.ToString().ToLower(), typeof(RepeatConfiguration)},
         { OperationPrimitive.Wait.ToString().ToLower(), typeof(WaitConfiguration)},
-        { OperationPrimitive.Selection.ToString().ToLower(), typeof(SelectionConfiguration)},
+        { OperationPrimitive.SelectFromList.ToString().ToLower(), typeof(SelectionConfiguration)},
         { OperationPrimitive.EnterValue.ToString().ToLower(), typeof(EnterValueConfiguration)},
         { OperationPrimitive.EmbeddedSequence.ToString().ToLower(), typeof(EmbeddedSequenceConfiguration)},
-        { OperationPrimitive.EmbeddedSequenceBranch.ToString().ToLower(), typeof(EmbeddedSequenceBranchConfiguration)},
+        { OperationPrimitive.InJobBranch.ToString().ToLower(), typeof(EmbeddedSequenceBranchConfiguration)},
         { OperationPrimitive.HeatersOnOff.ToString().ToLower(), typeof(HeatersOnOffConfiguration)},
         { OperationPrimitive.LockUnlockDoor.ToString().ToLower(), typeof(LockUnlockDoorConfiguration)},
         { OperationPrimitive.SetMainUvIntensity.ToString().ToLower(), typeof(SetMainUvIntensityConfiguration)},
@@ -391,7 +392,7 @@ public partial class CycloneJsonConverter : JsonConverter
         { OperationPrimitive.GenericTrueFalse.ToString().ToLower(), typeof(GenericTrueFalseConfiguration)},
         { OperationPrimitive.CancelOnFillingTimeout.ToString().ToLower(), typeof(CancelOnFillingTimeoutConfiguration) },
         { OperationPrimitive.CancelOnThetaStall.ToString().ToLower(), typeof(CancelOnThetaStallConfiguration) },
-        { OperationPrimitive.HowMain.ToString().ToLower(), typeof(HowMainConfiguration) },
+        { OperationPrimitive.HOWMain.ToString().ToLower(), typeof(HowMainConfiguration) },
         { OperationPrimitive.GeoCalibration.ToString().ToLower(), typeof(GeoCalibrationConfiguration)},
         { OperationPrimitive.DatabaseMigration.ToString().ToLower(), typeof(DatabaseMigrationConfiguration)},
         { OperationPrimitive.IsWetWasteEnabled.ToString().ToLower(), typeof(IsWetWasteEnabledConfiguration)},

@@ -1,0 +1,9 @@
+namespace Cyclone.Business.Interfaces.Configurations
+{
+	/// <summary>
+	/// Error handling settings.
+	/// </summary>
+	public interface IErrorConfiguration
+	{
+	}
+}
