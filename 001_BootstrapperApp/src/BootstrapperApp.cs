@@ -1,5 +1,5 @@
 using BootstrapperApp;
-using BootstrapperApp.Helpers;
+using Common.Business.Helpers;
 using Microsoft.Tools.WindowsInstallerXml.Bootstrapper;
 using System;
 using System.Windows;
@@ -94,7 +94,7 @@ namespace BootstrapperApp
                                         var reExecPath = Engine.StringVariables["WixBundleOriginalSource"] + " /cyclone";
                                         Log.Standard(String.Format("Re-executing path: [{0}]", reExecPath));
 
-                                        InteractiveProcess.LaunchProcess(reExecPath);
+                                        RunProcessOnDesktopSessionHelper.LaunchProcess(reExecPath);
 
                                         //Wait for the new process to spawn before we exit
                                         Thread.Sleep(100);

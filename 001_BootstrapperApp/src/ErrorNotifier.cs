@@ -17,13 +17,16 @@ namespace BootstrapperApp {
         /// Every parameter is optional; when there is no exception, only the message is sent, with
         /// a stack trace captured at this point.
         /// </summary>
-        public static void Send(Exception exception = null, string message ="", Dictionary<string, object> customData = null,bool inBackground = false) {
+        public static void Send(Exception exception = null, string message ="", Dictionary<string, object> customData = null,bool inBackground = false, bool sendCustomData = true, bool sendRaygunEvent = true) {
             if (customData == null) {
                 customData = new Dictionary<string, object>();
             }
 
             // add custom data so that the report id is inside it
-            Guid reportId = GenerateCustomData(message, customData);
+            Guid reportId = GenerateCustomData(message, customData, sendCustomData);
+            if (!sendRaygunEvent) {
+                return;
+            }
 
             Log.Verbose($"Sending Raygun (Report ID = {reportId}): {(exception == null ? message : exception.Message)}");
 
@@ -35,15 +38,15 @@ namespace BootstrapperApp {
             Log.Verbose(inBackground ? "Raygun queued to send in the background": "Raygun sent");
         }
 
-        static Guid GenerateCustomData(string message, Dictionary<string, object> customData) {
+        static Guid GenerateCustomData(string message, Dictionary<string, object> customData, bool withGlobalData) {
             var reportId = Guid.NewGuid();
             customData["Message"] = message;
             customData["Report ID"] = reportId;
 
             foreach (var kvp in _customData) {
                 // Keys the caller passes in take priority over the global values from
-                // SetCustomData.
-                if (!customData.ContainsKey(kvp.Key)) {
+                // SetCustomData, which are left out when withGlobalData is false.
+                if (withGlobalData && !customData.ContainsKey(kvp.Key)) {
                     customData[kvp.Key] = kvp.Value;
                 }
             }

@@ -104,7 +104,7 @@ namespace BootstrapperApp
                 // Entries are keyed by DbName, so a later entry with the same DbName replaces the
                 // earlier one. IsReleasedPrinter must have a value for every entry or .Value
                 // throws and the rest of the list is not loaded.
-                foreach (var printerInfoElement in printerInfoConfig.PrinterInfoElements)
+                foreach (PrinterInfoElement printerInfoElement in printerInfoConfig.PrinterInfoElements)
                 {
                     PrinterInfoMap[printerInfoElement.DbName] = new PrinterInfo(printerInfoElement.DisplayName,
                                                                                 printerInfoElement.DefaultIp,
@@ -644,7 +644,7 @@ namespace BootstrapperApp
             get { return installButtonText; }
             set
             {
-                this.SetNotifyingProperty(() => installButtonText, ref installButtonText, value);
+                this.SetNotifyingProperty(() => InstallButtonText, ref installButtonText, value);
             }
         }
 

@@ -9,10 +9,8 @@ using System.Runtime.CompilerServices;
 using System.Threading;
 using System.Windows;
 using System.Windows.Threading;
-using GenericErrorReporting;
 using Microsoft.Tools.WindowsInstallerXml.Bootstrapper;
 using Microsoft.Win32;
-using BootstrapperApp.Logging;
 using Display = Microsoft.Tools.WindowsInstallerXml.Bootstrapper.Display;
 
 namespace BootstrapperApp
