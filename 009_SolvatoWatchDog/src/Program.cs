@@ -132,7 +132,8 @@ namespace Solvato.WatchDog
 
             // Only an interactive session reads command-line flags; under the service control
             // manager the process goes straight to ServiceBase.Run.
-            if (Environment.UserInteractive)
+            // Mono reports no process as interactive, so on Unix the console host is taken.
+            if (Environment.UserInteractive || Environment.OSVersion.Platform == PlatformID.Unix)
             {
                 SetReceivedArguments(args);
 

@@ -30,6 +30,11 @@ namespace Solvato.WatchDog
 
         private const string CheckSolvatoCommunicationIntervalInMilisecondsName = "CheckSolvatoCommunicationIntervalInMiliseconds";
 
+        // Optional paths of the watched programs; Program Files is used when absent.
+        private const string CycloneFileNameName = "CycloneFileName";
+        private const string SolvatoGuiFileNameName = "SolvatoGuiFileName";
+        private const string SolvatoGuiWorkingDirectoryName = "SolvatoGuiWorkingDirectory";
+
         private static readonly string SolvatoGuiProcessIp;
 
         static SolvatoWatchDog()
@@ -46,14 +51,14 @@ namespace Solvato.WatchDog
 
             _cycloneProcessStartInfo = new ProcessStartInfo()
             {
-                FileName = Environment.GetFolderPath(Environment.SpecialFolder.ProgramFiles) + @"\Stratasys\Cyclone\Cyclone.exe",
+                FileName = ConfigurationManager.AppSettings[CycloneFileNameName] ?? Environment.GetFolderPath(Environment.SpecialFolder.ProgramFiles) + @"\Stratasys\Cyclone\Cyclone.exe",
                 WorkingDirectory = Environment.GetFolderPath(Environment.SpecialFolder.ProgramFiles) + @"\Stratasys\Cyclone\"
             };
 
             _solvatoGuiProcessStartInfo = new ProcessStartInfo()
             {
-                FileName = Environment.GetFolderPath(Environment.SpecialFolder.ProgramFiles) + @"\Stratasys\SolvatoGui\Solvato.exe",
-                WorkingDirectory = Environment.GetFolderPath(Environment.SpecialFolder.ProgramFiles) + @"\Stratasys\SolvatoGui\"
+                FileName = ConfigurationManager.AppSettings[SolvatoGuiFileNameName] ?? Environment.GetFolderPath(Environment.SpecialFolder.ProgramFiles) + @"\Stratasys\SolvatoGui\Solvato.exe",
+                WorkingDirectory = ConfigurationManager.AppSettings[SolvatoGuiWorkingDirectoryName] ?? Environment.GetFolderPath(Environment.SpecialFolder.ProgramFiles) + @"\Stratasys\SolvatoGui\"
             };
 
             // Construction fails when either executable is missing, so the service cannot start on
