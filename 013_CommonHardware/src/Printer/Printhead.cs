@@ -24,6 +24,20 @@ namespace Common.Hardware.Printer
             Update(printheadToken);
         }
 
+        /// <summary>
+        /// A printhead built from received values rather than from a status entry.
+        /// </summary>
+        public Printhead(int channel, PrintheadStatus status, IHeater heater, IMaterialReservoirStatus materialReservoirStatus)
+        {
+            Channel = channel;
+            _status = status;
+            Heater = new ChannelHeater(channel, heater.CurrentTemperature, heater.SetTemperature, heater.Pwm, heater.AtTemperature);
+            MaterialReservoirStatus = new ChannelMaterialReservoirStatus(channel, materialReservoirStatus.IsFull, materialReservoirStatus.Level,
+                materialReservoirStatus.Threshold, materialReservoirStatus.PumpSpeedSps, materialReservoirStatus.PumpTurnOnCounter);
+            Heater.PropertyChanged += OnPartPropertyChanged;
+            MaterialReservoirStatus.PropertyChanged += OnPartPropertyChanged;
+        }
+
         public int Channel { get; private set; }
 
         [Description("Is printhead installed or not")]

@@ -56,8 +56,17 @@ namespace Common.Hardware.Printer
         }
 
         /// <summary>
-        /// 0xRRGGBB, one byte per colour.
+        /// 0xRRGGBB, one byte per colour; setting it sets the three colours.
         /// </summary>
-        public uint RgbValue => (uint)(((_red & 0xFF) << 16) | ((_green & 0xFF) << 8) | (_blue & 0xFF));
+        public uint RgbValue
+        {
+            get { return (uint)(((_red & 0xFF) << 16) | ((_green & 0xFF) << 8) | (_blue & 0xFF)); }
+            set
+            {
+                Red = (int)(value >> 16 & 0xFF);
+                Green = (int)(value >> 8 & 0xFF);
+                Blue = (int)(value & 0xFF);
+            }
+        }
     }
 }

@@ -418,9 +418,9 @@ namespace GalleNo {
     [global::System.Diagnostics.DebuggerNonUserCodeAttribute]
     [global::System.CodeDom.Compiler.GeneratedCode("protoc", null)]
     public global::GalleNo.PrinterStatusMessage.Types.ePrinterStatus EPrinterStatusValue {
-      // The default when inactive is NotInitialized, and it cannot be told apart from a real
-      // NotInitialized without ValueCase.
-      get { return valueCase_ == ValueOneofCase.EPrinterStatusValue ? (global::GalleNo.PrinterStatusMessage.Types.ePrinterStatus) value_ : global::GalleNo.PrinterStatusMessage.Types.ePrinterStatus.NotInitialized; }
+      // The default when inactive is BoardNotConnected, and it cannot be told apart from a real
+      // BoardNotConnected without ValueCase.
+      get { return valueCase_ == ValueOneofCase.EPrinterStatusValue ? (global::GalleNo.PrinterStatusMessage.Types.ePrinterStatus) value_ : global::GalleNo.PrinterStatusMessage.Types.ePrinterStatus.BoardNotConnected; }
       set {
         value_ = value;
         // Any int cast to the enum is accepted and stored without range checks, matching how the
@@ -442,8 +442,8 @@ namespace GalleNo {
     [global::System.Diagnostics.DebuggerNonUserCodeAttribute]
     [global::System.CodeDom.Compiler.GeneratedCode("protoc", null)]
     public global::GalleNo.PrintManagerStatusMessage.Types.ePrintManagerStatus EPrintManagerStatusValue {
-      // The inactive default is NotValid.
-      get { return valueCase_ == ValueOneofCase.EPrintManagerStatusValue ? (global::GalleNo.PrintManagerStatusMessage.Types.ePrintManagerStatus) value_ : global::GalleNo.PrintManagerStatusMessage.Types.ePrintManagerStatus.NotValid; }
+      // The inactive default is NotInitialized.
+      get { return valueCase_ == ValueOneofCase.EPrintManagerStatusValue ? (global::GalleNo.PrintManagerStatusMessage.Types.ePrintManagerStatus) value_ : global::GalleNo.PrintManagerStatusMessage.Types.ePrintManagerStatus.NotInitialized; }
       set {
         value_ = value;
         valueCase_ = ValueOneofCase.EPrintManagerStatusValue;
@@ -483,8 +483,8 @@ namespace GalleNo {
     [global::System.Diagnostics.DebuggerNonUserCodeAttribute]
     [global::System.CodeDom.Compiler.GeneratedCode("protoc", null)]
     public global::GalleNo.ApplicationStateMessage.Types.eApplicationState EApplicationStateValue {
-      // The inactive default is Initializing.
-      get { return valueCase_ == ValueOneofCase.EApplicationStateValue ? (global::GalleNo.ApplicationStateMessage.Types.eApplicationState) value_ : global::GalleNo.ApplicationStateMessage.Types.eApplicationState.Initializing; }
+      // The inactive default is None.
+      get { return valueCase_ == ValueOneofCase.EApplicationStateValue ? (global::GalleNo.ApplicationStateMessage.Types.eApplicationState) value_ : global::GalleNo.ApplicationStateMessage.Types.eApplicationState.None; }
       set {
         value_ = value;
         valueCase_ = ValueOneofCase.EApplicationStateValue;

@@ -370,6 +370,23 @@ namespace QuavaVio {
       }
     }
 
+    #region Nested types
+    [global::System.Diagnostics.DebuggerNonUserCodeAttribute]
+    [global::System.CodeDom.Compiler.GeneratedCode("protoc", null)]
+    public static partial class Types {
+      public enum PrinterState {
+        [pbr::OriginalName("Unknown")] Unknown = 0,
+        [pbr::OriginalName("Idle")] Idle = 1,
+        [pbr::OriginalName("Ready")] Ready = 2,
+        [pbr::OriginalName("Printing")] Printing = 3,
+        [pbr::OriginalName("Cancelling")] Cancelling = 4,
+        [pbr::OriginalName("Error")] Error = 5,
+        [pbr::OriginalName("Fatal")] Fatal = 6,
+      }
+
+    }
+    #endregion
+
   }
 
   #endregion Designer generated code

@@ -247,6 +247,7 @@ namespace QuavaVio {
         ///License is not valid
         /// </summary>
         [pbr::OriginalName("HaspLicenseNotValidErrorId")] HaspLicenseNotValidErrorId = -10201,
+        [pbr::OriginalName("InternalError", PreferredAlias = false)] InternalError = -10062,
       }
 
     }

@@ -19,6 +19,22 @@ using InitialPrinterSetupWizardResult = GalleNo.InitialPrinterSetupWizardResult;
 using TrayHeightAdjustmentWizardData = GalleNo.TrayHeightAdjustmentWizardData;
 using CollectServiceDataWizardResult = GalleNo.CollectServiceDataWizardResult;
 using MaterialConsumption = GalleNo.MaterialConsumption;
+using HowCalibrationResult = GalleNo.HowCalibrationResult;
+using CartridgeInfo = GalleNo.CartridgeInfo;
+using ChannelInfo = GalleNo.ChannelInfo;
+using LinearAxisData = GalleNo.LinearAxisData;
+using RotationalAxisData = GalleNo.RotationalAxisData;
+using DoorData = GalleNo.DoorData;
+using WasteCuringData = GalleNo.WasteCuringData;
+using EnvironmentData = GalleNo.EnvironmentData;
+using PrintBlockData = GalleNo.PrintBlockData;
+using FanData = GalleNo.FanData;
+using RgbLedStripData = GalleNo.RgbLedStripData;
+using ServiceControlData = GalleNo.ServiceControlData;
+using AlertActions = GalleNo.AlertActions;
+using GlobalTestId = GalleNo.GlobalTestId;
+using BitResult = GalleNo.BitResult;
+using HardwareInformation = GalleNo.HardwareInformation;
 using System.Collections.Concurrent;
 using System.Collections.Generic;
 using System.Linq;
@@ -1956,7 +1972,7 @@ namespace Common.CommandServer.Utilities
             return new Printhead()
             {
                 Channel = printhead.Channel,
-                EStatus = printhead.Status,
+                EStatus = (Printhead.Types.ePrintheadStatus)printhead.Status,
                 Heater = BuildChannelHeater(printhead.Heater),
                 MaterialReservoirStatus = BuildChannelMaterialReservoirStatus(printhead.MaterialReservoirStatus)
             };

@@ -32,6 +32,11 @@ namespace Common.CommandServer.Utilities
     using GalleNo;
     using Jaldetia.Common.Utilities.Logging;
     using static Common.Hardware.Simulation.Devices.SimulatedMainBoardDevice;
+    using Alert = GalleNo.Alert;
+    using Material = Common.Business.Models.Material;
+    using CartridgeInfo = Common.Business.Models.CartridgeInfo;
+    using MaterialReservoirStatus = Common.Hardware.Printer.MaterialReservoirStatus;
+    using AlertActions = GalleNo.AlertActions;
 
     public static class MessageToClass
     {
@@ -276,7 +281,7 @@ namespace Common.CommandServer.Utilities
                 // read without null checks. A printhead message that lacks either sub-message
                 // throws NullReferenceException.
                 printheads.Add(new Common.Hardware.Printer.Printhead(printhead.Channel,
-                    printhead.EStatus,
+                    (PrintheadStatus)printhead.EStatus,
                     new Heater(printhead.Heater.Heater.CurrentTemperature,
                         printhead.Heater.Heater.SetTemperature,
                         printhead.Heater.Heater.Pwm,
@@ -1704,11 +1709,10 @@ namespace Common.CommandServer.Utilities
             List<IGlobalTestId> list = new List<IGlobalTestId>();
             foreach (var globalTestIdMessage in globalTestIdArray)
             {
-                // The casts to uint reinterpret negative identifiers as large values.
                 list.Add(new Common.Business.Models.GlobalTestId(
-                    (uint)globalTestIdMessage.GroupId,
-                    (uint)globalTestIdMessage.TestId,
-                    (uint)globalTestIdMessage.StepId));
+                    globalTestIdMessage.GroupId,
+                    globalTestIdMessage.TestId,
+                    globalTestIdMessage.StepId));
             }
 
             return list.ToArray();
