@@ -3008,7 +3008,7 @@ namespace Common.CommandServer.Utilities
         /// BuildPrinterCurrentStatusMessage
         /// </summary>
         public static QuavaVio.PrinterCurrentStatusMessage BuildPrinterCurrentStatusMessage(uint printerState, uint lastSliceNum, QuavaVio.TContainerInfo wasteInfo,
-                                                                IList<TContainerInfo> modelContainers, IList<TContainerInfo> supportContainers, IList<TCartridgeInfo> cartridges)
+                                                                IList<TContainerInfo> loadedModelTContainers, IList<TContainerInfo> loadedSupportTContainers, IList<TCartridgeInfo> loadedTCartridges)
         {
             var message = new QuavaVio.PrinterCurrentStatusMessage
             {
@@ -3019,9 +3019,9 @@ namespace Common.CommandServer.Utilities
 
             // Model containers, support containers and cartridges are converted in the order the
             // caller provides.
-            ProtobufUtils.ConvertAll(message.ModelContainers, modelContainers, (value) => BuildContainerInfo((value)));
-            ProtobufUtils.ConvertAll(message.SupportContainers, supportContainers, (value) => BuildContainerInfo((value)));
-            ProtobufUtils.ConvertAll(message.Cartridges, cartridges, (value) => BuildCartridgeInfo((value)));
+            ProtobufUtils.ConvertAll(message.ModelContainers, loadedModelTContainers, (value) => BuildContainerInfo((value)));
+            ProtobufUtils.ConvertAll(message.SupportContainers, loadedSupportTContainers, (value) => BuildContainerInfo((value)));
+            ProtobufUtils.ConvertAll(message.Cartridges, loadedTCartridges, (value) => BuildCartridgeInfo((value)));
 
             return message;
         }

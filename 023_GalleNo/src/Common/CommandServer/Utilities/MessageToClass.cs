@@ -144,7 +144,7 @@ namespace Common.CommandServer.Utilities
 
         #region TimeSpan
 
-        public static System.TimeSpan BuildTimeSpan(TimeSpanMessage timeSpanMessage)
+        public static System.TimeSpan BuildTimeSpan(this TimeSpanMessage timeSpanMessage)
         {
             return BuildTimeSpan(timeSpanMessage.Duration);
         }
@@ -359,7 +359,7 @@ namespace Common.CommandServer.Utilities
 
         #region Status Response
 
-        public static IPrinterState BuildPrinterState(GalleNo.PrinterState printerStateMessage)
+        public static IPrinterState BuildPrinterState(this GalleNo.PrinterState printerStateMessage)
         {
             Services.PrinterState printerState = new Services.PrinterState();
             // A null message gives a default PrinterState rather than null.
@@ -733,7 +733,7 @@ namespace Common.CommandServer.Utilities
 
         #region SCP Data
 
-        public static IServiceControlData BuildServiceControlData(GalleNo.ServiceControlData serviceControlDataMessage)
+        public static IServiceControlData BuildServiceControlData(this GalleNo.ServiceControlData serviceControlDataMessage)
         {
             Services.ServiceControlData serviceControlData = new Services.ServiceControlData();
             // A null message gives an empty ServiceControlData. Each sub-builder below returns
@@ -997,7 +997,7 @@ namespace Common.CommandServer.Utilities
         #endregion Axis
 
         #region Waste Container Information
-        public static IWetWasteInfo BuildWasteInfo(WasteInfo wasteInfo)
+        public static IWetWasteInfo BuildWasteInfo(this WasteInfo wasteInfo)
         {
             if (wasteInfo == null)
                 return null;

@@ -8,7 +8,7 @@ namespace Common.CommandServer.Utilities
         /// <summary>
         /// The value, or an empty string for null.
         /// </summary>
-        public static string AssignString(string value)
+        public static string AssignString(this string value)
         {
             return value ?? string.Empty;
         }
