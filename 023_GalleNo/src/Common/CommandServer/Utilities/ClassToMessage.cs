@@ -19,6 +19,22 @@ using InitialPrinterSetupWizardResult = GalleNo.InitialPrinterSetupWizardResult;
 using TrayHeightAdjustmentWizardData = GalleNo.TrayHeightAdjustmentWizardData;
 using CollectServiceDataWizardResult = GalleNo.CollectServiceDataWizardResult;
 using MaterialConsumption = GalleNo.MaterialConsumption;
+using HowCalibrationResult = GalleNo.HowCalibrationResult;
+using CartridgeInfo = GalleNo.CartridgeInfo;
+using ChannelInfo = GalleNo.ChannelInfo;
+using LinearAxisData = GalleNo.LinearAxisData;
+using RotationalAxisData = GalleNo.RotationalAxisData;
+using DoorData = GalleNo.DoorData;
+using WasteCuringData = GalleNo.WasteCuringData;
+using EnvironmentData = GalleNo.EnvironmentData;
+using PrintBlockData = GalleNo.PrintBlockData;
+using FanData = GalleNo.FanData;
+using RgbLedStripData = GalleNo.RgbLedStripData;
+using ServiceControlData = GalleNo.ServiceControlData;
+using AlertActions = GalleNo.AlertActions;
+using GlobalTestId = GalleNo.GlobalTestId;
+using BitResult = GalleNo.BitResult;
+using HardwareInformation = GalleNo.HardwareInformation;
 using System.Collections.Concurrent;
 using System.Collections.Generic;
 using System.Linq;
@@ -1956,7 +1972,7 @@ namespace Common.CommandServer.Utilities
             return new Printhead()
             {
                 Channel = printhead.Channel,
-                EStatus = printhead.Status,
+                EStatus = (Printhead.Types.ePrintheadStatus)printhead.Status,
                 Heater = BuildChannelHeater(printhead.Heater),
                 MaterialReservoirStatus = BuildChannelMaterialReservoirStatus(printhead.MaterialReservoirStatus)
             };
@@ -2992,7 +3008,7 @@ namespace Common.CommandServer.Utilities
         /// BuildPrinterCurrentStatusMessage
         /// </summary>
         public static QuavaVio.PrinterCurrentStatusMessage BuildPrinterCurrentStatusMessage(uint printerState, uint lastSliceNum, QuavaVio.TContainerInfo wasteInfo,
-                                                                IList<TContainerInfo> modelContainers, IList<TContainerInfo> supportContainers, IList<TCartridgeInfo> cartridges)
+                                                                IList<TContainerInfo> loadedModelTContainers, IList<TContainerInfo> loadedSupportTContainers, IList<TCartridgeInfo> loadedTCartridges)
         {
             var message = new QuavaVio.PrinterCurrentStatusMessage
             {
@@ -3003,9 +3019,9 @@ namespace Common.CommandServer.Utilities
 
             // Model containers, support containers and cartridges are converted in the order the
             // caller provides.
-            ProtobufUtils.ConvertAll(message.ModelContainers, modelContainers, (value) => BuildContainerInfo((value)));
-            ProtobufUtils.ConvertAll(message.SupportContainers, supportContainers, (value) => BuildContainerInfo((value)));
-            ProtobufUtils.ConvertAll(message.Cartridges, cartridges, (value) => BuildCartridgeInfo((value)));
+            ProtobufUtils.ConvertAll(message.ModelContainers, loadedModelTContainers, (value) => BuildContainerInfo((value)));
+            ProtobufUtils.ConvertAll(message.SupportContainers, loadedSupportTContainers, (value) => BuildContainerInfo((value)));
+            ProtobufUtils.ConvertAll(message.Cartridges, loadedTCartridges, (value) => BuildCartridgeInfo((value)));
 
             return message;
         }

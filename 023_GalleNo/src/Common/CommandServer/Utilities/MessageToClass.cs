@@ -32,6 +32,11 @@ namespace Common.CommandServer.Utilities
     using GalleNo;
     using Jaldetia.Common.Utilities.Logging;
     using static Common.Hardware.Simulation.Devices.SimulatedMainBoardDevice;
+    using Alert = GalleNo.Alert;
+    using Material = Common.Business.Models.Material;
+    using CartridgeInfo = Common.Business.Models.CartridgeInfo;
+    using MaterialReservoirStatus = Common.Hardware.Printer.MaterialReservoirStatus;
+    using AlertActions = GalleNo.AlertActions;
 
     public static class MessageToClass
     {
@@ -139,7 +144,7 @@ namespace Common.CommandServer.Utilities
 
         #region TimeSpan
 
-        public static System.TimeSpan BuildTimeSpan(TimeSpanMessage timeSpanMessage)
+        public static System.TimeSpan BuildTimeSpan(this TimeSpanMessage timeSpanMessage)
         {
             return BuildTimeSpan(timeSpanMessage.Duration);
         }
@@ -276,7 +281,7 @@ namespace Common.CommandServer.Utilities
                 // read without null checks. A printhead message that lacks either sub-message
                 // throws NullReferenceException.
                 printheads.Add(new Common.Hardware.Printer.Printhead(printhead.Channel,
-                    printhead.EStatus,
+                    (PrintheadStatus)printhead.EStatus,
                     new Heater(printhead.Heater.Heater.CurrentTemperature,
                         printhead.Heater.Heater.SetTemperature,
                         printhead.Heater.Heater.Pwm,
@@ -354,7 +359,7 @@ namespace Common.CommandServer.Utilities
 
         #region Status Response
 
-        public static IPrinterState BuildPrinterState(GalleNo.PrinterState printerStateMessage)
+        public static IPrinterState BuildPrinterState(this GalleNo.PrinterState printerStateMessage)
         {
             Services.PrinterState printerState = new Services.PrinterState();
             // A null message gives a default PrinterState rather than null.
@@ -728,7 +733,7 @@ namespace Common.CommandServer.Utilities
 
         #region SCP Data
 
-        public static IServiceControlData BuildServiceControlData(GalleNo.ServiceControlData serviceControlDataMessage)
+        public static IServiceControlData BuildServiceControlData(this GalleNo.ServiceControlData serviceControlDataMessage)
         {
             Services.ServiceControlData serviceControlData = new Services.ServiceControlData();
             // A null message gives an empty ServiceControlData. Each sub-builder below returns
@@ -992,7 +997,7 @@ namespace Common.CommandServer.Utilities
         #endregion Axis
 
         #region Waste Container Information
-        public static IWetWasteInfo BuildWasteInfo(WasteInfo wasteInfo)
+        public static IWetWasteInfo BuildWasteInfo(this WasteInfo wasteInfo)
         {
             if (wasteInfo == null)
                 return null;
@@ -1704,11 +1709,10 @@ namespace Common.CommandServer.Utilities
             List<IGlobalTestId> list = new List<IGlobalTestId>();
             foreach (var globalTestIdMessage in globalTestIdArray)
             {
-                // The casts to uint reinterpret negative identifiers as large values.
                 list.Add(new Common.Business.Models.GlobalTestId(
-                    (uint)globalTestIdMessage.GroupId,
-                    (uint)globalTestIdMessage.TestId,
-                    (uint)globalTestIdMessage.StepId));
+                    globalTestIdMessage.GroupId,
+                    globalTestIdMessage.TestId,
+                    globalTestIdMessage.StepId));
             }
 
             return list.ToArray();
