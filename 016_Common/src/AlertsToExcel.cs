@@ -5,13 +5,10 @@ using System.IO;
 using System.Linq;
 using Excel = Microsoft.Office.Interop.Excel;
 
-using Common.DataAccess.DAL;
-using Common.DataElements;
 using Common.Services;
 using Common.Services.DataAccess;
 using Common.Services.Errors;
 using Common.Hardware.Printer;
-using Common.Utilities.Configuration.BasicDataObjects;
 using Common.Utilities;
 
 namespace Common

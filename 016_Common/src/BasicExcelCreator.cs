@@ -61,7 +61,7 @@ namespace Common
 
         public event Action<int> UpdateProgress;
 
-        protected void UpdateProgressEvent(int progress)
+        protected void UpdateProgressEvent(int progress = 1)
         {
             // This throws NullReferenceException when no handler is subscribed, so callers must
             // attach UpdateProgress before creating sheets.

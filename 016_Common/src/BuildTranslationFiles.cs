@@ -4,7 +4,6 @@ using System.IO;
 using System.Linq;
 using System.Runtime.InteropServices;
 using Common.Business.DB.Providers;
-using Common.Utils;
 using Microsoft.Office.Interop.Excel;
 
 namespace Common

@@ -6,6 +6,9 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using Application = Microsoft.Office.Interop.Excel.Application;
+using GuiGeneralStrings = Common.Services.GuiGeneralStrings;
+using GuiMonitorsStrings = Common.Services.GuiMonitorsStrings;
+using GuiWizardsStrings = Common.Services.GuiWizardsStrings;
 
 namespace Common
 {

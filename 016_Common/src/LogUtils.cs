@@ -13,7 +13,7 @@ internal class LogUtils : IDisposable
     private static StreamWriter _sw;
     private bool _disposed = false;
 
-    public enum LogOptions { ConsoleOut = 1, LogFile = 2 }
+    public enum LogOptions { Console = 1, LogFile = 2, LogAll = Console | LogFile }
 
     private LogUtils()
     {
@@ -84,7 +84,7 @@ internal class LogUtils : IDisposable
     {
         var dt = DateTime.Now;
         // When no log file is open, every message goes to the console regardless of the options.
-        if ((logOptions.HasFlag(LogOptions.ConsoleOut) || _sw == null))
+        if ((logOptions.HasFlag(LogOptions.Console) || _sw == null))
         {
             Console.WriteLine(text);
         }

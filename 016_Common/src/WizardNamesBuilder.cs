@@ -10,6 +10,8 @@ using Common.Business.Interfaces.Configuration.Operation;
 using Common.Services;
 using Common.Utilities;
 using Newtonsoft.Json;
+using GuiGeneralStrings = Common.Services.GuiGeneralStrings;
+using GuiWizardsStrings = Common.Services.GuiWizardsStrings;
 
 namespace Common
 {

@@ -1,0 +1,111 @@
+using System;
+using System.IO;
+using System.Linq;
+using System.Xml.Linq;
+using ClosedXML.Excel;
+using FluentAssertions;
+using Microsoft.Data.Sqlite;
+using Microsoft.VisualStudio.TestTools.UnitTesting;
+
+namespace Common.Tests
+{
+    [TestClass]
+    public class BuildTranslationFilesTests
+    {
+        private string _root;
+        private string _db;
+        private string _excelDir;
+        private string _excelFile;
+
+        [TestInitialize]
+        public void CreateDatabase()
+        {
+            _root = Path.Combine(Path.GetTempPath(), Path.GetRandomFileName());
+            Directory.CreateDirectory(_root);
+            _db = Path.Combine(_root, "parameter.sqlite");
+            // The program joins folder and file with a backslash, as on Windows (under Mono without MONO_IOMAP
+            // that is one file name inside _root).
+            _excelDir = Path.Combine(_root, "excel");
+            _excelFile = _excelDir + "\\SolvatoEmbeddedParameters.xlsx";
+            Sql("CREATE TABLE Parameters (Name TEXT, Description TEXT);" +
+                "INSERT INTO Parameters VALUES ('PlatterPosition', 'Platter position'), ('NumHeads', 'Number of heads');");
+        }
+
+        [TestCleanup]
+        public void DeleteFolder() => Directory.Delete(_root, true);
+
+        private void Sql(string commandText)
+        {
+            using var connection = new SqliteConnection("Data Source=" + _db);
+            connection.Open();
+            using var command = connection.CreateCommand();
+            command.CommandText = commandText;
+            command.ExecuteNonQuery();
+        }
+
+        private void CreateExcelFiles() => new BuildTranslationFiles(false).CreateExcelFiles("parameters", false, false, _excelDir, _db, null, null);
+
+        [TestMethod]
+        public void CreateExcelFiles_WritesTheDatabaseRowsAndOneLinkedSheetPerLanguage()
+        {
+            CreateExcelFiles();
+
+            using var book = new XLWorkbook(_excelFile);
+            book.Worksheets.Select(s => s.Name).Should().Equal(new[] { "OriginalParameters" }.Concat(Enum.GetNames(typeof(Services.SupportedLanguages))));
+            var original = book.Worksheet(1);
+            original.Row(1).Cells(1, 5).Select(c => c.GetText()).Should().Equal("Parameter name", "SW description", "Archive", "Version", "Date");
+            original.Cell(2, 1).GetText().Should().Be("NumHeads");
+            original.Cell(3, 2).GetText().Should().Be("Platter position");
+            original.IsProtected.Should().BeTrue();
+            var japanese = book.Worksheet("Japanese");
+            japanese.Cell(3, 1).FormulaA1.Should().Be("OriginalParameters!A3");
+            japanese.Cell(3, 1).Value.GetText().Should().Be("PlatterPosition");
+            japanese.Cell(1, 3).GetText().Should().Be("Short name");
+        }
+
+        [TestMethod]
+        public void CreateExcelFiles_OnAnExistingFile_ArchivesRowsGoneFromTheDatabaseAndAppendsNewOnes()
+        {
+            CreateExcelFiles();
+            Sql("DELETE FROM Parameters WHERE Name = 'NumHeads'; INSERT INTO Parameters VALUES ('Added', 'Added one');");
+
+            CreateExcelFiles();
+
+            using var book = new XLWorkbook(_excelFile);
+            var original = book.Worksheet(1);
+            original.Cell(2, 3).GetText().Should().Be("V");
+            original.Cell(3, 3).IsEmpty().Should().BeTrue();
+            original.Cell(4, 1).GetText().Should().Be("Added");
+            book.Worksheet("English").Cell(4, 2).Value.GetText().Should().Be("Added one");
+        }
+
+        [TestMethod]
+        public void CreateExcelFiles_WithoutTheDatabase_ThrowsAndWritesNothing()
+        {
+            File.Delete(_db);
+
+            ((Action)CreateExcelFiles).Should().Throw<Exception>().WithMessage("*parameter.sqlite not found*");
+            File.Exists(_excelFile).Should().BeFalse();
+        }
+
+        [TestMethod]
+        public void CreateTsFiles_WritesEachLanguagesTranslationsAndSkipsArchivedRows()
+        {
+            CreateExcelFiles();
+            using (var book = new XLWorkbook(_excelFile))
+            {
+                book.Worksheet("Japanese").Cell(2, 3).Value = "ヘッド数";
+                book.Worksheet(1).Cell(3, 3).Value = "V";
+                book.Save();
+            }
+            var tsDir = Path.Combine(_root, "ts");
+
+            new BuildTranslationFiles(false).CreateTsFiles("parameters", _excelDir, tsDir, false, false);
+
+            var messages = XDocument.Parse(File.ReadAllText(tsDir + "\\Japanese\\SolvatoEmbeddedParameters_Japanese.ts")).Descendants("message")
+                .Select(m => (string)m.Element("source") + "=" + (string)m.Element("translation") + ":" + (string)m.Element("translation").Attribute("type"));
+            messages.Should().Equal("NumHeads_shortName=ヘッド数:finished", "NumHeads_description=:unfinished");
+            File.Exists(tsDir + "\\English\\SolvatoEmbeddedParameters_English.ts").Should().BeTrue();
+        }
+    }
+}
