@@ -60,5 +60,29 @@ namespace Common.Business.Tests
                 director.CurrentState.Should().Be(TelnedexSolvatoStateId.Idle);
             }
         }
+
+        [TestMethod]
+        public void ErrorStates_LeaveOnResumeOrCancel_AndClientPreemptionOnlyForService()
+        {
+            using (var director = new SystemDirector())
+            {
+                void Expect(TelnedexSolvatoStateId state, params TelnedexSolvatoTriggerId[] triggers)
+                {
+                    foreach (var trigger in triggers) director.EnqueueTrigger(trigger);
+                    WaitFor(() => director.CurrentState == state);
+                    director.CurrentState.Should().Be(state);
+                }
+
+                Expect(TelnedexSolvatoStateId.PowerUpError, TelnedexSolvatoTriggerId.ApplicationManagerStatePowerUp, TelnedexSolvatoTriggerId.ErrorManagerAddErrorInProcess);
+                Expect(TelnedexSolvatoStateId.IdleError, TelnedexSolvatoTriggerId.ApplicationManagerRequestUserCancel, TelnedexSolvatoTriggerId.ErrorManagerAddErrorInProcess);
+                // IdleError lets ApplicationManagerStateIdle through only after ErrorManagerResume, on each visit.
+                Expect(TelnedexSolvatoStateId.Idle, TelnedexSolvatoTriggerId.ErrorManagerResume, TelnedexSolvatoTriggerId.ApplicationManagerStateIdle);
+                Expect(TelnedexSolvatoStateId.IdleError, TelnedexSolvatoTriggerId.ErrorManagerAddErrorInProcess);
+                Expect(TelnedexSolvatoStateId.ClientPreemption, TelnedexSolvatoTriggerId.ApplicationManagerStateIdle, TelnedexSolvatoTriggerId.PrintManagerRequestEnterErrorState);
+                director.CurrentProperties.Should().Be(TelnedexSolvatoStateProperty.None);
+                Expect(TelnedexSolvatoStateId.Service, TelnedexSolvatoTriggerId.ErrorManagerResumeIdle, TelnedexSolvatoTriggerId.ErrorManagerAddErrorInProcess,
+                    TelnedexSolvatoTriggerId.ApplicationManagerStateService);
+            }
+        }
     }
 }

@@ -628,9 +628,11 @@ namespace Common.Business.Operations.Logical
 
         private bool EvaluateEnum(ActionItem action, object status, object setpoint)
         {
-            // Enums are compared by name, ignoring case, so the setpoint must be the member name,
-            // not its number.
-            bool isMatched = (status.ToString().ToLower() == setpoint.ToString().ToLower());
+            // The setpoint names a member, ignoring case; it is compared by value, as an aliased
+            // member may print under another name.
+            bool isMatched = status is Enum && Enum.GetNames(status.GetType()).Contains(setpoint.ToString(), StringComparer.OrdinalIgnoreCase)
+                ? status.Equals(Enum.Parse(status.GetType(), setpoint.ToString(), true))
+                : (status.ToString().ToLower() == setpoint.ToString().ToLower());
 
             switch (action)
             {

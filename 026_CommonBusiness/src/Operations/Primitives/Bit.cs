@@ -855,9 +855,12 @@ namespace Common.Business.Operations.Primitives
 
         private bool EvaluateEnum(ActionItem action, object status, object setpoint)
         {
-            // Enums are compared by name, ignoring case. IsTrue means equal, and IsFalse or
+            // The setpoint names a member, ignoring case, and is compared by value, as an aliased
+            // member may print under another name. IsTrue means equal, and IsFalse or
             // ValueChanged means different.
-            bool result = status.ToString().ToLower() == setpoint.ToString().ToLower();
+            bool result = status is Enum && Enum.GetNames(status.GetType()).Contains(setpoint.ToString(), StringComparer.OrdinalIgnoreCase)
+                ? status.Equals(Enum.Parse(status.GetType(), setpoint.ToString(), true))
+                : status.ToString().ToLower() == setpoint.ToString().ToLower();
 
             switch (action)
             {

@@ -4,6 +4,7 @@ using System.Collections.Generic;
 using System.ComponentModel;
 using System.Linq;
 using System.Threading.Tasks;
+using Common.Business.Factories;
 using Common.Business.Interfaces.Managers;
 using Common.Business.Interfaces.StateMachines;
 using Common.Business.StateMachines.SystemDirector;
@@ -17,17 +18,14 @@ namespace Common.Business
     /// </summary>
     public class SystemDirector : ITelnedexSolvatoFsm, IDisposable
     {
-        private readonly Dictionary<TelnedexSolvatoStateId, ITelnedexSolvatoState> _states;
+        private readonly IDictionary<TelnedexSolvatoStateId, ITelnedexSolvatoState> _states;
         private readonly BlockingCollection<TelnedexSolvatoTriggerId> _triggers = new BlockingCollection<TelnedexSolvatoTriggerId>();
         private volatile ITelnedexSolvatoState _current;
         private IMaintenanceManager _maintenanceManager;
 
         public SystemDirector()
         {
-            // Each state id has the class of the same name; Service is run by the service sequence state.
-            _states = Enum.GetValues(typeof(TelnedexSolvatoStateId)).Cast<TelnedexSolvatoStateId>().ToDictionary(id => id,
-                id => (ITelnedexSolvatoState)Activator.CreateInstance(typeof(TelnedexSolvatoStateSetUp).Assembly.GetType(
-                    $"{typeof(TelnedexSolvatoStateSetUp).Namespace}.TelnedexSolvatoState{(id == TelnedexSolvatoStateId.Service ? "ServiceSeq" : id.ToString())}", true)));
+            _states = StateMachineFactory.CreateSystemDirectorStateList();
             CurrentState = TelnedexSolvatoStateId.SetUp;
             _current = _states[CurrentState];
             _current.Entry();

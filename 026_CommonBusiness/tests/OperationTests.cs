@@ -1,0 +1,106 @@
+using System;
+using System.Collections.Generic;
+using System.Diagnostics;
+using System.Threading;
+using Common.Business.Factories;
+using Common.Business.Interfaces.Configuration.Primitives;
+using Common.Business.Interfaces.Helpers;
+using Common.Business.Interfaces.Managers;
+using Common.Business.Interfaces.Models;
+using Common.Business.Interfaces.Operations;
+using Common.Business.Interfaces.StateMachines;
+using Common.Business.Interfaces.Wrappers;
+using Common.Business.Models;
+using Common.Business.Operations;
+using Common.DataAccess.Interfaces;
+using Common.Hardware;
+using Common.Hardware.Configuration;
+using Common.Hardware.Factories;
+using Common.Hardware.Interfaces.Devices;
+using Common.Hardware.Interfaces.Printer;
+using Common.Hardware.Messages;
+using Common.Hardware.Printer;
+using Common.Hardware.Simulation;
+using Common.Hardware.Simulation.Devices;
+using Common.Services;
+using Common.Services.Interfaces.Errors;
+using Common.Utilities;
+using FluentAssertions;
+using Jaldetia.Common.Utilities.Helpers;
+using Microsoft.VisualStudio.TestTools.UnitTesting;
+using Moq;
+
+namespace Common.Business.Tests
+{
+    [TestClass]
+    public class OperationTests
+    {
+        private static OperationFactory CreateOperationFactory(IPrinter printer, IDiagnosticReport diagnostics = null) =>
+            new OperationFactory(Mock.Of<IPrimitivesConfiguration>(), null, Mock.Of<IPrintManager>(p => p.Printer == printer && p.StateMachine == Mock.Of<IStateMachine>()),
+                Mock.Of<IWasteMonitor>(), Mock.Of<ICycloneRepository>(), Mock.Of<IErrorHandler>(), Mock.Of<IDataPathWrapper>(),
+                Mock.Of<IParameterManager>(), Mock.Of<IMaterialManager>(), Mock.Of<IPrimitiveModeManager>(), Mock.Of<IMaintenanceDataManager>(),
+                Mock.Of<IMaterialsLicenseApiWrapper>(), Mock.Of<ISharedOperationData>(), new ConcurrentList<Tuple<uint, string>>(), "data",
+                Mock.Of<ITelnedexSolvatoFsm>(), Mock.Of<IHaspDataStorageHelper>(), null, null, Mock.Of<IMrwManager>(), Mock.Of<IMaterialPumpManager>(),
+                Mock.Of<IMachineConfiguration>(), Mock.Of<IPasswordManager>())
+            {
+                DiagnosticReportManager = diagnostics, JobQueueManager = Mock.Of<IJobQueueManager>(),
+                MaintenanceManager = Mock.Of<IMaintenanceManager>(), WasteCuringManager = Mock.Of<IWasteCuringManager>()
+            };
+
+        private static OperationResult Run(IOperation operation)
+        {
+            operation.Initialize("test", Guid.NewGuid(), CancellationToken.None, null);
+            return operation.Run(CancellationToken.None).Result;
+        }
+
+        [TestMethod]
+        public void MoveUvAxis_RunsOnTheSimulatedPrinter_AndEndsOnTheBoardsReply()
+        {
+            var router = new MessageRouter(new ResourceFactory());
+            var hardware = new SimulatedHardwareFactory(new SimulatedDeviceFactory(), router, MachineType.Solvato, new MainBoardConfiguration(),
+                "no-cartridges.csv", 2, 12, 6, Mock.Of<IErrorHandler>(), 5000);
+            hardware.CreateDeviceMonitor(IntPtr.Zero);
+            using (var printer = new Hardware.Printer.Printer(hardware.CreateMainBoard(null), new MessageFactory(), router, hardware,
+                new List<RgbLedStripConfiguration>(), Mock.Of<IErrorHandler>(), new SaferTimer(true) { Interval = 200 },
+                new SaferTimer(true) { Interval = 2000 }, TimeSpan.Zero, TimeSpan.Zero, TimeSpan.Zero, false, HardwareType.SimulatedSolvato,
+                new FanThresholdsMap(), 0, MachineType.Solvato))
+            {
+                var factory = CreateOperationFactory(printer);
+                var configuration = factory.CreateMoveAxisConfiguration(OperationPrimitive.MoveUvAxis, "uv", 1, 2, TimeSpan.FromSeconds(20), 100, 50, false);
+                var move = factory.ConfigurationToOperation(configuration);
+
+                var watch = Stopwatch.StartNew();
+                var result = Run(move);
+
+                move.Should().BeOfType<Operations.Primitives.MoveUvAxis>();
+                result.Succeeded.Should().BeTrue();
+                result.NextOperationId.Should().Be(2);
+                watch.Elapsed.Should().BeLessThan(TimeSpan.FromSeconds(10), "the board's completion reply ends the wait, not the timeout");
+            }
+        }
+
+        [TestMethod]
+        public void BitAndStatusAction_CompareAnEnumStatusWithTheSetpointByValue()
+        {
+            // PostPrint has the alias PrintedOut, whose name ToString may give.
+            var printer = Mock.Of<IPrinter>(p => p.Status == PrinterStatus.PostPrint);
+            var diagnostics = new Mock<IDiagnosticReport>();
+            diagnostics.Setup(d => d.CurrentBitIdRunning).Returns(new GlobalTestId(1, 1, 1));
+            var factory = CreateOperationFactory(printer, diagnostics.Object);
+            IOperation Bit(ActionItem action, string setpoint) => factory.ConfigurationToOperation(factory.CreateBitConfiguration("bit", 1, 2,
+                new[] { Tuple.Create("Printer.Status", action, (object)setpoint, typeof(PrinterStatus), Units.None, LogicItem.NOTSET) },
+                null, null, false, BitLogicTypes.TestStatusElements, "not done", true));
+
+            Run(Bit(ActionItem.IsEqualTo, "PostPrint")).Succeeded.Should().BeTrue();
+            diagnostics.Verify(d => d.SetBitResult(true, null));
+            Run(Bit(ActionItem.IsNotEqualTo, "printedout"));
+            diagnostics.Verify(d => d.SetBitResult(false, "not done"));
+            diagnostics.VerifySet(d => d.AbortBitNeeded = true);
+
+            int Branch(string setpoint) => Run(factory.ConfigurationToOperation(factory.CreateStatusActionConfiguration("status", 1, 2, 3, "", "",
+                new[] { Tuple.Create("Printer.Status", ActionItem.IsEqualTo, (object)setpoint, typeof(PrinterStatus), LogicItem.SelectTrueBranch) }, null, null, false))).NextOperationId;
+            Branch("PostPrint").Should().Be(2);
+            Branch("Printing").Should().Be(3);
+        }
+    }
+}
