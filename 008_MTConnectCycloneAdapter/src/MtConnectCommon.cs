@@ -23,7 +23,8 @@ namespace MTConnectCycloneAdapter
 			EXECUTING = Active,
 			COMPLETE = Complete,
 			ABORTED = Cancelled,
-			ERROR = Failed
+			ERROR = Failed,
+			FINISHED = 6
 		}
 
 		public enum MTConnectErrorAction
@@ -204,6 +205,7 @@ namespace MTConnectCycloneAdapter
 			JOBNAME = PathProgram,
 			PRINT_JOB_ID = PathProgramID,
 			JOBID = PathProgramID,
+			JOB_ID = PathProgramID,
 			CURRENT_LAYER = CurrentLayer,
 			SLICE_NUMBER = CurrentLayer,
 			TOTAL_NUM_OF_LAYERS = Layers,

@@ -12,6 +12,7 @@ using Common.Hardware.Devices;
 using Common.Protos.Utilities;
 using Google.Protobuf;
 using Common.Business.Interfaces.Managers;
+using PropertyChangedWithValueEventArgs = Common.Services.PropertyChangedWithValueEventArgs;
 
 namespace Common.CommandServer.Services
 {

@@ -278,7 +278,7 @@ namespace Common.CommandServer.Services
         {
             return new PrintManagerStatusMessage()
             {
-                EStatus = _printManager.Status
+                EStatus = (ePrintManagerStatus)_printManager.Status
             };
         }
 

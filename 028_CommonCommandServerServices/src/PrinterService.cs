@@ -13,6 +13,7 @@ using Grpc.Core;
 using Jaldetia.Common.Utilities.Logging;
 using GalleNo;
 using Logger = Jaldetia.Common.Utilities.Logging.Logger;
+using DoorData = GalleNo.DoorData;
 
 namespace Common.CommandServer.Services
 {

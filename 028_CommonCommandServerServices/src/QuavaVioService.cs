@@ -247,7 +247,7 @@ namespace Common.CommandServer.Services
             var currentResponseCode = StopPrintCommand();
             return Task.FromResult(new QuavaVio.ResponseCodeMessage()
             {
-                ResponseCode = currentResponseCode
+                ResponseCode = (QuavaVio.ResponseCodeMessage.Types.ResponseCode)currentResponseCode
             });
         }
 
@@ -450,7 +450,7 @@ namespace Common.CommandServer.Services
                 }
 
                 //get the jobname and make sure it isn't empty
-                var studioNewJobName = new string(jobName);
+                var studioNewJobName = new string(jobName.ToCharArray());
                 if (string.IsNullOrEmpty(studioNewJobName))
                 {
                     Logger.Log(LogLevel.Info, "Null or empty job name received from GC. Job will not be processed");
@@ -459,7 +459,7 @@ namespace Common.CommandServer.Services
                 }
 
                 // Print Restart implementation
-                if (!_studioRestartJobName.IsNullOrEmpty())
+                if (!string.IsNullOrEmpty(_studioRestartJobName))
                 {
                     if (_studioRestartJobName != studioNewJobName & isResumedJob) {
                         Logger.Log(LogLevel.Info, "Waiting to restart failed Studio job " + _studioRestartJobName);

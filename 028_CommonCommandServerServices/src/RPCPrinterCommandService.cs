@@ -16,6 +16,10 @@ using Common.Services.Interfaces.Configurations.MachineConfiguration;
 using Common.JobManagerClient.Interfaces;
 using MTConnectCycloneAdapter;
 using static MTConnectCycloneAdapter.MTConnectCommon;
+using ServiceControlData = GalleNo.ServiceControlData;
+using BooleanPropertyValue = Common.Services.Models.BooleanPropertyValue;
+using IntegerPropertyValue = Common.Services.Models.IntegerPropertyValue;
+using StringPropertyValue = Common.Services.Models.StringPropertyValue;
 
 namespace Common.CommandServer.Services
 {
@@ -64,10 +68,10 @@ namespace Common.CommandServer.Services
 
         public override Task<BoolMessage> CanExecute(CommandTypeMessage request, ServerCallContext context)
         {
-            if(request.ECommand!=CommandType.REQUEST_POLL) //request poll fires every X seconds
+            if((CommandType)request.ECommand!=CommandType.REQUEST_POLL) //request poll fires every X seconds
                 Logger.Log(LogLevel.Debug, "GRPC Received CanExecute command for command type - {0}.", request.ECommand);
 
-            var result = CanExecute(request.ECommand);
+            var result = CanExecute((CommandType)request.ECommand);
 
             return Task.FromResult(new BoolMessage() { Message = result });
         }
@@ -745,7 +749,7 @@ namespace Common.CommandServer.Services
         {
             Logger.Log(LogLevel.Debug, $"EvaluateMrwSelection: EvaluateMrwSelectionData : WorkingMode - {request.WorkingMode} , Preset - {request.Preset} , Materials - {string.Join(", ", request.Materials.ToArray())} , MrwWithoutFlush = {request.MrwWithoutFlush}, CurrentUserLevel = {request.CurrentUserLevel}, PartialMrw = {request.PartialMrw}");
 
-            var result = m_commandHandler.EvaluateMrwSelection((WorkingMode)request.WorkingMode, request.Materials.ToArray(), (Preset)request.Preset, (bool)request.MrwWithoutFlush, request.CurrentUserLevel, request.PartialMrw);
+            var result = m_commandHandler.EvaluateMrwSelection(request.WorkingMode, request.Materials.ToArray(), request.Preset, (bool)request.MrwWithoutFlush, request.CurrentUserLevel, request.PartialMrw);
 
             EvaluateMrwSelectionStatus message = ClassToMessage.BuildEvaluateMrwSelectionStatus(result);
 
@@ -983,7 +987,7 @@ namespace Common.CommandServer.Services
             Logger.Log(LogLevel.Debug, "Received JobMoveUp command");
             var result = m_queueManager.JobMoveUp(request.Message);
 
-            return Task.FromResult(new eErrorCodeMessage() { EError = result });
+            return Task.FromResult(new eErrorCodeMessage() { EError = (eErrorCodeMessage.Types.eErrorCode)result });
         }
 
         public override Task<eErrorCodeMessage> JobMoveDown(UintMessage request, ServerCallContext context)
@@ -991,7 +995,7 @@ namespace Common.CommandServer.Services
             Logger.Log(LogLevel.Debug, "Received JobMoveDown command");
             var result = m_queueManager.JobMoveDown(request.Message);
 
-            return Task.FromResult(new eErrorCodeMessage() { EError = result });
+            return Task.FromResult(new eErrorCodeMessage() { EError = (eErrorCodeMessage.Types.eErrorCode)result });
         }
 
         public override Task<eErrorCodeMessage> JobStop(UintMessage request, ServerCallContext context)
@@ -999,7 +1003,7 @@ namespace Common.CommandServer.Services
             Logger.Log(LogLevel.Debug, "Received JobStop command");
             var result = m_queueManager.JobStop(request.Message);
 
-            return Task.FromResult(new eErrorCodeMessage() { EError = result });
+            return Task.FromResult(new eErrorCodeMessage() { EError = (eErrorCodeMessage.Types.eErrorCode)result });
         }
 
         public override Task<eErrorCodeMessage> JobResume(UintMessage request, ServerCallContext context)
@@ -1007,7 +1011,7 @@ namespace Common.CommandServer.Services
             Logger.Log(LogLevel.Debug, "Received JobResume command");
             var result = m_queueManager.JobResume(request.Message);
 
-            return Task.FromResult(new eErrorCodeMessage() { EError = result });
+            return Task.FromResult(new eErrorCodeMessage() { EError = (eErrorCodeMessage.Types.eErrorCode)result });
         }
 
         public override Task<eErrorCodeMessage> JobRestart(UintMessage request, ServerCallContext context)
@@ -1015,7 +1019,7 @@ namespace Common.CommandServer.Services
             Logger.Log(LogLevel.Debug, "Received JobRestart command");
             var result = m_queueManager.JobRestart(request.Message);
 
-            return Task.FromResult(new eErrorCodeMessage() { EError = result });
+            return Task.FromResult(new eErrorCodeMessage() { EError = (eErrorCodeMessage.Types.eErrorCode)result });
         }
 
         public override Task<eErrorCodeMessage> JobDelete(UintMessage request, ServerCallContext context)
@@ -1029,7 +1033,7 @@ namespace Common.CommandServer.Services
             var result = m_queueManager.JobDelete(request.Message);
             
 
-            return Task.FromResult(new eErrorCodeMessage() { EError = result });
+            return Task.FromResult(new eErrorCodeMessage() { EError = (eErrorCodeMessage.Types.eErrorCode)result });
         }
 
         public override Task<JobStatusMessage> GetJobStatus(StringMessage request, ServerCallContext context)
@@ -1108,7 +1112,7 @@ namespace Common.CommandServer.Services
         {
             Logger.Log(LogLevel.Debug, "Received GetRemoteSessionRepresentatives command");
             var result = await m_commandHandler.GetRepresentativesAsync();
-            Logger.Log(LogLevel.Debug, $"GetRemoteSessionRepresentatives command completed: responseCode = {result.RemoteSessionResponseCode}");
+            Logger.Log(LogLevel.Debug, $"GetRemoteSessionRepresentatives command completed: responseCode = {result.Item2}");
 
             return ClassToMessage.BuildRemoteSessionAllActiveRepresentatives(result);
         }

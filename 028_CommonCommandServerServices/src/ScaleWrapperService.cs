@@ -177,10 +177,10 @@ namespace Common.CommandServer.Services
     {
       Logger.Log(LogLevel.Information,
         "GRPC Received ReadFromScale command");
-      // The callee must assign the out parameter, so NaN is overwritten; the status flag, not the
-      // weight, tells the client whether the reading is valid.
+      // A failed reading may leave NaN; the status flag, not the weight, tells the client whether
+      // the reading is valid.
       float weight = float.NaN;
-      bool status = _scaleWrapper.ReadFromScale(out weight);
+      bool status = _scaleWrapper.ReadFromScale(ref weight);
       return Task.FromResult(new ScaleWeightMessage
       {
         IsStatusOK = status,
@@ -196,7 +196,7 @@ namespace Common.CommandServer.Services
       Logger.Log(LogLevel.Information,
         "GRPC Received ReadImmediatelyFromScale command");
       float weight = float.NaN;
-      bool status = _scaleWrapper.ReadImmediatelyFromScale(out weight);
+      bool status = _scaleWrapper.ReadImmediatelyFromScale(ref weight);
       return Task.FromResult(new ScaleWeightMessage
       {
         IsStatusOK = status,

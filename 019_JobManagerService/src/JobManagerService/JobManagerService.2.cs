@@ -43,6 +43,8 @@ namespace JobManagerService {
         ERROR_CLIENT_EXCEPTION = 10,
         eErrorNotInitialized = 11,
         ERROR_JOBTOKEN_IS_PART_OF_A_DIRECT_PRINT_REQUEST = 12,
+        CannotPerformOperation = 13,
+        InvalidMaintenanceSequence = 14,
         NO_ERROR = NoError,
         eSuccess = NoError,
         ERROR_JOB_NOT_FOUND = NotFound,

@@ -1,7 +1,6 @@
 using Common.CommandServer.Services;
 using Common.Hardware;
 using Common.Protos.Utilities;
-using ConfigurationParameterManager.Messaging_Protos;
 using Grpc.Core;
 using MTConnectCycloneAdapter;
 using Jaldetia.Common.Utilities;
