@@ -20,5 +20,10 @@ namespace Common.Hardware
         Mainboard         = MainboardFpga,
         Mainboard_plus    = MainboardFwPlusFpga,
         SecondaryBrdFpga  = SecondaryBoard,
+        PackagePrinterAndDispenserFpgas = MainboardFwPlusFpga,
+        PackagePrinterFpga = MainboardFpga,
+        PackageDispenserFpga = HeadboardFpga,
+        PackageSecondaryboardFpga = SecondaryBoard,
+        PackageDispenserRobotBoard = ExpansionBoard,
     }
 }

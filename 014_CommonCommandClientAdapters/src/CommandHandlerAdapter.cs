@@ -48,7 +48,7 @@ namespace Common.CommandClient.Adapters
                 // with deadline: null behave the same way.
                 var response = _stub.CanExecute(new CommandTypeMessage()
                 {
-                    ECommand = commandType,
+                    ECommand = (CommandTypeMessage.Types.eCommandType)commandType,
                 }, deadline: null);
                 Logger.Log(LogLevel.Trace, $"GRPC Called CommandHandler_CanExecute for command {commandType}, isAvailable = {response.Message}");
                 result = response.Message;

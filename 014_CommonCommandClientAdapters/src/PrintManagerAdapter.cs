@@ -64,7 +64,7 @@ namespace Common.CommandClient.Adapters
                 var allValuesMessage = _stub.GetAllValues(new VoidMessage());
                 Logger.Log(LogLevel.Debug, "GRPC Received PrintManager_AllValues");
 
-                Status = allValuesMessage.PrintManagerStatusMessage.EStatus;
+                Status = (PrintManagerStatus)allValuesMessage.PrintManagerStatusMessage.EStatus;
                 JobInProgress = allValuesMessage.JobInProgress.Message;
                 LastPrintedTravelId = allValuesMessage.LastPrintedTravelId.Message;
                 PlatterPositionMicrons = allValuesMessage.PlatterPositionMicrons.Message;
@@ -112,7 +112,7 @@ namespace Common.CommandClient.Adapters
                         // The literal equals nameof(Status) and must stay in step with the
                         // property name.
                         case "Status":
-                            Status = notificationMessage.EPrintManagerStatusValue;
+                            Status = (PrintManagerStatus)notificationMessage.EPrintManagerStatusValue;
                             break;
                         case nameof(JobInProgress):
                             JobInProgress = notificationMessage.BoolValue;

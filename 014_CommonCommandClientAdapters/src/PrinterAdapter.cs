@@ -217,7 +217,7 @@ namespace Common.CommandClient.Adapters
                             break;
                         case "Printhead_Status":
                             var printhead5 = _printheads.FirstOrDefault(p => p.Channel == notificationMessage.ChannelPrintheadStatus.Channel);
-                            printhead5.Status = notificationMessage.ChannelPrintheadStatus.EPrintHeadStatusValue;
+                            printhead5.Status = (PrintheadStatus)notificationMessage.ChannelPrintheadStatus.EPrintHeadStatusValue;
                             break;
                         case "Printhead_IsFull":
                             var printhead6 = _printheads.FirstOrDefault(p => p.Channel == notificationMessage.ChannelBoolMessage.Channel);

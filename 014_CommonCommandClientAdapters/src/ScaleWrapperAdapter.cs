@@ -9,7 +9,7 @@ using Jaldetia.Common.Utilities.Logging;
 using Jaldetia.Common.Utilities.MVVM;
 using JaldetiaCommon = Jaldetia.Common.Utilities;
 using GalleNo;
-using GalleNo.ScaleWrapperService;
+using static GalleNo.ScaleWrapperService;
 
 namespace Common.CommandClient.Adapters;
 

@@ -10,7 +10,7 @@ using Jaldetia.Common.Utilities.MVVM;
 using System.ComponentModel;
 using JaldetiaCommon = Jaldetia.Common.Utilities;
 using GalleNo;
-using GalleNo.GmApiWrapperService;
+using static GalleNo.GmApiWrapperService;
 
 namespace Common.CommandClient.Adapters;
 
