@@ -18,4 +18,9 @@ public interface ILogicalViewModel : IOperationViewModel
     /// Gets the primitive type of this view model.
     /// </summary>
     OperationPrimitive Primitive { get; }
+
+    /// <summary>
+    /// Gets the tooltip that sums up the step's settings.
+    /// </summary>
+    string Tooltip { get; }
 }

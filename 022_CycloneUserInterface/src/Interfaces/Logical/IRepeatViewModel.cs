@@ -19,6 +19,11 @@ public interface IRepeatViewModel : IOperationViewModel
     bool IsUpdateProgress { get; set; }
 
     /// <summary>
+    /// Gets the repeat count text shown on the drawing.
+    /// </summary>
+    string RepeatStringToDisplay { get; }
+
+    /// <summary>
     /// Creates a configuration based on the state of this viewmodel.
     /// </summary>
     /// <param name="id">The id to use for this new operation.</param>

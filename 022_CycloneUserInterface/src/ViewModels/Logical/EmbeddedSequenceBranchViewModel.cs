@@ -22,7 +22,7 @@ namespace Cyclone.UserInterface.ViewModels.Logical
         private IList<Tuple<string, int, int>> _sequences;
         private TimeSpan _masterSequenceInterval;
         public EmbeddedSequenceBranchViewModel(IOperationConfigurationFactory operationConfigurationFactory, TimeSpan sequenceInterval,
-            IOperationConfiguration opConfiguration = null, IDragCanvas dragCanvas = null) : base(OperationPrimitive.EmbeddedSequenceBranch, operationConfigurationFactory, opConfiguration,
+            IOperationConfiguration opConfiguration = null, IDragCanvas dragCanvas = null) : base(OperationPrimitive.InJobBranch, operationConfigurationFactory, opConfiguration,
             dragCanvas)
         {
             // A zero or negative interval would make every derived interval zero or negative.
@@ -33,7 +33,7 @@ namespace Cyclone.UserInterface.ViewModels.Logical
             SequenceIntervals = new ObservableCollection<SequenceInterval>();
 
             var configuration = opConfiguration == null
-                ? operationConfigurationFactory.GetLogicalConfiguration(OperationPrimitive.EmbeddedSequenceBranch) as
+                ? operationConfigurationFactory.GetLogicalConfiguration(OperationPrimitive.InJobBranch) as
                   IEmbeddedSequenceBranchConfiguration
                 : opConfiguration as IEmbeddedSequenceBranchConfiguration;
             if (configuration != null && configuration.Sequences != null)

@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using Cyclone.UserInterface.Common.Event;
 using Cyclone.UserInterface.ViewModels.Configuration;
 using Cyclone.UserInterface.WidgetCore.Item;
 using Common.Business;

@@ -59,7 +59,7 @@ namespace Cyclone.UserInterface.ViewModels.Logical
 			if (opConfiguration == null)
 			{
 				// This is being created new -- we need to create a default configuration
-				ILogicalConfiguration config = operationConfigurationFactory.GetLogicalConfiguration(OperationPrimitive.IsParamterValid);
+				ILogicalConfiguration config = operationConfigurationFactory.GetLogicalConfiguration(OperationPrimitive.IsParamterValid) as ILogicalConfiguration;
 
 				// A new step takes its prompt and title defaults from the factory; anything else
 				// leaves them unset.

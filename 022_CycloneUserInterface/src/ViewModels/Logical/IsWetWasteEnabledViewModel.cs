@@ -24,7 +24,7 @@ namespace Cyclone.UserInterface.ViewModels.Logical
 			if (opConfiguration == null)
 			{
 				// This is being created new -- we need to create a default configuration
-				ILogicalConfiguration config = operationConfigurationFactory.GetLogicalConfiguration(OperationPrimitive.IsWetWasteEnabled);
+				ILogicalConfiguration config = operationConfigurationFactory.GetLogicalConfiguration(OperationPrimitive.IsWetWasteEnabled) as ILogicalConfiguration;
 
 				// Only the prompt is copied from the default configuration; the title is left as
 				// it was.

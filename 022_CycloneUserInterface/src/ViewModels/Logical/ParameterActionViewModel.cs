@@ -313,7 +313,7 @@ namespace Cyclone.UserInterface.ViewModels.Logical
             {
                 // The new row is a copy of the tree node, so edits to it leave the shared tree
                 // untouched.
-                var item = new StatusItem(_selectedTreeItem);
+                var item = new StatusItem(_selectedTreeItem, false, false);
                 // Subscribed before the action is set, so a type change caused by setting the
                 // first action still refreshes the row.
                 item.TypeChange += OnTypeChange;

@@ -79,7 +79,7 @@ namespace Cyclone.UserInterface.ViewModels.Logical
                     // Internal parameters are never listed, and categories with no matching
                     // children are dropped. The tree is rebuilt on each read.
                     if (category == Category.Internal) continue;
-                    var categoryModel = new CategoryViewModel(category, null, null, subCategoryTreeItems, _parameterManagerAdapter, isEditable: false);
+                    var categoryModel = new CategoryViewModel(category, null, null, subCategoryTreeItems, _parameterManagerAdapter);
                     if (categoryModel.Children.Any()) categories.Add(categoryModel);
                 }
 

@@ -99,7 +99,7 @@ namespace Cyclone.UserInterface.ViewModels.Logical
                 foreach (Category category in Enum.GetValues(typeof(Category)).Cast<Category>())
                 {
                     if (category == Category.Internal) continue;
-                    var categoryModel = new CategoryViewModel(category, subCategoryTreeItems, null,null,_parameterManagerAdapter, isEditable: false);
+                    var categoryModel = new CategoryViewModel(category, subCategoryTreeItems, null,null,_parameterManagerAdapter);
                     if (categoryModel.Children.Any()) categories.Add(categoryModel);
                 }
 

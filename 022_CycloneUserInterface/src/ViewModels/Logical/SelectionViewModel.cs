@@ -20,11 +20,11 @@ public class SelectionViewModel : LogicalViewModel, ISelectionViewModel
     private TimeSpan _timeout;
 
     public SelectionViewModel(IOperationConfigurationFactory operationConfigurationFactory, IOperationConfiguration opConfiguration = null,
-        IDragCanvas dragCanvas = null) : base(OperationPrimitive.Selection, operationConfigurationFactory, opConfiguration, dragCanvas)
+        IDragCanvas dragCanvas = null) : base(OperationPrimitive.SelectFromList, operationConfigurationFactory, opConfiguration, dragCanvas)
     {
         Labels = new ObservableCollection<string>();
 
-        var opConfig = opConfiguration == null ? operationConfigurationFactory.GetLogicalConfiguration(OperationPrimitive.Selection) as ISelectionConfiguration : opConfiguration as ISelectionConfiguration;
+        var opConfig = opConfiguration == null ? operationConfigurationFactory.GetLogicalConfiguration(OperationPrimitive.SelectFromList) as ISelectionConfiguration : opConfiguration as ISelectionConfiguration;
 
         if (opConfig != null)
         {

@@ -3,6 +3,7 @@ using Common.Business.Operations.Logical;
 using Common.Hardware;
 using Common.Hardware.Interfaces.Printer;
 using Common.Services;
+using Common.Services.Interfaces;
 using Common.Utilities;
 using Jaldetia.Common.Utilities.Events;
 using Jaldetia.Common.Utilities.Logging;
@@ -34,13 +35,13 @@ namespace Cyclone.UserInterface.ViewModels.Logical
         /// </summary>
         private static Dictionary<string, int> _numOfElementsInProperty = new()
         {
-            { nameof(SystemStatus.BlockHeaters), 2 },
-            { nameof(SystemStatus.Environments), 3 },
-            { nameof(SystemStatus.Fans), 7 },
-            { nameof(SystemStatus.Doors), 7 },
-            { nameof(SystemStatus.PumpSpeeds), 16 },
-            { nameof(SystemStatus.AxisStatuses), _axisesNames.Length },
-            { nameof(SystemStatus.CapturedHeatersTemperatureDifferences), (int)Enum.GetValues<Heaters>().Max() + 1 }
+            { nameof(IPrinterStatusMonitor.BlockHeaters), 2 },
+            { nameof(IPrinterStatusMonitor.Environments), 3 },
+            { nameof(IPrinterStatusMonitor.Fans), 7 },
+            { nameof(ISafety.Doors), 7 },
+            { nameof(IMaintenance.PumpSpeeds), 16 },
+            { nameof(IPrinterStatusMonitor.AxisStatuses), _axisesNames.Length },
+            { nameof(IBitStatuses.CapturedHeatersTemperatureDifferences), (int)((Heaters[])Enum.GetValues(typeof(Heaters))).Max() + 1 }
         };
 
         private ActionItem _selectedActionItem;
@@ -179,9 +180,9 @@ namespace Cyclone.UserInterface.ViewModels.Logical
                 {
                     foreach (var type in StatusAction.StatusEnumTypes)
                     {
-                        if (Type == type && Enum.TryParse(Type, UppercaseFirst(value.ToString()), out var parsedValue))
+                        if (Type == type && Enum.IsDefined(Type, UppercaseFirst(value.ToString())))
                         {
-                            value = parsedValue;
+                            value = Enum.Parse(Type, UppercaseFirst(value.ToString()));
                             break;
                         }
                     }
@@ -505,7 +506,7 @@ namespace Cyclone.UserInterface.ViewModels.Logical
                             }
                         }
                     }
-                    else if (propName != nameof(SystemStatus.IsDisposed) && propName != nameof(SystemStatus.SchemaVersion))
+                    else if (propName != "IsDisposed" && propName != "SchemaVersion")
                         try
                         {
                             child.Children.Add(new StatusItem(propName, propName, prop.GetDescription(), prop.GetUnits(), propType) { Parent = child });

@@ -215,8 +215,8 @@ namespace Cyclone.UserInterface.ViewModels.Logical
                     if (item == Category.Unknown)
                         continue;
 
-                    list.Add(new CategoryViewModel(item, subCategories: subCategories, editorViewModelFactory: null,
-                        valueConverter: null, parameterManagerAdapter: _parameterManagerAdapter, limitToCommandableParameters: false));
+                    list.Add(new CategoryViewModel(item, subCategoryFilter: subCategories,
+                        parameterManagerAdapter: _parameterManagerAdapter, loadOnlyFwParameters: false));
                 }
 
                 return list;

@@ -146,9 +146,9 @@ namespace Cyclone.UserInterface.ViewModels.Logical
 
         #region Private & Protected Methods
 
-        protected override void Dispose(bool disposing)
+        public override void Dispose()
         {
-            base.Dispose(disposing);
+            base.Dispose();
         }
 
         #endregion

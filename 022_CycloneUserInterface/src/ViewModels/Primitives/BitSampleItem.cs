@@ -3,6 +3,7 @@ using Common.Business.Operations.Logical;
 using Common.Hardware;
 using Common.Hardware.Interfaces.Printer;
 using Common.Services;
+using Common.Services.Interfaces;
 using Common.Utilities;
 using Jaldetia.Common.Utilities;
 using Jaldetia.Common.Utilities.Events;
@@ -36,14 +37,14 @@ namespace Cyclone.UserInterface.ViewModels.Primitives
         /// </summary>
         private static Dictionary<string, int> _numOfElementsInProperty = new Dictionary<string, int>
             {
-                { nameof(IPrinterStatus.BlockHeaters), 2 },
-                { nameof(IPrinterStatus.Environments), 3 },
-                { nameof(IPrinterStatus.Fans), 7 },
-                { nameof(IPrinterStatus.Doors), 7 },
-                { nameof(IPrinterStatus.PumpSpeeds), 16 },
-                { nameof(IPrinterStatus.AxisStatuses), _axisesNames.Length },
-                { nameof(IPrinterStatus.Printheads), 6 },
-                { nameof(IPrinterStatus.CapturedHeatersTemperatureDifferences), (int)Enum.GetValues<Heaters>().Max()+1}
+                { nameof(IPrinterStatusMonitor.BlockHeaters), 2 },
+                { nameof(IPrinterStatusMonitor.Environments), 3 },
+                { nameof(IPrinterStatusMonitor.Fans), 7 },
+                { nameof(ISafety.Doors), 7 },
+                { nameof(IMaintenance.PumpSpeeds), 16 },
+                { nameof(IPrinterStatusMonitor.AxisStatuses), _axisesNames.Length },
+                { nameof(IPrinterStatusMonitor.Printheads), 6 },
+                { nameof(IBitStatuses.CapturedHeatersTemperatureDifferences), (int)((Heaters[])Enum.GetValues(typeof(Heaters))).Max()+1}
             };
 
 
@@ -194,9 +195,9 @@ namespace Cyclone.UserInterface.ViewModels.Primitives
                             continue;
                         }
 
-                        if (Enum.TryParse(Type, UppercaseFirst(value.ToString()), out var result))
+                        if (Enum.IsDefined(Type, UppercaseFirst(value.ToString())))
                         {
-                            value = result;
+                            value = Enum.Parse(Type, UppercaseFirst(value.ToString()));
                             break;
                         }
                     }

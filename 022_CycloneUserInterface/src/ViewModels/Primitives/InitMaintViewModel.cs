@@ -31,11 +31,11 @@ namespace Cyclone.UserInterface.ViewModels.Primitives
     {
       // Falls back to the factory default configuration when none is passed. Assigning through the
       // property here raises a notification during construction.
-      if (opConfiguration != null
+      if ((opConfiguration != null
                     ? opConfiguration as IAsyncPrimitiveConfiguration
                     : operationConfigurationFactory.GetConfiguration(OperationPrimitive.InitMaint) as
                         IAsyncPrimitiveConfiguration
-                    is IAsyncPrimitiveConfiguration configuration)
+                    ) is IAsyncPrimitiveConfiguration configuration)
       {
         Timeout = configuration.Timeout;
       }

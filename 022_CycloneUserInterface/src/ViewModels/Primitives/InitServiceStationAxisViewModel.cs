@@ -31,11 +31,11 @@ namespace Cyclone.UserInterface.ViewModels.Primitives
     {
       // Takes the timeout from the supplied configuration, or from the factory default when none
       // is given.
-      if (opConfiguration != null
+      if ((opConfiguration != null
             ? opConfiguration as IInitServiceStationAxisConfiguration
             : operationConfigurationFactory.GetConfiguration(OperationPrimitive.InitServiceStationAxis) as
             IInitServiceStationAxisConfiguration
-            is IInitServiceStationAxisConfiguration configuration)
+            ) is IInitServiceStationAxisConfiguration configuration)
       {
         Timeout = configuration.Timeout;
       }

@@ -33,10 +33,10 @@ namespace Cyclone.UserInterface.ViewModels.Primitives
       // Uses the configuration passed in when there is one, otherwise the factory default for this
       // primitive. If neither has the setup configuration type, the stage stays at the enum
       // default.
-      if (opConfiguration != null
+      if ((opConfiguration != null
         ? opConfiguration as IInitialPrinterSetupConfiguration
         : operationConfigurationFactory.GetConfiguration(OperationPrimitive.InitialPrinterSetup) as IInitialPrinterSetupConfiguration
-        is IInitialPrinterSetupConfiguration configuration)
+        ) is IInitialPrinterSetupConfiguration configuration)
       {
         _wizardStage = configuration.WizardStage;
       }

@@ -23,10 +23,10 @@ namespace Cyclone.UserInterface.ViewModels.Primitives
       base(OperationPrimitive.LaunchInstallerCommand, tokenSource, operationConfigurationFactory, opConfiguration, dragCanvas)
     {
       // Resolves the configuration the same way as the other steps, but reads nothing from it.
-      if (opConfiguration != null
+      if ((opConfiguration != null
         ? opConfiguration as ILaunchInstallerCommandConfiguration
         : operationConfigurationFactory.GetConfiguration(OperationPrimitive.LaunchInstallerCommand) as ILaunchInstallerCommandConfiguration
-        is ILaunchInstallerCommandConfiguration configuration)
+        ) is ILaunchInstallerCommandConfiguration configuration)
       {
       }
     }

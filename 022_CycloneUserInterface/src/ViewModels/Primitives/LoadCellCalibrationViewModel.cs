@@ -32,10 +32,10 @@ namespace Cyclone.UserInterface.ViewModels.Primitives
     {
       // Uses the supplied configuration, otherwise the factory default. If neither matches, the
       // stage stays at the enum default.
-      if (opConfiguration != null
+      if ((opConfiguration != null
         ? opConfiguration as ILoadCellCalibrationConfiguration
         : operationConfigurationFactory.GetConfiguration(OperationPrimitive.LoadCellCalibration) as ILoadCellCalibrationConfiguration
-        is ILoadCellCalibrationConfiguration configuration)
+        ) is ILoadCellCalibrationConfiguration configuration)
       {
         _wizardStage = configuration.WizardStage;
       }

@@ -29,10 +29,10 @@ namespace Cyclone.UserInterface.ViewModels.Primitives
     {
       // Both settings come from the supplied configuration, or from the factory default when none
       // is given.
-      if (opConfiguration != null
+      if ((opConfiguration != null
         ? opConfiguration as ILoadV2CFileConfiguration
         : operationConfigurationFactory.GetConfiguration(OperationPrimitive.LoadV2CFile) as ILoadV2CFileConfiguration
-        is ILoadV2CFileConfiguration configuration)
+        ) is ILoadV2CFileConfiguration configuration)
       {
         _folderPath = configuration.FolderPath;
         _loadFromUsb = configuration.LoadFromUsb;

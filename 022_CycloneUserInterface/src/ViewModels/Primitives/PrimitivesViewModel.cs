@@ -230,12 +230,12 @@ namespace Cyclone.UserInterface.ViewModels.Primitives
             _primitiveModeManagerAdapter.EnterPrimitiveMode();
         }
 
-        private bool CanEnterPrimitiveMode(object o)
+        private bool CanEnterPrimitiveMode()
         {
             return _primitiveModeManagerAdapter.CanEnterPrimitiveMode();
         }
 
-        private bool CanLeavePrimitiveMode(object o)
+        private bool CanLeavePrimitiveMode()
         {
             // Leaving is blocked during a run even when the manager allows it.
             return _primitiveModeManagerAdapter.CanLeavePrimitiveMode() && !_running;

@@ -30,12 +30,12 @@ namespace Cyclone.UserInterface.ViewModels.Primitives
         private RollerAction _rollerAction;
 
         public RunRollerViewModel(CancellationTokenSource tokenSource, IOperationConfigurationFactory operationConfigurationFactory, IOperationConfiguration opConfiguration = null, IDragCanvas dragCanvas = null) : 
-            base(OperationPrimitive.Roller, tokenSource, operationConfigurationFactory, opConfiguration, dragCanvas)
+            base(OperationPrimitive.RunRoller, tokenSource, operationConfigurationFactory, opConfiguration, dragCanvas)
         {
             // Uses the passed configuration when there is one, otherwise the factory default for a
             // roller. A configuration of another type gives null here, and the fields then keep
             // their type defaults.
-            var config = opConfiguration == null ? operationConfigurationFactory.GetConfiguration(OperationPrimitive.Roller) as IRollerConfiguration : opConfiguration as IRollerConfiguration;
+            var config = opConfiguration == null ? operationConfigurationFactory.GetConfiguration(OperationPrimitive.RunRoller) as IRollerConfiguration : opConfiguration as IRollerConfiguration;
 
             if(config != null)
             {

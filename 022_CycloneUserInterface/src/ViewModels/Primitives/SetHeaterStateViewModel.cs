@@ -98,7 +98,7 @@ public class SetHeaterStateViewModel : PrimitiveViewModel, ISetHeaterState
 			if (_selectedHeaterState != value)
 			{
 				_selectedHeaterState = value;
-				State = Enum.Parse<HeaterState>(value);
+				State = (HeaterState)Enum.Parse(typeof(HeaterState), value);
 				NotifyPropertyChanged(nameof(SelectedHeaterState));
 			}
 		}
