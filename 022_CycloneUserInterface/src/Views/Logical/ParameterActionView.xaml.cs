@@ -30,14 +30,14 @@ namespace Cyclone.UserInterface.Views.Logical
             // otherwise the event is ignored.
             if (this.DataContext is ParameterActionViewModel viewModel)
             {
-                // Nodes that are not LogicalItem, and a null NewValue from a cleared selection,
-                // leave SelectedTreeItem at its previous value.
-                if (e.NewValue is LogicalItem)
+                // Nodes that are not StatusItem, and a null NewValue from a cleared selection,
+                // leave SelectedTreeStatusItem at its previous value.
+                if (e.NewValue is StatusItem)
                 {
-                    LogicalItem logicalItem = e.NewValue as LogicalItem;
+                    StatusItem statusItem = e.NewValue as StatusItem;
                     // Copies the tree selection into the view model because it is not forwarded
                     // through a binding.
-                    viewModel.SelectedTreeItem = logicalItem;
+                    viewModel.SelectedTreeStatusItem = statusItem;
                 }
             }
         }
@@ -49,6 +49,9 @@ namespace Cyclone.UserInterface.Views.Logical
         /// <param name="e">Argumenbts associated with the event</param>
         private void OnTabSelectionChanged(object sender, SelectionChangedEventArgs e)
         {
+            // Add and Delete act on the rule rows only while the Status tab is selected.
+            if (this.DataContext is ParameterActionViewModel viewModel)
+                viewModel.IsStatusSelected = ((TabControl)sender).SelectedIndex == 0;
         }
         #endregion
         #endregion

@@ -1,3 +1,4 @@
+using System.Windows.Controls;
 namespace Cyclone.UserInterface.Views.Primitives;
 
 public partial class MoveUvAxisView:UserControl
