@@ -1,3 +1,9 @@
+using System.ComponentModel;
+using System.IO;
+using System.Windows;
+using Cyclone.UserInterface.Interfaces;
+using Xceed.Wpf.AvalonDock.Layout.Serialization;
+
 namespace Cyclone.UserInterface
 {
     /// <summary>
@@ -8,6 +14,18 @@ namespace Cyclone.UserInterface
         public MainWindow()
         {
             InitializeComponent();
+        }
+
+        private void OnLoaded(object sender, RoutedEventArgs e)
+        {
+            (DataContext as IAppViewModel)?.DockLayoutViewModel.LoadLayoutCommand.Execute(dockManager);
+        }
+
+        private void OnClosing(object sender, CancelEventArgs e)
+        {
+            var writer = new StringWriter();
+            new XmlLayoutSerializer(dockManager).Serialize(writer);
+            (DataContext as IAppViewModel)?.DockLayoutViewModel.SaveLayoutCommand.Execute(writer.ToString());
         }
     }
 }
