@@ -113,6 +113,9 @@ namespace Common.Services
         WaitForRestart,
         Wakeup,
         WarmingUp,
-        Warmup
+        Warmup,
+        MachineOn,
+        MemjetDisabled,
+        ServiceMode = Service
     }
 }

@@ -41,6 +41,28 @@ namespace Common.Services
         /// <summary>
         /// A class nibble that no error uses.
         /// </summary>
-        NotSet = 0xF0000000
+        NotSet = 0xF0000000,
+        Critical0 = 0x1,
+        ErrorM4Inch5 = 0x2,
+        ErrorM9Inch5 = 0x3,
+        ErrorM14Inch5 = 0x4,
+        ErrorM24Inch5 = 0x5,
+        ErrorP10 = 0x6,
+        ErrorP20 = 0x7,
+        ErrorP30 = 0x8,
+        None = 0x9,
+        Warning5 = 0xA,
+        WarningM5 = 0xB,
+        Severe = 0xC,
+        Catastrophic = 0xD,
+        Serious = 0xE,
+        Error = 0xF,
+        Minor = 0x10,
+        TBD = 0x11,
+        Info = 0x12,
+        Blank = 0x13,
+        Debug = 0x14,
+        NONE = None,
+        Undefined = NotSet
     }
 }

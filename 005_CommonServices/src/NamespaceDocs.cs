@@ -39,3 +39,6 @@ namespace Common.Services.Tracing.Contracts { internal static class NamespaceDoc
 namespace Common.Services.UnilogIoC { internal static class NamespaceDoc { } }
 namespace Common.Services.Utilities.Settings { internal static class NamespaceDoc { } }
 namespace Common.Services.Wrappers { internal static class NamespaceDoc { } }
+namespace Common.HardwareServices.DataContracts { internal static class NamespaceDoc { } }
+namespace Common.Logging { internal static class NamespaceDoc { } }
+namespace Common.Sequence.Interfaces { internal static class NamespaceDoc { } }

@@ -37,6 +37,7 @@ namespace Common.Services
         Succeeded = Success,
         Successful = Success,
         Undefined = -31,
-        UnknownError = -32
+        UnknownError = -32,
+        None = Success
     }
 }

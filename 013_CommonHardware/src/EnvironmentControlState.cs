@@ -10,6 +10,7 @@ namespace Common.Hardware
         Manual,
         Operational = Automatic,
         Start = Automatic,
-        On = Manual
+        On = Manual,
+        Auto = Automatic
     }
 }

@@ -25,5 +25,6 @@ namespace Common.Hardware
         PackageDispenserFpga = HeadboardFpga,
         PackageSecondaryboardFpga = SecondaryBoard,
         PackageDispenserRobotBoard = ExpansionBoard,
+        Headboard = HeadboardPsoc
     }
 }

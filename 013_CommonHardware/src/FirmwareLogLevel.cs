@@ -17,6 +17,7 @@ namespace Common.Hardware
         /// <summary>
         /// Tcl equals 1025, the TclError bit (1024) plus the Fatal bit (1).
         /// </summary>
-        Tcl       = TclError + Fatal
+        Tcl       = TclError + Fatal,
+        TrackingDll = 1 << 11
     }
 }

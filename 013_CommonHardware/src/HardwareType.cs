@@ -13,6 +13,7 @@ namespace Common.Hardware
         SimulatedD2HardwareWithI3,
         SimulatedJ55Hardware,
         Stub,
-        StandardRealHardware = Physical
+        StandardRealHardware = Physical,
+        Production = Physical
     }
 }

@@ -48,6 +48,7 @@ namespace Common.Hardware
         /// <summary>
         /// The heaters hold the set points taken from the hottest heater
         /// </summary>
-        OnMaxTemp
+        OnMaxTemp,
+        On
     }
 }

@@ -61,6 +61,26 @@ namespace Common.Hardware
         Ready = Idle,
         NotConnected = BoardNotConnected,
         PrinterDetached = BoardNotConnected,
-        FWUpdated = FirmwareUpdateComplete
+        FWUpdated = FirmwareUpdateComplete,
+        Busy = 42,
+        Completed = 43,
+        Crash = 44,
+        EndPass = 45,
+        FSMStopped = 46,
+        Initializing = 47,
+        ManualStepPaused = 48,
+        MotionFault = 49,
+        NONE = 50,
+        PausePending = 51,
+        Pausing = 52,
+        Preheating = 53,
+        Purging = 54,
+        Reset = 55,
+        StopDetected = 56,
+        Stopped = 57,
+        SystemTesting = 58,
+        Unknown = 59,
+        Wiping = 60,
+        PowerOff = PrinterOff
     }
 }

@@ -20,5 +20,11 @@ namespace Common.Hardware
         /// printhead is installed
         /// </summary>
         Present,
+        Enabled,
+        Disabled,
+        ErrorShutoff,
+        BinOpenError,
+        Changing,
+        ErrorInSsPick
     }
 }

@@ -8,3 +8,7 @@ namespace Common.DataAccess.Models.Present { internal static class NamespaceDoc 
 namespace Common.Control.Managers { internal static class NamespaceDoc { } }
 namespace Common.Domain { internal static class NamespaceDoc { } }
 namespace Common.Domain.Helpers { internal static class NamespaceDoc { } }
+namespace Common.DataAccess.Core.ConfigurationCatalogService { internal static class NamespaceDoc { } }
+namespace Common.DataAccess.Interfaces.Factories { internal static class NamespaceDoc { } }
+namespace Common.DataAccess.RepositoryService.Primitives { internal static class NamespaceDoc { } }
+namespace Common.DataAccess.Settings.Factories { internal static class NamespaceDoc { } }

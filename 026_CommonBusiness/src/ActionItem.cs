@@ -11,6 +11,23 @@ namespace Common.Business
         IsLessThan,
         IsTrue,
         IsFalse,
-        ValueChanged
+        ValueChanged,
+        GreaterThanOrEqual,
+        LessThanOrEqual,
+        And,
+        True,
+        False,
+        Unset,
+        Reset,
+        Configure,
+        Calibrate,
+        ON,
+        OFF,
+        BitValue,
+        Write,
+        Equals = IsEqualTo,
+        NotEquals = IsNotEqualTo,
+        GreaterThan = IsGreaterThan,
+        LessThan = IsLessThan
     }
 }

@@ -6,6 +6,7 @@ namespace Common.Business
     public enum CheckMissingNozzlesStage
     {
         MissingNozzlesId,
-        MissingNozzlesAndMismatchMaterialsId
+        MissingNozzlesAndMismatchMaterialsId,
+        MissingNozzlesAndMissmatchMaterialsId = MissingNozzlesAndMismatchMaterialsId
     }
 }

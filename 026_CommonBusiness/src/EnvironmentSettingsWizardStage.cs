@@ -9,6 +9,10 @@ namespace Common.Business
         DateTimeSettings,
         PrinterModelSerialNumberHostnameSettings,
         NetworkSettings,
-        Finish
+        Finish,
+        Language = LanguageSettings,
+        DateAndTime = DateTimeSettings,
+        PrinterModelSerialNumberHostname = PrinterModelSerialNumberHostnameSettings,
+        Network = NetworkSettings
     }
 }

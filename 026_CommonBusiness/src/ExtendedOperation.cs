@@ -12,6 +12,21 @@ namespace Common.Business
         ADD,
         SUB,
         MPY,
-        DIV
+        DIV,
+        Increment,
+        Decrement,
+        Negate,
+        Toggle,
+        Equals,
+        And = AND,
+        Or = OR,
+        Not = NOT,
+        Add = ADD,
+        Sub = SUB,
+        Subtract = SUB,
+        Mult = MPY,
+        Multiply = MPY,
+        Div = DIV,
+        Divide = DIV
     }
 }

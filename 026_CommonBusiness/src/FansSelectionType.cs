@@ -6,6 +6,8 @@ namespace Common.Business
     public enum FansSelectionType
     {
         AllFans,
-        ActiveFansOnly
+        ActiveFansOnly,
+        All = AllFans,
+        ActiveOnly = ActiveFansOnly
     }
 }

@@ -22,6 +22,18 @@ namespace Common.Business
         BootloaderUpdateCompleted,
         SecondaryboardUpdateCompleted,
         Canceled,
-        Completed
+        Completed,
+        MaterialStart,
+        InvalidPackage,
+        RevertingFpgaBitstream,
+        RollbackCompleted,
+        RollbackDone,
+        RollbackError,
+        Start = FirmwarePackageState,
+        FpgaStart = HeadboardUpdateProgress,
+        MainboardStart = MainboardUpdateProgress,
+        BootloaderStart = BootloaderUpdateProgress,
+        Finish = Completed,
+        InstallCancelled = Canceled
     }
 }

@@ -7,6 +7,10 @@ namespace Common.Business
     {
         None,
         Step1,
-        Step2
+        Step2,
+        Start,
+        Finish,
+        CutterReplace,
+        GoHomeSiteOnly
     }
 }

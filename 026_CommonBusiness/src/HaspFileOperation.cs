@@ -12,6 +12,8 @@ namespace Common.Business
         ResetFile,
         SetSerial,
         SetVersion,
-        ResetFileWithoutPrinterSerialNumber
+        ResetFileWithoutPrinterSerialNumber,
+        SetSerialNumber = SetSerial,
+        SetVersionNumber = SetVersion
     }
 }

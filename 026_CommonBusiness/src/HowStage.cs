@@ -12,6 +12,12 @@ namespace Common.Business
         Calculations,
         Finalize,
         Clear,
-        CheckPrevious
+        CheckPrevious,
+        HowInit = Init,
+        SetSecondVpp = SetsecondVpp,
+        WtChecksAndCalculations = Calculations,
+        HowFinalize = Finalize,
+        HowClear = Clear,
+        HowCheckPrevious = CheckPrevious
     }
 }

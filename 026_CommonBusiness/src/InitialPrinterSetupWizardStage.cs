@@ -7,6 +7,9 @@ namespace Common.Business
     {
         Stage_1_VacuumSensorsCalibrationFailed,
         Stage_2_HeadFillingCalibrationFailed,
-        Stage_3_AllSucceeded
+        Stage_3_AllSucceeded,
+        VacuumSensorsCalibrationFailed = Stage_1_VacuumSensorsCalibrationFailed,
+        HeadFillingCalibrationFailed = Stage_2_HeadFillingCalibrationFailed,
+        AllSucceded = Stage_3_AllSucceeded
     }
 }

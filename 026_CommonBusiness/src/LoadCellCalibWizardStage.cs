@@ -10,6 +10,12 @@ namespace Common.Business
         Stage_3_SelectItemsBeforeFullCartridgesPlacement,
         Stage_4_TakeMeasurementsWhenLoadCellFull,
         Stage_5_Calculate,
-        Finalize
+        Finalize,
+        SelectItemsBeforeRemovingFromLoadCell = Stage_1_SelectItemsBeforeRemovingFromLoadCell,
+        TakeMeasurementsWhenLoadCellEmpty = Stage_2_TakeMeasurementsWhenLoadCellEmpty,
+        SelectItemsBeforeFullCartridgesPlacement = Stage_3_SelectItemsBeforeFullCartridgesPlacement,
+        TakeMeasurementsWhenLoadCellFull = Stage_4_TakeMeasurementsWhenLoadCellFull,
+        Calculate = Stage_5_Calculate,
+        Finalizing = Finalize
     }
 }

@@ -11,5 +11,12 @@ namespace Common.Business
         OR,
         EvaluateBranches,
         NOTSET,
+        Not,
+        Change,
+        Equal,
+        And = AND,
+        Or = OR,
+        Empty = NOTSET,
+        None = NOTSET
     }
 }

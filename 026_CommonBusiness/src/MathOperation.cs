@@ -21,6 +21,12 @@ namespace Common.Business
 
         [Description("/")]
         Divide,
-        NoMath = None
+        NoMath = None,
+        Assign = 5,
+        Equal = 6,
+        Set = Assign,
+        Sub = Subtract,
+        Mult = Multiply,
+        Div = Divide
     }
 }

@@ -9,6 +9,11 @@ namespace Common.Business
         ClockwiseMode,
         CounterclockwiseMode,
         LeftHalfMode,
-        RightHalfMode
+        RightHalfMode,
+        Iterative = IterativeMode,
+        Clockwise = ClockwiseMode,
+        Counterclockwise = CounterclockwiseMode,
+        LeftHalf = LeftHalfMode,
+        RightHalf = RightHalfMode
     }
 }

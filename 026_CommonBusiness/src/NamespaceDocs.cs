@@ -44,3 +44,13 @@ namespace Common.Business.Reports { internal static class NamespaceDoc { } }
 namespace Common.Business.Repositories { internal static class NamespaceDoc { } }
 namespace Common.Business.Utilities { internal static class NamespaceDoc { } }
 namespace Common.Business.Utilities.Helpers { internal static class NamespaceDoc { } }
+namespace Common.Business.Config { internal static class NamespaceDoc { } }
+namespace Common.Business.Interfaces.Adapters { internal static class NamespaceDoc { } }
+namespace Common.Business.Interfaces.Business { internal static class NamespaceDoc { } }
+namespace Common.Business.Interfaces.Configuration.Cartridge.Payloads { internal static class NamespaceDoc { } }
+namespace Common.Business.Interfaces.Conversation { internal static class NamespaceDoc { } }
+namespace Common.Business.Interfaces.Data { internal static class NamespaceDoc { } }
+namespace Common.Business.Interfaces.Manufacturing { internal static class NamespaceDoc { } }
+namespace Common.Business.Interfaces.Operation { internal static class NamespaceDoc { } }
+namespace Common.Business.Maintenance { internal static class NamespaceDoc { } }
+namespace Common.Business.ModelAttributes { internal static class NamespaceDoc { } }

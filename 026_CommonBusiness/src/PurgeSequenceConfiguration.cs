@@ -8,5 +8,7 @@ namespace Common.Business
         Undefined,
         BlockEmptySequence,
         TubeAirCleanSequence,
+        Purge,
+        CoatFlush
     }
 }

@@ -9,6 +9,8 @@ namespace Common.Business
         /// Zero is the default, so an unset value raises the error after the user cancels.
         /// </summary>
         RaiseErrorAfterUserCancel = 0,
-        RaiseErrorImmediately
+        RaiseErrorImmediately,
+        HaltExecutionAndCancelPrinting = RaiseErrorAfterUserCancel,
+        HaltExecutionOnly = RaiseErrorImmediately
     }
 }

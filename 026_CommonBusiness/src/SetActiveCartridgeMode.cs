@@ -8,6 +8,9 @@ namespace Common.Business
         AllModeSelection,
         CurrentPrintModeSelection,
         ExitSelectionMode,
-        CurrentPrintSelection = CurrentPrintModeSelection
+        CurrentPrintSelection = CurrentPrintModeSelection,
+        AllColor = AllModeSelection,
+        CurrentPrintColor = CurrentPrintModeSelection,
+        Idle = ExitSelectionMode
     }
 }

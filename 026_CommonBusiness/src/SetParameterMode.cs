@@ -20,6 +20,7 @@ namespace Common.Business
         /// Copies only the parameters that differ and sets the IsForceRestart flag.
         /// </summary>
         [Description("Set Printer To Database Value For All Different FW Parameters and set IsForceRestart flag")]
-        SetPrinterToDbValueForAllDifferentFwParametersAndForceRestart
+        SetPrinterToDbValueForAllDifferentFwParametersAndForceRestart,
+        ConfigureOneByOne = ConfigureParameterOneByOne
     }
 }

@@ -56,6 +56,24 @@ namespace Common.Business
         /// <summary>
         /// Used responding with a selection from a list in loop
         /// </summary>
-        LoopFromList
+        LoopFromList,
+        Cancel,
+        OK,
+        Retry,
+        Skip,
+        SkipAll,
+        NoToAll,
+        YesToAll,
+        Abort,
+        Unload,
+        UnloadAndNo,
+        Wipe,
+        Load,
+        Open,
+        Close,
+        Pause,
+        NONE = None,
+        Ok = OK,
+        Proceed = Continue
     }
 }

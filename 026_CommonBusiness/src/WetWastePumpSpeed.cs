@@ -7,6 +7,9 @@ namespace Common.Business
     {
         NormalSpeed,
         HighSpeed,
-        BackSpeed
+        BackSpeed,
+        Normal = NormalSpeed,
+        High = HighSpeed,
+        Back = BackSpeed
     }
 }

@@ -9,6 +9,7 @@ namespace Common.Business
         Decrease,
         Increase,
         Validate,
-        Restore
+        Restore,
+        Initialize = Init
     }
 }

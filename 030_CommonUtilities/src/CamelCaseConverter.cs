@@ -4,7 +4,7 @@ namespace Common.Utilities
 {
     public static class CamelCaseConverter
     {
-        public static string CamelCaseToFullString(string camelCase)
+        public static string CamelCaseToFullString(this string camelCase)
         {
             // A space goes before a capital that follows a lowercase letter or starts a new word,
             // so "MaxTemperature" gives "Max Temperature" and "CRCValue" gives "CRC Value"; Trim

@@ -12,3 +12,5 @@ namespace Common.Utilities.Threading { internal static class NamespaceDoc { } }
 namespace Common.Utilities.Timers { internal static class NamespaceDoc { } }
 namespace Common.Utilities.Wrappers { internal static class NamespaceDoc { } }
 namespace Common.UtilitiesInterface.ClassLibrary { internal static class NamespaceDoc { } }
+namespace Common.Utilities.Attributes { internal static class NamespaceDoc { } }
+namespace Common.Utilities.Settings { internal static class NamespaceDoc { } }

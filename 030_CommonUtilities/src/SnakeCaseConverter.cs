@@ -7,7 +7,7 @@ namespace Common.Utilities;
 /// </summary>
 public static class SnakeCaseConverter
 {
-    public static string SnakeCaseToFullString(string snakeCase)
+    public static string SnakeCaseToFullString(this string snakeCase)
     {
         // Title casing follows the current culture, so results can differ between cultures.
         TextInfo textInfo = new CultureInfo(CultureInfo.CurrentCulture.ToString(), false).TextInfo;

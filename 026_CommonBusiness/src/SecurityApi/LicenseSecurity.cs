@@ -4,7 +4,15 @@ public enum TDongleConnectionStatus
 { HsConnected=0, 
     HsDisconnected, 
     HsExpired, 
-    HsInvalid }
+    HsInvalid,
+    Initial,
+    DONGLE_INTERMITTENT_CONNECTION,
+    DONGLE_NOT_REGISTERED,
+    Connected = HsConnected,
+    DONGLE_CONNECTED = HsConnected,
+    NoDongleDetected = HsDisconnected,
+    DONGLE_DISCONNECTED = HsDisconnected,
+    VerificationFailed = HsInvalid }
 
 public enum SECURITY_LICENSE_RC
 {

@@ -6,9 +6,15 @@ namespace Jaldetia.Common.Utilities.MVVM
     public class DelegateCommand : IDelegateCommand
     {
         private readonly Action _execute;
-        private readonly Func<bool> _canExecute;
+        private readonly Func<object, bool> _canExecute;
 
         public DelegateCommand(Action execute, Func<bool> canExecute = null)
+            : this(execute, canExecute == null ? (Func<object, bool>)null : _ => canExecute())
+        {
+        }
+
+        /// <summary>The predicate receives the command parameter.</summary>
+        public DelegateCommand(Action execute, Func<object, bool> canExecute)
         {
             this._execute = execute ?? throw new ArgumentNullException(nameof(execute));
             this._canExecute = canExecute;
@@ -18,7 +24,7 @@ namespace Jaldetia.Common.Utilities.MVVM
 
         public bool CanExecute(object parameter)
         {
-            return this._canExecute == null || this._canExecute();
+            return this._canExecute == null || this._canExecute(parameter);
         }
 
         public void Execute(object parameter)

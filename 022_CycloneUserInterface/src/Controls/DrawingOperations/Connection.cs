@@ -41,17 +41,17 @@ namespace Cyclone.UserInterface.Controls.DrawingOperations
         private event EventHandler<EventArgs> Selected;
 
         public Connection(int id, IDrawingOperator origin, ConnectionType type, ConnectionLocation location,
-            Thickness position, Point offset, EventHandler<EventArgs> selected, string toolTip = null, IConnectionConfiguration configuration = null)
+            Thickness margin, Point relativePosition, EventHandler<EventArgs> eventHandler, string toolTip = null, IConnectionConfiguration connectionConfiguration = null)
         {
             Id = id;
-            _configuration = configuration;
+            _configuration = connectionConfiguration;
             Origin = origin;
             Type = type;
             Location = location;
-            Ellipse = new SmartEllipse(position, type, toolTip);
-            Selected = selected;
+            Ellipse = new SmartEllipse(margin, type, toolTip);
+            Selected = eventHandler;
             Ellipse.Selected += OnSelected;
-            Offset = offset;
+            Offset = relativePosition;
         }
 
         #region Properties ...

@@ -18,7 +18,7 @@ namespace Cyclone.UserInterface.Controls.DrawingOperations
         public EmbeddedSequenceBranchDrawingOperator(string label,
             IViewModelFactory viewModelFactory, IOperationConfigurationFactory operationConfigurationFactory,
             IDragCanvas dragCanvas, TimeSpan sequenceInterval, IOperationConfiguration configuration)
-            : base(OperationPrimitive.EmbeddedSequenceBranch, label, viewModelFactory, operationConfigurationFactory, dragCanvas, configuration)
+            : base(OperationPrimitive.InJobBranch, label, viewModelFactory, operationConfigurationFactory, dragCanvas, configuration)
         {
             _operationConfigurationFactory = operationConfigurationFactory;
             _sequenceInterval = sequenceInterval;

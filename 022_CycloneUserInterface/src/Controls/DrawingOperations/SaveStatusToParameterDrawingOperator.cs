@@ -21,7 +21,7 @@ namespace Cyclone.UserInterface.Controls.DrawingOperations
         /// The primitive and label are fixed, so callers cannot choose them for this step.
         /// </summary>
         public SaveStatusToParameterDrawingOperator(IViewModelFactory viewModelFactory, IOperationConfigurationFactory operationConfigurationFactory, IDragCanvas dragCanvas, IOperationConfiguration configuration)
-            : base(OperationPrimitive.SaveStatusToParameterOperation, viewModelFactory, dragCanvas, configuration)
+            : base(OperationPrimitive.SaveStatusToParameter, viewModelFactory, dragCanvas, configuration)
         {
             _operationConfigurationFactory = operationConfigurationFactory;
             Label = "Save Status to Parameter";

@@ -10,9 +10,9 @@ namespace Cyclone.UserInterface.Controls.DrawingOperations
     internal class SelectChannelsDrawingOperator : PromptToContinueDrawingOperator
     {
         /// <summary>
-        /// Built with an empty label and the SelectMotor primitive.
+        /// Built with an empty label and the SelectChannels primitive.
         /// </summary>
-        public SelectChannelsDrawingOperator(IViewModelFactory viewModelFactory, IOperationConfigurationFactory operationConfigurationFactory, IDragCanvas dragCanvas, IOperationConfiguration config) : base(OperationPrimitive.SelectMotor, string.Empty, viewModelFactory, operationConfigurationFactory, dragCanvas, config)
+        public SelectChannelsDrawingOperator(IViewModelFactory viewModelFactory, IOperationConfigurationFactory operationConfigurationFactory, IDragCanvas dragCanvas, IOperationConfiguration config) : base(OperationPrimitive.SelectChannels, string.Empty, viewModelFactory, operationConfigurationFactory, dragCanvas, config)
         {
         }
 

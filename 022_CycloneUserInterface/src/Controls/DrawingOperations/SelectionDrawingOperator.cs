@@ -15,7 +15,6 @@ using Cyclone.UserInterface.Interfaces.Dock;
 using Cyclone.UserInterface.Interfaces.Factories;
 using Cyclone.UserInterface.Interfaces.FileHandlers;
 using Cyclone.UserInterface.Interfaces.Operations;
-using Cyclone.UserInterface.Settings;
 using Jaldetia.Common.Utilities.DataAccess.Services;
 using Cyclone.UserInterface.Enums;
 using Cyclone.UserInterface.Interfaces.Logical;

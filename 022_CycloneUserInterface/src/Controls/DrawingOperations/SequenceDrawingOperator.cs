@@ -25,7 +25,7 @@ public class SequenceDrawingOperator : DrawingOperator
     /// has a single output.
     /// </summary>
     public SequenceDrawingOperator(IOperationSequenceViewModel operationSequenceViewModel, IViewModelFactory viewModelFactory, IDragCanvas dragCanvas)
-        : base(OperationPrimitive.Sequence, viewModelFactory, dragCanvas, null)
+        : base(OperationPrimitive.None, viewModelFactory, dragCanvas, null)
     {
         Width = 150;
         Height = 30;

@@ -1,0 +1,31 @@
+// Namespaces that files of this part import but use no type from yet; each holds only a placeholder.
+// Cyclone.UserInterface.Settings and Cyclone.UserInterface.Common would shadow Settings.Default and the Common.* namespaces, so none is made for them.
+namespace Cyclone.Models.v2.Resources { internal static class NamespaceDoc { } }
+namespace Cyclone.Utilities.Extensions { internal static class NamespaceDoc { } }
+namespace Cyclone.UserInterface.Annotations { internal static class NamespaceDoc { } }
+namespace Cyclone.UserInterface.Attributes { internal static class NamespaceDoc { } }
+namespace Cyclone.UserInterface.Business.Models { internal static class NamespaceDoc { } }
+namespace Cyclone.UserInterface.Commands { internal static class NamespaceDoc { } }
+namespace Cyclone.UserInterface.Components.Resources { internal static class NamespaceDoc { } }
+namespace Cyclone.UserInterface.Controls.Adorners { internal static class NamespaceDoc { } }
+namespace Cyclone.UserInterface.Controls.Operations { internal static class NamespaceDoc { } }
+namespace Cyclone.UserInterface.Enums { internal static class NamespaceDoc { } }
+namespace Cyclone.UserInterface.Exceptions { internal static class NamespaceDoc { } }
+namespace Cyclone.UserInterface.Frames { internal static class NamespaceDoc { } }
+namespace Cyclone.UserInterface.Helpers { internal static class NamespaceDoc { } }
+namespace Cyclone.UserInterface.Helpers.Extensions { internal static class NamespaceDoc { } }
+namespace Cyclone.UserInterface.Infrastructure { internal static class NamespaceDoc { } }
+namespace Cyclone.UserInterface.Interfaces.FileHandlers { internal static class NamespaceDoc { } }
+namespace Cyclone.UserInterface.Interfaces.Frames { internal static class NamespaceDoc { } }
+namespace Cyclone.UserInterface.Interfaces.Resources { internal static class NamespaceDoc { } }
+namespace Cyclone.UserInterface.Logical { internal static class NamespaceDoc { } }
+namespace Cyclone.UserInterface.Messages { internal static class NamespaceDoc { } }
+namespace Cyclone.UserInterface.Models.Adapters { internal static class NamespaceDoc { } }
+namespace Cyclone.UserInterface.Models.Frames { internal static class NamespaceDoc { } }
+namespace Cyclone.UserInterface.Utilities { internal static class NamespaceDoc { } }
+namespace Cyclone.UserInterface.Utilities.Helpers { internal static class NamespaceDoc { } }
+namespace Cyclone.UserInterface.ViewModels.Configuration { internal static class NamespaceDoc { } }
+namespace Cyclone.UserInterface.ViewModels.DragAndDrop { internal static class NamespaceDoc { } }
+namespace Cyclone.UserInterface.ViewModels.Navigation { internal static class NamespaceDoc { } }
+namespace Cyclone.UserInterface.ViewModels.WaveformParametersViewModel { internal static class NamespaceDoc { } }
+namespace Cyclone.UserInterface.WidgetCore.Item { internal static class NamespaceDoc { } }
