@@ -14,6 +14,7 @@ namespace Common.Hardware
         SimulatedJ55Hardware,
         Stub,
         StandardRealHardware = Physical,
-        Production = Physical
+        Production = Physical,
+        DollyTower = Physical
     }
 }

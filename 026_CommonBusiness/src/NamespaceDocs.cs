@@ -54,3 +54,4 @@ namespace Common.Business.Interfaces.Manufacturing { internal static class Names
 namespace Common.Business.Interfaces.Operation { internal static class NamespaceDoc { } }
 namespace Common.Business.Maintenance { internal static class NamespaceDoc { } }
 namespace Common.Business.ModelAttributes { internal static class NamespaceDoc { } }
+namespace Common.Business.Resources { internal static class NamespaceDoc { } }

@@ -25,6 +25,7 @@ namespace Jaldetia.Common.Utilities.Tests
             runs.Should().Be(1);
             changes.Should().Be(1);
             new DelegateCommand(() => { }).CanExecute(null).Should().BeTrue();
+            new DelegateCommand(() => { }, p => p is string).CanExecute(null).Should().BeFalse();
         }
 
         [TestMethod]

@@ -94,7 +94,7 @@ namespace Cyclone.UserInterface.Controls.DrawingOperations
             var binding = new Binding
             {
                 Source = OperationViewModel,
-                Path = new PropertyPath(nameof(IPromptToContinueViewModel.Prompt)),
+                Path = new PropertyPath(nameof(ISelectChannelsViewModel.Prompt)),
                 Mode = BindingMode.TwoWay,
                 UpdateSourceTrigger = UpdateSourceTrigger.PropertyChanged
             };
