@@ -3,6 +3,6 @@ namespace Common.Business.Interfaces.Operations;
 /// <summary>
 /// Identifies the PostPrintUvScanning step.
 /// </summary>
-public interface IPostPrintUvScanning
+public interface IPostPrintUvScanning : IAsyncPrimitive
 {
 }
