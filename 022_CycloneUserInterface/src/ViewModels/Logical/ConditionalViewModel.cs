@@ -24,7 +24,7 @@ public abstract class ConditionalViewModel : LogicalViewModel, IConditionalViewM
         // The default comes from the ConditionalBranch entry whatever the primitive, so a subclass
         // may overwrite these values afterwards.
         var configuration = opConfiguration == null
-                    ? operationConfigurationFactory.GetLogicalConfiguration(OperationPrimitive.ConditionalBranch) as IConditionalConfiguration
+                    ? operationConfigurationFactory.GetLogicalConfiguration(OperationPrimitive.Conditional) as IConditionalConfiguration
                     : opConfiguration as IConditionalConfiguration;
         if (configuration != null)
         {

@@ -40,7 +40,7 @@ namespace Cyclone.UserInterface.ViewModels.Logical
 		#region Constructors and Destructor
 
 		public IsParameterValidViewModel(IOperationConfigurationFactory operationConfigurationFactory, IOpenSaveFileService openSaveFileService, IOperationConfiguration opConfiguration = null) :
-										 base(OperationPrimitive.IsParamterValid, new System.Threading.CancellationTokenSource(), operationConfigurationFactory, opConfiguration)
+										 base(OperationPrimitive.IsParameterValid, new System.Threading.CancellationTokenSource(), operationConfigurationFactory, opConfiguration)
 		{
 			// The adapter comes from the global repository rather than the constructor, so it must
 			// be registered before this model is built.
@@ -59,7 +59,7 @@ namespace Cyclone.UserInterface.ViewModels.Logical
 			if (opConfiguration == null)
 			{
 				// This is being created new -- we need to create a default configuration
-				ILogicalConfiguration config = operationConfigurationFactory.GetLogicalConfiguration(OperationPrimitive.IsParamterValid) as ILogicalConfiguration;
+				ILogicalConfiguration config = operationConfigurationFactory.GetLogicalConfiguration(OperationPrimitive.IsParameterValid) as ILogicalConfiguration;
 
 				// A new step takes its prompt and title defaults from the factory; anything else
 				// leaves them unset.

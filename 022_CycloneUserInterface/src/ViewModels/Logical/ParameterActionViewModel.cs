@@ -41,7 +41,7 @@ namespace Cyclone.UserInterface.ViewModels.Logical
         private static IEnumerable<StatusItem> _statusItemTree;
 
         public ParameterActionViewModel(IOperationConfigurationFactory operationConfigurationFactory, Common.Business.Interfaces.Configuration.Operation.IOperationConfiguration opConfiguration = null) 
-            : base(OperationPrimitive.PARAMETER_ACTION, new CancellationTokenSource(), operationConfigurationFactory, opConfiguration)
+            : base(OperationPrimitive.ParameterAction, new CancellationTokenSource(), operationConfigurationFactory, opConfiguration)
         {
             _parameterManagerAdapter = InterfaceRepository.Get<IParameterManagerAdapter>();
             if (_parameterManagerAdapter == null) throw new NullReferenceException("_parameterManagerAdapter");
@@ -50,7 +50,7 @@ namespace Cyclone.UserInterface.ViewModels.Logical
             // this primitive is used.
             var config = opConfiguration == null
                 ? operationConfigurationFactory
-                    .GetLogicalConfiguration(OperationPrimitive.PARAMETER_ACTION) as IParameterActionConfiguration
+                    .GetLogicalConfiguration(OperationPrimitive.ParameterAction) as IParameterActionConfiguration
                 : opConfiguration as IParameterActionConfiguration;
 
             // When no parameter-action configuration is found, StatusItems stays null.

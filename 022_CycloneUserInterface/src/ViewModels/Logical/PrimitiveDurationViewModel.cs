@@ -33,7 +33,7 @@ namespace Cyclone.UserInterface.ViewModels.Logical
         private IList<string> _aliases;
         public PrimitiveDurationViewModel(IOperationConfigurationFactory operationConfigurationFactory, IDragCanvas dragCanvas,
             IOperationConfiguration opConfiguration = null)
-            : base(OperationPrimitive.ConditionalDuration, operationConfigurationFactory, opConfiguration, dragCanvas)
+            : base(OperationPrimitive.PrimitiveDuration, operationConfigurationFactory, opConfiguration, dragCanvas)
         {
             _dragCanvas = dragCanvas;
             PrimitiveBranch = new ObservableCollection<SelectablePrimitives>();

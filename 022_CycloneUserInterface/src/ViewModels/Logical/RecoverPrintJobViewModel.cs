@@ -21,11 +21,11 @@ namespace Cyclone.UserInterface.ViewModels.Logical
         private PromptToContinueBlockingType _blockingType;
 
         public RecoverPrintJobViewModel(IOperationConfigurationFactory operationConfigurationFactory, IOperationConfiguration opConfiguration = null, IDragCanvas dragCanvas = null)
-            : base(OperationPrimitive.RECOVER_PRINT_JOB, operationConfigurationFactory, opConfiguration, dragCanvas)
+            : base(OperationPrimitive.RecoverPrintJob, operationConfigurationFactory, opConfiguration, dragCanvas)
         {
             // A passed-in configuration wins over the factory's logical default; if it is not an
             // IRecoverPrintJobConfiguration, the fields keep their defaults.
-            var configuration = opConfiguration == null ? operationConfigurationFactory.GetLogicalConfiguration(OperationPrimitive.RECOVER_PRINT_JOB) as IRecoverPrintJobConfiguration : opConfiguration as IRecoverPrintJobConfiguration;
+            var configuration = opConfiguration == null ? operationConfigurationFactory.GetLogicalConfiguration(OperationPrimitive.RecoverPrintJob) as IRecoverPrintJobConfiguration : opConfiguration as IRecoverPrintJobConfiguration;
             // The failure prompt is the fallback, and it is overwritten whenever a configuration
             // of the right type is found.
             SelectedPrompt = UserPrompts.PrintJobRecoveryFailed.ToString();

@@ -21,11 +21,11 @@ namespace Cyclone.UserInterface.ViewModels.Logical
         private PromptToContinueBlockingType _blockingType;
 
         public RecoverWizardViewModel(IOperationConfigurationFactory operationConfigurationFactory, IOperationConfiguration opConfiguration = null, IDragCanvas dragCanvas = null)
-            : base(OperationPrimitive.RECOVER_WIZARD, operationConfigurationFactory, opConfiguration, dragCanvas)
+            : base(OperationPrimitive.RecoverWizard, operationConfigurationFactory, opConfiguration, dragCanvas)
         {
             // A passed-in configuration wins over the factory default, and a configuration of any
             // other type is ignored.
-            var configuration = opConfiguration == null ? operationConfigurationFactory.GetLogicalConfiguration(OperationPrimitive.RECOVER_WIZARD) as IRecoverWizardConfiguration : opConfiguration as IRecoverWizardConfiguration;
+            var configuration = opConfiguration == null ? operationConfigurationFactory.GetLogicalConfiguration(OperationPrimitive.RecoverWizard) as IRecoverWizardConfiguration : opConfiguration as IRecoverWizardConfiguration;
             // The wizard failure prompt stays only when no matching configuration exists.
             SelectedPrompt = UserPrompts.WizardRecoveryFailed.ToString();
             if (configuration != null)

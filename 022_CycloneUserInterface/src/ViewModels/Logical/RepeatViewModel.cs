@@ -46,9 +46,9 @@ namespace Cyclone.UserInterface.ViewModels.Logical
         set => NotifyPropertyChanged(string.Empty, nameof(RepeatStringToDisplay));
 }
         public RepeatViewModel(IOperationConfigurationFactory operationConfigurationFactory, IOperationConfiguration opConfiguration = null, IDragCanvas dragCanvas = null)
-            : base(OperationPrimitive.REPEAT, operationConfigurationFactory, opConfiguration, dragCanvas)
+            : base(OperationPrimitive.Repeat, operationConfigurationFactory, opConfiguration, dragCanvas)
         {
-            var configuration = opConfiguration == null ? operationConfigurationFactory.GetLogicalConfiguration(OperationPrimitive.REPEAT) as IRepeatConfiguration : opConfiguration as IRepeatConfiguration;
+            var configuration = opConfiguration == null ? operationConfigurationFactory.GetLogicalConfiguration(OperationPrimitive.Repeat) as IRepeatConfiguration : opConfiguration as IRepeatConfiguration;
             _parameterManagerAdapter = InterfaceRepository.Get<IParameterManagerAdapter>();
             // The parameter adapter is required for the parameter tree, so construction stops when
             // the repository has none.

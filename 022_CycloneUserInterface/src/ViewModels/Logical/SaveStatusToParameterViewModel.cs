@@ -33,13 +33,13 @@ namespace Cyclone.UserInterface.ViewModels.Logical
         private readonly IOpenSaveFileService _openSaveFileService;
 
         public SaveStatusToParameterViewModel(IOperationConfigurationFactory operationConfigurationFactory, IOpenSaveFileService openSaveFileService, IOperationConfiguration opConfiguration = null, IDragCanvas dragCanvas = null)
-            : base(OperationPrimitive.SAVE_STATUS_TO_PARAMETER, operationConfigurationFactory, opConfiguration, dragCanvas)
+            : base(OperationPrimitive.SaveStatusToParameter, operationConfigurationFactory, opConfiguration, dragCanvas)
         {
             _parameterManagerAdapter = InterfaceRepository.Get<IParameterManagerAdapter>();
             if (_parameterManagerAdapter == null) throw new NullReferenceException(nameof(_parameterManagerAdapter));
             _openSaveFileService = openSaveFileService ?? throw new ArgumentNullException(nameof(openSaveFileService));
             _parameterOperations = new ObservableCollection<ParameterOperation>();
-            var configuration = opConfiguration == null ? operationConfigurationFactory.GetLogicalConfiguration(OperationPrimitive.SAVE_STATUS_TO_PARAMETER) as ISaveStatusToParameterConfiguration : opConfiguration as ISaveStatusToParameterConfiguration;
+            var configuration = opConfiguration == null ? operationConfigurationFactory.GetLogicalConfiguration(OperationPrimitive.SaveStatusToParameter) as ISaveStatusToParameterConfiguration : opConfiguration as ISaveStatusToParameterConfiguration;
             // The list must exist before loading, because loading appends to it.
             InitializeFromConfiguration(configuration);
 

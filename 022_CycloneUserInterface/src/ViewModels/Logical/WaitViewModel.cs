@@ -137,7 +137,7 @@ namespace Cyclone.UserInterface.ViewModels.Logical
             // The step is always saved as a ParameterWait, whatever primitive the view model was
             // built with. The result becomes Configuration, so HasChanges compares against it from
             // then on.
-            Configuration = OperationConfigurationFactory.CreateWaitConfiguration(OperationPrimitive.ParameterWait, Alias, id, nextOperationId, Prompt, TimeSpan.FromMilliseconds(_timeoutMs), _useParameter, SelectedParameter);
+            Configuration = OperationConfigurationFactory.CreateWaitConfiguration(OperationPrimitive.Wait, Alias, id, nextOperationId, Prompt, TimeSpan.FromMilliseconds(_timeoutMs), _useParameter, SelectedParameter);
 
             return Configuration;
         }

@@ -21,11 +21,11 @@ namespace Cyclone.UserInterface.ViewModels.Primitives
 		private int _numberOfRWCycles;
 		private int _maxNumberOfAcceptableFailures;
 
-		public BitCheckHeadboardConnectionToMainboardViewModel(CancellationTokenSource tokenSource, OperationConfigFactory operationConfigurationFactory, OperationConfig opConfiguration, IDragCanvas dragCanvas = null) : base(OperationPrimitive.BitMainboardConnection, tokenSource, operationConfigurationFactory, opConfiguration, dragCanvas)
+		public BitCheckHeadboardConnectionToMainboardViewModel(CancellationTokenSource tokenSource, OperationConfigFactory operationConfigurationFactory, OperationConfig opConfiguration, IDragCanvas dragCanvas = null) : base(OperationPrimitive.BitCheckHeadboardConnectionToMainboard, tokenSource, operationConfigurationFactory, opConfiguration, dragCanvas)
 		{
 			// A null setup falls back to the factory default; a setup of another type leaves both
 			// counts at zero.
-			var configuration = opConfiguration == null ? operationConfigurationFactory.GetConfiguration(OperationPrimitive.BitMainboardConnection) as BitConnectionToMainboardOperationConfig : opConfiguration as BitConnectionToMainboardOperationConfig;
+			var configuration = opConfiguration == null ? operationConfigurationFactory.GetConfiguration(OperationPrimitive.BitCheckHeadboardConnectionToMainboard) as BitConnectionToMainboardOperationConfig : opConfiguration as BitConnectionToMainboardOperationConfig;
 			if (configuration != null)
 			{
 				NumberOfRWCycles = configuration.NumberOfRWCycles;

@@ -24,11 +24,11 @@ namespace Cyclone.UserInterface.ViewModels.Primitives
         private bool _positionFromParameter;
 
         public MovePlatterAxisViewModel(CancellationTokenSource tokenSource, IOperationConfigurationFactory operationConfigurationFactory, IOperationConfiguration opConfiguration = null, IDragCanvas dragCanvas = null)
-             : base(OperationPrimitive.MoveAxis, tokenSource, operationConfigurationFactory, opConfiguration, dragCanvas)
+             : base(OperationPrimitive.MovePlatterAxis, tokenSource, operationConfigurationFactory, opConfiguration, dragCanvas)
         {
             // The given configuration takes priority over the factory default; a configuration of
             // any other type leaves every field at its default and only the Name is set.
-            if ((opConfiguration == null ? operationConfigurationFactory.GetConfiguration(OperationPrimitive.MoveAxis) as Common.Business.Interfaces.Configuration.Primitives.IAxisMoveConfiguration : opConfiguration as Common.Business.Interfaces.Configuration.Primitives.IAxisMoveConfiguration) is Common.Business.Interfaces.Configuration.Primitives.IAxisMoveConfiguration configuration)
+            if ((opConfiguration == null ? operationConfigurationFactory.GetConfiguration(OperationPrimitive.MovePlatterAxis) as Common.Business.Interfaces.Configuration.Primitives.IAxisMoveConfiguration : opConfiguration as Common.Business.Interfaces.Configuration.Primitives.IAxisMoveConfiguration) is Common.Business.Interfaces.Configuration.Primitives.IAxisMoveConfiguration configuration)
             {
                 Timeout = configuration.Timeout;
                 Position = configuration.Position;
@@ -89,7 +89,7 @@ namespace Cyclone.UserInterface.ViewModels.Primitives
         {
             // The primitive kind passed here must match the one given to the base constructor, or
             // the saved step would be reloaded as a different primitive.
-            Configuration = OperationConfigurationFactory.CreateMoveAxisConfiguration(OperationPrimitive.MoveAxis, Alias, id, nextId, _timeout, _position, _speed, _positionFromParameter);
+            Configuration = OperationConfigurationFactory.CreateMoveAxisConfiguration(OperationPrimitive.MovePlatterAxis, Alias, id, nextId, _timeout, _position, _speed, _positionFromParameter);
             return Configuration;
         }
 

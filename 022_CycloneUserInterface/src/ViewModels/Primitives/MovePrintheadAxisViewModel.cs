@@ -25,11 +25,11 @@ namespace Cyclone.UserInterface.ViewModels.Primitives
         private bool _positionFromParameter;
 
         public MovePrintheadAxisViewModel(CancellationTokenSource tokenSource, IOperationConfigurationFactory operationConfigurationFactory, IOperationConfiguration opConfiguration = null, IDragCanvas dragCanvas = null)
-             : base(OperationPrimitive.WipeOut, tokenSource, operationConfigurationFactory, opConfiguration, dragCanvas)
+             : base(OperationPrimitive.MovePrintheadAxis, tokenSource, operationConfigurationFactory, opConfiguration, dragCanvas)
         {
             // The given configuration takes priority over the WipeOut default; a configuration of
             // any other type leaves every field at its default.
-            if ((opConfiguration == null ? operationConfigurationFactory.GetConfiguration(OperationPrimitive.WipeOut) as Common.Business.Interfaces.Configuration.Primitives.IAxisMoveConfiguration : opConfiguration as Common.Business.Interfaces.Configuration.Primitives.IAxisMoveConfiguration) is Common.Business.Interfaces.Configuration.Primitives.IAxisMoveConfiguration configuration)
+            if ((opConfiguration == null ? operationConfigurationFactory.GetConfiguration(OperationPrimitive.MovePrintheadAxis) as Common.Business.Interfaces.Configuration.Primitives.IAxisMoveConfiguration : opConfiguration as Common.Business.Interfaces.Configuration.Primitives.IAxisMoveConfiguration) is Common.Business.Interfaces.Configuration.Primitives.IAxisMoveConfiguration configuration)
             {
                 Timeout = configuration.Timeout;
                 Position = configuration.Position;
@@ -89,7 +89,7 @@ namespace Cyclone.UserInterface.ViewModels.Primitives
         {
             // WipeOut must match the primitive given to the base constructor, so that saving and
             // reloading keep the same step kind.
-            Configuration = OperationConfigurationFactory.CreateMoveAxisConfiguration(OperationPrimitive.WipeOut, Alias, id, nextId, _timeout, _position, _speed, _positionFromParameter);
+            Configuration = OperationConfigurationFactory.CreateMoveAxisConfiguration(OperationPrimitive.MovePrintheadAxis, Alias, id, nextId, _timeout, _position, _speed, _positionFromParameter);
             return Configuration;
         }
 

@@ -26,11 +26,11 @@ namespace Cyclone.UserInterface.ViewModels.Primitives
         private bool _positionFromParameter;
 
         public MoveServiceStationAxisViewModel(CancellationTokenSource tokenSource, IOperationConfigurationFactory operationConfigurationFactory, IOperationConfiguration opConfiguration = null, IDragCanvas dragCanvas = null)
-             : base(OperationPrimitive.WipeIn, tokenSource, operationConfigurationFactory, opConfiguration, dragCanvas)
+             : base(OperationPrimitive.MoveServiceStationAxis, tokenSource, operationConfigurationFactory, opConfiguration, dragCanvas)
         {
             // The given configuration takes priority over the WipeIn default; a configuration of
             // another type leaves every field at its default.
-            if ((opConfiguration == null ? operationConfigurationFactory.GetConfiguration(OperationPrimitive.WipeIn) as Common.Business.Interfaces.Configuration.Primitives.IAxisMoveConfiguration : opConfiguration as Common.Business.Interfaces.Configuration.Primitives.IAxisMoveConfiguration) is Common.Business.Interfaces.Configuration.Primitives.IAxisMoveConfiguration configuration)
+            if ((opConfiguration == null ? operationConfigurationFactory.GetConfiguration(OperationPrimitive.MoveServiceStationAxis) as Common.Business.Interfaces.Configuration.Primitives.IAxisMoveConfiguration : opConfiguration as Common.Business.Interfaces.Configuration.Primitives.IAxisMoveConfiguration) is Common.Business.Interfaces.Configuration.Primitives.IAxisMoveConfiguration configuration)
             {
                 Timeout = configuration.Timeout;
                 Position = configuration.Position;
@@ -90,7 +90,7 @@ namespace Cyclone.UserInterface.ViewModels.Primitives
         public override IOperationConfiguration CreateConfiguration(int id = 1, int nextId = -1)
         {
             // WipeIn must stay in step with the primitive passed to the base constructor.
-            Configuration = OperationConfigurationFactory.CreateMoveAxisConfiguration(OperationPrimitive.WipeIn, Alias, id, nextId, _timeout, _position, _speed, _positionFromParameter);
+            Configuration = OperationConfigurationFactory.CreateMoveAxisConfiguration(OperationPrimitive.MoveServiceStationAxis, Alias, id, nextId, _timeout, _position, _speed, _positionFromParameter);
             return Configuration;
         }
 

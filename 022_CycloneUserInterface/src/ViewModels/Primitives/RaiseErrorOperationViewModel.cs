@@ -38,7 +38,7 @@ namespace Cyclone.UserInterface.ViewModels.Primitives
                                             IDictionary<uint, Error> errorTable,
                                             IOperationConfiguration opConfiguration = null,
                                             IDragCanvas dragCanvas = null)
-            : base(OperationPrimitive.RaiseError, tokenSource, operationConfigurationFactory, opConfiguration, dragCanvas)
+            : base(OperationPrimitive.RaiseErrorOperation, tokenSource, operationConfigurationFactory, opConfiguration, dragCanvas)
         {
             // The error list is rebuilt from this table on every read of Errors, so it must be
             // present from the start.

@@ -35,7 +35,7 @@ namespace Cyclone.UserInterface.ViewModels.Primitives
                                     IOperationConfigurationFactory operationConfigurationFactory,
                                     IOperationConfiguration opConfiguration = null,
                                     IDragCanvas dragCanvas = null)
-            : base(OperationPrimitive.RunPrint, tokenSource, operationConfigurationFactory, opConfiguration, dragCanvas)
+            : base(OperationPrimitive.RunPrintJob, tokenSource, operationConfigurationFactory, opConfiguration, dragCanvas)
         {
             var adapter = InterfaceRepository.Get<IParameterManagerAdapter>();
             // The parameter adapter must already be registered, or building this view fails.

@@ -26,7 +26,7 @@ public class SetFirmwareStateViewModel : PrimitiveViewModel, ISetFirmwareState
 	#region Constructor
 
 	public SetFirmwareStateViewModel(CancellationTokenSource tokenSource, IOperationConfigurationFactory operationConfigurationFactory, IOperationConfiguration? opConfiguration = null, IDragCanvas? dragCanvas = null) 
-		: base(Common.Business.Operations.OperationPrimitive.ChangeFirmwareState, tokenSource, operationConfigurationFactory, opConfiguration, dragCanvas)
+		: base(Common.Business.Operations.OperationPrimitive.SetFirmwareState, tokenSource, operationConfigurationFactory, opConfiguration, dragCanvas)
 	{
 		// With no stored configuration passed in, the factory supplies the defaults for this
 		// operation; a result of the wrong type leaves State at its default.

@@ -20,11 +20,11 @@ namespace Cyclone.UserInterface.ViewModels.Primitives
         private TimeSpan _timeout;
 
         public TimerOperationViewModel(CancellationTokenSource tokenSource, IOperationConfigurationFactory operationConfigurationFactory, IOperationConfiguration opConfiguration, IDragCanvas dragCanvas = null)
-                    : base(OperationPrimitive.Timer, tokenSource, operationConfigurationFactory, opConfiguration, dragCanvas)
+                    : base(OperationPrimitive.TimerOperation, tokenSource, operationConfigurationFactory, opConfiguration, dragCanvas)
         {
             // An explicit configuration wins; otherwise the factory's configuration for Timer is
             // used, and a result of another type leaves type and timeout at their defaults.
-            var config = (opConfiguration ?? operationConfigurationFactory.GetConfiguration(OperationPrimitive.Timer)) as ITimerOperationConfiguration;
+            var config = (opConfiguration ?? operationConfigurationFactory.GetConfiguration(OperationPrimitive.TimerOperation)) as ITimerOperationConfiguration;
             if (config != null)
             {
                 TimerOperationType = config.TimerOperationType;

@@ -24,12 +24,12 @@ namespace Cyclone.UserInterface.ViewModels.Primitives
 
         public WetHOWMainViewModel(System.Threading.CancellationTokenSource tokenSource, IOperationConfigurationFactory operationConfigurationFactory, IOperationConfiguration opConfiguration,
             IDragCanvas dragCanvas = null)
-            : base(OperationPrimitive.WetHowMain, tokenSource, operationConfigurationFactory, opConfiguration, dragCanvas)
+            : base(OperationPrimitive.WetHOWMain, tokenSource, operationConfigurationFactory, opConfiguration, dragCanvas)
         {
             // An explicit configuration wins; with none, the factory's default for this primitive
             // is used. A configuration of another type leaves every field at its default.
             IWetHOWMainConfiguration config = opConfiguration == null
-                   ? operationConfigurationFactory.GetConfiguration(OperationPrimitive.WetHowMain) as IWetHOWMainConfiguration
+                   ? operationConfigurationFactory.GetConfiguration(OperationPrimitive.WetHOWMain) as IWetHOWMainConfiguration
                    : opConfiguration as IWetHOWMainConfiguration;
 
             if (config != null)

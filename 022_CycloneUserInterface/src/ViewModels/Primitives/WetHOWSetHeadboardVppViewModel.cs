@@ -17,12 +17,12 @@ namespace Cyclone.UserInterface.ViewModels.Primitives
         private TimeSpan _timeout;
         public WetHOWSetHeadboardVppViewModel(System.Threading.CancellationTokenSource tokenSource, IOperationConfigurationFactory operationConfigurationFactory, IOperationConfiguration opConfiguration,
             IDragCanvas dragCanvas = null)
-            : base(OperationPrimitive.WetHowSetHeadboardVpp, tokenSource, operationConfigurationFactory, opConfiguration, dragCanvas)
+            : base(OperationPrimitive.WetHOWSetHeadboardVpp, tokenSource, operationConfigurationFactory, opConfiguration, dragCanvas)
         {
             // An explicit configuration wins; otherwise the factory default is loaded. A
             // configuration of the wrong type leaves the timeout at zero.
             IWetHOWSetHeadboardVppConfiguration config = opConfiguration == null
-                   ? operationConfigurationFactory.GetConfiguration(OperationPrimitive.WetHowSetHeadboardVpp) as IWetHOWSetHeadboardVppConfiguration
+                   ? operationConfigurationFactory.GetConfiguration(OperationPrimitive.WetHOWSetHeadboardVpp) as IWetHOWSetHeadboardVppConfiguration
                    : opConfiguration as IWetHOWSetHeadboardVppConfiguration;
 
             if (config != null)
