@@ -43,6 +43,7 @@ using StartupEventArgs = System.Windows.StartupEventArgs;
 using TaskScheduler = System.Threading.Tasks.TaskScheduler;
 using UnobservedTaskExceptionEventArgs = System.Threading.Tasks.UnobservedTaskExceptionEventArgs;
 using Window = System.Windows.Window;
+using PrinterHardwareType = Common.Hardware.HardwareType;
 
 namespace Cyclone.UserInterface
 {

@@ -16,11 +16,11 @@ namespace Cyclone.UserInterface
             _excelFilesFullPaths = excelFilesFullPaths;
         }
 
-        public IList<(string, string)> GetAllScreenNames()
+        public IList<(string wizardName, string screenName)> GetAllScreenNames()
         {
             List<(string, string)> screenNames = new List<(string, string)>();
             // setup the Excel book and start excel application
-            var excelInstance = (Application)Activator.CreateInstance(Type.GetTypeFromCLSID(new Guid("00024500-0000-0000-C000-000000000046")));
+            var excelInstance = new Application();
             excelInstance.DisplayAlerts = false;
             try
             {

@@ -130,7 +130,7 @@ namespace Cyclone.UserInterface.Factories
                         dragCanvas,
                         configuration);
 
-                case OperationPrimitive.Selection:
+                case OperationPrimitive.SelectFromList:
                     return new SelectionDrawingOperator(type, 
                         CamelCaseConverter.CamelCaseToFullString(type.ToString()), 
                         viewModelFactory, 
@@ -164,7 +164,7 @@ namespace Cyclone.UserInterface.Factories
                         configuration);
 
                 // This is the only case that receives sequenceInterval.
-                case OperationPrimitive.EmbeddedSequenceBranch:
+                case OperationPrimitive.InJobBranch:
                     return new EmbeddedSequenceBranchDrawingOperator(
                         CamelCaseConverter.CamelCaseToFullString(type.ToString()),
                         viewModelFactory,

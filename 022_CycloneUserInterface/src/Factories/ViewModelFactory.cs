@@ -475,7 +475,7 @@ namespace Cyclone.UserInterface.Factories
                 return new CancelOnFillingTimeoutViewModel(tokenSource, operationConfigurationFactory, configuration, dragCanvas);
             else if (primitive == OperationPrimitive.CancelOnThetaStall)
                 return new CancelOnThetaStallViewModel(tokenSource, operationConfigurationFactory, configuration);
-            else if (primitive == OperationPrimitive.HowMain)
+            else if (primitive == OperationPrimitive.HOWMain)
                 return new HowMainViewModel(tokenSource, operationConfigurationFactory, configuration, dragCanvas);
             else if (primitive == OperationPrimitive.GeoCalibration)
                 return new GeoCalibrationViewModel(tokenSource, operationConfigurationFactory, configuration, dragCanvas);
@@ -607,7 +607,7 @@ namespace Cyclone.UserInterface.Factories
                 return new RepeatViewModel(operationConfigurationFactory, configuration);
             else if (primitive == OperationPrimitive.Wait)
                 return new WaitViewModel(primitive, operationConfigurationFactory, configuration);
-            else if (primitive == OperationPrimitive.Selection)
+            else if (primitive == OperationPrimitive.SelectFromList)
                 return new SelectionViewModel(operationConfigurationFactory, configuration);
             else if (primitive == OperationPrimitive.EnterValue)
                 return new EnterValueViewModel(operationConfigurationFactory, configuration, dragCanvas);
@@ -705,7 +705,7 @@ namespace Cyclone.UserInterface.Factories
             // Fetched again from InterfaceRepository only to read CartridgeCount, while each row
             // gets the instance cached in the constructor. If the repository returns a different
             // registration by now, the count and the rows can come from different adapters.
-            var materialManagerAdapter = InterfaceRepository.Get<IMaterialManagerAdapter>() ?? throw new NullReferenceException(nameof(materialManagerAdapter));
+            var materialManagerAdapter = InterfaceRepository.Get<IMaterialManagerAdapter>() ?? throw new NullReferenceException("materialManagerAdapter");
             var models = new List<IChannelMaterialViewModel>();
 
             // CartridgeCount is read again on every pass, so a change while the loop runs changes

@@ -2,7 +2,7 @@ using System;
 using System.ComponentModel;
 using System.Windows.Media;
 using Common.CommandClient.Interfaces;
-using Common.Hardware.Simulation.Devices.SimulatedMainBoardDevice;
+using static Common.Hardware.Simulation.Devices.SimulatedMainBoardDevice;
 using Common.Utilities;
 using Cyclone.UserInterface.ViewModels;
 

@@ -1,5 +1,6 @@
 using System;
 using System.ComponentModel;
+using System.Windows;
 
 // ReSharper disable once CheckNamespace
 namespace Cyclone.UserInterface.Translation

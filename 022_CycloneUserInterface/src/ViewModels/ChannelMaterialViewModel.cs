@@ -1,17 +1,17 @@
-using Cyclone.Common.Business.Constants;
-using Cyclone.Common.Business.Resources;
+using Common.Business.Constants;
+using Common.Business.Resources;
 using System.ComponentModel;
-using Cyclone.Common.Business.Interfaces.Models;
-using Cyclone.Common.Services;
-using Cyclone.Common.CommandClient.Interfaces;
+using Common.Business.Interfaces.Models;
+using Common.Services;
+using Common.CommandClient.Interfaces;
 using Jaldetia.Common.DataAccess.Interfaces;
-using Cyclone.Common.DataAccess.Interfaces;
+using Common.DataAccess.Interfaces;
 using Cyclone.UserInterface.Interfaces;
 using System.Diagnostics.CodeAnalysis;
 using Cyclone.UserInterface.Components.Resources;
 using Cyclone.UserInterface.Business.Models;
 using System;
-using Cyclone.Common.Business;
+using Common.Business;
 using System.Globalization;
 using Jaldetia.Common.Utilities.Helpers;
 

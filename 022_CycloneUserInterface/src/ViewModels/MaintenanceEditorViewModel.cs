@@ -9,6 +9,7 @@ using System.Windows.Controls;
 using System.Windows.Input;
 using Common.Business;
 using Common.Business.Operations;
+using Common.Business.Interfaces.Factories;
 using Common.CommandClient.Interfaces;
 using Common.Hardware;
 using Common.Services;

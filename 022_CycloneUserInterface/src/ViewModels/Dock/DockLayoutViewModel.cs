@@ -95,7 +95,7 @@ namespace Cyclone.UserInterface.ViewModels.Dock
                 && _fileSystem.FileExists(contentId))
             {
                 // Only the first view model returned for the path is attached to the pane.
-                var document = _documentManagerViewModel.OpenDocuments(contentId)[0];
+                var document = _documentManagerViewModel.OpenDocuments(new List<string> { contentId })[0];
                 args.Content = document;
                 return;
             }
