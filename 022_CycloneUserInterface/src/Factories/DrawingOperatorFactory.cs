@@ -124,7 +124,7 @@ namespace Cyclone.UserInterface.Factories
 
                 // Operators in this group and the later parameter and selection cases are not
                 // passed a type or title.
-                case OperationPrimitive.Duration:
+                case OperationPrimitive.PrimitiveDuration:
                     return new PrimitiveDurationDrawingOperator(viewModelFactory, 
                         operationConfigurationFactory,
                         dragCanvas,
@@ -138,7 +138,7 @@ namespace Cyclone.UserInterface.Factories
                         dragCanvas,
                         configuration);
 
-                case OperationPrimitive.Loop:
+                case OperationPrimitive.LoopFromList:
                     return new LoopFromListDrawingOperator(type, 
                         CamelCaseConverter.CamelCaseToFullString(type.ToString()), 
                         viewModelFactory, 
@@ -173,7 +173,7 @@ namespace Cyclone.UserInterface.Factories
                         sequenceInterval,
                         configuration);
 
-                case OperationPrimitive.SetParameterToValue:
+                case OperationPrimitive.SetParameter:
                     return new SetParameterDrawingOperator(viewModelFactory,
                         operationConfigurationFactory,
                         dragCanvas,

@@ -82,11 +82,11 @@ namespace Cyclone.UserInterface.Factories
                     return new Views.Primitives.MoveServiceStationAxisView();
                 case OperationPrimitive.InitMaint:
                     return new Views.Primitives.InitMaintView();
-                case OperationPrimitive.MaintMoveToSS:
+                case OperationPrimitive.MaintMoveToSs:
                     return new Views.Primitives.MaintMoveToSsView();
-                // The view name does not follow the enum name here. WipeServiceStation opens
-                // MaintWipeView, which is a separate view from MaintWipeInView on the next case.
-                case OperationPrimitive.WipeServiceStation:
+                // MaintWipe opens MaintWipeView, which is a separate view from MaintWipeInView on
+                // the next case.
+                case OperationPrimitive.MaintWipe:
                     return new Views.Primitives.MaintWipeView();
                 case OperationPrimitive.MaintWipeIn:
                     return new Views.Primitives.MaintWipeInView();
@@ -94,9 +94,9 @@ namespace Cyclone.UserInterface.Factories
                     return new Views.Primitives.PurgeView();
                 case OperationPrimitive.FireAll:
                     return new Views.Primitives.FireAllView();
-                case OperationPrimitive.PressVacPressure:
+                case OperationPrimitive.PressVac:
                     return new Views.Primitives.PressVacView();
-                case OperationPrimitive.SetBlockAutofillOnOff:
+                case OperationPrimitive.SetBlockAutofill:
                     return new Views.Primitives.SetBlockAutofillView();
                 case OperationPrimitive.RunRoller:
                     return new Views.Primitives.RunRollerView();
@@ -170,17 +170,13 @@ namespace Cyclone.UserInterface.Factories
                     return new Views.Logical.PrimitiveDurationView();                
                 case OperationPrimitive.ReadWritePositionCompensation:
                     return new Views.Primitives.ReadWritePositionCompensationView();
-                // PostAirBlast opens AirBlastFinalizeView, not a view named after the enum. A
-                // search for "PostAirBlastView" finds nothing.
-                case OperationPrimitive.PostAirBlast:
+                case OperationPrimitive.AirBlastFinalize:
                     return new Views.Primitives.AirBlastFinalizeView();
                 case OperationPrimitive.HeadsReplacementStart:
                     return new Views.Primitives.HeadsReplacementStartView();
                 case OperationPrimitive.EnableStop:
                     return new Views.Primitives.EnableStopView();
-                // TimeoutCancelBarcodeHandling is shown with CancelOnFillingTimeoutView. The enum
-                // name and the view name do not match.
-                case OperationPrimitive.TimeoutCancelBarcodeHandling:
+                case OperationPrimitive.CancelOnFillingTimeout:
                     return new Views.Primitives.CancelOnFillingTimeoutView();
                 case OperationPrimitive.CancelOnThetaStall:
                     return new Views.Primitives.CancelOnThetaStallView();
@@ -244,7 +240,7 @@ namespace Cyclone.UserInterface.Factories
                     return new Views.Primitives.StartMrwPrintView();
                 case OperationPrimitive.MrwSelectMaterials:
                     return new Views.Primitives.MrwSelectMaterialsView();
-                case OperationPrimitive.SaveMrwStatusSnapshot:
+                case OperationPrimitive.SaveMrwStatusSnapShot:
                     return new Views.Primitives.SaveMrwStatusSnapShotView();
                 case OperationPrimitive.IsGeoCalibFileExist:
                     return new Views.Logical.IsGeoCalibFileExistView();
@@ -264,9 +260,9 @@ namespace Cyclone.UserInterface.Factories
                     return new Views.Primitives.WetHOWFireAllView();
                 case OperationPrimitive.MoveThetaAxis:
                     return new Views.Primitives.MoveThetaAxisView();                
-                case OperationPrimitive.ExportC2vFile:
+                case OperationPrimitive.ExportC2VFile:
                     return new Views.Primitives.ExportC2VFileView();
-                case OperationPrimitive.LoadV2cFile:
+                case OperationPrimitive.LoadV2CFile:
                     return new Views.Primitives.LoadV2CFileView();
                 case OperationPrimitive.UsbDriveAvailable:
                     return new Views.Logical.UsbDriveAvailableView();
@@ -274,7 +270,7 @@ namespace Cyclone.UserInterface.Factories
                     return new Views.Logical.FileExistsView();
                 case OperationPrimitive.CheckMachineRestrictions:
                     return new Views.Logical.CheckMachineRestrictionsView();
-                case OperationPrimitive.CleanGcJobQueue:
+                case OperationPrimitive.CleanGCJobQueue:
                     return new Views.Primitives.CleanGCJobQueueView();
                 case OperationPrimitive.LaunchInstallerCommand:
                     return new Views.Primitives.LaunchInstallerCommandView();
@@ -330,9 +326,7 @@ namespace Cyclone.UserInterface.Factories
                     return new Views.Primitives.LoopFromListView();
                 case OperationPrimitive.PreventResume:
                     return new Views.Primitives.PreventResumeView();
-                // SaveDataToZip maps to SaveDataToZipFileView, which has an extra "File" in the
-                // name.
-                case OperationPrimitive.SaveDataToZip:
+                case OperationPrimitive.SaveDataToZipFile:
                     return new Views.Primitives.SaveDataToZipFileView();
                 default:
                     // Reached by any enum value added without a view, including out-of-range

@@ -357,7 +357,7 @@ namespace Cyclone.UserInterface.Factories
             // costs up to about 150 comparisons.
             if (primitive == OperationPrimitive.InitPlatterAxis)
                 return new InitPlatterAxisViewModel(tokenSource, operationConfigurationFactory, configuration);
-            else if (primitive == OperationPrimitive.InitPrintHeadAxis)
+            else if (primitive == OperationPrimitive.InitPrintheadAxis)
                 return new InitPrintheadAxisViewModel(tokenSource, operationConfigurationFactory, configuration);
             else if (primitive == OperationPrimitive.InitUvAxis)
                 return new InitUvAxisViewModel(tokenSource, operationConfigurationFactory, configuration);
@@ -455,7 +455,7 @@ namespace Cyclone.UserInterface.Factories
                 return new RecoverPrintJobViewModel(operationConfigurationFactory, configuration);
             else if (primitive == OperationPrimitive.CancelOnTravelIdMismatch)
                 return new CancelOnTravelIdMismatchViewModel(tokenSource, operationConfigurationFactory, configuration);
-            else if (primitive == OperationPrimitive.ParameterDominaton)
+            else if (primitive == OperationPrimitive.ParameterDominationOperation)
                 return new ParameterDominationOperationViewModel(tokenSource, operationConfigurationFactory, configuration);
             else if (primitive == OperationPrimitive.CancelOnRollerKnock)
                 return new CancelOnRollerKnockViewModel(tokenSource, operationConfigurationFactory, configuration);
@@ -467,7 +467,7 @@ namespace Cyclone.UserInterface.Factories
                 return new ReadWritePositionCompensationViewModel(tokenSource, operationConfigurationFactory, configuration);
             else if (primitive == OperationPrimitive.AirBlastFinalize)
                 return new AirBlastFinalizeViewModel(tokenSource, operationConfigurationFactory, configuration);
-            else if (primitive == OperationPrimitive.HrwMain)
+            else if (primitive == OperationPrimitive.HRWMain)
                 return new HRWMainViewModel(tokenSource, operationConfigurationFactory, configuration);
             else if (primitive == OperationPrimitive.EnableStop)
                 return new EnableStopViewModel(tokenSource, operationConfigurationFactory, configuration);
@@ -489,13 +489,13 @@ namespace Cyclone.UserInterface.Factories
                 return new DatabaseMigrationViewModel(tokenSource, operationConfigurationFactory, configuration, dragCanvas);
             else if (primitive == OperationPrimitive.CheckMissingNozzles)
                 return new CheckMissingNozzlesViewModel(tokenSource, operationConfigurationFactory, configuration);
-            else if (primitive == OperationPrimitive.SetErrorPopable)
+            else if (primitive == OperationPrimitive.SetErrorPopupable)
                 return new SetErrorPopupableViewModel(tokenSource, operationConfigurationFactory, configuration, dragCanvas);
             else if (primitive == OperationPrimitive.BlockStatus)
                 return new BlockStatusViewModel(tokenSource, operationConfigurationFactory, configuration);
             else if (primitive == OperationPrimitive.SetIsLastOperation)
                 return new SetIsLastOperationViewModel(tokenSource, operationConfigurationFactory, configuration, dragCanvas);
-            else if (primitive == OperationPrimitive.CancelOnThetaEncoderErrorViewModel)
+            else if (primitive == OperationPrimitive.CancelOnThetaEncoderError)
                 return new CancelOnThetaEncoderErrorViewModel(tokenSource, operationConfigurationFactory, configuration);
             else if (primitive == OperationPrimitive.ResetCounters)
                 return new ResetCountersViewModel(tokenSource, operationConfigurationFactory, configuration);
@@ -527,15 +527,15 @@ namespace Cyclone.UserInterface.Factories
                 return new SaveMrwStatusSnapShotViewModel(tokenSource, operationConfigurationFactory, configuration);
             else if (primitive == OperationPrimitive.InitialPrinterSetup)
                 return new InitialPrinterSetupViewModel(tokenSource, operationConfigurationFactory, configuration);
-            else if (primitive == OperationPrimitive.PostPrintUVScanning)
+            else if (primitive == OperationPrimitive.PostPrintUvScanning)
                 return new PostPrintUvScanningViewModel(tokenSource, operationConfigurationFactory, configuration);
-            else if (primitive == OperationPrimitive.WetHowMain)
+            else if (primitive == OperationPrimitive.WetHOWMain)
                 return new WetHOWMainViewModel(tokenSource, operationConfigurationFactory, configuration);
             else if (primitive == OperationPrimitive.TimerOperation)
                 return new TimerOperationViewModel(tokenSource, operationConfigurationFactory, configuration);
-            else if (primitive == OperationPrimitive.WetHowSetHeadboardVpp)
+            else if (primitive == OperationPrimitive.WetHOWSetHeadboardVpp)
                 return new WetHOWSetHeadboardVppViewModel(tokenSource, operationConfigurationFactory, configuration);
-            else if (primitive == OperationPrimitive.WetHowFireAll)
+            else if (primitive == OperationPrimitive.WetHOWFireAll)
                 return new WetHOWFireAllViewModel(tokenSource, operationConfigurationFactory, configuration);
             else if (primitive == OperationPrimitive.MoveThetaAxis)
                 return new MoveThetaAxisViewModel(tokenSource, operationConfigurationFactory, configuration);
