@@ -172,41 +172,41 @@ namespace Cyclone.UserInterface.Factories
             // A null LogTypes adds no log panels and raises no error. Each log panel gets its own
             // logging control, capped at maxLogLines.
             var lt = messageLoggingAdapter.LogTypes;
-            if (lt != null && lt.Contains(LogType.HardwareCommands))
+            if (lt != null && lt.Contains(LogType.Tcl))
             {
                 var tclLogViewModel = _viewModelFactory.CreateTclLogViewModel(_viewFactory.CreateLoggingControl(maxLogLines),
-                    LogType.HardwareCommands);
+                    LogType.Tcl);
 
                 toolViewModels.Add(tclLogViewModel);
             }
 
-            if (lt != null && lt.Contains(LogType.UsbCommands))
+            if (lt != null && lt.Contains(LogType.Usb))
             {
                 var usbTrafficViewModel = _viewModelFactory.CreateUsbTrafficViewModel(_viewFactory.CreateLoggingControl(maxLogLines),
-                    LogType.UsbCommands);
+                    LogType.Usb);
 
                 toolViewModels.Add(usbTrafficViewModel);
             }
 
-            if (lt != null && lt.Contains(LogType.FirmwareLogs))
+            if (lt != null && lt.Contains(LogType.Firmware))
             {
                 var fwLogViewModel = _viewModelFactory.CreateFirmwareLogViewModel(_viewFactory.CreateLoggingControl(maxLogLines),
-                    LogType.FirmwareLogs);
+                    LogType.Firmware);
 
                 toolViewModels.Add(fwLogViewModel);
             }
 
-            if (lt != null && lt.Contains(LogType.CycloneJson))
+            if (lt != null && lt.Contains(LogType.Json))
             {
                 var cycloneJsonLogViewModel = _viewModelFactory.CreateJsonLogViewModel(_viewFactory.CreateLoggingControl(maxLogLines),
-                    LogType.CycloneJson);
+                    LogType.Json);
 
                 toolViewModels.Add(cycloneJsonLogViewModel);
             }
 
-            if (lt != null && lt.Contains(LogType.CycloneLog))
+            if (lt != null && lt.Contains(LogType.Cyclone))
             {
-                var cycloneLogViewModel = _viewModelFactory.CreateCycloneLogViewModel(_viewFactory.CreateLoggingControl(maxLogLines), LogType.CycloneLog);
+                var cycloneLogViewModel = _viewModelFactory.CreateCycloneLogViewModel(_viewFactory.CreateLoggingControl(maxLogLines), LogType.Cyclone);
                 toolViewModels.Add(cycloneLogViewModel);
             }
 

@@ -245,11 +245,11 @@ namespace Cyclone.UserInterface.Factories
                 case OperationSequenceType.PrePrint:
                     return new PrePrintSequenceViewModel(operationConfigurationFactory, maintenanceSequencesAdapter,
                                                          this, dragCanvas, drawingOperatorFactory, uiModelFactory, operationConfiguration);
-                // Ordinary is the only case that passes its sequence type to the constructor
+                // Maintenance is the only case that passes its sequence type to the constructor
                 // explicitly, because it uses the general OperationSequenceViewModel and not a
                 // dedicated subclass.
-                case OperationSequenceType.Ordinary:
-                    return new OperationSequenceViewModel(OperationSequenceType.Ordinary,operationConfigurationFactory, maintenanceSequencesAdapter, this,
+                case OperationSequenceType.Maintenance:
+                    return new OperationSequenceViewModel(OperationSequenceType.Maintenance,operationConfigurationFactory, maintenanceSequencesAdapter, this,
                                                           dragCanvas, drawingOperatorFactory, uiModelFactory, operationConfiguration);
                 case OperationSequenceType.PostPrint:
                     return new PostPrintSequenceViewModel(operationConfigurationFactory, maintenanceSequencesAdapter, this,
@@ -260,7 +260,7 @@ namespace Cyclone.UserInterface.Factories
                 case OperationSequenceType.Startup:
 	                return new StartupSequenceViewModel(operationConfigurationFactory, maintenanceSequencesAdapter, this,
 		                dragCanvas, drawingOperatorFactory, uiModelFactory, operationConfiguration);
-				case OperationSequenceType.Ready:
+				case OperationSequenceType.ReadyToPrint:
 	                return new ReadyToPrintSequenceViewModel(operationConfigurationFactory, maintenanceSequencesAdapter, this,
 		                dragCanvas, drawingOperatorFactory, uiModelFactory, operationConfiguration);
                 case OperationSequenceType.Wizard:
@@ -275,7 +275,7 @@ namespace Cyclone.UserInterface.Factories
                                             drawingOperatorFactory,
                                             uiModelFactory, 
                                             operationConfiguration);
-                case OperationSequenceType.BitSequence:
+                case OperationSequenceType.Bit:
                     return new BitSequenceViewModel(operationConfigurationFactory,
                                                     maintenanceSequencesAdapter,
                                                     this,
@@ -314,8 +314,8 @@ namespace Cyclone.UserInterface.Factories
             else if (sequenceType == OperationSequenceType.PostPrint)
                 return new PostPrintSequenceViewModel(name, guid, operationConfigurationFactory, maintenanceSequencesAdapter, this,
                                                       dragCanvas, drawingOperatorFactory, uiModelFactory);
-            else if (sequenceType == OperationSequenceType.Ordinary)
-                return new OperationSequenceViewModel(OperationSequenceType.Ordinary, name, guid, operationConfigurationFactory, maintenanceSequencesAdapter, this,
+            else if (sequenceType == OperationSequenceType.Maintenance)
+                return new OperationSequenceViewModel(OperationSequenceType.Maintenance, name, guid, operationConfigurationFactory, maintenanceSequencesAdapter, this,
                                                       dragCanvas, drawingOperatorFactory, uiModelFactory);
             else if (sequenceType == OperationSequenceType.Shutdown)
 	            return new ShutdownSequenceViewModel(name, guid, operationConfigurationFactory, maintenanceSequencesAdapter, this,
@@ -323,7 +323,7 @@ namespace Cyclone.UserInterface.Factories
             else if (sequenceType == OperationSequenceType.Startup)
 	            return new StartupSequenceViewModel(name, guid, operationConfigurationFactory, maintenanceSequencesAdapter, this,
 		            dragCanvas, drawingOperatorFactory, uiModelFactory);
-			else if (sequenceType == OperationSequenceType.Ready)
+			else if (sequenceType == OperationSequenceType.ReadyToPrint)
 	            return new ReadyToPrintSequenceViewModel(name, guid, operationConfigurationFactory, maintenanceSequencesAdapter, this,
 		            dragCanvas, drawingOperatorFactory, uiModelFactory);
             else if (sequenceType == OperationSequenceType.Wizard)
@@ -332,7 +332,7 @@ namespace Cyclone.UserInterface.Factories
             else if (sequenceType == OperationSequenceType.Service)
                 return new ServiceSequenceViewModel(name, guid, operationConfigurationFactory, maintenanceSequencesAdapter,
                                         this, dragCanvas, drawingOperatorFactory, uiModelFactory);
-            else if (sequenceType == OperationSequenceType.BitSequence)
+            else if (sequenceType == OperationSequenceType.Bit)
                 return new BitSequenceViewModel(name, guid, operationConfigurationFactory, maintenanceSequencesAdapter,
                                                this, dragCanvas, drawingOperatorFactory, uiModelFactory);
             else

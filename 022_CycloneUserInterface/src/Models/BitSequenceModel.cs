@@ -7,15 +7,15 @@ using System;
 namespace Cyclone.UserInterface.Models
 {
     /// <summary>
-    /// Bit sequence model: an operation sequence fixed to the BitDirectory type.
+    /// Bit sequence model: an operation sequence fixed to the Bit type.
     /// </summary>
     class BitSequenceModel : OperationSequenceModel, IBitSequenceViewModel
     {
         /// <summary>
-        /// The guid is passed unchanged to the base, which pairs it with the BitDirectory type.
+        /// The guid is passed unchanged to the base, which pairs it with the Bit type.
         /// </summary>
         public BitSequenceModel(IOperationConfigurationFactory operationConfigurationFactory, IMaintenanceSequencesAdapter maintenanceSequencesAdapter, Guid guid)
-         : base(operationConfigurationFactory, maintenanceSequencesAdapter, OperationSequenceType.BitDirectory, guid)
+         : base(operationConfigurationFactory, maintenanceSequencesAdapter, OperationSequenceType.Bit, guid)
         {
         }
     }

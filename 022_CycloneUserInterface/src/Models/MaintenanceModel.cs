@@ -269,7 +269,7 @@ namespace Cyclone.UserInterface.Models
             {
                 return "Only 1 active ready to print sequence is allowed";
             }
-            var serviceMode = MaintenanceSequences.Where(s => s.InUse && s.OperationSequenceConfiguration != null && s.OperationSequenceConfiguration.SequenceType == OperationSequenceType.ServiceMode);
+            var serviceMode = MaintenanceSequences.Where(s => s.InUse && s.OperationSequenceConfiguration != null && s.OperationSequenceConfiguration.SequenceType == OperationSequenceType.Service);
             if (serviceMode.Count() > 1)
             {
                 return "Only 1 active service sequence is allowed";

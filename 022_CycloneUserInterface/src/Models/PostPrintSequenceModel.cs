@@ -7,14 +7,14 @@ using Cyclone.UserInterface.Interfaces.Models;
 namespace Cyclone.UserInterface.Models
 {
     /// <summary>
-    /// Post-print sequence model. It only fixes the sequence type to PrintPostJob; the guid and
+    /// Post-print sequence model. It only fixes the sequence type to PostPrint; the guid and
     /// both collaborators go to the base unchanged.
     /// </summary>
     internal class PostPrintSequenceModel : OperationSequenceModel, IPostPrintSequenceModel
     {
         /// <summary>
         /// The sequence type is not a parameter, so every instance of this class is always a
-        /// PrintPostJob sequence.
+        /// PostPrint sequence.
         /// </summary>
         public PostPrintSequenceModel(
             IOperationConfigurationFactory operationConfigurationFactory, 
@@ -23,7 +23,7 @@ namespace Cyclone.UserInterface.Models
             : base(
                 operationConfigurationFactory,
                 maintenanceSequencesAdapter,
-                OperationSequenceType.PrintPostJob,
+                OperationSequenceType.PostPrint,
                 guid)
         {
         }

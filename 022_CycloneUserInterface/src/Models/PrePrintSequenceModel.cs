@@ -7,14 +7,14 @@ using Cyclone.UserInterface.Interfaces.Models;
 namespace Cyclone.UserInterface.Models
 {
     /// <summary>
-    /// Pre-print sequence model. It only fixes the sequence type to PrintPreJob; everything else,
+    /// Pre-print sequence model. It only fixes the sequence type to PrePrint; everything else,
     /// including the guid, is handled by the base.
     /// </summary>
     internal class PrePrintSequenceModel : OperationSequenceModel, IPrePrintSequenceModel, IOperationSequenceModel
     {
         /// <summary>
         /// The sequence type is not a parameter, so every instance of this class is always a
-        /// PrintPreJob sequence.
+        /// PrePrint sequence.
         /// </summary>
         public PrePrintSequenceModel(
             IOperationConfigurationFactory operationConfigurationFactory, 
@@ -23,7 +23,7 @@ namespace Cyclone.UserInterface.Models
             : base(
                 operationConfigurationFactory,
                 maintenanceSequencesAdapter,
-                OperationSequenceType.PrintPreJob,
+                OperationSequenceType.PrePrint,
                 guid)
         {
         }

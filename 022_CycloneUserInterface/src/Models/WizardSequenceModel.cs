@@ -7,14 +7,14 @@ using Cyclone.UserInterface.Interfaces.Models;
 namespace Cyclone.UserInterface.Models
 {
     /// <summary>
-    /// Print wizard sequence model. It only fixes the sequence type to PrintWizard and passes the
+    /// Print wizard sequence model. It only fixes the sequence type to Wizard and passes the
     /// guid and collaborators to the base.
     /// </summary>
     internal class WizardSequenceModel : OperationSequenceModel, IWizardSequenceModel, IOperationSequenceModel
     {
         /// <summary>
         /// The sequence type is not a parameter, so every instance of this class is always a
-        /// PrintWizard sequence.
+        /// Wizard sequence.
         /// </summary>
         public WizardSequenceModel(
             IOperationConfigurationFactory operationConfigurationFactory, 
@@ -23,7 +23,7 @@ namespace Cyclone.UserInterface.Models
             : base(
                 operationConfigurationFactory,
                 maintenanceSequencesAdapter,
-                OperationSequenceType.PrintWizard,
+                OperationSequenceType.Wizard,
                 guid
             )
         {

@@ -10,7 +10,7 @@ using System;
 namespace Cyclone.UserInterface.ViewModels.OperationSequence
 {
     /// <summary>
-    /// A sequence view fixed to the BitFire operation sequence type; apart from that type, all
+    /// A sequence view fixed to the Bit operation sequence type; apart from that type, all
     /// arguments pass straight to the base class.
     /// </summary>
     internal class BitSequenceViewModel : OperationSequenceViewModel, IBitSequenceViewModel
@@ -28,7 +28,7 @@ namespace Cyclone.UserInterface.ViewModels.OperationSequence
             IDrawingOperatorFactory drawingOperatorFactory,
             IUIModelFactory uiModelFactory)
             : base(
-              operationSequenceType: OperationSequenceType.BitFire,
+              operationSequenceType: OperationSequenceType.Bit,
               name: name,
               guid: guid,
               operationConfigurationFactory: operationConfigurationFactory,
@@ -52,7 +52,7 @@ namespace Cyclone.UserInterface.ViewModels.OperationSequence
             IUIModelFactory uiModelFactory,
             IOperationSequenceConfiguration configuration)
             : base(
-              operationSequenceType: OperationSequenceType.BitFire,
+              operationSequenceType: OperationSequenceType.Bit,
               operationConfigurationFactory: operationConfigurationFactory,
               maintenanceSequencesAdapter,
               viewModelFactory,

@@ -29,7 +29,7 @@ namespace Cyclone.UserInterface.ViewModels.OperationSequence
                                                  Interfaces.IDragCanvas dragCanvas,
                                                  IDrawingOperatorFactory drawingOperatorFactory,
                                                  Interfaces.IUIModelFactory uiModelFactory)
-            : base(OperationSequenceType.InJob, name, guid, operationConfigurationFactory, maintenanceSequencesAdapter, viewModelFactory, dragCanvas, drawingOperatorFactory, uiModelFactory)
+            : base(OperationSequenceType.InJobMaintenance, name, guid, operationConfigurationFactory, maintenanceSequencesAdapter, viewModelFactory, dragCanvas, drawingOperatorFactory, uiModelFactory)
         {
             // The default interval is 15 minutes; setting it through the property also updates the
             // embedded branches.
@@ -42,7 +42,7 @@ namespace Cyclone.UserInterface.ViewModels.OperationSequence
                                                  IDrawingOperatorFactory drawingOperatorFactory,
                                                  Interfaces.IUIModelFactory uiModelFactory,
                                                  IInJobMaintenanceSequenceConfiguration? operationSequenceConfiguration)
-            : base(OperationSequenceType.InJob, operationConfigurationFactory, maintenanceSequencesAdapter, viewModelFactory, dragCanvas, drawingOperatorFactory, uiModelFactory, operationSequenceConfiguration)
+            : base(OperationSequenceType.InJobMaintenance, operationConfigurationFactory, maintenanceSequencesAdapter, viewModelFactory, dragCanvas, drawingOperatorFactory, uiModelFactory, operationSequenceConfiguration)
         {
             Interval = TimeSpan.FromMinutes(15);
 

@@ -253,7 +253,7 @@ namespace Cyclone.UserInterface.ViewModels.ParameterDomination
             {
                 foreach (IOperationSequenceConfiguration doOperationSequenceConfiguration in doOperationSequenceConfigurations)
                 {
-                    if (doOperationSequenceConfiguration.SequenceType == OperationSequenceType.Normal)
+                    if (doOperationSequenceConfiguration.SequenceType == OperationSequenceType.InJobMaintenance)
                     {
                         ijMaintenenceNameList.Add(doOperationSequenceConfiguration.Name);
                     }
