@@ -245,11 +245,11 @@ namespace Cyclone.UserInterface.Factories
                 case OperationSequenceType.PrePrint:
                     return new PrePrintSequenceViewModel(operationConfigurationFactory, maintenanceSequencesAdapter,
                                                          this, dragCanvas, drawingOperatorFactory, uiModelFactory, operationConfiguration);
-                // Ordinary is the only case that passes its sequence type to the constructor
+                // Maintenance is the only case that passes its sequence type to the constructor
                 // explicitly, because it uses the general OperationSequenceViewModel and not a
                 // dedicated subclass.
-                case OperationSequenceType.Ordinary:
-                    return new OperationSequenceViewModel(OperationSequenceType.Ordinary,operationConfigurationFactory, maintenanceSequencesAdapter, this,
+                case OperationSequenceType.Maintenance:
+                    return new OperationSequenceViewModel(OperationSequenceType.Maintenance,operationConfigurationFactory, maintenanceSequencesAdapter, this,
                                                           dragCanvas, drawingOperatorFactory, uiModelFactory, operationConfiguration);
                 case OperationSequenceType.PostPrint:
                     return new PostPrintSequenceViewModel(operationConfigurationFactory, maintenanceSequencesAdapter, this,
@@ -260,7 +260,7 @@ namespace Cyclone.UserInterface.Factories
                 case OperationSequenceType.Startup:
 	                return new StartupSequenceViewModel(operationConfigurationFactory, maintenanceSequencesAdapter, this,
 		                dragCanvas, drawingOperatorFactory, uiModelFactory, operationConfiguration);
-				case OperationSequenceType.Ready:
+				case OperationSequenceType.ReadyToPrint:
 	                return new ReadyToPrintSequenceViewModel(operationConfigurationFactory, maintenanceSequencesAdapter, this,
 		                dragCanvas, drawingOperatorFactory, uiModelFactory, operationConfiguration);
                 case OperationSequenceType.Wizard:
@@ -275,7 +275,7 @@ namespace Cyclone.UserInterface.Factories
                                             drawingOperatorFactory,
                                             uiModelFactory, 
                                             operationConfiguration);
-                case OperationSequenceType.BitSequence:
+                case OperationSequenceType.Bit:
                     return new BitSequenceViewModel(operationConfigurationFactory,
                                                     maintenanceSequencesAdapter,
                                                     this,
@@ -314,8 +314,8 @@ namespace Cyclone.UserInterface.Factories
             else if (sequenceType == OperationSequenceType.PostPrint)
                 return new PostPrintSequenceViewModel(name, guid, operationConfigurationFactory, maintenanceSequencesAdapter, this,
                                                       dragCanvas, drawingOperatorFactory, uiModelFactory);
-            else if (sequenceType == OperationSequenceType.Ordinary)
-                return new OperationSequenceViewModel(OperationSequenceType.Ordinary, name, guid, operationConfigurationFactory, maintenanceSequencesAdapter, this,
+            else if (sequenceType == OperationSequenceType.Maintenance)
+                return new OperationSequenceViewModel(OperationSequenceType.Maintenance, name, guid, operationConfigurationFactory, maintenanceSequencesAdapter, this,
                                                       dragCanvas, drawingOperatorFactory, uiModelFactory);
             else if (sequenceType == OperationSequenceType.Shutdown)
 	            return new ShutdownSequenceViewModel(name, guid, operationConfigurationFactory, maintenanceSequencesAdapter, this,
@@ -323,7 +323,7 @@ namespace Cyclone.UserInterface.Factories
             else if (sequenceType == OperationSequenceType.Startup)
 	            return new StartupSequenceViewModel(name, guid, operationConfigurationFactory, maintenanceSequencesAdapter, this,
 		            dragCanvas, drawingOperatorFactory, uiModelFactory);
-			else if (sequenceType == OperationSequenceType.Ready)
+			else if (sequenceType == OperationSequenceType.ReadyToPrint)
 	            return new ReadyToPrintSequenceViewModel(name, guid, operationConfigurationFactory, maintenanceSequencesAdapter, this,
 		            dragCanvas, drawingOperatorFactory, uiModelFactory);
             else if (sequenceType == OperationSequenceType.Wizard)
@@ -332,7 +332,7 @@ namespace Cyclone.UserInterface.Factories
             else if (sequenceType == OperationSequenceType.Service)
                 return new ServiceSequenceViewModel(name, guid, operationConfigurationFactory, maintenanceSequencesAdapter,
                                         this, dragCanvas, drawingOperatorFactory, uiModelFactory);
-            else if (sequenceType == OperationSequenceType.BitSequence)
+            else if (sequenceType == OperationSequenceType.Bit)
                 return new BitSequenceViewModel(name, guid, operationConfigurationFactory, maintenanceSequencesAdapter,
                                                this, dragCanvas, drawingOperatorFactory, uiModelFactory);
             else
@@ -357,7 +357,7 @@ namespace Cyclone.UserInterface.Factories
             // costs up to about 150 comparisons.
             if (primitive == OperationPrimitive.InitPlatterAxis)
                 return new InitPlatterAxisViewModel(tokenSource, operationConfigurationFactory, configuration);
-            else if (primitive == OperationPrimitive.InitPrintHeadAxis)
+            else if (primitive == OperationPrimitive.InitPrintheadAxis)
                 return new InitPrintheadAxisViewModel(tokenSource, operationConfigurationFactory, configuration);
             else if (primitive == OperationPrimitive.InitUvAxis)
                 return new InitUvAxisViewModel(tokenSource, operationConfigurationFactory, configuration);
@@ -455,7 +455,7 @@ namespace Cyclone.UserInterface.Factories
                 return new RecoverPrintJobViewModel(operationConfigurationFactory, configuration);
             else if (primitive == OperationPrimitive.CancelOnTravelIdMismatch)
                 return new CancelOnTravelIdMismatchViewModel(tokenSource, operationConfigurationFactory, configuration);
-            else if (primitive == OperationPrimitive.ParameterDominaton)
+            else if (primitive == OperationPrimitive.ParameterDominationOperation)
                 return new ParameterDominationOperationViewModel(tokenSource, operationConfigurationFactory, configuration);
             else if (primitive == OperationPrimitive.CancelOnRollerKnock)
                 return new CancelOnRollerKnockViewModel(tokenSource, operationConfigurationFactory, configuration);
@@ -467,7 +467,7 @@ namespace Cyclone.UserInterface.Factories
                 return new ReadWritePositionCompensationViewModel(tokenSource, operationConfigurationFactory, configuration);
             else if (primitive == OperationPrimitive.AirBlastFinalize)
                 return new AirBlastFinalizeViewModel(tokenSource, operationConfigurationFactory, configuration);
-            else if (primitive == OperationPrimitive.HrwMain)
+            else if (primitive == OperationPrimitive.HRWMain)
                 return new HRWMainViewModel(tokenSource, operationConfigurationFactory, configuration);
             else if (primitive == OperationPrimitive.EnableStop)
                 return new EnableStopViewModel(tokenSource, operationConfigurationFactory, configuration);
@@ -475,7 +475,7 @@ namespace Cyclone.UserInterface.Factories
                 return new CancelOnFillingTimeoutViewModel(tokenSource, operationConfigurationFactory, configuration, dragCanvas);
             else if (primitive == OperationPrimitive.CancelOnThetaStall)
                 return new CancelOnThetaStallViewModel(tokenSource, operationConfigurationFactory, configuration);
-            else if (primitive == OperationPrimitive.HowMain)
+            else if (primitive == OperationPrimitive.HOWMain)
                 return new HowMainViewModel(tokenSource, operationConfigurationFactory, configuration, dragCanvas);
             else if (primitive == OperationPrimitive.GeoCalibration)
                 return new GeoCalibrationViewModel(tokenSource, operationConfigurationFactory, configuration, dragCanvas);
@@ -489,13 +489,13 @@ namespace Cyclone.UserInterface.Factories
                 return new DatabaseMigrationViewModel(tokenSource, operationConfigurationFactory, configuration, dragCanvas);
             else if (primitive == OperationPrimitive.CheckMissingNozzles)
                 return new CheckMissingNozzlesViewModel(tokenSource, operationConfigurationFactory, configuration);
-            else if (primitive == OperationPrimitive.SetErrorPopable)
+            else if (primitive == OperationPrimitive.SetErrorPopupable)
                 return new SetErrorPopupableViewModel(tokenSource, operationConfigurationFactory, configuration, dragCanvas);
             else if (primitive == OperationPrimitive.BlockStatus)
                 return new BlockStatusViewModel(tokenSource, operationConfigurationFactory, configuration);
             else if (primitive == OperationPrimitive.SetIsLastOperation)
                 return new SetIsLastOperationViewModel(tokenSource, operationConfigurationFactory, configuration, dragCanvas);
-            else if (primitive == OperationPrimitive.CancelOnThetaEncoderErrorViewModel)
+            else if (primitive == OperationPrimitive.CancelOnThetaEncoderError)
                 return new CancelOnThetaEncoderErrorViewModel(tokenSource, operationConfigurationFactory, configuration);
             else if (primitive == OperationPrimitive.ResetCounters)
                 return new ResetCountersViewModel(tokenSource, operationConfigurationFactory, configuration);
@@ -527,15 +527,15 @@ namespace Cyclone.UserInterface.Factories
                 return new SaveMrwStatusSnapShotViewModel(tokenSource, operationConfigurationFactory, configuration);
             else if (primitive == OperationPrimitive.InitialPrinterSetup)
                 return new InitialPrinterSetupViewModel(tokenSource, operationConfigurationFactory, configuration);
-            else if (primitive == OperationPrimitive.PostPrintUVScanning)
+            else if (primitive == OperationPrimitive.PostPrintUvScanning)
                 return new PostPrintUvScanningViewModel(tokenSource, operationConfigurationFactory, configuration);
-            else if (primitive == OperationPrimitive.WetHowMain)
+            else if (primitive == OperationPrimitive.WetHOWMain)
                 return new WetHOWMainViewModel(tokenSource, operationConfigurationFactory, configuration);
             else if (primitive == OperationPrimitive.TimerOperation)
                 return new TimerOperationViewModel(tokenSource, operationConfigurationFactory, configuration);
-            else if (primitive == OperationPrimitive.WetHowSetHeadboardVpp)
+            else if (primitive == OperationPrimitive.WetHOWSetHeadboardVpp)
                 return new WetHOWSetHeadboardVppViewModel(tokenSource, operationConfigurationFactory, configuration);
-            else if (primitive == OperationPrimitive.WetHowFireAll)
+            else if (primitive == OperationPrimitive.WetHOWFireAll)
                 return new WetHOWFireAllViewModel(tokenSource, operationConfigurationFactory, configuration);
             else if (primitive == OperationPrimitive.MoveThetaAxis)
                 return new MoveThetaAxisViewModel(tokenSource, operationConfigurationFactory, configuration);
@@ -607,7 +607,7 @@ namespace Cyclone.UserInterface.Factories
                 return new RepeatViewModel(operationConfigurationFactory, configuration);
             else if (primitive == OperationPrimitive.Wait)
                 return new WaitViewModel(primitive, operationConfigurationFactory, configuration);
-            else if (primitive == OperationPrimitive.Selection)
+            else if (primitive == OperationPrimitive.SelectFromList)
                 return new SelectionViewModel(operationConfigurationFactory, configuration);
             else if (primitive == OperationPrimitive.EnterValue)
                 return new EnterValueViewModel(operationConfigurationFactory, configuration, dragCanvas);
@@ -705,7 +705,7 @@ namespace Cyclone.UserInterface.Factories
             // Fetched again from InterfaceRepository only to read CartridgeCount, while each row
             // gets the instance cached in the constructor. If the repository returns a different
             // registration by now, the count and the rows can come from different adapters.
-            var materialManagerAdapter = InterfaceRepository.Get<IMaterialManagerAdapter>() ?? throw new NullReferenceException(nameof(materialManagerAdapter));
+            var materialManagerAdapter = InterfaceRepository.Get<IMaterialManagerAdapter>() ?? throw new NullReferenceException("materialManagerAdapter");
             var models = new List<IChannelMaterialViewModel>();
 
             // CartridgeCount is read again on every pass, so a change while the loop runs changes
