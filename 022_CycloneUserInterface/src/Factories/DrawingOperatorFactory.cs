@@ -99,18 +99,7 @@ namespace Cyclone.UserInterface.Factories
 
                 // Conditional primitives take their title and prompt from a newly created default
                 // configuration rather than from the enum name.
-                case OperationPrimitive.BranchIfNonZero:
-                case OperationPrimitive.ConfirmCount:
-                case OperationPrimitive.ConfirmCountSet:
-                case OperationPrimitive.ConfirmStatus:
-                case OperationPrimitive.ConfirmStatusSet:
-                case OperationPrimitive.LeadInLeadOutInstalled:
-                case OperationPrimitive.IfParameterCheckAgainstValue:
-                case OperationPrimitive.WaitUntilParameterCheckAgainstValue:
-                case OperationPrimitive.WaitUntilValueEquals:
-                case OperationPrimitive.WaitUntilValueInBounds:
-                case OperationPrimitive.WaitUntilParameterCheckAgainstParameter:
-                case OperationPrimitive.WaitUntilSetupToPrint:
+                case OperationPrimitive.Conditional:
                     // If the default configuration is not an IConditionalConfiguration, both title
                     // and prompt reach the operator as null.
                     var conditionalConfiguration = operationConfigurationFactory.CreateDefaultConfiguration(type) as IConditionalConfiguration;
@@ -203,11 +192,6 @@ namespace Cyclone.UserInterface.Factories
                         dragCanvas,
                         configuration);
 
-                case OperationPrimitive.SelectChannel:
-                    return new SelectChannelsDrawingOperator(viewModelFactory,
-                        operationConfigurationFactory,
-                        dragCanvas,
-                        configuration);
                 // A type that IsPrimitive rejects and no case lists ends up here. A new enum
                 // member therefore needs either a case or primitive status, or creating it throws.
                 default:

@@ -172,7 +172,7 @@ namespace Cyclone.UserInterface.Factories
                     return new Views.Primitives.ReadWritePositionCompensationView();
                 case OperationPrimitive.AirBlastFinalize:
                     return new Views.Primitives.AirBlastFinalizeView();
-                case OperationPrimitive.HeadsReplacementStart:
+                case OperationPrimitive.HRWMain:
                     return new Views.Primitives.HeadsReplacementStartView();
                 case OperationPrimitive.EnableStop:
                     return new Views.Primitives.EnableStopView();

@@ -55,7 +55,7 @@ namespace Cyclone.UserInterface.ViewModels
             foreach (Tuple<OperationPrimitive, string> primitive in primitives)
             {
                 // filter out unsaved/null primitives
-                if (primitive.Item1 == OperationPrimitive.UNSAVED || primitive.Item1 == 0 || primitive.Item1 == OperationPrimitive.INPUT)
+                if (primitive.Item1 == OperationPrimitive.None || primitive.Item1 == 0 || primitive.Item1 == OperationPrimitive.None)
                     continue;
                 // A primitive with a null or empty category is placed in "General", so Save
                 // returns "General" for it rather than the empty value it came in with.

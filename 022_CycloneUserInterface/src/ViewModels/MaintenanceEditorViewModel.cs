@@ -233,9 +233,9 @@ namespace Cyclone.UserInterface.ViewModels
             {
                 return (from name in (from x in OperationNameHelper.OperationNames orderby x select x)
                         where
-                            name != OperationPrimitive.NullOperation.ToString()
-                            && name != OperationPrimitive.SequenceEnd.ToString()
-                            && name != OperationPrimitive.Sequence.ToString()
+                            name != OperationPrimitive.None.ToString()
+                            && name != OperationPrimitive.None.ToString()
+                            && name != OperationPrimitive.None.ToString()
                         select new
                         {
                             value = (OperationPrimitive)Enum.Parse(typeof(OperationPrimitive), name),
@@ -505,7 +505,7 @@ namespace Cyclone.UserInterface.ViewModels
                 return;
             }
 
-            if (_selectedPrimitiveOperation != null && _selectedPrimitiveOperation.Item1 != OperationPrimitive.NullOperation)
+            if (_selectedPrimitiveOperation != null && _selectedPrimitiveOperation.Item1 != OperationPrimitive.None)
             {
                 SelectedControl = _selectedMaintenanceSequence.AddDrawingOperator(_selectedPrimitiveOperation.Item1, null) as DrawingOperator;
                 ApplyAlias((IDrawingOperator)SelectedControl);

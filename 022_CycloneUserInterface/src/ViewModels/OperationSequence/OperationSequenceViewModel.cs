@@ -127,7 +127,7 @@ public class OperationSequenceViewModel : ViewModelBase, IOperationSequenceViewM
 
     protected IOperationSequenceModel Model { get; private set; }
 
-    public OperationPrimitive Operation { get; set; } = OperationPrimitive.Sequence;
+    public OperationPrimitive Operation { get; set; } = OperationPrimitive.None;
 
     /// <summary>
     /// A sequence has no step configuration of its own.
