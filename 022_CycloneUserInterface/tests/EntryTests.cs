@@ -1,0 +1,89 @@
+using System;
+using System.Globalization;
+using System.Threading;
+using Common.DataAccess.Interfaces;
+using Common.Services;
+using Common.Services.Interfaces;
+using Cyclone.UserInterface.Interfaces.Dock;
+using Cyclone.UserInterface.ViewModels;
+using FluentAssertions;
+using Microsoft.VisualStudio.TestTools.UnitTesting;
+using Moq;
+using ValueType = Common.Services.ValueType;
+
+namespace Cyclone.UserInterface.Tests
+{
+    [TestClass]
+    public class EntryTests
+    {
+        private static Mock<T> Core<T>(ValueType type) where T : class, ICoreValue
+        {
+            var mock = new Mock<T>();
+            mock.SetupAllProperties();
+            mock.Setup(c => c.ValueType).Returns(type);
+            return mock;
+        }
+
+        [TestMethod]
+        public void RuntimeValuesApplyConvertsTextAndStopsAtTextThatDoesNotConvert()
+        {
+            Thread.CurrentThread.CurrentCulture = CultureInfo.InvariantCulture;
+            var b = Core<IBooleanCoreValue>(ValueType.Boolean);
+            var f = Core<IFloatCoreValue>(ValueType.Float);
+            var i = Core<IIntegerCoreValue>(ValueType.Integer);
+            var s = Core<IStringCoreValue>(ValueType.String);
+            f.Object.Value = 1.5f;
+            var vm = new EnterRuntimeValuesViewModel(new ICoreValue[] { b.Object, f.Object, i.Object, s.Object });
+            vm.Entries[1].Value.Should().Be(1.5f);
+
+            vm.Entries[0].Value = "true";
+            vm.Entries[1].Value = "2.5";
+            vm.Entries[2].Value = "7";
+            vm.Entries[3].Value = "abc";
+            vm.Apply();
+            b.Object.Value.Should().BeTrue();
+            f.Object.Value.Should().Be(2.5f);
+            i.Object.Value.Should().Be(7);
+            s.Object.Value.Should().Be("abc");
+
+            vm.Entries[2].Value = "seven";
+            vm.Entries[3].Value = "later";
+            vm.Invoking(v => v.Apply()).Should().Throw<FormatException>();
+            s.Object.Value.Should().Be("abc");
+            ((Action)(() => new EnterRuntimeValuesViewModel(null))).Should().Throw<ArgumentNullException>();
+        }
+
+        [TestMethod]
+        public void ParametersAreListedByCategoryWithoutReorderingTheirSource()
+        {
+            IParameter Parameter(Category category) => Mock.Of<IParameter>(p => p.Category == category);
+            var parameters = new[] { Parameter(Category.None), Parameter(Category.Unknown) };
+            var vm = new EnterParametersViewModel(parameters);
+
+            vm.ParameterList.Should().Equal(parameters[1], parameters[0]);
+            parameters[0].Category.Should().Be(Category.None);
+            ((Action)(() => new EnterParametersViewModel(null))).Should().Throw<ArgumentNullException>();
+        }
+
+        [TestMethod]
+        public void EditorsRefuseEmptyTextAndMarkEditedDocumentsDirty()
+        {
+            var json = CommandTests.Create<IDocumentViewModel>("Dock.JsonEditorViewModel", "/tmp/a.json");
+            var tcl = CommandTests.Create<IDocumentViewModel>("Dock.TclEditorViewModel", "/tmp/b.tcl");
+            var text = CommandTests.Create<IDocumentViewModel>("Dock.TextEditorViewModel", "/tmp/c.txt");
+            foreach (var editor in new[] { json, tcl })
+            {
+                editor.IsValidToSend("").Should().BeFalse();
+                editor.IsValidToSend(null).Should().BeFalse();
+                editor.IsValidToSend("x").Should().BeTrue();
+            }
+            text.IsValidToSend("x").Should().BeFalse();
+
+            json.Title.Should().Be("a.json");
+            json.IsDirty.Should().BeFalse();
+            json.Document.Text = "{}";
+            json.IsDirty.Should().BeTrue();
+            json.Title.Should().Be("a.json*");
+        }
+    }
+}
