@@ -32,9 +32,7 @@ namespace Common.Services
         Emulator,
         IRRELEVANT,
         Manual,
-        Missing,
         MixClick,
-        NONE,
         NoCartridge,
         NoCartridgesFound,
         NoInformation,
@@ -42,6 +40,8 @@ namespace Common.Services
         ReadError,
         UnknownMaterial,
         Unused,
-        UnusedUnlicensed
+        UnusedUnlicensed,
+        Missing = None,
+        NONE = None
     }
 }

@@ -13,6 +13,8 @@ namespace Common.Hardware
         SimulatedD2HardwareWithI3,
         SimulatedJ55Hardware,
         Stub,
-        StandardRealHardware = Physical
+        StandardRealHardware = Physical,
+        Arbel = SimulatedArbel,
+        Solvato4KG = SimulatedSolvato4KG
     }
 }

@@ -50,7 +50,7 @@ namespace Cyclone
     /// <summary>
     /// The entry point class of the Cyclone application.
     /// </summary>
-    public class Program
+    public partial class Program
     {
 
         #region Fields

@@ -105,13 +105,15 @@ namespace Common.Business.Helpers
             // setters silently do nothing if it is missing.
             if (registryKey is null)
             {
-                // The key returned by CreateSubKey is discarded and the key is reopened with write
+                // The key returned by CreateSubKey is closed and the key is reopened with write
                 // access.
-                Registry.LocalMachine.CreateSubKey(ApplicationStatusRegistryPath);
+                Registry.LocalMachine.CreateSubKey(ApplicationStatusRegistryPath).Dispose();
                 registryKey = Registry.LocalMachine.OpenSubKey(ApplicationStatusRegistryPath, true);
             }
 
             registryKey?.SetValue(ApplicationStatusKey, code, RegistryValueKind.DWord);
+            // Closed so that Mono's file-backed registry reads later changes of other processes.
+            registryKey?.Dispose();
         }
 
         public static int GetApplicationStatus()

@@ -39,7 +39,7 @@ using Common.Business.Managers.Operation;
 
 namespace Common.Business.Managers
 {
-	public partial class PrinterMonitor : ManagerBase, IPrinterMonitor
+	public partial class PrinterMonitor : ManagerBase, IPrinterMonitor, IPrinterClient, IPrinterStatusClient
 	{
 		// ================================================Constants======================================
 		const float PumpSpeedMonitorLimit = 0.6f;

@@ -1,4 +1,4 @@
-// Stand-in for the native licence engine (HASP) on Linux: no licence key can be read here, so every call refuses.
+// Stand-in for the native licence engine (HASP) on Linux: no licence key can be read here, so the login fails and every call refuses.
 using SecurityApi;
 using System.Text;
 using Common.Business.Interfaces.Wrappers;
@@ -22,7 +22,7 @@ namespace Common.Business.Wrappers
             return SECURITY_LICENSE_RC.RC_FAIL;
         }
 
-        public LicenseManagerConnectionStatus InitSecurityLicense(string licensePackageFile) => LicenseManagerConnectionStatus.lmErrorOther;
+        public LicenseManagerConnectionStatus InitSecurityLicense(string licensePackageFile) => LicenseManagerConnectionStatus.lmErrorLogin;
 
         public void DeInit()
         {
