@@ -14,12 +14,9 @@ namespace Common.Hardware
         SimulatedJ55Hardware,
         Stub,
         StandardRealHardware = Physical,
-<<<<<<< HEAD
         Production = Physical,
-        DollyTower = Physical
-=======
+        DollyTower = Physical,
         Arbel = SimulatedArbel,
         Solvato4KG = SimulatedSolvato4KG
->>>>>>> h8c
     }
 }
