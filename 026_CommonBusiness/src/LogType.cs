@@ -13,11 +13,6 @@ namespace Common.Business
         Tcl = 5,
         Dev = 6,
         System = 7,
-        CycloneGui = 8,
-        HardwareCommands = Tcl,
-        UsbCommands = Usb,
-        FirmwareLogs = Firmware,
-        CycloneJson = Json,
-        CycloneLog = Cyclone
+        CycloneGui = 8
     }
 }

@@ -21,7 +21,6 @@ namespace Common.Business
 
         [Description("/")]
         Divide,
-        NoMath = None,
         Assign = 5,
         Equal = 6,
         Set = Assign,

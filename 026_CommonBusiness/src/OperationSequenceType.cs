@@ -29,17 +29,6 @@ namespace Common.Business
 
         [Description("Service")] Service,
 
-        [Description("Bit")] Bit,
-        Ordinary = Maintenance,
-        Normal = InJobMaintenance,
-        InJob = InJobMaintenance,
-        PrintPreJob = PrePrint,
-        PrintPostJob = PostPrint,
-        Ready = ReadyToPrint,
-        PrintWizard = Wizard,
-        ServiceMode = Service,
-        BitSequence = Bit,
-        BitDirectory = Bit,
-        BitFire = Bit
+        [Description("Bit")] Bit
     }
 }

@@ -56,13 +56,13 @@ namespace Common.Business
             applicationManager.PropertyChanged += (s, e) =>
             {
                 if (e.PropertyName == nameof(IApplicationManager.State))
-                    EnqueueTrigger("ApplicationManagerState" + applicationManager.State);
+                    EnqueueTrigger("ApplicationManagerState", applicationManager.State);
             };
             maintenanceManager.PropertyChanged += OnMaintenanceManagerPropertyChanged;
             printManager.PropertyChanged += (s, e) =>
             {
                 if (e.PropertyName == nameof(IPrintManager.Status))
-                    EnqueueTrigger("PrintManagerStatus" + printManager.Status);
+                    EnqueueTrigger("PrintManagerStatus", printManager.Status);
             };
         }
 
@@ -85,6 +85,18 @@ namespace Common.Business
             CurrentState = next.Value;
             _current = _states[CurrentState];
             _current.Entry();
+        }
+
+        /// <summary>
+        /// Enqueues the trigger named prefix + the value's name. Every name of the value is tried,
+        /// because an enum value with other names may print under any of them.
+        /// </summary>
+        private void EnqueueTrigger(string prefix, Enum value)
+        {
+            var name = Enum.GetNames(value.GetType())
+                .FirstOrDefault(n => Enum.Parse(value.GetType(), n).Equals(value) && Enum.IsDefined(typeof(TelnedexSolvatoTriggerId), prefix + n));
+            if (name != null)
+                EnqueueTrigger(prefix + name);
         }
 
         private void EnqueueTrigger(string triggerName)
