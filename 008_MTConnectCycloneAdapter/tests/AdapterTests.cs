@@ -75,7 +75,7 @@ namespace MTConnectCycloneAdapter.Tests
                 Data(reader).Should().Be("systemVacuum|2");
             }
 
-            SpinWait.SpinUntil(() => !adapter.IsAgentConnected, 5000).Should().BeTrue();
+            SpinWait.SpinUntil(() => !adapter.IsAgentConnected && statuses.Count == 2, 5000).Should().BeTrue();
             adapter.OnAgentConnectionStatusChanged -= statuses.Add;
             statuses.Should().Equal(AgentConnectionStatus.Connected, AgentConnectionStatus.Disconnected);
         }
