@@ -77,8 +77,7 @@ public class SimulatedMainBoardDeviceAdapter : DisposableModelBase, ISimulatedMa
     /// <summary>
     /// Turns a locally changed property into a typed ChangePropertyMessage. The cast in each group
     /// must match the property's declared type, or it throws InvalidCastException. Names with no
-    /// case here, including Doors, SendLogMessage, SetStatus and the cartridge updates, fall
-    /// through and are not sent.
+    /// case here fall through and are not sent.
     /// </summary>
     private async Task WriteChangePropertyRequestAsync(string propertyName, object value)
     {
@@ -129,6 +128,70 @@ public class SimulatedMainBoardDeviceAdapter : DisposableModelBase, ISimulatedMa
                                             { PropertyName = propertyName, IntValue = (int)value };
 
                 await _streamWriterWrapper.QueueMessageWithOverrideAsync(changePropertyMessage);
+
+                break;
+            }
+
+            // Door, cartridge and log messages are queued without override, since a waiting
+            // message of the same name may be for another door or cartridge, or another log line.
+            case "Doors":
+            {
+                var changePropertyMessage = new ChangePropertyMessage()
+                                            {
+                                                PropertyName = propertyName,
+                                                DoorMessage  = new DoorMessage() { Index = (int)((DoorEventArgs)value).Index, IsOpen = ((DoorEventArgs)value).IsOpen }
+                                            };
+
+                await _streamWriterWrapper.WriteAsync(changePropertyMessage);
+
+                break;
+            }
+
+            case "SetStatus":
+            {
+                var changePropertyMessage = new ChangePropertyMessage()
+                                            { PropertyName = propertyName, IntValue = (int)(PrinterStatus)value };
+
+                await _streamWriterWrapper.QueueMessageWithOverrideAsync(changePropertyMessage);
+
+                break;
+            }
+
+            case "UpdateCartridgePresent":
+            {
+                var changePropertyMessage = new ChangePropertyMessage()
+                                            {
+                                                PropertyName          = propertyName,
+                                                ChannelBayBoolMessage = new ChannelBayBoolMessage() { Cartridge = ((ChannelBayBoolEventArgs)value).Cartridge, BoolValue = ((ChannelBayBoolEventArgs)value).BoolValue }
+                                            };
+
+                await _streamWriterWrapper.WriteAsync(changePropertyMessage);
+
+                break;
+            }
+
+            case "UpdateCartridgeLoadCellA2D":
+            {
+                var changePropertyMessage = new ChangePropertyMessage()
+                                            {
+                                                PropertyName          = propertyName,
+                                                ChannelBayUintMessage = new ChannelBayUintMessage() { Cartridge = ((ChannelBayUintEventArgs)value).Cartridge, UintValue = ((ChannelBayUintEventArgs)value).UintValue }
+                                            };
+
+                await _streamWriterWrapper.WriteAsync(changePropertyMessage);
+
+                break;
+            }
+
+            case "SendLogMessage":
+            {
+                var changePropertyMessage = new ChangePropertyMessage()
+                                            {
+                                                PropertyName = propertyName,
+                                                FwLogMessage = new FwLogMessage() { Level = ((FwLogMessageArgs)value).Level, Text = ((FwLogMessageArgs)value).Message }
+                                            };
+
+                await _streamWriterWrapper.WriteAsync(changePropertyMessage);
 
                 break;
             }
@@ -663,7 +726,7 @@ public class SimulatedMainBoardDeviceAdapter : DisposableModelBase, ISimulatedMa
 
     /// <summary>
     /// Changes the array in place; it throws if Doors is null or if the index is outside the array.
-    /// The payload is DoorEventArgs, and WriteChangePropertyRequestAsync has no case for it.
+    /// The payload is DoorEventArgs, which WriteChangePropertyRequestAsync sends as a DoorMessage.
     /// </summary>
     public void UpdateDoors(SafetyDoors index, bool open)
     {

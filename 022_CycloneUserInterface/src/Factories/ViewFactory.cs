@@ -328,6 +328,16 @@ namespace Cyclone.UserInterface.Factories
                     return new Views.Primitives.PreventResumeView();
                 case OperationPrimitive.SaveDataToZipFile:
                     return new Views.Primitives.SaveDataToZipFileView();
+                case OperationPrimitive.EmptyHead:
+                    return new Views.Primitives.EmptyHeadView();
+                case OperationPrimitive.ErrorSimulator:
+                    return new Views.Primitives.ErrorSimulatorView();
+                case OperationPrimitive.MaintMoveToWipeIn:
+                    return new Views.Primitives.MaintMoveToWipeInView();
+                case OperationPrimitive.MaskAlert:
+                    return new Views.Primitives.MaskAlertView();
+                case OperationPrimitive.ParameterDominationOperation:
+                    return new Views.Primitives.ParameterDominationOperationView();
                 default:
                     // Reached by any enum value added without a view, including out-of-range
                     // casts. The message carries the value so the missing case can be found.

@@ -1,4 +1,6 @@
 using System;
+using System.Collections.Generic;
+using System.Linq;
 using Common.Business.Interfaces.Configuration.Logical;
 using Common.Business.Interfaces.Configuration.Operation;
 using Common.Business.Interfaces.Factories;
@@ -174,6 +176,27 @@ namespace Cyclone.UserInterface.ViewModels.Logical
             {
                 _selectedParameter = value;
                 NotifyPropertyChanged(() => SelectedParameter);
+            }
+        }
+
+        /// <summary>
+        /// The categories with parameters in the time units SetParameterTime converts; rebuilt on
+        /// each read.
+        /// </summary>
+        public IList<CategoryViewModel> CategoryTree
+        {
+            get
+            {
+                var unitsTreeItems = new[] { Units.Microseconds, Units.Milliseconds, Units.Seconds, Units.Hours };
+                var categories = new List<CategoryViewModel>();
+                foreach (Category category in Enum.GetValues(typeof(Category)).Cast<Category>())
+                {
+                    if (category == Category.Internal) continue;
+                    var categoryModel = new CategoryViewModel(category, null, unitsTreeItems, null, _parameterManagerAdapter);
+                    if (categoryModel.Children.Any()) categories.Add(categoryModel);
+                }
+
+                return categories;
             }
         }
 
