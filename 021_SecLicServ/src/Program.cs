@@ -397,7 +397,7 @@ namespace SecLicServ
             }
             catch
             {
-                Console.WriteLine("IsMaterialLicensed: exception");
+                Console.WriteLine("InitRaccoon: exception");
                 return RACCOON_RC.RError;
             }
         }
@@ -439,7 +439,7 @@ namespace SecLicServ
             }
             catch
             {
-                Console.WriteLine("RemoveCartridge: exception");
+                Console.WriteLine("AuthenticateCartridge: exception");
                 return RACCOON_RC.RError;
             }
         }

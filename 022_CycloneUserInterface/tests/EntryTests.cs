@@ -54,6 +54,20 @@ namespace Cyclone.UserInterface.Tests
         }
 
         [TestMethod]
+        public void RuntimeValuesApplyAfterANullMapEntryWritesEachValueToItsOwnItem()
+        {
+            var s = Core<IStringCoreValue>(ValueType.String);
+            var i = Core<IIntegerCoreValue>(ValueType.Integer);
+            var vm = new EnterRuntimeValuesViewModel(new ICoreValue[] { s.Object, null, i.Object });
+
+            vm.Entries[0].Value = "abc";
+            vm.Entries[1].Value = "7";
+            vm.Apply();
+            s.Object.Value.Should().Be("abc");
+            i.Object.Value.Should().Be(7);
+        }
+
+        [TestMethod]
         public void ParametersAreListedByCategoryWithoutReorderingTheirSource()
         {
             IParameter Parameter(Category category) => Mock.Of<IParameter>(p => p.Category == category);

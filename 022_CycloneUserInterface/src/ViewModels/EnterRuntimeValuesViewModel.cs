@@ -37,16 +37,13 @@ namespace Cyclone.UserInterface.ViewModels
             }
         }
 
-        /// <summary>
-        /// Entries has no item for a null map entry, so index i points at the wrong entry once a
-        /// null has been skipped, and can run past the end.
-        /// </summary>
         public void Apply()
         {
+            var entry = 0;
             for (var i = 0; i < _propertyMap.Length; i++)
             {
                 var item = _propertyMap[i];
-                var vm = Entries[i];
+                var vm = item is null ? null : Entries[entry++];
                 if (item == null || vm is null) continue;
                 // Values go back through Convert.ChangeType; text that cannot convert to the
                 // target type throws and stops the remaining updates.

@@ -59,9 +59,8 @@ public partial class MaintenanceEditorView : UserControl
             if(e.Source is ComboBox)
             {
                 var idx = (e.Source as ComboBox).SelectedIndex;
-                // Index 0 is never applied, and an out-of-range index is ignored instead of
-                // throwing.
-                if(idx > 0 && vm.SortedPrimitives != null && idx < vm.SortedPrimitives.Count())
+                // An out-of-range index is ignored instead of throwing.
+                if(idx >= 0 && vm.SortedPrimitives != null && idx < vm.SortedPrimitives.Count())
                 {
                     // Must index the same order as the combo's items, so SortedPrimitives has to
                     // keep a stable order.

@@ -1905,10 +1905,7 @@ namespace Common.Business.Managers
 			}
 			UpdateSystemPrintOnTimeWithCountersId(CounterIDs.RollerWasteOnTimePrintTime, CounterIDs.RollerWasteOnTimeSystemPrintTime,
 				CycloneErrorsAlerts.RollerWasteReplacementOverdueWarning.Code);
-			// The order of the arguments here is swapped compared with the other calls: the
-			// SystemPrintTime id is passed as the on-time counter and the OnTimePrintTime id as
-			// the print-time counter.
-			UpdateSystemPrintOnTimeWithCountersId(CounterIDs.PreventiveMaintenanceOverdueSystemPrintTime , CounterIDs.PreventiveMaintenanceOverdueOnTimePrintTime,
+			UpdateSystemPrintOnTimeWithCountersId(CounterIDs.PreventiveMaintenanceOverdueOnTimePrintTime, CounterIDs.PreventiveMaintenanceOverdueSystemPrintTime,
 				CycloneErrorsAlerts.PreventiveMaintenanceOverdueWarning.Code);
 			UpdateSystemPrintOnTimeWithCountersId(CounterIDs.HowOverdueOnTimePrintTime, CounterIDs.HowOverdueSystemPrintTime,
 			   CycloneErrorsAlerts.HowOverdueWarning.Code);

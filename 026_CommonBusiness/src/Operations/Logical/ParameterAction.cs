@@ -79,9 +79,6 @@ namespace Common.Business.Operations.Logical
 
                 if (parameter == null)
                 {
-                    // A missing parameter records false but leaves index unchanged, so the next
-                    // rule's result overwrites this slot and every later result shifts one slot
-                    // down.
                     results[index] = false;
                 }
                 else
@@ -120,9 +117,9 @@ namespace Common.Business.Operations.Logical
                                 break;
                         }
                     }
-
-                    index++;
                 }
+
+                index++;
             }
 
             // Rule i's LogicItem joins the running result with rule i+1's result, so for rules

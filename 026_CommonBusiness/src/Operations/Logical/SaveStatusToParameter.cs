@@ -85,11 +85,8 @@ namespace Common.Business.Operations.Logical
 
                             var param = ParameterManager.GetParameter((ParameterIDs)term, false);
                             Logger.Log(LogLevel.Verbose, $"status -> param, value {param.GetValue(true)}");
-                            // In the integer branch the referenced parameter is only logged.
-                            // firstTerm gets value, which is still 0 here, and the term id itself
-                            // becomes the operand.
+                            value = Convert.ToSingle(param.GetValue(false));
                             firstTerm = (int)value;
-                            value = Convert.ToSingle(term);
                         }
                         else
                         {
