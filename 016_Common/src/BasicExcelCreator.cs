@@ -77,7 +77,7 @@ namespace Common
             ExcelCreatorName = excelCreatorName;
             FolderName = excelOutputDir;
             var excelFileName = ExcelFilePrefixName + ExcelCreatorName + ExcelFileExtension;
-            FullPath = FolderName + "\\" + excelFileName;
+            FullPath = Path.Combine(FolderName, excelFileName);
 
             var languageNames = Enum.GetNames(typeof (SupportedLanguages));
             // SheetNames has one slot more than there are languages: index 0 stays empty here and
@@ -915,7 +915,7 @@ namespace Common
 
             var excelFileName = $"{ExcelFilePrefixName}{ExcelCreatorName}_{neededLanguage}_MissingTranslations{ExcelFileExtension}";
          
-            var fullPath = FolderName + "\\" + excelFileName;
+            var fullPath = Path.Combine(FolderName, excelFileName);
 
             LogUtils.Log(LogUtils.LogOptions.LogFile, "Result file is preparing: " + fullPath + "...");
             LogUtils.Log(LogUtils.LogOptions.LogFile, "-----------------------------------");

@@ -54,7 +54,7 @@ namespace Common
             if (tsOutputDir != null) TsOutputDir = tsOutputDir;
 
             string fileName = FilePrefixName + TsCreatorName + ExcelFileExt;
-            _excelFullPath = ExcelInputDir + "\\" + fileName;
+            _excelFullPath = Path.Combine(ExcelInputDir, fileName);
         }
 
         public virtual void CreateTsFile(Excel.Application xlApp)
@@ -108,7 +108,7 @@ namespace Common
                 foreach (SupportedLanguages lang in Enum.GetValues(typeof(SupportedLanguages)).Cast<SupportedLanguages>())
                 {
                     langCount++;
-                    string langDir = TsOutputDir + "\\" + lang;
+                    string langDir = Path.Combine(TsOutputDir, lang.ToString());
 
                     if (!Directory.Exists(langDir))
                     {
@@ -117,7 +117,7 @@ namespace Common
 
                     // The result is OutputDir\Lang\SolvatoEmbedded + creator name + "_" + Lang +
                     // ".ts". An existing file of that name is replaced by the new writer.
-                    _tsFullPath = $"{langDir}\\{FilePrefixName}{TsCreatorName}_{lang}{TsFileExt}";
+                    _tsFullPath = Path.Combine(langDir, $"{FilePrefixName}{TsCreatorName}_{lang}{TsFileExt}");
                     TsFileWriter = new TsFileWriter(_tsFullPath, lang.ToString());
                     TsFileWriter.WriteContext("QObject");
                     WriteTsData(langCount);
@@ -128,7 +128,7 @@ namespace Common
                     if (CreateDoneFile)
                     {
                         //Create Done file
-                        var doneFile = TsOutputDir + "\\" + $"{lang}.txt";
+                        var doneFile = Path.Combine(TsOutputDir, $"{lang}.txt");
 
                         using (var sw = File.CreateText(doneFile))
                         {

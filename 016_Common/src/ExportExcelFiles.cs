@@ -69,7 +69,7 @@ namespace Common
             if ((_creatorName == "alerts") || (_creatorName == "all"))
             {
                 _excelFileName = FilePrefixName + "Alerts" + ExcelFileExt;
-                _excelFullPath = _txtOutputDir + "\\" + _excelFileName;
+                _excelFullPath = Path.Combine(_txtOutputDir, _excelFileName);
                 ExportToTxt();
             }
 
@@ -77,7 +77,7 @@ namespace Common
             if ((_creatorName == "generals") || (_creatorName == "all"))
             {
                 _excelFileName = FilePrefixName + "General" + ExcelFileExt;
-                _excelFullPath = _txtOutputDir + "\\" + _excelFileName;
+                _excelFullPath = Path.Combine(_txtOutputDir, _excelFileName);
                 ExportToTxt();
             }
 
@@ -85,7 +85,7 @@ namespace Common
             if ((_creatorName == "parameters") || (_creatorName == "all"))
             {
                 _excelFileName = FilePrefixName + "Parameters" + ExcelFileExt;
-                _excelFullPath = _txtOutputDir + "\\" + _excelFileName;
+                _excelFullPath = Path.Combine(_txtOutputDir, _excelFileName);
                 ExportToTxt();
             }
 
@@ -93,7 +93,7 @@ namespace Common
             if ((_creatorName == "counters") || (_creatorName == "all"))
             {
                 _excelFileName = FilePrefixName + "Counters" + ExcelFileExt;
-                _excelFullPath = _txtOutputDir + "\\" + _excelFileName;
+                _excelFullPath = Path.Combine(_txtOutputDir, _excelFileName);
                 ExportToTxt();
             }
 
@@ -101,7 +101,7 @@ namespace Common
             if ((_creatorName == "wizards") || (_creatorName == "all"))
             {
                 _excelFileName = FilePrefixName + "Wizards" + ExcelFileExt;
-                _excelFullPath = _txtOutputDir + "\\" + _excelFileName;
+                _excelFullPath = Path.Combine(_txtOutputDir, _excelFileName);
                 ExportToTxt();
             }
 
@@ -109,7 +109,7 @@ namespace Common
             if ((_creatorName == "monitors") || (_creatorName == "all"))
             {
                 _excelFileName = FilePrefixName + "Monitors" + ExcelFileExt;
-                _excelFullPath = _txtOutputDir + "\\" + _excelFileName;
+                _excelFullPath = Path.Combine(_txtOutputDir, _excelFileName);
                 ExportToTxt();
             }
         }

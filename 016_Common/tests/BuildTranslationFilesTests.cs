@@ -23,10 +23,8 @@ namespace Common.Tests
             _root = Path.Combine(Path.GetTempPath(), Path.GetRandomFileName());
             Directory.CreateDirectory(_root);
             _db = Path.Combine(_root, "parameter.sqlite");
-            // The program joins folder and file with a backslash, as on Windows (under Mono without MONO_IOMAP
-            // that is one file name inside _root).
             _excelDir = Path.Combine(_root, "excel");
-            _excelFile = _excelDir + "\\SolvatoEmbeddedParameters.xlsx";
+            _excelFile = Path.Combine(_excelDir, "SolvatoEmbeddedParameters.xlsx");
             Sql("CREATE TABLE Parameters (Name TEXT, Description TEXT);" +
                 "INSERT INTO Parameters VALUES ('PlatterPosition', 'Platter position'), ('NumHeads', 'Number of heads');");
         }
@@ -102,10 +100,10 @@ namespace Common.Tests
 
             new BuildTranslationFiles(false).CreateTsFiles("parameters", _excelDir, tsDir, false, false);
 
-            var messages = XDocument.Parse(File.ReadAllText(tsDir + "\\Japanese\\SolvatoEmbeddedParameters_Japanese.ts")).Descendants("message")
+            var messages = XDocument.Parse(File.ReadAllText(Path.Combine(tsDir, "Japanese", "SolvatoEmbeddedParameters_Japanese.ts"))).Descendants("message")
                 .Select(m => (string)m.Element("source") + "=" + (string)m.Element("translation") + ":" + (string)m.Element("translation").Attribute("type"));
             messages.Should().Equal("NumHeads_shortName=ヘッド数:finished", "NumHeads_description=:unfinished");
-            File.Exists(tsDir + "\\English\\SolvatoEmbeddedParameters_English.ts").Should().BeTrue();
+            File.Exists(Path.Combine(tsDir, "English", "SolvatoEmbeddedParameters_English.ts")).Should().BeTrue();
         }
     }
 }

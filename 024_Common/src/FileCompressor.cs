@@ -34,7 +34,7 @@ namespace Common
                         File.Copy(filePath, copyFilePath, true);
                         // The entry keeps only the original file name, so the archive holds no
                         // folders and never shows the ".copy" suffix.
-                        string fileName = filePath.Substring(filePath.LastIndexOf('\\') + 1);
+                        string fileName = Path.GetFileName(filePath);
                         archive.CreateEntryFromFile(copyFilePath, fileName);
 
                         File.Delete(copyFilePath);

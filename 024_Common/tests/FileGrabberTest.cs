@@ -33,7 +33,7 @@ namespace Common.Tests
             var zipPath = string.Format("JM_Logs_{0}_Date_{1}.zip", machine, DateTime.Now.ToString("dd_MMM_yy"));
             using (var archive = ZipFile.OpenRead(zipPath))
             {
-                archive.Entries.Select(e => e.Name).Should().BeEquivalentTo("service.log", "trace.txt");
+                archive.Entries.Select(e => e.FullName).Should().BeEquivalentTo("service.log", "trace.txt");
             }
             Action unknown = () => Utils.getInstance().getLogsFolderPath(E_FileType.Unknown);
             unknown.Should().Throw<ArgumentException>();
