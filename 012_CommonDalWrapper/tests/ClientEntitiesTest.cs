@@ -26,7 +26,7 @@ namespace Common.DalWrapper.Tests
             using (var entities = new ClientEntities())
             {
                 var palette = new CustomPalette { CustomPalettesId = 1, Name = "Office" };
-                palette.tblCustomPalettesMaterials.Add(new CustomPalettesMaterial { CustomPalettesMaterialsId = 2, ResinId = 9, Name = "VeroCyan", RedStr = "0" });
+                palette.tblCustomPalettesMaterials.Add(new CustomPalettesMaterial { CustomPalettesMaterialsId = 2, ResinId = 9, Name = "Cyan", RedStr = "0" });
                 entities.CustomPalettes.Add(palette);
                 entities.SaveChanges();
             }
@@ -36,7 +36,7 @@ namespace Common.DalWrapper.Tests
                 var palette = entities.CustomPalettes.Include(p => p.tblCustomPalettesMaterials).Single();
                 palette.Name.Should().Be("Office");
                 palette.tblCustomPalettesMaterials.Should().ContainSingle()
-                    .Which.Should().BeEquivalentTo(new { CustomPalettesMaterialsId = 2, CustomPalettesId = 1, ResinId = 9, Name = "VeroCyan", RedStr = "0" });
+                    .Which.Should().BeEquivalentTo(new { CustomPalettesMaterialsId = 2, CustomPalettesId = 1, ResinId = 9, Name = "Cyan", RedStr = "0" });
             }
         }
     }
