@@ -29,7 +29,6 @@ namespace Common.Hardware
         EngineBusy = 19,
         FILL_READY = 20,
         InJoBMaintenanceArmed = 21,
-        InOfflineMaintenance = 22,
         JobMaintenance = 23,
         Normal = 24,
         PERFORMING_OPERATION = 25,
@@ -81,6 +80,7 @@ namespace Common.Hardware
         SystemTesting = 58,
         Unknown = 59,
         Wiping = 60,
-        PowerOff = PrinterOff
+        PowerOff = PrinterOff,
+        InOfflineMaintenance = Maintenance
     }
 }

@@ -858,17 +858,17 @@ namespace Cyclone
                 // Values other than Three, Generic or Error fall back to Two. The NumHeads value
                 // is read but does not affect the result.
                 if (string.Compare(valueInstalledMachineType, string.Empty) == 0 ||
-                    string.Compare(valueInstalledMachineType, MachineType.Error.ToString()) == 0)
+                    IsInstalledMachineType(valueInstalledMachineType, MachineType.Error))
                 {
                     return MachineType.Error;
                 }
 
-                if (string.Compare(valueInstalledMachineType, MachineType.Three.ToString()) == 0)
+                if (IsInstalledMachineType(valueInstalledMachineType, MachineType.Three))
                 {
                     return MachineType.Three;
                 }
 
-                if (string.Compare(valueInstalledMachineType, MachineType.Generic.ToString()) == 0)
+                if (IsInstalledMachineType(valueInstalledMachineType, MachineType.Generic))
                 {
                     return MachineType.Generic;
                 }
@@ -879,6 +879,15 @@ namespace Cyclone
             {
                 return MachineType.Error;
             }
+        }
+
+        /// <summary>
+        /// The stored name is compared by value, since an aliased machine type may print under
+        /// another of its names.
+        /// </summary>
+        private static bool IsInstalledMachineType(string value, MachineType machineType)
+        {
+            return Enum.TryParse(value, out MachineType installedMachineType) && installedMachineType == machineType;
         }
 
         private static void CloseMTConnectAgent()

@@ -3568,7 +3568,6 @@ namespace Common.Business.Managers
                     return;
 
                 case ApplicationState.ReadyToPrint:
-                case ApplicationState.Ready:
                     ResumeReadyToPrint();
                     return;
 

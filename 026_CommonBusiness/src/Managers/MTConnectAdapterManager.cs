@@ -687,12 +687,15 @@ namespace Common.Business.Managers
             if (e.PropertyName == "State")
             {
                 ApplicationState state = _stateMachine.State;
+                // An aliased state may print under another of its names, so the adapter gets the
+                // state's own (first declared) name.
+                var stateName = typeof(ApplicationState).GetFields(BindingFlags.Public | BindingFlags.Static).First(f => state.Equals(f.GetValue(null))).Name;
                 Logger.Log(LogLevel.Trace, $"MT CONNECT: ApplicationState = {state}; PrinterStatus = {_printer?.Status} IsPrintFromMaintenance = {_maintenanceManager.IsPrintFromMaintenance}");
                 // The application mode carries the print-from-maintenance flag as its third
                 // argument. The state name also drives the program state and machine mode items.
-                MTConnectCycloneAdapter.MTConnectCycloneAdapter.GetInstance.UpdateDataItem(DataItemIds.APPLICATION_MODE, state.ToString(), _maintenanceManager.IsPrintFromMaintenance);
-                MTConnectCycloneAdapter.MTConnectCycloneAdapter.GetInstance.UpdateDataItem(DataItemIds.PROGRAM_STATE, state.ToString(), DataItemIds.NONE);
-                MTConnectCycloneAdapter.MTConnectCycloneAdapter.GetInstance.UpdateDataItem(DataItemIds.MACHINE_MODE, state.ToString(), DataItemIds.NONE);
+                MTConnectCycloneAdapter.MTConnectCycloneAdapter.GetInstance.UpdateDataItem(DataItemIds.APPLICATION_MODE, stateName, _maintenanceManager.IsPrintFromMaintenance);
+                MTConnectCycloneAdapter.MTConnectCycloneAdapter.GetInstance.UpdateDataItem(DataItemIds.PROGRAM_STATE, stateName, DataItemIds.NONE);
+                MTConnectCycloneAdapter.MTConnectCycloneAdapter.GetInstance.UpdateDataItem(DataItemIds.MACHINE_MODE, stateName, DataItemIds.NONE);
             }
             else if (e.PropertyName == "UserPrompt")
             {
