@@ -275,6 +275,14 @@ namespace Cyclone
             operationFactory.DiagnosticReportManager = _diagnosticManager;
             operationFactory.SystemPowerManager = _systemPowerManager;
             applicationManager.SetMTConnectAdapterManager(_mtConnectAdapterManager);
+            printManager.RegisterToPrinter();
+            maintenanceManager.RegisterToPrinter();
+            _materialManager.RegisterToPrinter();
+            _wasteCuringManager.RegisterToPrinter();
+            _mrwManager.RegisterToPrinter();
+            _mtConnectAdapterManager.RegisterToPrinter();
+            _firmwareUpdateManager.RegisterToPrinter();
+            _printerMonitor.RegisterToPrinter();
             jobQueueManager.CommandHandler = _commandManager;
             jobQueueManager.ErrorHandler = _errorHandler;
             jobQueueManager.StartPollJmThread();
@@ -307,13 +315,20 @@ namespace Cyclone
             }
 
             printer.MachineConfiguration = _machineConfiguration;
-            if (UpgradeSoftwareFirmware() && _isValidToInitHaspDataStorage)
+            var isValidUpgrade = UpgradeSoftwareFirmware();
+            if (isValidUpgrade && _isValidToInitHaspDataStorage)
             {
                 _haspDataStorageApi.Initialize();
             }
 
             _lstErrorsToRaise.ForEach(code => _errorHandler.OnError(null, new Common.Services.ErrorEventArgs(code)));
             stateMachine.Start(ApplicationState.PowerUp);
+            // Power up skips the startup sequence while an upgrade is pending; once the upgrade is
+            // validated the firmware update manager runs it.
+            if (isValidUpgrade && _firmwareUpdateManager.FirmwareUpdatePending)
+            {
+                _firmwareUpdateManager.RunStartupSequence();
+            }
 
             // The gRPC servers, then MTConnect, the registry status and the wait for CloseApplication.
             _cycloneGrpcCommicationManager = new CycloneGrpcCommicationManager();

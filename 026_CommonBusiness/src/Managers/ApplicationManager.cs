@@ -1188,7 +1188,12 @@ namespace Common.Business.Managers
                     Task.Run(() =>
                     {
                         if (State != ApplicationState.ErrorBubble)
+                        {
+                            // Power up keeps the maintenance manager off, so it is switched on
+                            // for the startup sequence, as for in-job maintenance.
+                            MaintenanceManager.SetEnabled(true);
                             PrepareForMaintenance(e.Name, e.Index);
+                        }
                         else
                             Logger.Log(LogLevel.Dbg, $"Startup sequence cannot be started since ApplicationState = {State}. PrintManagerStatus = {PrintManager.Status}, PinterStatus = {_printer.Status}.");
 

@@ -371,6 +371,7 @@ namespace Common.Business.Managers
                             break;
                         }
                     // Commands available during service mode
+                    case CommandType.EndService:
                     case CommandType.EnableFan:
                     case CommandType.MoveAxis:
                     case CommandType.HomeAxis:

@@ -168,7 +168,10 @@ namespace Common.Business.StateMachines.States
                         _stateMachine.IsCycloneInitialized = true;
                     }
                     else
+                    {
+                        RunStartupSequence();
                         _stateMachine.IsCycloneInitialized = true;
+                    }
                 }
             }
         }
