@@ -166,7 +166,7 @@ namespace Common.Services
         StandbyHoursVM = 3900133,
         SystemPrintCounter = 3900134,
         UVHoursVM = 3900135,
-        WiperNumOfWipes = 3900136,
-        WiperOnTimePrintTime = 3900137
+        WiperOnTimePrintTime = 3900137,
+        WiperNumOfWipes = WiperWipes
     }
 }

@@ -1264,7 +1264,10 @@ namespace Common.Hardware.Printer
         public void GetCounter(CounterIDs counter)
         {
             if (!IsConnected && !DuringReconnection) return;
-            var name = GetJsonConstant(counter.ToString());
+            // Every name of the counter is tried, since an aliased counter may print under another
+            // of its names.
+            var name = Enum.GetNames(typeof(CounterIDs)).Where(n => Enum.Parse(typeof(CounterIDs), n).Equals(counter))
+                .Select(GetJsonConstant).FirstOrDefault(n => !string.IsNullOrEmpty(n));
             if (string.IsNullOrEmpty(name))
                 throw new ArgumentException("counter");
             Logger.Log(LogLevel.Trace, "Getting parameter " + name);
@@ -2573,12 +2576,12 @@ namespace Common.Hardware.Printer
             var succeeded = AsyncMessageSucceeded(e.Message);
             lock (_printerClients)
             {
-                foreach (IPrinterClient client in _printerClients)
+                foreach (IPrinterClient client in _printerClients.ToList())
                 {
                     client.UpdateAsyncMessageComplete(e.Message.AsyncId, e.Message.Response);
                 }
 
-                foreach (IPrinterClient client in _printerClients)
+                foreach (IPrinterClient client in _printerClients.ToList())
                 {
                     client.UpdateCheckForError(e.Message.Resource, e.Message.Action, e.Message.Method, e.Message.Response, e.Message.Error);
                 }

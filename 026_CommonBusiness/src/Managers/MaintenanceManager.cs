@@ -1488,8 +1488,8 @@ namespace Common.Business.Managers
                 }
 
                 // The record of the first in-use sequence whose name contains "HOW" is never
-                // updated. First() throws when no such sequence exists.
-                if (CurrentMasterSequence != MaintenanceSequences.ToList().Where(p => p.Contains("HOW")).First())
+                // updated; without such a sequence every record is.
+                if (CurrentMasterSequence != MaintenanceSequences.ToList().Where(p => p.Contains("HOW")).FirstOrDefault())
                 _maintenanceDataManager.UpdateRecordState(operationRunner.DbRecordId, status);
             }
             else if (_currentOperationRunner == null && _suspenededSequenceDbRecordId != -1)
