@@ -1,0 +1,143 @@
+using System;
+using System.Text.RegularExpressions;
+using System.Threading;
+using Common.Business.Configuration.Logical;
+using Common.Business.Configuration.Primitives;
+using Common.Business.Operations;
+using Common.CommandClient.Adapters;
+using Common.Hardware;
+using Common.Services;
+using Cyclone.Business.Configurations.Converters;
+using FluentAssertions;
+using Microsoft.VisualStudio.TestTools.UnitTesting;
+using Newtonsoft.Json;
+using Newtonsoft.Json.Converters;
+
+namespace Cyclone.Tests
+{
+    /// <summary>
+    /// One simulated back end for the class, driven through 014's adapters as the UI drives it.
+    /// </summary>
+    [TestClass]
+    public class StateCommandTests
+    {
+        private static BackEnd _backEnd;
+        private static StateMachineAdapter _stateMachine;
+        private static CommandHandlerAdapter _commands;
+
+        [ClassInitialize]
+        public static void StartBackEnd(TestContext context)
+        {
+            // The UI's serializer settings, with which RunPrimitive sends its configuration.
+            JsonConvert.DefaultSettings = () => new JsonSerializerSettings
+            {
+                Converters = { new StringEnumConverter { CamelCaseText = true }, new CycloneJsonConverter(), new MonitorsActuatorsConverter() }
+            };
+            _backEnd = BackEnd.Start();
+            _stateMachine = new StateMachineAdapter(_backEnd.Channel);
+            _commands = new CommandHandlerAdapter(_backEnd.Channel);
+        }
+
+        [ClassCleanup]
+        public static void StopBackEnd()
+        {
+            _stateMachine?.Dispose();
+            Common.Business.Helpers.UpgradeRegistryHelper.SetApplicationStatus(0);
+            _backEnd?.Process.WaitForExit(60000);
+            _backEnd?.Dispose();
+        }
+
+        private static void WaitForIdle()
+        {
+            BackEnd.WaitFor(() => _stateMachine.State == ApplicationState.Idle, 120).Should().BeTrue("the back end reaches the idle state");
+        }
+
+        private static int StartupRuns => Regex.Matches(BackEnd.Log, "Sequence Startup completed without errors").Count;
+
+        /// <summary>
+        /// The licence stand-in refuses, so a licence error is raised every two seconds, and its
+        /// default action cancels what runs and goes idle; a command that must hold for a moment is
+        /// sent right after one has been handled.
+        /// </summary>
+        private static void WaitForALicenceCheck()
+        {
+            var checks = Regex.Matches(BackEnd.Log, "Hasp Error").Count;
+            BackEnd.WaitFor(() => Regex.Matches(BackEnd.Log, "Hasp Error").Count > checks, 10).Should().BeTrue();
+            Thread.Sleep(200);
+        }
+
+        [TestMethod]
+        public void PowerUp_RunsTheStartupSequence_AndGoesIdle()
+        {
+            WaitForIdle();
+
+            BackEnd.Log.Should().Contain("Creator MaintenanceManager is running sequence Startup");
+            StartupRuns.Should().BeGreaterThan(0);
+        }
+
+        [TestMethod]
+        public void PrepareForMaintenance_RunsTheNamedSequenceToItsEnd_AndRefusesAnUnknownName()
+        {
+            WaitForIdle();
+            var runs = StartupRuns;
+
+            _commands.PrepareForMaintenance("NoSuchSequence").Should().Be((ResponseCode)JobManagerService.eErrorCode.InvalidMaintenanceSequence);
+            _commands.PrepareForMaintenance("Startup").Should().Be(ResponseCode.Success);
+
+            BackEnd.WaitFor(() => StartupRuns > runs, 60).Should().BeTrue();
+            WaitForIdle();
+        }
+
+        [TestMethod]
+        public void Service_IsEnteredFromIdle_TakesServiceCommands_AndIsLeft()
+        {
+            WaitForIdle();
+            WaitForALicenceCheck();
+
+            _commands.BeginService().Should().Be(ResponseCode.Success);
+            _commands.CanExecute(CommandType.MoveAxis).Should().BeTrue();
+            _commands.EndService().Should().Be(ResponseCode.Success);
+            WaitForIdle();
+        }
+
+        [TestMethod]
+        public void PrimitiveMode_RunsWaitAndAxisMoves_WithTheBackEndUp_AndIsLeft()
+        {
+            WaitForIdle();
+            using (var primitiveMode = new PrimitiveModeManagerAdapter(_backEnd.Channel))
+            using (var sequences = new MaintenanceSequencesAdapter(_backEnd.Channel))
+            {
+                // The next licence error may end the mode again, so its entry is caught as it happens.
+                var entered = false;
+                primitiveMode.PropertyChanged += (s, e) => entered |= primitiveMode.Status == PrimitiveModeManagerStatus.Active;
+                WaitForALicenceCheck();
+                primitiveMode.EnterPrimitiveMode();
+                BackEnd.WaitFor(() => entered, 30).Should().BeTrue();
+
+                var wait = new WaitConfiguration(OperationPrimitive.Wait, "Wait", 1, -1, "", WaitAction.None, TimeSpan.FromSeconds(1), false, 0);
+                sequences.RunPrimitive(wait, CancellationToken.None).Result.Succeeded.Should().BeTrue();
+                var moveUv = new MoveUvAxisConfiguration("MoveUvAxis", 1, -1, TimeSpan.FromSeconds(30), 1200, 10000, false);
+                sequences.RunPrimitive(moveUv, CancellationToken.None).Result.Succeeded.Should().BeTrue();
+                var movePlatter = new MovePlatterAxisConfiguration("MovePlatterAxis", 1, -1, TimeSpan.FromSeconds(30), 5000, 10000, false);
+                sequences.RunPrimitive(movePlatter, CancellationToken.None).Result.Succeeded.Should().BeTrue();
+                Thread.Sleep(2000);
+                _backEnd.Connection.Handshake().Should().BeTrue("the back end is still up after the moves");
+
+                primitiveMode.LeavePrimitiveMode();
+                BackEnd.WaitFor(() => primitiveMode.Status == PrimitiveModeManagerStatus.ReadyToEnter, 30).Should().BeTrue();
+            }
+        }
+
+        /// <summary>
+        /// The wiper counter is read about a minute after the start.
+        /// </summary>
+        [TestMethod]
+        public void Log_AfterTheFirstMinute_HoldsNoneOfTheStartOrMoveFaults()
+        {
+            Thread.Sleep(TimeSpan.FromSeconds(Math.Max(0, 75 - (DateTime.Now - _backEnd.Started).TotalSeconds)));
+
+            _backEnd.Process.HasExited.Should().BeFalse();
+            BackEnd.Log.Should().NotContain("Collection was modified").And.NotContain("FormatException").And.NotContain("ArgumentException: counter");
+        }
+    }
+}
