@@ -50,7 +50,8 @@ namespace Common.Hardware.Tests
             (reply.Resource, reply.Action, reply.Method).Should().Be(("utils", "version", JsonMethod.Get));
             versionReceived.WaitOne(5000).Should().BeTrue();
             version.FirmwareVersion.Should().Be("simulated");
-            version.ProjectName.Should().Be("solvato");
+            // The project name is the machine type as text, which may be any name of an aliased value.
+            Enum.Parse(typeof(MachineType), version.ProjectName, true).Should().Be(MachineType.Solvato);
             version.BoardRevision.Should().Be("6");
             version.Headboard.AgileNumber.Should().Be(0x9001);
             ((IDisposable)mainBoard).Dispose();
