@@ -1235,7 +1235,7 @@ namespace Common.Hardware.Printer
             var values = new Dictionary<string, object>();
             foreach (var counter in counters)
             {
-                var name = GetJsonConstant(counter.Key.ToString());
+                var name = GetJsonConstant(counter.Key);
                 if (name != string.Empty)
                 {
                     try
@@ -1264,10 +1264,7 @@ namespace Common.Hardware.Printer
         public void GetCounter(CounterIDs counter)
         {
             if (!IsConnected && !DuringReconnection) return;
-            // Every name of the counter is tried, since an aliased counter may print under another
-            // of its names.
-            var name = Enum.GetNames(typeof(CounterIDs)).Where(n => Enum.Parse(typeof(CounterIDs), n).Equals(counter))
-                .Select(GetJsonConstant).FirstOrDefault(n => !string.IsNullOrEmpty(n));
+            var name = GetJsonConstant(counter);
             if (string.IsNullOrEmpty(name))
                 throw new ArgumentException("counter");
             Logger.Log(LogLevel.Trace, "Getting parameter " + name);
@@ -3204,6 +3201,16 @@ namespace Common.Hardware.Printer
         /// Looks up a public field of JsonConstants whose name equals the enum name and returns its
         /// string value. Returns empty when there is no such field, which callers treat as unknown.
         /// </summary>
+        /// <summary>
+        /// Every name of the counter is tried, since an aliased counter may print under another of
+        /// its names.
+        /// </summary>
+        private string GetJsonConstant(CounterIDs counter)
+        {
+            return Enum.GetNames(typeof(CounterIDs)).Where(n => Enum.Parse(typeof(CounterIDs), n).Equals(counter))
+                .Select(GetJsonConstant).FirstOrDefault(n => !string.IsNullOrEmpty(n)) ?? string.Empty;
+        }
+
         private string GetJsonConstant(string name)
         {
             var field = typeof(JsonConstants).GetFields().FirstOrDefault(f => f.Name == name);
