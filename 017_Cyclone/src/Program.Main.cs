@@ -41,6 +41,7 @@ using Jaldetia.Common.Utilities.Logging;
 using Jaldetia.Common.Utilities.Logging.Interfaces;
 using Jaldetia.Common.Utilities.Wrappers;
 using Newtonsoft.Json;
+using Newtonsoft.Json.Converters;
 
 namespace Cyclone
 {
@@ -66,6 +67,8 @@ namespace Cyclone
             JsonConvert.DefaultSettings = () =>
             {
                 var settings = new JsonSerializerSettings();
+                // Enum names as the UI writes and reads them (a sequence's SequenceType among them).
+                settings.Converters.Add(new StringEnumConverter { CamelCaseText = true });
                 settings.Converters.Add(new CycloneJsonConverter());
                 settings.Converters.Add(new MonitorsActuatorsConverter());
                 return settings;

@@ -19,10 +19,10 @@ namespace Cyclone.Tests
     {
         private readonly StringBuilder _output = new StringBuilder();
 
-        private BackEnd()
+        private BackEnd(bool keepDataFolder = false)
         {
             // The data folder is fixed (PlatformSettings), so it is emptied for a clean start.
-            if (Directory.Exists(PlatformSettings.DataFolderPath)) Directory.Delete(PlatformSettings.DataFolderPath, true);
+            if (!keepDataFolder && Directory.Exists(PlatformSettings.DataFolderPath)) Directory.Delete(PlatformSettings.DataFolderPath, true);
             Directory.CreateDirectory(PlatformSettings.DataFolderPath);
             var source = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "..", "..", "..", "..", "src");
             int port = FreePort(), loggingPort = FreePort();
@@ -51,6 +51,9 @@ namespace Cyclone.Tests
         public static string Log => File.ReadAllText(Path.Combine(PlatformSettings.LogsFolder, "Cyclone.log"));
 
         public static BackEnd Start() => new BackEnd();
+
+        /// <summary>A start that keeps what the last run left in the data folder.</summary>
+        public static BackEnd Restart() => new BackEnd(true);
 
         public static bool WaitFor(Func<bool> condition, int seconds)
         {

@@ -1,0 +1,80 @@
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using System.Text.RegularExpressions;
+using System.Threading;
+using Common.Business.Configuration.Logical;
+using Common.Business.Configuration.Operation;
+using Common.Business.Interfaces.Configuration.Operation;
+using Common.Business.Operations;
+using Common.CommandClient.Adapters;
+using Common.Services;
+using Common.Services.Errors;
+using Cyclone.Business.Configurations.Converters;
+using FluentAssertions;
+using Microsoft.VisualStudio.TestTools.UnitTesting;
+using Newtonsoft.Json;
+using Newtonsoft.Json.Converters;
+
+namespace Cyclone.Tests
+{
+    /// <summary>
+    /// Maintenance sequences listed and saved through 014's adapter as the UI does, across a restart
+    /// of the back end that keeps its data folder.
+    /// </summary>
+    [TestClass]
+    public class SequenceTests
+    {
+        [TestMethod]
+        public void ShippedSequencesAreListed_AndASavedSequenceIsListedAndRunsAfterARestart()
+        {
+            // The UI's serializer settings.
+            JsonConvert.DefaultSettings = () => new JsonSerializerSettings
+            {
+                Converters = { new StringEnumConverter { CamelCaseText = true }, new CycloneJsonConverter(), new MonitorsActuatorsConverter() }
+            };
+            const string name = "Saved Check";
+            var backEnd = BackEnd.Start();
+            try
+            {
+                using (var sequences = new MaintenanceSequencesAdapter(backEnd.Channel))
+                {
+                    sequences.SequenceNames.Should().Contain(new[] { "Startup", "Ready To Print", "Post Print" });
+
+                    var wait = new WaitConfiguration(OperationPrimitive.Wait, "Wait", 1, -1, "", WaitAction.None, TimeSpan.FromMilliseconds(100), false, 0);
+                    var saved = new OperationSequenceConfiguration(name, Guid.NewGuid(), name, true, CycloneErrorsAlerts.Unscheduled.Code, 3, new List<IOperationConfiguration> { wait });
+                    sequences.UpdateMaintenanceSequenceConfiguration(sequences.OperationSequenceConfigurations.Concat(new[] { saved }).ToList()).Should().BeTrue();
+                    sequences.SequenceNames.Should().Contain(name);
+                }
+
+                Common.Business.Helpers.UpgradeRegistryHelper.SetApplicationStatus(0);
+                backEnd.Process.WaitForExit(60000).Should().BeTrue();
+                backEnd.Dispose();
+                backEnd = null;
+                backEnd = BackEnd.Restart();
+
+                var stateMachine = new StateMachineAdapter(backEnd.Channel);
+                using (stateMachine)
+                using (var sequences = new MaintenanceSequencesAdapter(backEnd.Channel))
+                {
+                    sequences.SequenceNames.Should().Contain(name);
+
+                    // The licence refusal returns to Idle every two seconds; the run is asked right
+                    // after one.
+                    BackEnd.WaitFor(() => stateMachine.State == ApplicationState.Idle, 120).Should().BeTrue();
+                    var checks = Regex.Matches(BackEnd.Log, "Hasp Error").Count;
+                    BackEnd.WaitFor(() => Regex.Matches(BackEnd.Log, "Hasp Error").Count > checks, 10).Should().BeTrue();
+                    Thread.Sleep(200);
+                    new CommandHandlerAdapter(backEnd.Channel).PrepareForMaintenance(name).Should().Be(ResponseCode.Success);
+                    BackEnd.WaitFor(() => BackEnd.Log.Contains($"Sequence {name} completed without errors"), 60).Should().BeTrue();
+                }
+            }
+            finally
+            {
+                Common.Business.Helpers.UpgradeRegistryHelper.SetApplicationStatus(0);
+                backEnd?.Process.WaitForExit(60000);
+                backEnd?.Dispose();
+            }
+        }
+    }
+}
