@@ -90,6 +90,74 @@ namespace JobManager.UpgradeShim
             };
         }
 
+        /// <summary>
+        /// No job is queued during the upgrade: job commands find none, there is no status,
+        /// snapshot or history, and no file is taken.
+        /// </summary>
+        public JobOperationResult JobStop(JobSpecificBaseParameters parameters)
+        {
+            return new JobOperationResult { Result = eErrorCode.NotFound };
+        }
+
+        public JobOperationResult JobRestart(JobSpecificRestartParameters parameters)
+        {
+            return new JobOperationResult { Result = eErrorCode.NotFound };
+        }
+
+        public JobOperationResult JobResume(JobSpecificResumeParameters parameters)
+        {
+            return new JobOperationResult { Result = eErrorCode.NotFound };
+        }
+
+        public JobDeleteResult JobDelete(JobDeleteParameters parameters)
+        {
+            return new JobDeleteResult { Result = eErrorCode.NotFound };
+        }
+
+        public JobOperationResult JobMoveUp(JobSpecificBaseParameters parameters)
+        {
+            return new JobOperationResult { Result = eErrorCode.NotFound };
+        }
+
+        public JobOperationResult JobMoveDown(JobSpecificBaseParameters parameters)
+        {
+            return new JobOperationResult { Result = eErrorCode.NotFound };
+        }
+
+        public JobSpoolerStatusResult GetJobStatus(JobSpecificBaseParameters parameters)
+        {
+            return new JobSpoolerStatusResult();
+        }
+
+        public JobSnapshotResult GetJobSnapshot(JobSpecificBaseParameters parameters)
+        {
+            return new JobSnapshotResult();
+        }
+
+        public ClearQueueResult ClearQueue(ClientData parameters)
+        {
+            return new ClearQueueResult { Result = eErrorCode.NoError };
+        }
+
+        public ReadPrinterHistoryResult ReadPrinterHistoryData(ReadPrinterHistoryParameters parameters)
+        {
+            return new ReadPrinterHistoryResult
+            {
+                PrinterHistoryParameters = new PrinterHistoryParameters { PrinterHistoryParametersSetData = new List<PrinterHistoryParameters.PrinterHistoryParametersSet>() },
+                WaterMark = ""
+            };
+        }
+
+        public UploadFileResult UploadFromUSB(UploadFromUSBParameters parameters)
+        {
+            return new UploadFileResult { ErrorCode = eUploadFileError.GeneralError, FileToken = "", OperationSucceeded = false };
+        }
+
+        public BasicOperationResult BuildTrayFromFile(BuildTrayBasicParameters parameters)
+        {
+            return new BasicOperationResult { IsSuccess = false, JobId = "", ErrorMessage = "No file was uploaded." };
+        }
+
         public bool IsAlive()
         {
             return true;

@@ -65,6 +65,17 @@ namespace JobManager.Logic
             return new PrinterStatusResult { PrinterStatus = ePrinterStatus.Idle };
         }
 
+        public UploadFileResult UploadFromUSB(UploadFromUSBParameters parameters)
+        {
+            // No spooler behind it, so no file is taken.
+            return new UploadFileResult { ErrorCode = eUploadFileError.GeneralError, FileToken = string.Empty, OperationSucceeded = false };
+        }
+
+        public BasicOperationResult BuildTrayFromFile(BuildTrayBasicParameters parameters)
+        {
+            return new BasicOperationResult { IsSuccess = false, JobId = string.Empty, ErrorMessage = "No file was uploaded." };
+        }
+
         public GetPrinterCustomValuesResult GetPrinterCustomValues()
         {
             return new GetPrinterCustomValuesResult();
@@ -83,9 +94,64 @@ namespace JobManager.Logic
             };
         }
 
+        public ReadPrinterHistoryResult ReadPrinterHistoryData(ReadPrinterHistoryParameters parameters)
+        {
+            return new ReadPrinterHistoryResult
+            {
+                PrinterHistoryParameters = new PrinterHistoryParameters { PrinterHistoryParametersSetData = new List<PrinterHistoryParameters.PrinterHistoryParametersSet>() },
+                WaterMark = string.Empty
+            };
+        }
+
         public GetJobsListResult GetJobList(GetJobsListParameters parameters)
         {
             return new GetJobsListResult { Result = new List<JobDescriptorExtern>() };
+        }
+
+        // The queue is empty: every job named is not found, and there is no status or snapshot to give.
+        public JobOperationResult JobStop(JobSpecificBaseParameters parameters)
+        {
+            return new JobOperationResult { Result = eErrorCode.NotFound };
+        }
+
+        public JobOperationResult JobRestart(JobSpecificRestartParameters parameters)
+        {
+            return new JobOperationResult { Result = eErrorCode.NotFound };
+        }
+
+        public JobOperationResult JobResume(JobSpecificResumeParameters parameters)
+        {
+            return new JobOperationResult { Result = eErrorCode.NotFound };
+        }
+
+        public JobDeleteResult JobDelete(JobDeleteParameters parameters)
+        {
+            return new JobDeleteResult { Result = eErrorCode.NotFound };
+        }
+
+        public JobOperationResult JobMoveUp(JobSpecificBaseParameters parameters)
+        {
+            return new JobOperationResult { Result = eErrorCode.NotFound };
+        }
+
+        public JobOperationResult JobMoveDown(JobSpecificBaseParameters parameters)
+        {
+            return new JobOperationResult { Result = eErrorCode.NotFound };
+        }
+
+        public JobSpoolerStatusResult GetJobStatus(JobSpecificBaseParameters parameters)
+        {
+            return new JobSpoolerStatusResult();
+        }
+
+        public JobSnapshotResult GetJobSnapshot(JobSpecificBaseParameters parameters)
+        {
+            return new JobSnapshotResult();
+        }
+
+        public ClearQueueResult ClearQueue(ClientData parameters)
+        {
+            return new ClearQueueResult { Result = eErrorCode.NoError };
         }
     }
 }

@@ -4,7 +4,7 @@ using Common.Data.Messages;
 namespace JobManager.Logic.Interfaces
 {
     /// <summary>
-    /// Printer status and tanks.
+    /// Printer status and tanks; jobs loaded from a file.
     /// </summary>
     [ServiceContract]
     public interface IPrinterConnectivity : IPrinterService
@@ -14,5 +14,11 @@ namespace JobManager.Logic.Interfaces
 
         [OperationContract]
         PrinterStatusResult GetPrinterStatus();
+
+        [OperationContract]
+        UploadFileResult UploadFromUSB(UploadFromUSBParameters parameters);
+
+        [OperationContract]
+        BasicOperationResult BuildTrayFromFile(BuildTrayBasicParameters parameters);
     }
 }

@@ -4,7 +4,7 @@ using Common.Data.Messages;
 namespace JobManager.Logic.Interfaces
 {
     /// <summary>
-    /// Printer data: custom values, embedded parameters and licence.
+    /// Printer data: custom values, embedded parameters, licence and history.
     /// </summary>
     [ServiceContract]
     public interface IPrinterData : IPrinterService
@@ -17,5 +17,8 @@ namespace JobManager.Logic.Interfaces
 
         [OperationContract]
         ReadLicenseInfoResult ReadLicenseInfo(ReadLicenseInfoParameters parameters);
+
+        [OperationContract]
+        ReadPrinterHistoryResult ReadPrinterHistoryData(ReadPrinterHistoryParameters parameters);
     }
 }

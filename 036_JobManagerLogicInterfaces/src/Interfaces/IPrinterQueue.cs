@@ -11,5 +11,32 @@ namespace JobManager.Logic.Interfaces
     {
         [OperationContract]
         GetJobsListResult GetJobList(GetJobsListParameters parameters);
+
+        [OperationContract]
+        JobOperationResult JobStop(JobSpecificBaseParameters parameters);
+
+        [OperationContract]
+        JobOperationResult JobRestart(JobSpecificRestartParameters parameters);
+
+        [OperationContract]
+        JobOperationResult JobResume(JobSpecificResumeParameters parameters);
+
+        [OperationContract]
+        JobDeleteResult JobDelete(JobDeleteParameters parameters);
+
+        [OperationContract]
+        JobOperationResult JobMoveUp(JobSpecificBaseParameters parameters);
+
+        [OperationContract]
+        JobOperationResult JobMoveDown(JobSpecificBaseParameters parameters);
+
+        [OperationContract]
+        JobSpoolerStatusResult GetJobStatus(JobSpecificBaseParameters parameters);
+
+        [OperationContract]
+        JobSnapshotResult GetJobSnapshot(JobSpecificBaseParameters parameters);
+
+        [OperationContract]
+        ClearQueueResult ClearQueue(ClientData parameters);
     }
 }
