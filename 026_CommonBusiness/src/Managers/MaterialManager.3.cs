@@ -583,9 +583,9 @@ namespace Common.Business.Managers
 
             for (var currentChannel = 0; currentChannel < _channelCount; currentChannel++)
             {
-                // Channels whose active cartridge is unknown are skipped. Every other value of
-                // _activeCartridge is used directly as a _materials index.
-                if (_activeCartridge[currentChannel] == ActiveCartridgeInChannel.ReadError || _activeCartridge[currentChannel] == ActiveCartridgeInChannel.NotFound)
+                // Channels with no active cartridge (the negative sentinels) or an unknown one are
+                // skipped. Every other value of _activeCartridge is used directly as a _materials index.
+                if (_activeCartridge[currentChannel] < ActiveCartridgeInChannel.CartridgeIndex0 || _activeCartridge[currentChannel] == ActiveCartridgeInChannel.ReadError || _activeCartridge[currentChannel] == ActiveCartridgeInChannel.NotFound)
                 {
                     continue;
                 }

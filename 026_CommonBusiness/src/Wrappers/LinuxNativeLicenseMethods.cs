@@ -1,4 +1,5 @@
-// Stand-in for the native licence engine (HASP) on Linux: no licence key can be read here, so the login fails and every call refuses.
+// Stand-in for the native licence engine (HASP) on Linux: no licence key can be read here, so the login fails, every
+// licence list is empty and every other call refuses.
 using SecurityApi;
 using System.Text;
 using Common.Business.Interfaces.Wrappers;
@@ -6,7 +7,7 @@ using Common.Business.Interfaces.Wrappers;
 namespace Common.Business.Wrappers
 {
     /// <summary>
-    /// Licence methods on Linux: every call refuses, with empty output.
+    /// Licence methods on Linux: the licence lists answer with no licences (empty); every other call refuses.
     /// </summary>
     public class LinuxNativeLicenseMethods : INativeLicenseMethods
     {
@@ -14,6 +15,12 @@ namespace Common.Business.Wrappers
         {
             output = new StringBuilder();
             return SECURITY_LICENSE_RC.RC_FAIL;
+        }
+
+        private static SECURITY_LICENSE_RC NoLicences(out StringBuilder output)
+        {
+            output = new StringBuilder();
+            return SECURITY_LICENSE_RC.SAPI_OK;
         }
 
         private static SECURITY_LICENSE_RC Refuse<T>(out T output)
@@ -28,29 +35,29 @@ namespace Common.Business.Wrappers
         {
         }
 
-        public SECURITY_LICENSE_RC GetLicensedPackagesTypeList(out StringBuilder packagesList) => Refuse(out packagesList);
+        public SECURITY_LICENSE_RC GetLicensedPackagesTypeList(out StringBuilder packagesList) => NoLicences(out packagesList);
 
-        public SECURITY_LICENSE_RC GetLicensedHaspFeatureList(out StringBuilder haspFeatureList) => Refuse(out haspFeatureList);
+        public SECURITY_LICENSE_RC GetLicensedHaspFeatureList(out StringBuilder haspFeatureList) => NoLicences(out haspFeatureList);
 
-        public SECURITY_LICENSE_RC GetLicensedPackageNameList(out StringBuilder packageNameList) => Refuse(out packageNameList);
+        public SECURITY_LICENSE_RC GetLicensedPackageNameList(out StringBuilder packageNameList) => NoLicences(out packageNameList);
 
-        public SECURITY_LICENSE_RC GetLicensedMaterialList(string packageName, out StringBuilder licensedMaterialList) => Refuse(out licensedMaterialList);
+        public SECURITY_LICENSE_RC GetLicensedMaterialList(string packageName, out StringBuilder licensedMaterialList) => NoLicences(out licensedMaterialList);
 
         public bool IsMaterialLicensed(string materialName) => false;
 
-        public SECURITY_LICENSE_RC GetLicensedDigitalMaterialsList(string packageName, out StringBuilder digitalMaterialList) => Refuse(out digitalMaterialList);
+        public SECURITY_LICENSE_RC GetLicensedDigitalMaterialsList(string packageName, out StringBuilder digitalMaterialList) => NoLicences(out digitalMaterialList);
 
-        public SECURITY_LICENSE_RC GetLicensedTrayPropertiesName(string packageName, out StringBuilder trayPropertiesNameList) => Refuse(out trayPropertiesNameList);
+        public SECURITY_LICENSE_RC GetLicensedTrayPropertiesName(string packageName, out StringBuilder trayPropertiesNameList) => NoLicences(out trayPropertiesNameList);
 
-        public SECURITY_LICENSE_RC GetLicensedTrayPropertiesBitMask(string packageName, out StringBuilder trayPropertiesBitMask) => Refuse(out trayPropertiesBitMask);
+        public SECURITY_LICENSE_RC GetLicensedTrayPropertiesBitMask(string packageName, out StringBuilder trayPropertiesBitMask) => NoLicences(out trayPropertiesBitMask);
 
-        public SECURITY_LICENSE_RC GetLicensedAdditionalHostParamsList(string packageName, out StringBuilder additionalHostParamsList) => Refuse(out additionalHostParamsList);
+        public SECURITY_LICENSE_RC GetLicensedAdditionalHostParamsList(string packageName, out StringBuilder additionalHostParamsList) => NoLicences(out additionalHostParamsList);
 
-        public SECURITY_LICENSE_RC GetLicensedModesListShortName(string packageName, out StringBuilder shortNamesList) => Refuse(out shortNamesList);
+        public SECURITY_LICENSE_RC GetLicensedModesListShortName(string packageName, out StringBuilder shortNamesList) => NoLicences(out shortNamesList);
 
-        public SECURITY_LICENSE_RC GetLicensedModesListFullName(string packageName, out StringBuilder fullNamesList) => Refuse(out fullNamesList);
+        public SECURITY_LICENSE_RC GetLicensedModesListFullName(string packageName, out StringBuilder fullNamesList) => NoLicences(out fullNamesList);
 
-        public SECURITY_LICENSE_RC GetLicensedModesListTag(string packageName, out StringBuilder tagsList) => Refuse(out tagsList);
+        public SECURITY_LICENSE_RC GetLicensedModesListTag(string packageName, out StringBuilder tagsList) => NoLicences(out tagsList);
 
         public TDongleConnectionStatus CheckPlugValidityDirectly() => TDongleConnectionStatus.HsDisconnected;
 

@@ -509,7 +509,9 @@ public class MaterialsLicenseWrapper : IMaterialsLicenseApiWrapper, IDisposable
             {
                 Logger.Log(LogLevel.Error,
                     $"{NO_HASP_MSG} calling GetLicensedModesListTag() returns null");
-                return null;
+                // As GetLicensedModesListFullName: no package has no mode tags, so both lists stay
+                // of the same length for the callers that pair them.
+                return Array.Empty<string>();
             }
 
             Logger.Log(LogLevel.Debug,
