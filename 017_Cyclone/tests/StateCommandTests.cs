@@ -38,7 +38,7 @@ namespace Cyclone.Tests
             _commands = new CommandHandlerAdapter(_backEnd.Channel);
         }
 
-        [ClassCleanup]
+        [ClassCleanup(ClassCleanupBehavior.EndOfClass)]
         public static void StopBackEnd()
         {
             _stateMachine?.Dispose();

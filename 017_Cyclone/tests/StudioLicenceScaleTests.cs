@@ -18,7 +18,7 @@ namespace Cyclone.Tests
         [ClassInitialize]
         public static void StartBackEnd(TestContext context) => _backEnd = BackEnd.Start();
 
-        [ClassCleanup]
+        [ClassCleanup(ClassCleanupBehavior.EndOfClass)]
         public static void StopBackEnd()
         {
             Common.Business.Helpers.UpgradeRegistryHelper.SetApplicationStatus(0);
