@@ -33,15 +33,15 @@ namespace Common.Services
         IRRELEVANT,
         Manual,
         MixClick,
-        NoCartridge,
         NoCartridgesFound,
         NoInformation,
         NotFound,
         ReadError,
         UnknownMaterial,
-        Unused,
         UnusedUnlicensed,
         Missing = None,
+        NoCartridge = None,
+        Unused = None,
         NONE = None
     }
 }

@@ -14,7 +14,7 @@ namespace Common.Services
         CartridgeIndex9,
         CartridgeIndex10,
         CartridgeIndex11,
-        None,
-        Unknown
+        None = (int)ActiveCartridgeInChannel.None,
+        Unknown = (int)ActiveCartridgeInChannel.Undetermined
     }
 }

@@ -15,7 +15,7 @@ namespace Common.Services
         Canceled,
         Completed,
         Failed,
-        PrintingHasCompleted,
-        Running
+        Running,
+        PrintingHasCompleted = Completed
     }
 }

@@ -8,13 +8,17 @@ namespace Jaldetia.Common.Utilities.Tests
     [TestClass]
     public class SaferTimerTests
     {
+        /// <summary>
+        /// The code builds its periodic timers without auto reset (the simulated main board's
+        /// heaters, the ready-to-print countdown) and stops them itself.
+        /// </summary>
         [TestMethod]
-        public void OneShotTimer_FiresOnce_AndAStoppedTimerNever()
+        public void TimerWithoutAutoReset_TicksAgainAfterItsHandler_UntilStopped_AndAStoppedTimerNever()
         {
             var fired = 0;
             using (var timer = new SaferTimer(false) { Interval = 20 })
             {
-                timer.Elapsed += (sender, e) => Interlocked.Increment(ref fired);
+                timer.Elapsed += (sender, e) => { if (Interlocked.Increment(ref fired) == 3) ((SaferTimer)sender).Stop(); };
                 timer.Start();
                 Thread.Sleep(300);
             }
@@ -28,7 +32,7 @@ namespace Jaldetia.Common.Utilities.Tests
                 Thread.Sleep(300);
             }
 
-            fired.Should().Be(1);
+            fired.Should().Be(3);
             stoppedFired.Should().Be(0);
         }
 

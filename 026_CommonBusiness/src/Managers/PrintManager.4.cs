@@ -503,9 +503,9 @@ namespace Common.Business.Managers
                 {
                     Logger.Log(LogLevel.Debug, "Heaters are ready, starting print job");
                     // A cancel or shutdown that has already happened is not overwritten with
-                    // Printing. The heater wait below is set whatever the status.
+                    // ReadyToPrint. The heater wait below is set whatever the status.
                     if (Status != PrintManagerStatus.Cancelled && Status != PrintManagerStatus.ShuttingDown)
-                        ChangeStatus(PrintManagerStatus.Printing, false);
+                        ChangeStatus(PrintManagerStatus.ReadyToPrint, false);
                 }
                 else
                 {

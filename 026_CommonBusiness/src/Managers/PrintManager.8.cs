@@ -530,7 +530,7 @@ public void UpdatePathProgramStatus(MTConnectCycloneAdapter.MTConnectCommon.MTCo
                     case PrinterStatus.InOfflineMaintenance:
                         ChangeStatus(PrintManagerStatus.InOfflineMaintenance, false);
                         break;
-                    case PrinterStatus.InJobMaintenance:
+                    case PrinterStatus.Error:
                         StateMachine.SetCriticalSection(false); // Avoid failures to transition to idle by abnormal job shutdown.
                         // The job is cancelled here only when _handleErrors is false. The Error
                         // status below is set in both cases.

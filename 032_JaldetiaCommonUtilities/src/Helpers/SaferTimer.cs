@@ -8,7 +8,8 @@ namespace Jaldetia.Common.Utilities.Helpers
     /// <summary>
     /// A <see cref="System.Timers.Timer"/> whose handlers never overlap and never run after Stop or
     /// Dispose: a tick that comes while the previous one still runs, or that was queued before the
-    /// timer stopped, is dropped.
+    /// timer stopped, is dropped. Without auto reset the timer is started again once its handler is
+    /// done, so it still ticks until Stop (its callers stop it themselves).
     /// </summary>
     public class SaferTimer : ITimer
     {
@@ -75,6 +76,7 @@ namespace Jaldetia.Common.Utilities.Helpers
             }
             finally
             {
+                if (!_stopped && !_timer.AutoReset) _timer.Start();
                 Monitor.Exit(_tickLock);
             }
         }

@@ -64,7 +64,7 @@ namespace Common.Business.StateMachines.States
                     {
                         Logger.Log(LogLevel.Trace, $"Check before running a sequence: PrinterStatus = {PrintManager?.Printer.Status}; ErrorPending = {PrintManager.ErrorPending}");
                         if (!_stateMachine.ErrorCancelInProcess && !PrintManager.ErrorPending &&
-                            PrintManager?.Printer.Status == PrinterStatus.Ready)
+                            PrintManager?.Printer.Status == PrinterStatus.InJobMaintenance)
                         {
                             Logger.Log(LogLevel.Trace, "PostPrintState running post-print maintenance");
                             // Arguments false, -99, true are passed as they stand, the same as for
