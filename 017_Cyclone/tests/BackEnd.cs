@@ -7,7 +7,10 @@ using System.Text;
 using System.Threading;
 using Common.CommandClient.Adapters;
 using Common.DataAccess;
+using Cyclone.Business.Configurations.Converters;
 using Grpc.Core;
+using Newtonsoft.Json;
+using Newtonsoft.Json.Converters;
 
 namespace Cyclone.Tests
 {
@@ -18,6 +21,15 @@ namespace Cyclone.Tests
     internal sealed class BackEnd : IDisposable
     {
         private readonly StringBuilder _output = new StringBuilder();
+
+        static BackEnd()
+        {
+            // The UI's serializer settings, with which 014's adapters send and read the back end's JSON.
+            JsonConvert.DefaultSettings = () => new JsonSerializerSettings
+            {
+                Converters = { new StringEnumConverter { CamelCaseText = true }, new CycloneJsonConverter(), new MonitorsActuatorsConverter() }
+            };
+        }
 
         private BackEnd(bool keepDataFolder = false)
         {

@@ -10,11 +10,8 @@ using Common.Business.Operations;
 using Common.CommandClient.Adapters;
 using Common.Services;
 using Common.Services.Errors;
-using Cyclone.Business.Configurations.Converters;
 using FluentAssertions;
 using Microsoft.VisualStudio.TestTools.UnitTesting;
-using Newtonsoft.Json;
-using Newtonsoft.Json.Converters;
 
 namespace Cyclone.Tests
 {
@@ -28,11 +25,6 @@ namespace Cyclone.Tests
         [TestMethod]
         public void ShippedSequencesAreListed_AndASavedSequenceIsListedAndRunsAfterARestart()
         {
-            // The UI's serializer settings.
-            JsonConvert.DefaultSettings = () => new JsonSerializerSettings
-            {
-                Converters = { new StringEnumConverter { CamelCaseText = true }, new CycloneJsonConverter(), new MonitorsActuatorsConverter() }
-            };
             const string name = "Saved Check";
             var backEnd = BackEnd.Start();
             try

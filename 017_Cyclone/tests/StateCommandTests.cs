@@ -7,11 +7,8 @@ using Common.Business.Operations;
 using Common.CommandClient.Adapters;
 using Common.Hardware;
 using Common.Services;
-using Cyclone.Business.Configurations.Converters;
 using FluentAssertions;
 using Microsoft.VisualStudio.TestTools.UnitTesting;
-using Newtonsoft.Json;
-using Newtonsoft.Json.Converters;
 
 namespace Cyclone.Tests
 {
@@ -28,11 +25,6 @@ namespace Cyclone.Tests
         [ClassInitialize]
         public static void StartBackEnd(TestContext context)
         {
-            // The UI's serializer settings, with which RunPrimitive sends its configuration.
-            JsonConvert.DefaultSettings = () => new JsonSerializerSettings
-            {
-                Converters = { new StringEnumConverter { CamelCaseText = true }, new CycloneJsonConverter(), new MonitorsActuatorsConverter() }
-            };
             _backEnd = BackEnd.Start();
             _stateMachine = new StateMachineAdapter(_backEnd.Channel);
             _commands = new CommandHandlerAdapter(_backEnd.Channel);
