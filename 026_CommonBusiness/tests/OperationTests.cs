@@ -22,6 +22,7 @@ using Common.Hardware.Messages;
 using Common.Hardware.Printer;
 using Common.Hardware.Simulation;
 using Common.Hardware.Simulation.Devices;
+using Common.Hardware.Simulation.Interfaces;
 using Common.Services;
 using Common.Services.Interfaces.Errors;
 using Common.Utilities;
@@ -53,17 +54,22 @@ namespace Common.Business.Tests
             return operation.Run(CancellationToken.None).Result;
         }
 
+        private static Hardware.Printer.Printer CreateSimulatedPrinter(out SimulatedHardwareFactory hardware)
+        {
+            var router = new MessageRouter(new ResourceFactory());
+            hardware = new SimulatedHardwareFactory(new SimulatedDeviceFactory(), router, MachineType.Solvato, new MainBoardConfiguration(),
+                "no-cartridges.csv", 2, 12, 6, Mock.Of<IErrorHandler>(), 5000);
+            hardware.CreateDeviceMonitor(IntPtr.Zero);
+            return new Hardware.Printer.Printer(hardware.CreateMainBoard(null), new MessageFactory(), router, hardware,
+                new List<RgbLedStripConfiguration>(), Mock.Of<IErrorHandler>(), new SaferTimer(true) { Interval = 200 },
+                new SaferTimer(true) { Interval = 2000 }, TimeSpan.Zero, TimeSpan.Zero, TimeSpan.Zero, false, HardwareType.SimulatedSolvato,
+                new FanThresholdsMap(), 0, MachineType.Solvato);
+        }
+
         [TestMethod]
         public void MoveUvAxis_RunsOnTheSimulatedPrinter_AndEndsOnTheBoardsReply()
         {
-            var router = new MessageRouter(new ResourceFactory());
-            var hardware = new SimulatedHardwareFactory(new SimulatedDeviceFactory(), router, MachineType.Solvato, new MainBoardConfiguration(),
-                "no-cartridges.csv", 2, 12, 6, Mock.Of<IErrorHandler>(), 5000);
-            hardware.CreateDeviceMonitor(IntPtr.Zero);
-            using (var printer = new Hardware.Printer.Printer(hardware.CreateMainBoard(null), new MessageFactory(), router, hardware,
-                new List<RgbLedStripConfiguration>(), Mock.Of<IErrorHandler>(), new SaferTimer(true) { Interval = 200 },
-                new SaferTimer(true) { Interval = 2000 }, TimeSpan.Zero, TimeSpan.Zero, TimeSpan.Zero, false, HardwareType.SimulatedSolvato,
-                new FanThresholdsMap(), 0, MachineType.Solvato))
+            using (var printer = CreateSimulatedPrinter(out _))
             {
                 var factory = CreateOperationFactory(printer);
                 var configuration = factory.CreateMoveAxisConfiguration(OperationPrimitive.MoveUvAxis, "uv", 1, 2, TimeSpan.FromSeconds(20), 100, 50, false);
@@ -76,6 +82,22 @@ namespace Common.Business.Tests
                 result.Succeeded.Should().BeTrue();
                 result.NextOperationId.Should().Be(2);
                 watch.Elapsed.Should().BeLessThan(TimeSpan.FromSeconds(10), "the board's completion reply ends the wait, not the timeout");
+            }
+        }
+
+        [TestMethod]
+        public void MovePrintheadAxis_MovesThePrintheadOnTheSimulatedBoard_AndLeavesThePlatter()
+        {
+            using (var printer = CreateSimulatedPrinter(out var hardware))
+            {
+                var factory = CreateOperationFactory(printer);
+                Run(factory.ConfigurationToOperation(factory.CreateMoveAxisConfiguration(OperationPrimitive.MovePrintheadAxis, "printhead", 1, 2,
+                    TimeSpan.FromSeconds(20), 1500, 50, false))).Succeeded.Should().BeTrue();
+
+                // The simulated board is kept by its factory, which hands the same one back.
+                var board = (ISimulatedMainBoardDevice)hardware.CreateMainBoardDevice(null);
+                board.PhAxisPosition.Should().Be(1500);
+                board.ZAxisPosition.Should().Be(0);
             }
         }
 

@@ -66,7 +66,7 @@ namespace Common.Business.Operations.Primitives
                             AsyncId = Printer.MoveAxisAsync(Axis.Uv, Position, Speed);
                             break;
                         case OperationPrimitive.MovePrintheadAxis:
-                            AsyncId = Printer.MoveAxisAsync(Axis.Z, Position, Speed);
+                            AsyncId = Printer.MoveAxisAsync(Axis.PrintheadR, Position, Speed);
                             break;
                         case OperationPrimitive.MoveServiceStationAxis:
                             // When set, the stored dock height parameter replaces the configured
