@@ -1,11 +1,16 @@
 using System;
 using System.Globalization;
+using System.Linq;
 using System.Threading;
+using Common.Business.Interfaces.Factories;
+using Common.CommandClient.Interfaces;
 using Common.DataAccess.Interfaces;
 using Common.Services;
 using Common.Services.Interfaces;
+using Common.Utilities;
 using Cyclone.UserInterface.Interfaces.Dock;
 using Cyclone.UserInterface.ViewModels;
+using Cyclone.UserInterface.ViewModels.Logical;
 using FluentAssertions;
 using Microsoft.VisualStudio.TestTools.UnitTesting;
 using Moq;
@@ -77,6 +82,24 @@ namespace Cyclone.UserInterface.Tests
             vm.ParameterList.Should().Equal(parameters[1], parameters[0]);
             parameters[0].Category.Should().Be(Category.None);
             ((Action)(() => new EnterParametersViewModel(null))).Should().Throw<ArgumentNullException>();
+        }
+
+        [TestMethod]
+        public void RepeatOffersTheIntegerParametersOfACategory()
+        {
+            var adapter = new Mock<IParameterManagerAdapter> { DefaultValue = DefaultValue.Empty };
+            adapter.Setup(a => a.GetParameters(Category.Maintenance, true)).Returns(new[]
+            {
+                Mock.Of<IParameter>(p => p.ParameterIDs == ParameterIDs.ScanningCycles && p.ValueType == ValueType.Integer),
+                Mock.Of<IParameter>(p => p.ParameterIDs == ParameterIDs.CartridgeLoadCellSlope11 && p.ValueType == ValueType.Float)
+            });
+            InterfaceRepository.Remove(typeof(IParameterManagerAdapter));
+            InterfaceRepository.Add(typeof(IParameterManagerAdapter), adapter.Object);
+
+            var tree = new RepeatViewModel(Mock.Of<IOperationConfigurationFactory>()).CategoryTree;
+
+            tree.Should().ContainSingle().Which.Children.Cast<ParameterTypeViewModel>().Should().ContainSingle()
+                .Which.ParameterIDs.Should().Be(ParameterIDs.ScanningCycles);
         }
 
         [TestMethod]

@@ -59,7 +59,8 @@ namespace Common.Business.Tests
             {
                 db.Database.EnsureCreated();
                 db.AddRange(Row(ParameterIDs.PlatterPosition, ValueType.Integer, "5"), Row(ParameterIDs.MTConnectAuthorizationStatus, ValueType.Integer, "7"),
-                    Row(ParameterIDs.IsSerialNumberMaster, ValueType.Boolean, "true"), Row(ParameterIDs.ShareFolderPath, ValueType.String, "share"));
+                    Row(ParameterIDs.IsSerialNumberMaster, ValueType.Boolean, "true"), Row(ParameterIDs.ShareFolderPath, ValueType.String, "share"),
+                    Row(ParameterIDs.CartridgeLoadCellSlope11, ValueType.Float, "2.5"));
                 db.SaveChanges();
             }
             _parameters = new ParameterManager(new ParameterRepository(Mock.Of<IErrorHandler>()), Mock.Of<IParameterDomination>(),
@@ -113,18 +114,32 @@ namespace Common.Business.Tests
         }
 
         [TestMethod]
-        public void SaveStatusToParameter_IntegerWithValueIsParameter_TakesTheParametersValue()
+        public void ParameterAction_ComparesAnIntegerParameter()
         {
-            // The step sets the value of the parameter object it reads.
-            var destination = _parameters.GetParameter(ParameterIDs.PlatterPosition);
-            var source = _parameters.GetParameter(ParameterIDs.MTConnectAuthorizationStatus);
-            var parameters = Mock.Of<IParameterManager>(m => m.GetParameter(ParameterIDs.PlatterPosition, false) == destination &&
-                m.GetParameter(ParameterIDs.MTConnectAuthorizationStatus, false) == source);
-            var list = new[] { Tuple.Create(ParameterIDs.PlatterPosition, MathOperation.Add, (object)ParameterIDs.MTConnectAuthorizationStatus, true, false) };
+            int Rule(ActionItem action, object value) => Run(_parameters, f => f.CreateParameterActionConfiguration("rule", 1, 2, 3, "", "",
+                new[] { Tuple.Create(ParameterIDs.PlatterPosition, action, value, LogicItem.EvaluateBranches) }, false)).NextOperationId;
 
-            Run(parameters, f => f.CreateSaveStatusToParameterConfiguration("save", 1, 2, list)).Succeeded.Should().BeTrue();
+            Rule(ActionItem.IsEqualTo, "5").Should().Be(2);
+            Rule(ActionItem.IsNotEqualTo, "7").Should().Be(2);
+            Rule(ActionItem.IsNotEqualTo, "5").Should().Be(3);
+        }
 
-            destination.GetValue(false).Should().Be(12);
+        [TestMethod]
+        public void SaveStatusToParameter_SavesIntegerAndFloatDestinations_WhereTheNextReadFindsThem()
+        {
+            var list = new[]
+            {
+                Tuple.Create(ParameterIDs.PlatterPosition, MathOperation.Add, (object)ParameterIDs.MTConnectAuthorizationStatus, true, false),
+                Tuple.Create(ParameterIDs.CartridgeLoadCellSlope11, MathOperation.Add, (object)1.5, false, false),
+            };
+
+            Run(_parameters, f => f.CreateSaveStatusToParameterConfiguration("save", 1, 2, list)).Succeeded.Should().BeTrue();
+
+            foreach (var bypassCache in new[] { false, true })
+            {
+                _parameters.GetValue(ParameterIDs.PlatterPosition, bypassCache).Should().Be(12);
+                _parameters.GetValue(ParameterIDs.CartridgeLoadCellSlope11, bypassCache).Should().Be(4f);
+            }
         }
 
         [TestMethod]

@@ -98,11 +98,11 @@ namespace Common.Business.Operations.Logical
                         // instead of the configured term.
                         if(destinationParamIDstring.Contains("RepeatCount"))
                         {
-                            destinationParam.SetValue((int)DoMath(operation, (int)destinationParam.GetValue(false), firstTerm));
+                            ParameterManager.SetValue(destinationParamID, (int)DoMath(operation, (int)destinationParam.GetValue(false), firstTerm), true);
                         }
                         else
                         {
-                            destinationParam.SetValue((int)DoMath(operation, (int)destinationParam.GetValue(false), (int)value));
+                            ParameterManager.SetValue(destinationParamID, (int)DoMath(operation, (int)destinationParam.GetValue(false), (int)value), true);
                         }       
                         
                         break;
@@ -124,7 +124,7 @@ namespace Common.Business.Operations.Logical
                         }
 
                         // The float overload is chosen here because both operands are float.
-                        destinationParam.SetValue(DoMath(operation, (float)destinationParam.GetValue(false), value));
+                        ParameterManager.SetValue(destinationParamID, DoMath(operation, (float)destinationParam.GetValue(false), value), true);
                         break;
                     default:
                         return new OperationResult(false, NextOperationIndex);
