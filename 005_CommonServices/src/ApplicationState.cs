@@ -37,7 +37,6 @@ namespace Common.Services
         CycloneCalibration,
         ErrorInUse,
         ErrorRecovery,
-        FatalError,
         Firmware,
         Firmware_Complete,
         Firmware_InProgress,
@@ -48,7 +47,6 @@ namespace Common.Services
         Init,
         Initialize,
         InitializeRetry,
-        Initialized,
         Initializing,
         Invalid,
         KeySwitchOff,
@@ -57,7 +55,6 @@ namespace Common.Services
         MachineShutdown,
         MaintenanceMode,
         NotAvailable,
-        NotReady,
         Preemptible,
         Prepare,
         PrintCompleted,
@@ -82,8 +79,6 @@ namespace Common.Services
         Unknown,
         UnknownState,
         Wakeup,
-        MachineOn,
-        MemjetDisabled,
         /// <summary>
         /// Other files' names for the states above: the state that the state machine enters where
         /// the code asks for the name, or in which the command allowed under the name acts.
@@ -92,6 +87,8 @@ namespace Common.Services
         Warmup = PowerUp,
         HotStandby = Idle,
         InIdle = Idle,
+        NotReady = Idle,
+        Initialized = Idle,
         ServiceBusy = Maintenance,
         ContactUVCuring = PrePrint,
         WarmingUp = PrePrint,
@@ -110,6 +107,7 @@ namespace Common.Services
         UserDialog = Shutdown,
         ErrorScreen = Error,
         ErrorBubble = Error,
+        FatalError = Error,
         Busy = ErrorHandler,
         ErrorsOnClear = ErrorHandler,
         PrePrintMaintenance = PrepareForReady,
@@ -118,8 +116,10 @@ namespace Common.Services
         ReadyState = ReadyToPrint,
         Ready = ReadyToPrint,
         JobWizard = ReadyToPrint,
+        MachineOn = ReadyToPrint,
         ServiceIdle = Service,
         InServiceState = Service,
-        ServiceMode = Service
+        ServiceMode = Service,
+        MemjetDisabled = Service
     }
 }
