@@ -1,6 +1,8 @@
 using System;
+using System.IO;
 using System.Text.RegularExpressions;
 using System.Threading;
+using Common.Business;
 using Common.Business.Configuration.Logical;
 using Common.Business.Configuration.Primitives;
 using Common.Business.Operations;
@@ -118,6 +120,23 @@ namespace Cyclone.Tests
                 primitiveMode.LeavePrimitiveMode();
                 BackEnd.WaitFor(() => primitiveMode.Status == PrimitiveModeManagerStatus.ReadyToEnter, 30).Should().BeTrue();
             }
+        }
+
+        [TestMethod]
+        public void FirmwareUpdate_InIdle_RefusesAJunkPackageForItsContent_NotForTheState()
+        {
+            WaitForIdle();
+            var junk = Path.GetTempFileName();
+            File.WriteAllBytes(junk, new byte[] { 1, 2, 3, 4, 5, 6, 7, 8 });
+            using (var firmware = new FirmwareUpdateManagerAdapter(_backEnd.Channel))
+            {
+                firmware.CanUpdate.Should().BeTrue("the UI enables its firmware commands only then");
+                WaitForALicenceCheck();
+                // The mask the UI's headboard FPGA command sends.
+                firmware.Update(0x1, junk).Should().Be(FirmwarePackageState.HeadboardFpgaInvalid);
+            }
+            File.Delete(junk);
+            BackEnd.Log.Should().NotContain("Device not in an updatable state");
         }
 
         /// <summary>

@@ -58,7 +58,6 @@ namespace Common.Business.StateMachines.States
         {
             switch (_printManager.Status)
             {
-                case PrintManagerStatus.Initializing:
                 case PrintManagerStatus.PoweredDown:
                     var error = GetError();
                     // The stored error may carry the printer-offline subsystem bit; in that case
