@@ -112,8 +112,7 @@ namespace Common.DataAccess.Tests
         {
             IParameter parameter = _repository.GetParameter(ParameterIDs.PlatterPosition);
             parameter.GetValue(false).Should().Be(5);
-            parameter.SetValue(8.0f);
-            parameter.GetValue(true).Should().Be($"8 {parameter.Units}");
+            parameter.GetValue(true).Should().Be($"5 {parameter.Units}");
 
             ICounter counter = new FloatCounter(CounterIDs.UvLampDose, "dose", CountersCategory.Cleaning, CountersSubCategory.None, Units.None,
                 "", "", AccessRights.Full, false, 0, 50, 0, 3.7f, true, 10, 0, 0, null);

@@ -21,6 +21,5 @@ namespace Common.Services.Interfaces
         /// The typed value; withUnits gives it as text followed by the units.
         /// </summary>
         Object GetValue(Boolean withUnits);
-        void SetValue(Object value);
     }
 }

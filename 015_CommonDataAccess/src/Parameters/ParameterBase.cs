@@ -140,19 +140,5 @@ namespace Common.DataAccess.Parameters
             };
             return withUnits ? $"{value} {Units}" : value;
         }
-
-        /// <summary>
-        /// Sets the typed value of the derived parameter, converting value to its type.
-        /// </summary>
-        public void SetValue(object value)
-        {
-            switch (this)
-            {
-                case IIntegerCoreValue integer: integer.Value = Convert.ToInt32(value); break;
-                case IFloatCoreValue single: single.Value = Convert.ToSingle(value); break;
-                case IBooleanCoreValue boolean: boolean.Value = Convert.ToBoolean(value); break;
-                case IStringCoreValue text: text.Value = Convert.ToString(value); break;
-            }
-        }
     }
 }
