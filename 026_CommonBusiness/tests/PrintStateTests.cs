@@ -1,3 +1,5 @@
+using System.ComponentModel;
+using System.Threading;
 using System.Threading.Tasks;
 using Common.Business.Interfaces.Factories;
 using Common.Business.Interfaces.Managers;
@@ -8,6 +10,7 @@ using Common.Hardware;
 using Common.Hardware.Interfaces.Printer;
 using Common.Services;
 using Common.Services.Interfaces.Errors;
+using FluentAssertions;
 using Microsoft.VisualStudio.TestTools.UnitTesting;
 using Moq;
 
@@ -16,7 +19,7 @@ namespace Common.Business.Tests
     /// <summary>
     /// A paused job and the end of a job: the print manager reports InJobMaintenance and the
     /// printer is in in-job maintenance (what the print manager sets when the printer stops for a
-    /// pause or for the post-print sequence).
+    /// pause or for the post-print sequence); a cancelled job.
     /// </summary>
     [TestClass]
     public class PrintStateTests
@@ -39,6 +42,20 @@ namespace Common.Business.Tests
             new ResumingState(_stateMachine.Object, Mock.Of<IOperationFactory>(), _printManager.Object, Mock.Of<IErrorHandler>()).Enter();
 
             _stateMachine.Verify(s => s.ChangeState(ApplicationState.PrePrint, null, false));
+        }
+
+        [TestMethod]
+        public void Printing_ACancelWhilePrinting_GoesToPostPrint()
+        {
+            var postPrint = new ManualResetEventSlim();
+            _stateMachine.Setup(s => s.ChangeState(ApplicationState.PostPrint, null, true)).Callback(postPrint.Set);
+            new PrintingState(_stateMachine.Object, Mock.Of<IOperationFactory>(), _printManager.Object, Mock.Of<IErrorHandler>()).Enter();
+
+            // What the print manager sets when a job is cancelled.
+            _printManager.Setup(p => p.Status).Returns(PrintManagerStatus.Cancelling);
+            _printManager.Raise(p => p.PropertyChanged += null, new PropertyChangedEventArgs("Status"));
+
+            postPrint.Wait(5000).Should().BeTrue();
         }
 
         [TestMethod]

@@ -296,7 +296,6 @@ namespace Common.Business.Managers
                     case PrintManagerStatus.Printing:
                     case PrintManagerStatus.Cancelling:
                     case PrintManagerStatus.Pausing:
-                    case PrintManagerStatus.Paused:
                     case PrintManagerStatus.ReadyToResume:
                     case PrintManagerStatus.SchedulePause:
                     case PrintManagerStatus.ScheduleCancel:

@@ -70,11 +70,9 @@ namespace Common.Business.StateMachines.States
                 case PrintManagerStatus.Ready:
                 case PrintManagerStatus.InJob:
                 case PrintManagerStatus.InManualMaintenance:
-                case PrintManagerStatus.Processing:
                 case PrintManagerStatus.PrePrint:
                 case PrintManagerStatus.ReadyToPrint:
                 // These statuses allow resuming, and each of them leads to PrePrint or PostPrint.
-                case PrintManagerStatus.Stopping:
                     Logger.Log(LogLevel.Debug,
                         $"Prepare; PrintManagerStatus = {PrintManager?.Status}; PrinterStatus = {PrintManager?.Printer.Status}; JobInProgress = {PrintManager.JobInProgress}; JobStopped = {PrintManager.JobStopped}");
                     var jobStopped = PrintManager.JobStopped;
