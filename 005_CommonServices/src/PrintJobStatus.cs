@@ -11,11 +11,11 @@ namespace Common.Services
         Cancelled,
         Complete,
         Error,
-        Aborting,
         Canceled,
-        Completed,
         Failed,
-        Running,
+        Completed = Complete,
+        Running = Printing,
+        Aborting = Printing,
         PrintingHasCompleted = Completed
     }
 }
