@@ -10,6 +10,7 @@ using Common.Business.Interfaces.Models;
 using Common.Business.Interfaces.Operations;
 using Common.Business.Interfaces.StateMachines;
 using Common.Business.Interfaces.Wrappers;
+using Common.Business.Managers;
 using Common.Business.Models;
 using Common.Business.Operations;
 using Common.DataAccess.Interfaces;
@@ -24,6 +25,7 @@ using Common.Hardware.Simulation;
 using Common.Hardware.Simulation.Devices;
 using Common.Hardware.Simulation.Interfaces;
 using Common.Services;
+using Common.Services.Interfaces;
 using Common.Services.Interfaces.Errors;
 using Common.Utilities;
 using FluentAssertions;
@@ -64,6 +66,56 @@ namespace Common.Business.Tests
                 new List<RgbLedStripConfiguration>(), Mock.Of<IErrorHandler>(), new SaferTimer(true) { Interval = 200 },
                 new SaferTimer(true) { Interval = 2000 }, TimeSpan.Zero, TimeSpan.Zero, TimeSpan.Zero, false, HardwareType.SimulatedSolvato,
                 new FanThresholdsMap(), 0, MachineType.Solvato);
+        }
+
+        /// <summary>
+        /// Runs a prompt step in the maintenance state, keeps its action as the state machine keeps
+        /// it, and sends the answer through the command manager as the UI sends it.
+        /// </summary>
+        private static OperationResult RunAndAnswer(IOperation prompt, Func<CommandManager, ResponseCode> answer)
+        {
+            var action = UserAction.None;
+            ((IPromptUser)prompt).RequestPrompt += (s, e) => action = e.UserAction;
+            var application = new Mock<IApplicationManager>();
+            application.Setup(a => a.State).Returns(ApplicationState.Maintenance);
+            application.Setup(a => a.CurrentUserAction).Returns(() => action);
+            application.Setup(a => a.HandleUserResponse(It.IsAny<UserResponse>(), It.IsAny<object>()))
+                .Callback<UserResponse, object>((response, parameter) => ((IPromptUser)prompt).HandleUserResponse(response, parameter));
+            var commands = new CommandManager(application.Object, new Mock<IPrintManager> { DefaultValue = DefaultValue.Mock }.Object, Mock.Of<IAlertManager>(),
+                Mock.Of<IParameterManager>(), Mock.Of<IPrinterConfigurationManager>(), Mock.Of<IMaterialManager>(), Mock.Of<IErrorHandler>(),
+                Mock.Of<IMaintenanceDataManager>(), "data", Mock.Of<IWetWasteManager>(), Mock.Of<IPrinterMonitor>(), Mock.Of<IPeripheralsManager>(),
+                Mock.Of<IMrwManager>(), Mock.Of<IMachineConfiguration>(), Mock.Of<ISystemPowerManager>(), Mock.Of<IDiagnosticManager>(), Mock.Of<IBomgarApi>());
+
+            prompt.Initialize("test", Guid.NewGuid(), CancellationToken.None, null);
+            var run = prompt.Run(CancellationToken.None);
+            answer(commands).Should().Be(ResponseCode.Success);
+            run.Wait(TimeSpan.FromSeconds(10)).Should().BeTrue("the answer ends the wait");
+            return run.Result;
+        }
+
+        [TestMethod]
+        public void PromptToContinue_OkPrompt_IsContinuedByTheOkAnswer()
+        {
+            using (var printer = CreateSimulatedPrinter(out _))
+            {
+                var factory = CreateOperationFactory(printer);
+                var prompt = factory.ConfigurationToOperation(factory.CreatePromptToContinueConfiguration("ok", 1, 2, "Prompt?", false, false,
+                    PromptToContinueBlockingType.BlockingOkOnly, TimeSpan.Zero));
+
+                RunAndAnswer(prompt, commands => commands.Continue()).NextOperationId.Should().Be(2);
+            }
+        }
+
+        [TestMethod]
+        public void PromptYesNo_IsAnsweredNo_AndTakesTheNoBranch()
+        {
+            using (var printer = CreateSimulatedPrinter(out _))
+            {
+                var factory = CreateOperationFactory(printer);
+                var prompt = factory.ConfigurationToOperation(factory.CreatePromptYesNoConfiguration("yes-no", 1, 2, 3, "Yes-No", "Prompt?", false, TimeSpan.Zero));
+
+                RunAndAnswer(prompt, commands => commands.No()).NextOperationId.Should().Be(3);
+            }
         }
 
         [TestMethod]
