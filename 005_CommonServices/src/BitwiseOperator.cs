@@ -10,11 +10,16 @@ namespace Common.Services
         /// </summary>
         OR,
         AND,
-        And,
-        AndEqual,
-        BitwiseAnd,
-        BitwiseOr,
-        Or,
-        OrEqual
+        /// <summary>
+        /// Other files' names for the two operators, by what the preconditions mask callers pass:
+        /// a condition's own bit to set it, its complement to clear it (PrintManager.4 passes the
+        /// bit as And and the complement as Or).
+        /// </summary>
+        OrEqual = OR,
+        BitwiseOr = OR,
+        And = OR,
+        AndEqual = AND,
+        BitwiseAnd = AND,
+        Or = AND
     }
 }

@@ -1,4 +1,5 @@
 using Common.CommandClient.Adapters;
+using Common.Services;
 using FluentAssertions;
 using GalleNo;
 using Grpc.Core;
@@ -8,7 +9,8 @@ namespace Cyclone.Tests
 {
     /// <summary>
     /// One simulated back end for the class: the licence values and the scale through 014's
-    /// adapters, as the UI reads them, and the Studio server (port 11) as Studio calls it.
+    /// adapters, as the UI reads them, the Studio server (port 11) as Studio calls it, and a
+    /// simulated door.
     /// </summary>
     [TestClass]
     public class StudioLicenceScaleTests
@@ -87,6 +89,31 @@ namespace Cyclone.Tests
 
                 float weight = 0;
                 BackEnd.WaitFor(() => scale.ReadFromScale(ref weight) && weight == 12.5f, 30).Should().BeTrue($"the last read gave {weight}");
+                changes.RequestStream.CompleteAsync().Wait();
+            }
+        }
+
+        /// <summary>
+        /// A front door opened on the simulated board sets the door bit of the preconditions mask
+        /// that CommandManager reports (read from the poll message: 014's conversion leaves the
+        /// mask out), and closing it clears the bit.
+        /// </summary>
+        [TestMethod]
+        public void SimulatedDoor_OpenedAndClosed_SetsAndClearsItsPreconditionsBit()
+        {
+            var board = new SimulatedMainBoardService.SimulatedMainBoardServiceClient(_backEnd.Channel);
+            var commands = new GalleNoService.GalleNoServiceClient(_backEnd.Channel);
+            const int doorBit = 1 << 20;
+            using (var changes = board.PropertyChangedSubscribe())
+            {
+                foreach (var open in new[] { true, false })
+                {
+                    changes.RequestStream.WriteAsync(new ChangePropertyMessage { PropertyName = "Doors", DoorMessage = new DoorMessage { Index = (int)SafetyDoors.FrontDoorA, IsOpen = open } }).Wait();
+
+                    var mask = 0;
+                    BackEnd.WaitFor(() => ((mask = commands.Poll(new VoidMessage()).PrintingPreconditionsMask) & doorBit) == (open ? doorBit : 0), 30)
+                        .Should().BeTrue($"the door is {(open ? "open" : "closed")}; the mask is {mask:X8}");
+                }
                 changes.RequestStream.CompleteAsync().Wait();
             }
         }

@@ -375,9 +375,8 @@ namespace Common.Business.Managers
         }
 
         /// <summary>
-        /// ANDing a constant clears the bits that are zero in it, and ORing its complement sets
-        /// those same bits, so one constant drives both directions. Doors[1]/[2] map to the door
-        /// bits and Doors[3]/[4] to the top cover bits.
+        /// An open door sets its bit (And is OR) and a closed one clears it (Or with the complement
+        /// is AND). Doors[1]/[2] map to the door bit and Doors[3]/[4] to the top cover bit.
         /// </summary>
         private void OnUpdateDoors(ManagerArgsBase args)
         {
@@ -428,8 +427,8 @@ namespace Common.Business.Managers
         }
 
         /// <summary>
-        /// Runs directly on the caller's thread rather than through the queue. The bits are cleared
-        /// when the bath is NOT in place, which is the inverse of the door and service station
+        /// Runs directly on the caller's thread rather than through the queue. The bit is set
+        /// when the bath is NOT in place, the inverse condition of the door and service station
         /// checks.
         /// </summary>
         public override void UpdateRollerBathIsInPlace()

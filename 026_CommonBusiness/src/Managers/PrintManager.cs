@@ -732,9 +732,8 @@ namespace Common.Business.Managers
         #region Printing Preconditions Mask
 
         /// <summary>
-        /// Only OrEqual and AndEqual change the mask; any other operator leaves it untouched. To
-        /// clear a bit, pass its complement with AndEqual, e.g. AndEqual with ~0x00100000u clears
-        /// the door bit and keeps the rest.
+        /// OrEqual sets the bits of value; to clear a bit, pass its complement with AndEqual, e.g.
+        /// AndEqual with ~0x00100000u clears the door bit and keeps the rest.
         /// </summary>
         public void UpdatePrintingPreconditionsMask(BitwiseOperator op, uint value)
         {
