@@ -10,9 +10,12 @@ namespace Common.Services
         NumOfMaterialPumps = 1,
         NumOfWastePumps = 2,
         NumOfChannels = 3,
-        MaterialPumpBoard = 4,
-        NoRelative = 5,
-        Printer = 6,
-        WasteWeight = 7
+        /// <summary>
+        /// Program's names for the sizes above (ConfigureMonitorsActuatorsByMachineType).
+        /// </summary>
+        NoRelative = ReadFromJson,
+        Printer = NumOfChannels,
+        MaterialPumpBoard = NumOfMaterialPumps,
+        WasteWeight = NumOfWastePumps
     }
 }

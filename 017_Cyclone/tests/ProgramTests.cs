@@ -1,6 +1,8 @@
+using System.IO;
 using Common.Business;
 using Common.Business.Helpers;
 using Common.CommandClient.Adapters;
+using Common.DataAccess;
 using Common.Services;
 using FluentAssertions;
 using GalleNo;
@@ -34,6 +36,27 @@ namespace Cyclone.Tests
                 backEnd.Process.ExitCode.Should().Be(0);
                 // The last lines may still sit in the log queue when the process ends, so only the start is read back.
                 BackEnd.Log.Should().Contain("Cyclone is starting");
+            }
+        }
+
+        /// <summary>
+        /// A monitors and actuators definition sized by a first-commit array size type
+        /// (numOfChannels) is loaded at the start and gets the machine's channel count.
+        /// </summary>
+        [TestMethod]
+        public void SimulatedBackEnd_WithAMonitorDefinitionSizedByTheChannelCount_StartsAndSizesIt()
+        {
+            if (Directory.Exists(PlatformSettings.DataFolderPath)) Directory.Delete(PlatformSettings.DataFolderPath, true);
+            Directory.CreateDirectory(PlatformSettings.DataFolderPath);
+            File.WriteAllText(Path.Combine(PlatformSettings.DataFolderPath, "MonitorsAndActuatorsDefinitions.json"),
+                @"[{ ""Type"": ""State"", ""Name"": ""Heads"", ""MachineTypes"": [""solvato""], ""ArraySizeType"": ""numOfChannels"" }]");
+            using (var backEnd = BackEnd.Restart())
+            {
+                var configuration = new GalleNoService.GalleNoServiceClient(backEnd.Channel).GetMachineConfiguration(new VoidMessage());
+
+                configuration.MonitorsActuatorsDefinitions.Should().ContainSingle(definition => definition.Name == "Heads" && definition.ArraySize == 6);
+                UpgradeRegistryHelper.SetApplicationStatus(0);
+                backEnd.Process.WaitForExit(60000);
             }
         }
 
