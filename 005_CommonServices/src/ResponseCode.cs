@@ -27,7 +27,8 @@ namespace Common.Services
         OK = Success,
         ObjectDoesntExist = -20,
         Ok = Success,
-        OperationComplete = -22,
+        // What CommandManager.Cancel answers for a cancel that QuavaVioService reads as done.
+        OperationComplete = Success,
         OperationFailed = -23,
         ParameterIsNull = -24,
         ParameterNotCorrect = -25,
