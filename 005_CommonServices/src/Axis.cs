@@ -17,13 +17,8 @@ namespace Common.Services
         /// New axes should take the next free value rather than reusing one.
         /// </summary>
         ServiceStation = 0x05,
-        PlatterLinear = 0xa,
         Primary = 0xc,
-        RollerLinear = 0x11,
-        RollerTheta = 0x12,
-        Rotation = 0x13,
         Secondary = 0x16,
-        Tilt = 0x1a,
         gantryy = 0x20,
         itop = 0x21,
         Tz = 0x22,
@@ -49,6 +44,12 @@ namespace Common.Services
         THETA = PlatterTheta,
         ThetaDegrees = PlatterTheta,
         SERVICE_STATION = ServiceStation,
-        SS = ServiceStation
+        SS = ServiceStation,
+        // The service screen's (022 ViewModelFactory builds them, ServiceViewModel reads them).
+        PlatterLinear = PlatterZ,
+        RollerLinear = ServiceStation,
+        Tilt = PlatterTheta,
+        RollerTheta = Roller,
+        Rotation = Roller
     }
 }

@@ -68,25 +68,29 @@ namespace Common.Services
         /// </summary>
         EmergencyStop = 0x32,
         Bit = 0x33,
-        AbortSpinAxisCommand = 0x34,
-        AxisDisable = 0x35,
-        AxisHome = 0x36,
-        AxisMove = 0x37,
         ClearAllAlerts = 0x38,
-        DisableRotationalAxisCommand = 0x39,
-        EmergencyStopCommand = 0x3a,
         Play = 0x3b,
         PlayPauseButtonEvent = 0x3c,
-        PrintContinueCommand = 0x3d,
-        PrintPauseCommand = 0x3e,
         REQUEST_POLL = 0x3f,
         SetFanSpeed = 0x40,
-        SpinAxisCommand = 0x41,
         StartBitRound = 0x42,
-        StopSpinAxisCommand = 0x43,
         UserSelection = 0x44,
         ValidatePassword = 0x45,
         ValidateSuperUserPassword = 0x46,
-        WaitAxisCommand = 0x47
+        /// <summary>
+        /// The UI's names for the commands above: each gates the call that the UI then sends,
+        /// which the back end checks under the command named here.
+        /// </summary>
+        AxisMove = MoveAxis,
+        AxisHome = HomeAxis,
+        AxisDisable = DisableAxis,
+        SpinAxisCommand = SpinAxis,
+        StopSpinAxisCommand = StopSpinAxis,
+        AbortSpinAxisCommand = AbortSpinAxis,
+        WaitAxisCommand = WaitAxis,
+        DisableRotationalAxisCommand = AbortSpinAxis,
+        PrintPauseCommand = Pause,
+        PrintContinueCommand = Continue,
+        EmergencyStopCommand = EmergencyStop
     }
 }

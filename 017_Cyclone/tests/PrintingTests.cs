@@ -5,6 +5,7 @@ using Common.CommandClient.Adapters;
 using Common.Hardware;
 using Common.Services;
 using FluentAssertions;
+using Grpc.Core;
 using Microsoft.VisualStudio.TestTools.UnitTesting;
 
 namespace Cyclone.Tests
@@ -59,6 +60,34 @@ namespace Cyclone.Tests
 
                 BackEnd.WaitFor(() => printManager.Status == PrintManagerStatus.Idle && stateMachine.State == ApplicationState.Idle, 30).Should().BeTrue();
                 BackEnd.Log.Should().Contain("GRPC Received Cancel command");
+            }
+            Directory.Delete(folder, true);
+        }
+
+        /// <summary>
+        /// While a job is prepared, the names that the print screen asks for pause, resume and
+        /// emergency stop (this one with the research package, which Studio sends) are allowed.
+        /// </summary>
+        [TestMethod]
+        public void PreparedJob_AllowsThePrintScreensPauseResumeAndEmergencyStop()
+        {
+            var folder = Path.Combine(Path.GetTempPath(), "cyclone-travel-file");
+            var plan = WriteTravelFile(folder, 8);
+            using (var backEnd = BackEnd.Start())
+            using (var stateMachine = new StateMachineAdapter(backEnd.Channel))
+            using (var printManager = new PrintManagerAdapter(backEnd.Channel))
+            {
+                var commands = new CommandHandlerAdapter(backEnd.Channel);
+                BackEnd.WaitFor(() => stateMachine.State == ApplicationState.Idle, 120).Should().BeTrue();
+                var studio = new Channel("127.0.0.1", 11, ChannelCredentials.Insecure);
+                new QuavaVio.QuavaVioServer.QuavaVioServerClient(studio).SendLicenses(new QuavaVio.LicensesMessage { ResearchPackageIsLicensed = true });
+                studio.ShutdownAsync().Wait();
+                StateCommandTests.WaitForALicenceCheck();
+
+                printManager.SetNextPrintJob(plan, false);
+                BackEnd.WaitFor(() => stateMachine.State == ApplicationState.PrePrint, 10).Should().BeTrue();
+                new[] { CommandType.PrintPauseCommand, CommandType.PrintContinueCommand, CommandType.EmergencyStopCommand }
+                    .Where(name => !commands.CanExecute(name)).Should().BeEmpty();
             }
             Directory.Delete(folder, true);
         }

@@ -1,5 +1,6 @@
 using System;
 using System.IO;
+using System.Linq;
 using System.Text.RegularExpressions;
 using System.Threading;
 using Common.Business;
@@ -53,7 +54,7 @@ namespace Cyclone.Tests
         /// default action cancels what runs and goes idle; a command that must hold for a moment is
         /// sent right after one has been handled.
         /// </summary>
-        private static void WaitForALicenceCheck()
+        internal static void WaitForALicenceCheck()
         {
             var checks = Regex.Matches(BackEnd.Log, "Hasp Error").Count;
             BackEnd.WaitFor(() => Regex.Matches(BackEnd.Log, "Hasp Error").Count > checks, 10).Should().BeTrue();
@@ -91,6 +92,25 @@ namespace Cyclone.Tests
             _commands.BeginService().Should().Be(ResponseCode.Success);
             _commands.CanExecute(CommandType.MoveAxis).Should().BeTrue();
             _commands.EndService().Should().Be(ResponseCode.Success);
+            WaitForIdle();
+        }
+
+        /// <summary>
+        /// The names that 022's axis view models ask before they send their commands, and the
+        /// platter axis as 022's ViewModelFactory names it, read back as its service screen reads it.
+        /// </summary>
+        [TestMethod]
+        public void Service_AllowsTheServiceScreensAxisCommands_AndMovesItsPlatterAxis()
+        {
+            WaitForIdle();
+            WaitForALicenceCheck();
+
+            _commands.BeginService().Should().Be(ResponseCode.Success);
+            new[] { CommandType.AxisMove, CommandType.AxisHome, CommandType.AxisDisable, CommandType.SpinAxisCommand, CommandType.StopSpinAxisCommand,
+                    CommandType.AbortSpinAxisCommand, CommandType.WaitAxisCommand, CommandType.DisableRotationalAxisCommand }
+                .Where(name => !_commands.CanExecute(name)).Should().BeEmpty();
+            _commands.MoveAxis(Axis.PlatterLinear, 1000, 100).Should().Be(ResponseCode.Success);
+            BackEnd.WaitFor(() => _commands.GetServiceControlData().ZAxis.CurrentPosition == 1000, 10).Should().BeTrue();
             WaitForIdle();
         }
 
