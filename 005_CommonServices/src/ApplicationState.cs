@@ -55,7 +55,6 @@ namespace Common.Services
         MachineShutdown,
         MaintenanceMode,
         NotAvailable,
-        Preemptible,
         Prepare,
         PrintCompleted,
         PrintStopConfigurationStarted,
@@ -110,6 +109,8 @@ namespace Common.Services
         FatalError = Error,
         Busy = ErrorHandler,
         ErrorsOnClear = ErrorHandler,
+        // The error-recovery editor's Preemptible box, which ErrorRecoverySequence reads as ErrorRecovery.
+        Preemptible = ErrorRecovery,
         PrePrintMaintenance = PrepareForReady,
         PrepareForReadyState = PrepareForReady,
         MaintenanceWizard = PrepareForReady,

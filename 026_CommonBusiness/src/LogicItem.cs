@@ -9,13 +9,15 @@ namespace Common.Business
         SelectFalseBranch,
         AND,
         OR,
-        EvaluateBranches,
-        NOTSET,
-        Not,
         Change,
         Equal,
         And = AND,
         Or = OR,
+        // The editors' and validators' names for the end of a rule chain: EvaluateBranches, NOTSET,
+        // Empty and None take the chain's result, Not negates it.
+        EvaluateBranches = SelectTrueBranch,
+        NOTSET = SelectTrueBranch,
+        Not = SelectFalseBranch,
         Empty = NOTSET,
         None = NOTSET
     }

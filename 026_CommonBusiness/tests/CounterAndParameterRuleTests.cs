@@ -125,6 +125,20 @@ namespace Common.Business.Tests
         }
 
         [TestMethod]
+        public void ParameterAction_ChainEndedAsTheEditorEndsIt_ValidatesAndTakesItsBranch()
+        {
+            // The editor's last row carries Empty (take the result) or Not (negate it): true AND true.
+            int Branch(LogicItem end) => Run(_parameters, f => f.CreateParameterActionConfiguration("rule", 1, 2, 3, "", "", new[]
+            {
+                Tuple.Create(ParameterIDs.IsSerialNumberMaster, ActionItem.IsTrue, (object)"", LogicItem.And),
+                Tuple.Create(ParameterIDs.PlatterPosition, ActionItem.IsEqualTo, (object)"5", end),
+            }, false)).NextOperationId;
+
+            Branch(LogicItem.Empty).Should().Be(2);
+            Branch(LogicItem.Not).Should().Be(3);
+        }
+
+        [TestMethod]
         public void SaveStatusToParameter_SavesIntegerAndFloatDestinations_WhereTheNextReadFindsThem()
         {
             var list = new[]

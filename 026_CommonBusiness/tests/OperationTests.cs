@@ -1,8 +1,12 @@
 using System;
 using System.Collections.Generic;
 using System.Diagnostics;
+using System.Linq;
 using System.Threading;
+using Common.Business.Configuration;
+using Common.Business.Configuration.Logical;
 using Common.Business.Factories;
+using Common.Business.Interfaces.Configuration.Operation;
 using Common.Business.Interfaces.Configuration.Primitives;
 using Common.Business.Interfaces.Helpers;
 using Common.Business.Interfaces.Managers;
@@ -123,6 +127,40 @@ namespace Common.Business.Tests
                 new[] { Tuple.Create("Printer.Status", ActionItem.IsEqualTo, (object)setpoint, typeof(PrinterStatus), LogicItem.SelectTrueBranch) }, null, null, false))).NextOperationId;
             Branch("PostPrint").Should().Be(2);
             Branch("Printing").Should().Be(3);
+        }
+
+        [TestMethod]
+        public void StatusAction_ChainEndedAsTheEditorEndsIt_ValidatesAndTakesItsBranch()
+        {
+            using (var printer = CreateSimulatedPrinter(out _))
+            {
+                var factory = CreateOperationFactory(printer, Mock.Of<IDiagnosticReport>());
+                // The editor's last row carries Empty (take the result) or Not (negate it).
+                int Branch(LogicItem end) => Run(factory.ConfigurationToOperation(factory.CreateStatusActionConfiguration("status", 1, 2, 3, "", "",
+                    new[] { Tuple.Create("Printer.Status", ActionItem.IsEqualTo, (object)"Printing", typeof(PrinterStatus), LogicItem.Or),
+                        Tuple.Create("Printer.Status", ActionItem.IsEqualTo, (object)printer.Status.ToString(), typeof(PrinterStatus), end) }, null, null, false))).NextOperationId;
+
+                Branch(LogicItem.Empty).Should().Be(2);
+                Branch(LogicItem.Not).Should().Be(3);
+            }
+        }
+
+        [TestMethod]
+        public void ErrorRecoverySequence_SavedWithTheEditorsPreemptibleBox_IsPreemptible()
+        {
+            using (var printer = CreateSimulatedPrinter(out _))
+            {
+                var factory = CreateOperationFactory(printer);
+                var wait = new WaitConfiguration(OperationPrimitive.Wait, "Wait", 1, -1, "", WaitAction.None, TimeSpan.FromMilliseconds(100), false, 0);
+                // The editor adds Preemptible to the states it saves when its box is ticked.
+                factory.UpdateMaintenanceSequenceConfiguration(new MaintenanceSequenceConfiguration(new List<IOperationSequenceConfiguration>
+                {
+                    factory.CreateSequenceConfiguration("Recovery", Guid.NewGuid(), "", true, 0, 3, new uint[0],
+                        new[] { ApplicationState.Idle, ApplicationState.Preemptible }, new List<IOperationConfiguration> { wait }, 0)
+                }));
+
+                factory.ErrorRecoveryList.Single().Item2.Preemptible.Should().BeTrue();
+            }
         }
     }
 }
