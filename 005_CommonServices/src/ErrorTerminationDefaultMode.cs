@@ -11,9 +11,11 @@ namespace Common.Services
         None,
         TerminateToIdle,   // The app should cancel and go back to idle mode 
         TerminateToError,  // The app should cancel and go the the error handler to reraise the error dialog
-        DeviceLoadFailed,
         Force,
-        JobCancelled,
-        Completed
+        Completed,
+        // ErrorManager's names for the modes above: after JobCancelled it clears the error state
+        // and resumes Idle (or Service), after DeviceLoadFailed it goes to the error state.
+        JobCancelled = TerminateToIdle,
+        DeviceLoadFailed = TerminateToError
     }
 }

@@ -64,10 +64,9 @@ namespace Cyclone.UserInterface.ViewModels.Primitives
                 var hasChanged = false;
                 if (Configuration is ICancelAllJobsConfiguration configuration)
                 {
-                    // Compared as strings, so the selection must match an enum name exactly,
-                    // including case.
-                    if (_selectedErrTerminationMode !=
-                        Enum.GetName(typeof(ErrorTerminationDefaultMode), configuration.ErrorDefaultTermination))
+                    // Compared as values: GetName may give another name of the same mode.
+                    if (!Enum.TryParse(_selectedErrTerminationMode, out ErrorTerminationDefaultMode selected) ||
+                        selected != configuration.ErrorDefaultTermination)
                         hasChanged = true;
                 }
                 return base.HasChanges | hasChanged;
