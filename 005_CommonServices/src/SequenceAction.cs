@@ -9,9 +9,11 @@ namespace Common.Services
         Started,
         Aborted,
         Completed,
-        Completing,
         End,
-        Loading,
-        Terminating
+        // ErrorManager's names for the steps above: it raises Loading when a recovery sequence is
+        // loaded, Terminating when it cancels it and Completing when recovery ends.
+        Loading = Started,
+        Terminating = Aborted,
+        Completing = Completed
     }
 }
