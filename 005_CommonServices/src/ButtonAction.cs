@@ -23,21 +23,25 @@ namespace Common.Services
         AcknowledgeAlertIndicator,      // Acknowledge the alert indication
         ExitServiceMode,                // Exit service mode
         CancelPlatterMovement,          // Cancel the platter movement
-        AcknowledgeBuzzer,
-        AlertAcknowledge,
-        EnterServiceMode,
-        MemjetDisable,
-        MemjetEnable,
-        OpenInstallerWindow,
-        Pause,
-        Play,
-        PlayPrint,
-        RefreshInstallerVersion,
-        Reset,
-        ServiceModeExit,
-        Start,
-        StartService,
-        Stop,
-        StopService
+        /// <summary>
+        /// Other files' names for the actions above: the action that the back end's button switch
+        /// takes for the name, or the one that the sender's state asks for.
+        /// </summary>
+        Stop = StopReadyToPrint,
+        Reset = StopReadyToPrint,
+        Start = StartReadyToPrint,
+        MemjetDisable = StartReadyToPrint,
+        Pause = StartReadyToPrint,
+        OpenInstallerWindow = LaunchInstaller,
+        Play = PlayPrinting,
+        PlayPrint = PlayPrinting,
+        StopService = StopServiceState,
+        MemjetEnable = StopServiceState,
+        StartService = StartServiceState,
+        EnterServiceMode = StartServiceState,
+        RefreshInstallerVersion = RefreshInstalledVersions,
+        AlertAcknowledge = AcknowledgeAlertIndicator,
+        AcknowledgeBuzzer = AcknowledgeAlertIndicator,
+        ServiceModeExit = ExitServiceMode
     }
 }

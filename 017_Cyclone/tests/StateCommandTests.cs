@@ -94,6 +94,23 @@ namespace Cyclone.Tests
             WaitForIdle();
         }
 
+        /// <summary>
+        /// The UI's Online button sends MemjetDisable outside ReadyToPrint and Reset in it.
+        /// </summary>
+        [TestMethod]
+        public void OnlineButton_WithTheUIsValues_TakesIdleToReadyToPrint_AndBack()
+        {
+            WaitForIdle();
+            var stops = Regex.Matches(BackEnd.Log, "Unlock the front door command before Idle").Count;
+            WaitForALicenceCheck();
+
+            _commands.GlobalButtonEvent(ButtonAction.MemjetDisable).Should().Be(ResponseCode.Success);
+            BackEnd.WaitFor(() => _stateMachine.State == ApplicationState.ReadyToPrint, 30).Should().BeTrue();
+            _commands.GlobalButtonEvent(ButtonAction.Reset).Should().Be(ResponseCode.Success);
+            BackEnd.WaitFor(() => Regex.Matches(BackEnd.Log, "Unlock the front door command before Idle").Count > stops, 10).Should().BeTrue();
+            WaitForIdle();
+        }
+
         [TestMethod]
         public void PrimitiveMode_RunsWaitAndAxisMoves_WithTheBackEndUp_AndIsLeft()
         {
