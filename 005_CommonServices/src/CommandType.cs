@@ -76,7 +76,7 @@ namespace Common.Services
         DisableRotationalAxisCommand = 0x39,
         EmergencyStopCommand = 0x3a,
         Play = 0x3b,
-        PlayPauseButtonEvent = 0x3c,
+        PlayPauseButtonEvent = GlobalButtonEvent, // JobQueueManager asks it before its GlobalButtonEvent
         PrintContinueCommand = 0x3d,
         PrintPauseCommand = 0x3e,
         REQUEST_POLL = 0x3f,
