@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.ComponentModel;
 using System.Diagnostics;
 using System.Threading;
 using Common.Business.Factories;
@@ -10,6 +11,7 @@ using Common.Business.Interfaces.Models;
 using Common.Business.Interfaces.Operations;
 using Common.Business.Interfaces.StateMachines;
 using Common.Business.Interfaces.Wrappers;
+using Common.Business.Managers;
 using Common.Business.Models;
 using Common.Business.Operations;
 using Common.DataAccess.Interfaces;
@@ -123,6 +125,38 @@ namespace Common.Business.Tests
                 new[] { Tuple.Create("Printer.Status", ActionItem.IsEqualTo, (object)setpoint, typeof(PrinterStatus), LogicItem.SelectTrueBranch) }, null, null, false))).NextOperationId;
             Branch("PostPrint").Should().Be(2);
             Branch("Printing").Should().Be(3);
+        }
+
+        /// <summary>
+        /// A round starts in Idle and each test's maintenance sequence ends back in Idle.
+        /// </summary>
+        [TestMethod]
+        public void BitRound_StartedInIdle_GoesOnToItsSecondTest_WhenTheFirstSequenceEndsInIdle()
+        {
+            using (var printer = CreateSimulatedPrinter(out _))
+            {
+                BitDefinition Test(int id) => new BitDefinition { MachineTypes = new List<MachineType> { MachineType.Solvato }, GlobalTestId = new GlobalTestId(1, id, 1),
+                    TestSequenceName = "sequence" + id, Dependencies = new List<GlobalTestId>() };
+                var application = new Mock<IApplicationManager>();
+                application.Setup(a => a.State).Returns(ApplicationState.Idle);
+                var sequences = new List<string>();
+                application.Setup(a => a.PrepareForMaintenance(It.IsAny<string>(), -99)).Callback<string, int>((sequence, _) =>
+                {
+                    lock (sequences) sequences.Add(sequence);
+                    application.Raise(a => a.PropertyChanged += null, new PropertyChangedEventArgs(nameof(IApplicationManager.State)));
+                });
+                // The BIT report names its file through variables of the NLog configuration that the program loads.
+                NLog.LogManager.Configuration = new NLog.Config.LoggingConfiguration();
+                var diagnostics = new DiagnosticManager(Mock.Of<IMachineConfiguration>(m => m.MachineType == MachineType.Solvato), Mock.Of<IErrorHandler>(),
+                    Mock.Of<IParameterManager>(), printer, Mock.Of<IMaterialsLicenseApiWrapper>(), new List<BitDefinition> { Test(1), Test(2) }, "1")
+                    { MaintenanceManager = Mock.Of<IMaintenanceManager>(), ApplicationManager = application.Object };
+
+                diagnostics.SetSelectedBitDataList(new[] { new GlobalTestId(1, 1, 1), new GlobalTestId(1, 2, 1) });
+                diagnostics.StartBitRound();
+
+                SpinWait.SpinUntil(() => !diagnostics.IsRunning, TimeSpan.FromSeconds(10)).Should().BeTrue("the round ends after its last test");
+                lock (sequences) sequences.Should().Equal("sequence1", "sequence2");
+            }
         }
     }
 }
