@@ -276,6 +276,8 @@ namespace Cyclone
             operationFactory.WasteCuringManager = _wasteCuringManager;
             operationFactory.WetWasteManager = _wetWasteManager;
             operationFactory.DiagnosticReportManager = _diagnosticManager;
+            _diagnosticManager.MaintenanceManager = maintenanceManager;
+            _diagnosticManager.ApplicationManager = applicationManager;
             operationFactory.SystemPowerManager = _systemPowerManager;
             applicationManager.SetMTConnectAdapterManager(_mtConnectAdapterManager);
             printManager.RegisterToPrinter();

@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.IO;
 using System.Linq;
 using System.Text.RegularExpressions;
 using System.Threading;
@@ -8,6 +9,7 @@ using Common.Business.Configuration.Operation;
 using Common.Business.Interfaces.Configuration.Operation;
 using Common.Business.Operations;
 using Common.CommandClient.Adapters;
+using Common.DataAccess;
 using Common.Services;
 using Common.Services.Errors;
 using FluentAssertions;
@@ -59,6 +61,52 @@ namespace Cyclone.Tests
                     Thread.Sleep(200);
                     new CommandHandlerAdapter(backEnd.Channel).PrepareForMaintenance(name).Should().Be(ResponseCode.Success);
                     BackEnd.WaitFor(() => BackEnd.Log.Contains($"Sequence {name} completed without errors"), 60).Should().BeTrue();
+                }
+            }
+            finally
+            {
+                Common.Business.Helpers.UpgradeRegistryHelper.SetApplicationStatus(0);
+                backEnd?.Process.WaitForExit(60000);
+                backEnd?.Dispose();
+            }
+        }
+
+        /// <summary>
+        /// Each test of the round runs its sequence, which returns to Idle; the round then goes on to
+        /// the next test. The tests are read from the data folder's BitDefinitions.json at the start.
+        /// </summary>
+        [TestMethod]
+        public void BitRound_OfTwoSavedSequences_StartedInIdle_RunsBoth()
+        {
+            var backEnd = BackEnd.Start();
+            try
+            {
+                using (var sequences = new MaintenanceSequencesAdapter(backEnd.Channel))
+                {
+                    var wait = new WaitConfiguration(OperationPrimitive.Wait, "Wait", 1, -1, "", WaitAction.None, TimeSpan.FromMilliseconds(100), false, 0);
+                    var added = new[] { "Bit 1", "Bit 2" }.Select(name => new OperationSequenceConfiguration(name, Guid.NewGuid(), name, true,
+                        CycloneErrorsAlerts.Unscheduled.Code, 3, new List<IOperationConfiguration> { wait }));
+                    sequences.UpdateMaintenanceSequenceConfiguration(sequences.OperationSequenceConfigurations.Concat(added).ToList()).Should().BeTrue();
+                }
+                string Test(int id) => $"{{\"MachineTypes\":[1],\"GlobalTestId\":{{\"GroupId\":1,\"TestId\":{id},\"StepId\":1}},\"TestSequenceName\":\"Bit {id}\",\"Dependencies\":[]}}";
+                File.WriteAllText(Path.Combine(PlatformSettings.DataFolderPath, "BitDefinitions.json"), $"[{Test(1)},{Test(2)}]");
+                Common.Business.Helpers.UpgradeRegistryHelper.SetApplicationStatus(0);
+                backEnd.Process.WaitForExit(60000).Should().BeTrue();
+                backEnd.Dispose();
+                backEnd = null;
+                backEnd = BackEnd.Restart();
+
+                using (var stateMachine = new StateMachineAdapter(backEnd.Channel))
+                {
+                    var selected = new GalleNo.GlobalTestIdList { GlobalTestIdArray = { new GalleNo.GlobalTestId { GroupId = 1, TestId = 1, StepId = 1 }, new GalleNo.GlobalTestId { GroupId = 1, TestId = 2, StepId = 1 } } };
+                    new GalleNo.GalleNoService.GalleNoServiceClient(backEnd.Channel).SetSelectedBitDataList(selected);
+                    BackEnd.WaitFor(() => stateMachine.State == ApplicationState.Idle, 120).Should().BeTrue();
+                    var checks = Regex.Matches(BackEnd.Log, "Hasp Error").Count;
+                    BackEnd.WaitFor(() => Regex.Matches(BackEnd.Log, "Hasp Error").Count > checks, 10).Should().BeTrue();
+                    Thread.Sleep(200);
+                    new CommandHandlerAdapter(backEnd.Channel).StartBitRound().Should().Be(ResponseCode.Success);
+                    BackEnd.WaitFor(() => BackEnd.Log.Contains("== BIT Round finished"), 30).Should().BeTrue();
+                    BackEnd.Log.Should().Contain("Sequence Bit 1 completed without errors").And.Contain("PrepareForMaintenance (Bit 2)");
                 }
             }
             finally
