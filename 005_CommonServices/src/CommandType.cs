@@ -70,7 +70,7 @@ namespace Common.Services
         Bit = 0x33,
         ClearAllAlerts = 0x38,
         Play = 0x3b,
-        PlayPauseButtonEvent = 0x3c,
+        PlayPauseButtonEvent = GlobalButtonEvent, // JobQueueManager asks it before its GlobalButtonEvent
         REQUEST_POLL = 0x3f,
         SetFanSpeed = 0x40,
         StartBitRound = 0x42,
