@@ -15,15 +15,19 @@ namespace Common.Services
         CartridgeStatusChanged,
         HeadboardEepromInfoChanged,
         PrintheadEepromInfoChanged,
-        Add,
-        Modify,
-        PrintJob,
-        SaveSequenceInfo,
-        UpdatePrintJobInfo,
-        UpdateSchedMaintAlertResolved,
-        UpdateSchedMaintCartRefilled,
-        UpdateSchedMaintHbConfigSet,
-        UpdateSchedMaintPhConfigSet,
-        UpdateSchedMaintWiperReplaced
+        /// <summary>
+        /// Other files' names for the row types above: MaintenanceDataFactory writes each record
+        /// under one of them, and the managers and the printer monitor look it up under another.
+        /// </summary>
+        SaveSequenceInfo = RunMaintenance,
+        Add = RunMaintenance,
+        UpdatePrintJobInfo = RunPrintJob,
+        PrintJob = RunPrintJob,
+        Modify = RunPrintJob,
+        UpdateSchedMaintAlertResolved = Alert,
+        UpdateSchedMaintWiperReplaced = Alert,
+        UpdateSchedMaintCartRefilled = CartridgeStatusChanged,
+        UpdateSchedMaintHbConfigSet = HeadboardEepromInfoChanged,
+        UpdateSchedMaintPhConfigSet = PrintheadEepromInfoChanged
     }
 }

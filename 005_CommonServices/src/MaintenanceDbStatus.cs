@@ -31,7 +31,6 @@ namespace Common.Services
         CartridgeInserted,
         CartridgeRemoved,
         Closed,
-        Complete,
         CompletedWOutIssue,
         Done,
         End,
@@ -49,9 +48,14 @@ namespace Common.Services
         RecoverDataCalled,
         Reset,
         Started,
-        Stopped,
         Success,
         Unposted,
-        UserCancelled
+        UserCancelled,
+        /// <summary>
+        /// A maintenance sequence's record closed after its last step (MaintenanceManager writes
+        /// Stopped, HRWMain Completed); the printer monitor reads Complete.
+        /// </summary>
+        Stopped = Completed,
+        Complete = Completed
     }
 }
