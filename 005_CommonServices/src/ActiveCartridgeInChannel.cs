@@ -27,21 +27,25 @@ namespace Common.Services
         CartridgeIndex9,
         CartridgeIndex10,
         CartridgeIndex11,
-        BadMaterialNumber,
-        ContainerError,
-        Emulator,
-        IRRELEVANT,
-        Manual,
-        MixClick,
-        NoCartridgesFound,
-        NoInformation,
-        NotFound,
-        ReadError,
-        UnknownMaterial,
-        UnusedUnlicensed,
+        /// <summary>
+        /// Other files' names for the two sentinels, which the material manager and the board set
+        /// for a channel with no active cartridge: every reader tests a pair of them.
+        /// </summary>
         Missing = None,
         NoCartridge = None,
         Unused = None,
-        NONE = None
+        NONE = None,
+        Emulator = None,
+        NoCartridgesFound = None,
+        MixClick = None,
+        NotFound = None,
+        UnknownMaterial = Undetermined,
+        UnusedUnlicensed = Undetermined,
+        Manual = Undetermined,
+        IRRELEVANT = Undetermined,
+        NoInformation = Undetermined,
+        ContainerError = Undetermined,
+        BadMaterialNumber = Undetermined,
+        ReadError = Undetermined
     }
 }

@@ -12,14 +12,19 @@ namespace Common.Services
         Unauthenticated,
         Authenticating,
         Authenticated,
-        Approved,
         AuthenticationInProgress,
         Expired,
         IsNotSynced,
-        None,
-        NotApproved,
         NotAuthenticated,
         TagNotPresent,
-        Unknown
+        Unknown,
+        /// <summary>
+        /// The simulated GM wrapper's names and the material manager's name for a cleared status:
+        /// a cartridge the wrapper approves reads as authenticated, and one it has not yet
+        /// authenticated or has cleared is authenticated again when it is in place.
+        /// </summary>
+        Approved = Authenticated,
+        NotApproved = Cleared,
+        None = Cleared
     }
 }

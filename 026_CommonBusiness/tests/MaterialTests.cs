@@ -1,6 +1,7 @@
 using System.Collections.Generic;
 using System.IO;
 using System.Linq;
+using System.Threading;
 using Common.Business.Interfaces.Factories;
 using Common.Business.Interfaces.Helpers;
 using Common.Business.Interfaces.Managers;
@@ -8,6 +9,7 @@ using Common.Business.Interfaces.Models;
 using Common.Business.Interfaces.Wrappers;
 using Common.Business.Managers;
 using Common.Business.Models;
+using Common.Business.Wrappers;
 using Common.Hardware.Interfaces.Printer;
 using Common.Services;
 using Common.Services.Errors;
@@ -39,6 +41,29 @@ namespace Common.Business.Tests
             manager.IsCartridgeError(CycloneErrorsAlerts.SequenceCancelledError.Code).Should().BeFalse();
             manager.IsChannelUsable(0).Should().BeFalse();
             manager.IsChannelUsable(-1).Should().BeFalse();
+        }
+
+        [TestMethod]
+        public void MaterialManager_AuthenticatesASimulatedCartridgeInPlace_WhichThenReadsAsAuthenticated()
+        {
+            var machine = new MachineConfigurationSolvato(Path.GetTempPath()) { NumberOfChannels = 6, NumberOfBays = 2 };
+            var csv = Path.GetTempFileName();
+            File.WriteAllLines(csv, new[] { "Cartridge,Channel,Bay,SerialNumber,InitialWeight,BatchNumber,MaterialId,LeftoverWeight,SelfWeight,ExtraWeight,ExpirationDate",
+                "0,0,0,S1,1000,B1,5,0,0,0,01-01-2100" });
+            var printer = new Mock<IPrinter> { DefaultValue = DefaultValue.Mock };
+            printer.Setup(p => p.MaterialsCabinet).Returns(machine.CartridgeList.Select(c => Mock.Of<ICartridgeLevel>(l => l.InPlace && l.CartridgeIndex == (int)c)).ToArray());
+            // A licence that logs in: after a failed login the cartridge status loop does not start.
+            var licence = new Mock<IMaterialsLicenseApiWrapper>();
+            licence.Setup(l => l.Initialize()).Returns(CycloneErrorsAlerts.None);
+            using (var manager = new MaterialManager(new Mock<IParameterManager> { DefaultValue = DefaultValue.Mock }.Object, licence.Object, "hook",
+                Mock.Of<IErrorHandler>(), printer.Object, Mock.Of<IModelFactory>(), Mock.Of<IMaintenanceDataManager>(), new SimulatedGmApiWrapper(csv, machine),
+                Mock.Of<IScaleWrapper>(), Mock.Of<IHaspStatus>(), false, Mock.Of<IHaspDataStorageHelper>(), Mock.Of<IMrwManager>(), machine))
+            {
+                // The printer reports its cartridges, as it does after each cartridge status read.
+                manager.UpdateCartridgeUpdate();
+                SpinWait.SpinUntil(() => manager.GetMaterialForCartridge(0).CartridgeInfo.Authenticated, 10000).Should().BeTrue();
+            }
+            File.Delete(csv);
         }
 
         [TestMethod]
