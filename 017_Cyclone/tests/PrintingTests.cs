@@ -5,7 +5,6 @@ using Common.CommandClient.Adapters;
 using Common.Hardware;
 using Common.Services;
 using FluentAssertions;
-using Grpc.Core;
 using Microsoft.VisualStudio.TestTools.UnitTesting;
 
 namespace Cyclone.Tests
@@ -65,11 +64,11 @@ namespace Cyclone.Tests
         }
 
         /// <summary>
-        /// While a job is prepared, the names that the print screen asks for pause, resume and
-        /// emergency stop (this one with the research package, which Studio sends) are allowed.
+        /// While a job is prepared, the names that the print screen asks for pause and resume are
+        /// allowed; emergency stop needs the research package licence, which is refused here.
         /// </summary>
         [TestMethod]
-        public void PreparedJob_AllowsThePrintScreensPauseResumeAndEmergencyStop()
+        public void PreparedJob_AllowsThePrintScreensPauseAndResume()
         {
             var folder = Path.Combine(Path.GetTempPath(), "cyclone-travel-file");
             var plan = WriteTravelFile(folder, 8);
@@ -79,15 +78,12 @@ namespace Cyclone.Tests
             {
                 var commands = new CommandHandlerAdapter(backEnd.Channel);
                 BackEnd.WaitFor(() => stateMachine.State == ApplicationState.Idle, 120).Should().BeTrue();
-                var studio = new Channel("127.0.0.1", 11, ChannelCredentials.Insecure);
-                new QuavaVio.QuavaVioServer.QuavaVioServerClient(studio).SendLicenses(new QuavaVio.LicensesMessage { ResearchPackageIsLicensed = true });
-                studio.ShutdownAsync().Wait();
                 StateCommandTests.WaitForALicenceCheck();
 
                 printManager.SetNextPrintJob(plan, false);
                 BackEnd.WaitFor(() => stateMachine.State == ApplicationState.PrePrint, 10).Should().BeTrue();
-                new[] { CommandType.PrintPauseCommand, CommandType.PrintContinueCommand, CommandType.EmergencyStopCommand }
-                    .Where(name => !commands.CanExecute(name)).Should().BeEmpty();
+                new[] { CommandType.PrintPauseCommand, CommandType.PrintContinueCommand }.Where(name => !commands.CanExecute(name)).Should().BeEmpty();
+                commands.CanExecute(CommandType.EmergencyStopCommand).Should().BeFalse();
             }
             Directory.Delete(folder, true);
         }

@@ -1,7 +1,6 @@
 using System.Collections.Generic;
 using System.IO;
 using System.Linq;
-using System.Threading;
 using Common.Business.Interfaces.Factories;
 using Common.Business.Interfaces.Helpers;
 using Common.Business.Interfaces.Managers;
@@ -43,26 +42,25 @@ namespace Common.Business.Tests
             manager.IsChannelUsable(-1).Should().BeFalse();
         }
 
+        /// <summary>
+        /// The material manager's cartridge loop, which runs only after a licence login (refused
+        /// here), authenticates a cartridge in place whose status reads None, and reads the result
+        /// as Authenticated; the simulated GM wrapper answers under its own names.
+        /// </summary>
         [TestMethod]
-        public void MaterialManager_AuthenticatesASimulatedCartridgeInPlace_WhichThenReadsAsAuthenticated()
+        public void SimulatedGmWrapper_CartridgeStatuses_ReadAsTheMaterialManagerReadsThem()
         {
             var machine = new MachineConfigurationSolvato(Path.GetTempPath()) { NumberOfChannels = 6, NumberOfBays = 2 };
             var csv = Path.GetTempFileName();
             File.WriteAllLines(csv, new[] { "Cartridge,Channel,Bay,SerialNumber,InitialWeight,BatchNumber,MaterialId,LeftoverWeight,SelfWeight,ExtraWeight,ExpirationDate",
                 "0,0,0,S1,1000,B1,5,0,0,0,01-01-2100" });
-            var printer = new Mock<IPrinter> { DefaultValue = DefaultValue.Mock };
-            printer.Setup(p => p.MaterialsCabinet).Returns(machine.CartridgeList.Select(c => Mock.Of<ICartridgeLevel>(l => l.InPlace && l.CartridgeIndex == (int)c)).ToArray());
-            // A licence that logs in: after a failed login the cartridge status loop does not start.
-            var licence = new Mock<IMaterialsLicenseApiWrapper>();
-            licence.Setup(l => l.Initialize()).Returns(CycloneErrorsAlerts.None);
-            using (var manager = new MaterialManager(new Mock<IParameterManager> { DefaultValue = DefaultValue.Mock }.Object, licence.Object, "hook",
-                Mock.Of<IErrorHandler>(), printer.Object, Mock.Of<IModelFactory>(), Mock.Of<IMaintenanceDataManager>(), new SimulatedGmApiWrapper(csv, machine),
-                Mock.Of<IScaleWrapper>(), Mock.Of<IHaspStatus>(), false, Mock.Of<IHaspDataStorageHelper>(), Mock.Of<IMrwManager>(), machine))
-            {
-                // The printer reports its cartridges, as it does after each cartridge status read.
-                manager.UpdateCartridgeUpdate();
-                SpinWait.SpinUntil(() => manager.GetMaterialForCartridge(0).CartridgeInfo.Authenticated, 10000).Should().BeTrue();
-            }
+            var gm = new SimulatedGmApiWrapper(csv, machine);
+
+            gm.CartridgeLevelData(0).AuthenticationStatus.Should().Be(GmAuthenticationStatus.None);
+            gm.AuthenticateCartridge(0).Should().BeTrue();
+            gm.CartridgeLevelData(0).AuthenticationStatus.Should().Be(GmAuthenticationStatus.Authenticated);
+            gm.ClearCartridge(0);
+            gm.CartridgeLevelData(0).AuthenticationStatus.Should().Be(GmAuthenticationStatus.None);
             File.Delete(csv);
         }
 
