@@ -2,7 +2,6 @@ using System;
 using System.ComponentModel;
 using System.Threading;
 using Common.Business.Interfaces.Managers;
-using Common.Business.Interfaces.Wrappers;
 using Common.Business.Managers;
 using Common.JobManagerClient;
 using Common.JobManagerClient.Interfaces;
@@ -30,10 +29,7 @@ namespace Common.Business.Tests
             application.Setup(a => a.CallPrinterStatePoll(It.IsAny<Func<IPrinterState>>())).Returns(new PrinterState { SystemState = "Ready" });
             var played = new ManualResetEventSlim();
             application.Setup(a => a.GlobalButtonEvent(ButtonAction.PlayPrinting, "")).Callback(() => played.Set());
-            var commands = new CommandManager(application.Object, Mock.Of<IPrintManager>(), Mock.Of<IAlertManager>(), Mock.Of<IParameterManager>(),
-                Mock.Of<IPrinterConfigurationManager>(), Mock.Of<IMaterialManager>(), Mock.Of<IErrorHandler>(), Mock.Of<IMaintenanceDataManager>(), "data",
-                Mock.Of<IWetWasteManager>(), Mock.Of<IPrinterMonitor>(), Mock.Of<IPeripheralsManager>(), Mock.Of<IMrwManager>(), Mock.Of<IMachineConfiguration>(),
-                Mock.Of<ISystemPowerManager>(), Mock.Of<IDiagnosticManager>(), Mock.Of<IBomgarApi>());
+            var commands = OperationTests.CreateCommandManager(application.Object);
             // The worker ends the Job Manager poll before its first round.
             var worker = new BackgroundWorker { WorkerSupportsCancellation = true };
             worker.DoWork += (s, e) => worker.CancelAsync();

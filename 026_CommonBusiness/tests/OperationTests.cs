@@ -73,6 +73,15 @@ namespace Common.Business.Tests
         }
 
         /// <summary>
+        /// The command manager as the UI's commands reach it, over the given application manager.
+        /// </summary>
+        internal static CommandManager CreateCommandManager(IApplicationManager application) =>
+            new CommandManager(application, new Mock<IPrintManager> { DefaultValue = DefaultValue.Mock }.Object, Mock.Of<IAlertManager>(),
+                Mock.Of<IParameterManager>(), Mock.Of<IPrinterConfigurationManager>(), Mock.Of<IMaterialManager>(), Mock.Of<IErrorHandler>(),
+                Mock.Of<IMaintenanceDataManager>(), "data", Mock.Of<IWetWasteManager>(), Mock.Of<IPrinterMonitor>(), Mock.Of<IPeripheralsManager>(),
+                Mock.Of<IMrwManager>(), Mock.Of<IMachineConfiguration>(), Mock.Of<ISystemPowerManager>(), Mock.Of<IDiagnosticManager>(), Mock.Of<IBomgarApi>());
+
+        /// <summary>
         /// Runs a prompt step in the maintenance state, keeps its action as the state machine keeps
         /// it, and sends the answer through the command manager as the UI sends it.
         /// </summary>
@@ -85,10 +94,7 @@ namespace Common.Business.Tests
             application.Setup(a => a.CurrentUserAction).Returns(() => action);
             application.Setup(a => a.HandleUserResponse(It.IsAny<UserResponse>(), It.IsAny<object>()))
                 .Callback<UserResponse, object>((response, parameter) => ((IPromptUser)prompt).HandleUserResponse(response, parameter));
-            var commands = new CommandManager(application.Object, new Mock<IPrintManager> { DefaultValue = DefaultValue.Mock }.Object, Mock.Of<IAlertManager>(),
-                Mock.Of<IParameterManager>(), Mock.Of<IPrinterConfigurationManager>(), Mock.Of<IMaterialManager>(), Mock.Of<IErrorHandler>(),
-                Mock.Of<IMaintenanceDataManager>(), "data", Mock.Of<IWetWasteManager>(), Mock.Of<IPrinterMonitor>(), Mock.Of<IPeripheralsManager>(),
-                Mock.Of<IMrwManager>(), Mock.Of<IMachineConfiguration>(), Mock.Of<ISystemPowerManager>(), Mock.Of<IDiagnosticManager>(), Mock.Of<IBomgarApi>());
+            var commands = CreateCommandManager(application.Object);
 
             prompt.Initialize("test", Guid.NewGuid(), CancellationToken.None, null);
             var run = prompt.Run(CancellationToken.None);
