@@ -41,6 +41,9 @@ namespace Common.DataAccess.Tests
                 db.Solvato4KGConfigurations.Add(Row<Solvato4KGConfigurations>((long)Bays, ValueType.Integer, "3", "0", "9"));
                 db.Counters.Add(new Counter { Id = (long)CounterIDs.Downtime, Name = nameof(CounterIDs.Downtime), Type = (int)ValueType.Integer,
                     Category = (int)CountersCategory.Cleaning, Value = "4", DefaultValue = "0", MinValue = "0", MaxValue = "100" });
+                // Stored under the name parameter.sqlite gives it; Mono names the aliased value WiperNumOfWipes.
+                db.Counters.Add(new Counter { Id = (long)CounterIDs.WiperWipes, Name = nameof(CounterIDs.WiperWipes), Type = (int)ValueType.Integer,
+                    Value = "0", DefaultValue = "0", MinValue = "0", MaxValue = "100000" });
                 db.SaveChanges();
             }
 
@@ -138,6 +141,17 @@ namespace Common.DataAccess.Tests
             _repository.GetCounters(CountersCategory.PatternTest).Should().BeEmpty();
         }
     
+        [TestMethod]
+        public void SetCounter_FindsTheStoredRowById_WhicheverAliasNamesTheCounter()
+        {
+            var wipes = new IntegerCounter(CounterIDs.WiperWipes, "wipes", CountersCategory.None, CountersSubCategory.None, Units.None,
+                "", "", AccessRights.Full, false, 0, 100000, 0, 250, true, 0, 0, 0, null);
+            _repository.SetCounter(wipes).Should().Be(ResponseCode.Success);
+            ((IIntegerCounter)_repository.GetCounter(CounterIDs.WiperWipes)).Value.Should().Be(250);
+            using (var db = new ParameterDbContext())
+                db.Counters.Should().ContainSingle(c => c.Id == (long)CounterIDs.WiperWipes);
+        }
+
         [TestMethod]
         public void MaintenanceRecords_AreFoundByActionAndStatus()
         {

@@ -298,9 +298,9 @@ namespace Common.DataAccess.Repositories
                 {
                     using (ParameterDbContext db = new ParameterDbContext())
                     {
-                        // Counters are matched by Name, not by Id, so a rename in the incoming
-                        // counter creates a new row instead of updating the old one.
-                        Counter updatedCounter = db.Counters.FirstOrDefault(i => i.Name == counter.Name);
+                        // Counters are matched by Id, so a counter named by an alias of its id
+                        // (WiperNumOfWipes for WiperWipes) updates the stored row; its Name is kept.
+                        Counter updatedCounter = db.Counters.FirstOrDefault(i => i.Id == (long)counter.CounterIDs);
                         if (updatedCounter != null)
                         {
                             updatedCounter.Description = counter.Description;
@@ -369,9 +369,9 @@ namespace Common.DataAccess.Repositories
 
                             SaveChanges(db);
 
-                            // Reads the row back by name after saving, to confirm the insert is
+                            // Reads the row back by Id after saving, to confirm the insert is
                             // visible before reporting success.
-                            Counter res = db.Counters.FirstOrDefault(i => i.Name == counter.Name);
+                            Counter res = db.Counters.FirstOrDefault(i => i.Id == (long)counter.CounterIDs);
                             if (res == null)
                             {
                                 return ResponseCode.ParameterTypeIsIncorrect;
