@@ -252,8 +252,9 @@ namespace Cyclone.UserInterface.ViewModels
 
             string allStates = "";
 
-            //Creates header with states
-            foreach (var state in Enum.GetNames(typeof(ApplicationState)))
+            // Creates header with states: one column per state value, named as item.States names
+            // it (an alias gets no column of its own)
+            foreach (var state in Enum.GetValues(typeof(ApplicationState)).Cast<ApplicationState>().Distinct())
             {
                 line += $"{state},";
                 allStates += $"{state},";

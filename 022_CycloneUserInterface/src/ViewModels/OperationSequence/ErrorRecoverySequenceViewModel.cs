@@ -97,9 +97,8 @@ namespace Cyclone.UserInterface.ViewModels.OperationSequence
 
             // One selectable entry per ApplicationState value, except placeholder values and the
             // obsolete Preemptible value, which the IsPreemptible flag represents instead.
-            foreach (var state in Enum.GetValues(typeof(ApplicationState)))
+            foreach (var value in Enum.GetValues(typeof(ApplicationState)).Cast<ApplicationState>().Distinct())
             {
-                var value = (ApplicationState)state;
                 if (value == ApplicationState.Invalid
                     || value == ApplicationState.Unknown
                     || value == ApplicationState.NotAvailable
