@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.Diagnostics;
+using System.IO;
 using System.Linq;
 using System.Threading;
 using Common.Business.Configuration;
@@ -17,7 +18,9 @@ using Common.Business.Interfaces.Wrappers;
 using Common.Business.Managers;
 using Common.Business.Models;
 using Common.Business.Operations;
+using Common.DataAccess;
 using Common.DataAccess.Interfaces;
+using Common.DataAccess.Repositories;
 using Common.Hardware;
 using Common.Hardware.Configuration;
 using Common.Hardware.Factories;
@@ -31,21 +34,24 @@ using Common.Hardware.Simulation.Interfaces;
 using Common.Services;
 using Common.Services.Interfaces;
 using Common.Services.Interfaces.Errors;
+using Common.Services.Models;
 using Common.Utilities;
 using FluentAssertions;
 using Jaldetia.Common.Utilities.Helpers;
+using Microsoft.EntityFrameworkCore;
 using Microsoft.VisualStudio.TestTools.UnitTesting;
 using Moq;
+using ValueType = Common.Services.ValueType;
 
 namespace Common.Business.Tests
 {
     [TestClass]
     public class OperationTests
     {
-        private static OperationFactory CreateOperationFactory(IPrinter printer, IDiagnosticReport diagnostics = null) =>
+        private static OperationFactory CreateOperationFactory(IPrinter printer, IDiagnosticReport diagnostics = null, IParameterManager parameters = null) =>
             new OperationFactory(Mock.Of<IPrimitivesConfiguration>(), null, Mock.Of<IPrintManager>(p => p.Printer == printer && p.StateMachine == Mock.Of<IStateMachine>()),
                 Mock.Of<IWasteMonitor>(), Mock.Of<ICycloneRepository>(), Mock.Of<IErrorHandler>(), Mock.Of<IDataPathWrapper>(),
-                Mock.Of<IParameterManager>(), Mock.Of<IMaterialManager>(), Mock.Of<IPrimitiveModeManager>(), Mock.Of<IMaintenanceDataManager>(),
+                parameters ?? Mock.Of<IParameterManager>(), Mock.Of<IMaterialManager>(), Mock.Of<IPrimitiveModeManager>(), Mock.Of<IMaintenanceDataManager>(),
                 Mock.Of<IMaterialsLicenseApiWrapper>(), Mock.Of<ISharedOperationData>(), new ConcurrentList<Tuple<uint, string>>(), "data",
                 Mock.Of<ITelnedexSolvatoFsm>(), Mock.Of<IHaspDataStorageHelper>(), null, null, Mock.Of<IMrwManager>(), Mock.Of<IMaterialPumpManager>(),
                 Mock.Of<IMachineConfiguration>(), Mock.Of<IPasswordManager>())
@@ -125,6 +131,39 @@ namespace Common.Business.Tests
                 var prompt = factory.ConfigurationToOperation(factory.CreatePromptYesNoConfiguration("yes-no", 1, 2, 3, "Yes-No", "Prompt?", false, TimeSpan.Zero));
 
                 RunAndAnswer(prompt, commands => commands.No()).NextOperationId.Should().Be(3);
+            }
+        }
+
+        [TestMethod]
+        public void SetParameter_PromptAnsweredWithANewValue_WritesTheValue()
+        {
+            var folder = Path.Combine(Path.GetTempPath(), Path.GetRandomFileName());
+            Directory.CreateDirectory(folder);
+            PlatformSettings.DataFolderPath = folder;
+            try
+            {
+                using (var db = (DbContext)Activator.CreateInstance(typeof(ParameterRepository).Assembly.GetType("Common.DataAccess.Repositories.ParameterDbContext"), true))
+                {
+                    db.Database.EnsureCreated();
+                    // The parameter manager reads MTConnectAuthorizationStatus when it is made.
+                    db.AddRange(ParameterManagerTests.Row(ParameterIDs.ScanningCycles, ValueType.Integer, "2", "0", "10"),
+                        ParameterManagerTests.Row(ParameterIDs.MTConnectAuthorizationStatus, ValueType.Integer, "2", "0", "9"));
+                    db.SaveChanges();
+                }
+                var parameters = new ParameterManager(new ParameterRepository(Mock.Of<IErrorHandler>()), Mock.Of<IParameterDomination>(),
+                    Mock.Of<IPositionCompensation>(), Mock.Of<IDefaultParameterRepository>(), UpgradeStage.None, Mock.Of<IErrorHandler>());
+                var factory = CreateOperationFactory(Mock.Of<IPrinter>(), parameters: parameters);
+                // The editor's row: ScanningCycles marked for the prompt only.
+                var prompt = factory.ConfigurationToOperation(factory.CreateSetParameterConfiguration("set", 1, 2,
+                    new[] { Tuple.Create(ParameterIDs.ScanningCycles, false, true, false, (object)null, false, false) }, SetParameterMode.ConfigureParameterOneByOne, false, false));
+
+                RunAndAnswer(prompt, commands => commands.UpdateParameters(new IParameterValue[] { new IntegerParameterValue(ParameterIDs.ScanningCycles, 9) }));
+
+                parameters.GetIntegerValue(ParameterIDs.ScanningCycles).Should().Be(9);
+            }
+            finally
+            {
+                Directory.Delete(folder, true);
             }
         }
 

@@ -46,7 +46,7 @@ namespace Common.Business.Tests
         [TestCleanup]
         public void DeleteDatabase() => Directory.Delete(_folder, true);
 
-        private static Parameter Row(ParameterIDs id, ValueType type, string value, string min, string max) =>
+        internal static Parameter Row(ParameterIDs id, ValueType type, string value, string min, string max) =>
             new Parameter { Id = (long)id, Name = id.ToString(), Type = (int)type, Value = value, DefaultValue = value, MinValue = min, MaxValue = max };
 
         [TestMethod]

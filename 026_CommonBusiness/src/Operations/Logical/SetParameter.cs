@@ -26,6 +26,7 @@ namespace Common.Business.Operations.Logical
         public bool IsSetFwCounters { get; set; }
         private readonly bool _bypassCache;
         private readonly SetParameterMode _mode;
+        private IParameterValue[] _parameterValues;
 
         public SetParameter(ISetParameterConfiguration configuration, IErrorHandler errorHandler,
             IParameterManager parameterManager, IPrinter printer)
@@ -112,6 +113,7 @@ namespace Common.Business.Operations.Logical
 
                     IParameter[] parameterArray = ParameterManager.GetParameters(parameters, _bypassCache);
 
+                    _parameterValues = null;
                     RaiseRequestPromptEvent(this, Prompt, UserAction.UpdateParameters,
                         parameterArray);
 
@@ -125,7 +127,7 @@ namespace Common.Business.Operations.Logical
                         {
                             // After the user edits, only non-null values are written back. A
                             // parameter left unset keeps its stored value.
-                            object value = ParameterManager.GetValue(parameter);
+                            object value = GetValue(parameter);
                             if (value != null)
                             {
                                 ParameterManager.SetValue(parameter.ParameterIDs, value, _bypassCache);
@@ -214,11 +216,27 @@ namespace Common.Business.Operations.Logical
 
         public override void HandleUserResponse(UserResponse response, object parameter = null)
         {
-            // Only the continue signal is set, because the edited values are read from the
-            // parameter array after DoWork returns.
+            // The entered values are kept for Run, which writes them back after DoWork returns.
             if (response != UserResponse.UpdateParameters)
                 throw new InvalidOperationException("SetParameter only handles UpdateParameters");
+            _parameterValues = parameter as IParameterValue[];
             ContinueSignal.Set();
+        }
+
+        /// <summary>
+        /// The value the user entered for the parameter, or null when none was entered.
+        /// </summary>
+        private object GetValue(IParameter parameter)
+        {
+            IParameterValue entered = _parameterValues?.FirstOrDefault(v => v != null && v.ParameterIDs == parameter.ParameterIDs);
+            switch (entered)
+            {
+                case IIntegerParameterValue integerValue: return integerValue.Value;
+                case IFloatParameterValue floatValue: return floatValue.Value;
+                case IBooleanParameterValue booleanValue: return booleanValue.Value;
+                case IStringParameterValue stringValue: return stringValue.Value;
+                default: return null;
+            }
         }
     }
 }
