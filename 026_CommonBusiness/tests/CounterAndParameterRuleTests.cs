@@ -16,10 +16,8 @@ using Common.Business.Interfaces.StateMachines;
 using Common.Business.Interfaces.Wrappers;
 using Common.Business.Managers;
 using Common.Business.Operations;
-using Common.DataAccess;
 using Common.DataAccess.Entities;
 using Common.DataAccess.Interfaces;
-using Common.DataAccess.Repositories;
 using Common.Hardware;
 using Common.Hardware.Configuration;
 using Common.Hardware.Factories;
@@ -35,7 +33,6 @@ using Common.Utilities;
 using FluentAssertions;
 using Jaldetia.Common.Utilities.Helpers;
 using Jaldetia.Common.Utilities.Helpers.Interfaces;
-using Microsoft.EntityFrameworkCore;
 using Microsoft.VisualStudio.TestTools.UnitTesting;
 using Moq;
 using ValueType = Common.Services.ValueType;
@@ -52,19 +49,10 @@ namespace Common.Business.Tests
         [TestInitialize]
         public void CreateDatabaseAndPrinter()
         {
-            _folder = Path.Combine(Path.GetTempPath(), Path.GetRandomFileName());
-            Directory.CreateDirectory(_folder);
-            PlatformSettings.DataFolderPath = _folder;
-            using (var db = (DbContext)Activator.CreateInstance(typeof(ParameterRepository).Assembly.GetType("Common.DataAccess.Repositories.ParameterDbContext"), true))
-            {
-                db.Database.EnsureCreated();
-                db.AddRange(Row(ParameterIDs.PlatterPosition, ValueType.Integer, "5"), Row(ParameterIDs.MTConnectAuthorizationStatus, ValueType.Integer, "7"),
-                    Row(ParameterIDs.IsSerialNumberMaster, ValueType.Boolean, "true"), Row(ParameterIDs.ShareFolderPath, ValueType.String, "share"),
-                    Row(ParameterIDs.CartridgeLoadCellSlope11, ValueType.Float, "2.5"));
-                db.SaveChanges();
-            }
-            _parameters = new ParameterManager(new ParameterRepository(Mock.Of<IErrorHandler>()), Mock.Of<IParameterDomination>(),
-                Mock.Of<IPositionCompensation>(), Mock.Of<IDefaultParameterRepository>(), UpgradeStage.None, Mock.Of<IErrorHandler>());
+            _folder = ParameterManagerTests.CreateParameterDatabase(Row(ParameterIDs.PlatterPosition, ValueType.Integer, "5"), Row(ParameterIDs.MTConnectAuthorizationStatus, ValueType.Integer, "7"),
+                Row(ParameterIDs.IsSerialNumberMaster, ValueType.Boolean, "true"), Row(ParameterIDs.ShareFolderPath, ValueType.String, "share"),
+                Row(ParameterIDs.CartridgeLoadCellSlope11, ValueType.Float, "2.5"));
+            _parameters = ParameterManagerTests.CreateManager();
 
             var router = new MessageRouter(new ResourceFactory());
             var hardware = new SimulatedHardwareFactory(new SimulatedDeviceFactory(), router, MachineType.Solvato, new MainBoardConfiguration(),

@@ -7,7 +7,6 @@ using Common.Business.Interfaces.Managers;
 using Common.Business.Interfaces.Models;
 using Common.Business.Interfaces.StateMachines;
 using Common.Business.Managers;
-using Common.DataAccess;
 using Common.DataAccess.Interfaces;
 using Common.DataAccess.Repositories;
 using Common.Hardware.Interfaces.Printer;
@@ -16,7 +15,6 @@ using Common.Services.Errors;
 using Common.Services.Interfaces.Errors;
 using FluentAssertions;
 using Jaldetia.Common.Utilities.Helpers.Interfaces;
-using Microsoft.EntityFrameworkCore;
 using Microsoft.VisualStudio.TestTools.UnitTesting;
 using Moq;
 
@@ -35,11 +33,7 @@ namespace Common.Business.Tests
         [TestInitialize]
         public void CreateDatabase()
         {
-            _folder = Path.Combine(Path.GetTempPath(), Path.GetRandomFileName());
-            Directory.CreateDirectory(_folder);
-            PlatformSettings.DataFolderPath = _folder;
-            using (var db = (DbContext)Activator.CreateInstance(typeof(ParameterRepository).Assembly.GetType("Common.DataAccess.Repositories.ParameterDbContext"), true))
-                db.Database.EnsureCreated();
+            _folder = ParameterManagerTests.CreateParameterDatabase();
             _records = new MaintenanceDataManager(new MaintenanceDataFactory(), Mock.Of<IMaintenanceOperationRepository>(), new ParameterRepository(Mock.Of<IErrorHandler>()));
         }
 

@@ -18,9 +18,7 @@ using Common.Business.Interfaces.Wrappers;
 using Common.Business.Managers;
 using Common.Business.Models;
 using Common.Business.Operations;
-using Common.DataAccess;
 using Common.DataAccess.Interfaces;
-using Common.DataAccess.Repositories;
 using Common.Hardware;
 using Common.Hardware.Configuration;
 using Common.Hardware.Factories;
@@ -38,7 +36,6 @@ using Common.Services.Models;
 using Common.Utilities;
 using FluentAssertions;
 using Jaldetia.Common.Utilities.Helpers;
-using Microsoft.EntityFrameworkCore;
 using Microsoft.VisualStudio.TestTools.UnitTesting;
 using Moq;
 using ValueType = Common.Services.ValueType;
@@ -137,21 +134,11 @@ namespace Common.Business.Tests
         [TestMethod]
         public void SetParameter_PromptAnsweredWithANewValue_WritesTheValue()
         {
-            var folder = Path.Combine(Path.GetTempPath(), Path.GetRandomFileName());
-            Directory.CreateDirectory(folder);
-            PlatformSettings.DataFolderPath = folder;
+            var folder = ParameterManagerTests.CreateParameterDatabase(ParameterManagerTests.Row(ParameterIDs.ScanningCycles, ValueType.Integer, "2", "0", "10"),
+                ParameterManagerTests.Row(ParameterIDs.MTConnectAuthorizationStatus, ValueType.Integer, "2", "0", "9"));
             try
             {
-                using (var db = (DbContext)Activator.CreateInstance(typeof(ParameterRepository).Assembly.GetType("Common.DataAccess.Repositories.ParameterDbContext"), true))
-                {
-                    db.Database.EnsureCreated();
-                    // The parameter manager reads MTConnectAuthorizationStatus when it is made.
-                    db.AddRange(ParameterManagerTests.Row(ParameterIDs.ScanningCycles, ValueType.Integer, "2", "0", "10"),
-                        ParameterManagerTests.Row(ParameterIDs.MTConnectAuthorizationStatus, ValueType.Integer, "2", "0", "9"));
-                    db.SaveChanges();
-                }
-                var parameters = new ParameterManager(new ParameterRepository(Mock.Of<IErrorHandler>()), Mock.Of<IParameterDomination>(),
-                    Mock.Of<IPositionCompensation>(), Mock.Of<IDefaultParameterRepository>(), UpgradeStage.None, Mock.Of<IErrorHandler>());
+                var parameters = ParameterManagerTests.CreateManager();
                 var factory = CreateOperationFactory(Mock.Of<IPrinter>(), parameters: parameters);
                 // The editor's row: ScanningCycles marked for the prompt only.
                 var prompt = factory.ConfigurationToOperation(factory.CreateSetParameterConfiguration("set", 1, 2,

@@ -28,23 +28,36 @@ namespace Common.Business.Tests
         [TestInitialize]
         public void CreateDatabase()
         {
-            _folder = Path.Combine(Path.GetTempPath(), Path.GetRandomFileName());
-            Directory.CreateDirectory(_folder);
-            PlatformSettings.DataFolderPath = _folder;
-            using (var db = (DbContext)Activator.CreateInstance(typeof(ParameterRepository).Assembly.GetType("Common.DataAccess.Repositories.ParameterDbContext"), true))
-            {
-                db.Database.EnsureCreated();
-                db.AddRange(Row(ParameterIDs.PlatterPosition, ValueType.Integer, "5", "0", "10"), Row(ParameterIDs.ShareFolderPath, ValueType.String, "share", null, null),
-                    Row(ParameterIDs.MTConnectAuthorizationStatus, ValueType.Integer, "2", "0", "9"));
-                db.SaveChanges();
-            }
-
-            _manager = new ParameterManager(new ParameterRepository(Mock.Of<IErrorHandler>()), Mock.Of<IParameterDomination>(),
-                Mock.Of<IPositionCompensation>(), Mock.Of<IDefaultParameterRepository>(), UpgradeStage.None, Mock.Of<IErrorHandler>());
+            _folder = CreateParameterDatabase(Row(ParameterIDs.PlatterPosition, ValueType.Integer, "5", "0", "10"), Row(ParameterIDs.ShareFolderPath, ValueType.String, "share", null, null),
+                Row(ParameterIDs.MTConnectAuthorizationStatus, ValueType.Integer, "2", "0", "9"));
+            _manager = CreateManager();
         }
 
         [TestCleanup]
         public void DeleteDatabase() => Directory.Delete(_folder, true);
+
+        /// <summary>
+        /// A new parameter database holding the rows, in a new data folder that becomes
+        /// PlatformSettings.DataFolderPath; returns the folder, which the test deletes.
+        /// </summary>
+        internal static string CreateParameterDatabase(params object[] rows)
+        {
+            var folder = Path.Combine(Path.GetTempPath(), Path.GetRandomFileName());
+            Directory.CreateDirectory(folder);
+            PlatformSettings.DataFolderPath = folder;
+            using (var db = (DbContext)Activator.CreateInstance(typeof(ParameterRepository).Assembly.GetType("Common.DataAccess.Repositories.ParameterDbContext"), true))
+            {
+                db.Database.EnsureCreated();
+                db.AddRange(rows);
+                db.SaveChanges();
+            }
+            return folder;
+        }
+
+        /// <summary>A parameter manager over the data folder's parameter database; it reads MTConnectAuthorizationStatus when it is made.</summary>
+        internal static ParameterManager CreateManager() =>
+            new ParameterManager(new ParameterRepository(Mock.Of<IErrorHandler>()), Mock.Of<IParameterDomination>(),
+                Mock.Of<IPositionCompensation>(), Mock.Of<IDefaultParameterRepository>(), UpgradeStage.None, Mock.Of<IErrorHandler>());
 
         internal static Parameter Row(ParameterIDs id, ValueType type, string value, string min, string max) =>
             new Parameter { Id = (long)id, Name = id.ToString(), Type = (int)type, Value = value, DefaultValue = value, MinValue = min, MaxValue = max };
