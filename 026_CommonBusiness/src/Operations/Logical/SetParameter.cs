@@ -228,7 +228,7 @@ namespace Common.Business.Operations.Logical
         /// </summary>
         private object GetValue(IParameter parameter)
         {
-            IParameterValue entered = _parameterValues?.FirstOrDefault(v => v != null && v.ParameterIDs == parameter.ParameterIDs);
+            IParameterValue entered = _parameterValues?.FirstOrDefault(v => v.ParameterIDs == parameter.ParameterIDs);
             switch (entered)
             {
                 case IIntegerParameterValue integerValue: return integerValue.Value;
