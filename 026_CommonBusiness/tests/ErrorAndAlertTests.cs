@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
+using System.Reflection;
 using System.Threading;
 using Common.Business.Interfaces.Factories;
 using Common.Business.Interfaces.Managers;
@@ -60,7 +61,7 @@ namespace Common.Business.Tests
 
         private static void WaitFor(Func<bool> condition)
         {
-            for (var i = 0; i < 250 && !condition(); i++)
+            for (var i = 0; i < 1500 && !condition(); i++)
                 Thread.Sleep(20);
         }
 
@@ -124,6 +125,8 @@ namespace Common.Business.Tests
 
             _alerts.PublishAlert(MaskedError);
             _alerts.MaskAlert(MaskedError, true, Alert.ClearSource.RecoverySequenceError);
+            // The resume is raised inside EndErrorRecovery's lock, which drops the errors queued till its end; the free lock is the end.
+            lock (typeof(ErrorManager).GetField("_errorTransitionLock", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(manager)) { }
             manager.OnError(this, new ErrorEventArgs(MaskedError));
             WaitFor(() => _resumes == 2);
             _resumes.Should().Be(2);

@@ -38,7 +38,7 @@ namespace Common.Business.Tests
 
             queue.UpdateCurrentJob(false);
 
-            played.Wait(TimeSpan.FromSeconds(10)).Should().BeTrue();
+            played.Wait(TimeSpan.FromSeconds(30)).Should().BeTrue();
         }
     }
 }

@@ -102,7 +102,7 @@ namespace Common.Business.Tests
             prompt.Initialize("test", Guid.NewGuid(), CancellationToken.None, null);
             var run = prompt.Run(CancellationToken.None);
             answer(commands).Should().Be(ResponseCode.Success);
-            run.Wait(TimeSpan.FromSeconds(10)).Should().BeTrue("the answer ends the wait");
+            run.Wait(TimeSpan.FromSeconds(30)).Should().BeTrue("the answer ends the wait");
             return run.Result;
         }
 

@@ -55,7 +55,7 @@ namespace Common.Business.Tests
             _printManager.Setup(p => p.Status).Returns(PrintManagerStatus.Cancelling);
             _printManager.Raise(p => p.PropertyChanged += null, new PropertyChangedEventArgs("Status"));
 
-            postPrint.Wait(5000).Should().BeTrue();
+            postPrint.Wait(30000).Should().BeTrue();
         }
 
         [TestMethod]

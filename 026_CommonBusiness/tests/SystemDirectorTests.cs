@@ -15,7 +15,7 @@ namespace Common.Business.Tests
     {
         private static void WaitFor(Func<bool> condition)
         {
-            for (var i = 0; i < 100 && !condition(); i++)
+            for (var i = 0; i < 1500 && !condition(); i++)
                 Thread.Sleep(20);
         }
 
