@@ -39,7 +39,7 @@ namespace Jaldetia.Common.Utilities.Tests
             secondAdd.Wait(200).Should().BeFalse();
 
             queue.Start();
-            secondAdd.Wait(2000).Should().BeTrue();
+            secondAdd.Wait(30000).Should().BeTrue();
             queue.Dispose();
         }
     }

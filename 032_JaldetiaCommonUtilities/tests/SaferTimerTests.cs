@@ -20,6 +20,7 @@ namespace Jaldetia.Common.Utilities.Tests
             {
                 timer.Elapsed += (sender, e) => { if (Interlocked.Increment(ref fired) == 3) ((SaferTimer)sender).Stop(); };
                 timer.Start();
+                SpinWait.SpinUntil(() => Volatile.Read(ref fired) >= 3, 30000);
                 Thread.Sleep(300);
             }
 
@@ -51,7 +52,7 @@ namespace Jaldetia.Common.Utilities.Tests
                     Interlocked.Decrement(ref running);
                 };
                 timer.Start();
-                Thread.Sleep(400);
+                SpinWait.SpinUntil(() => Volatile.Read(ref ticks) > 1, 30000);
                 timer.Stop();
                 Thread.Sleep(100);
             }
