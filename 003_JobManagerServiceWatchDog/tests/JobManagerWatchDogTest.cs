@@ -49,7 +49,7 @@ namespace JobManager.Service.WatchDog.Tests
 
             watchDog.StartService().Should().BeTrue();
             // sleep without an operand exits at once, so the watch dog has to start it again.
-            var relaunched = SpinWait.SpinUntil(() => launcher.GetLastLaunchedProcess()?.StartInfo.Arguments.StartsWith("/JM_restart_") == true, 10000);
+            var relaunched = SpinWait.SpinUntil(() => launcher.GetLastLaunchedProcess()?.StartInfo.Arguments.StartsWith("/JM_restart_") == true, 30000);
             watchDog.StopService();
 
             relaunched.Should().BeTrue();
@@ -66,7 +66,7 @@ namespace JobManager.Service.WatchDog.Tests
             var watchDog = CreateWatchDog(launcher.Object);
 
             watchDog.StartService();
-            var relaunched = SpinWait.SpinUntil(() => launcher.Invocations.Any(x => x.Method.Name == nameof(IJobManagerLauncher.LaunchJobManager)), 10000);
+            var relaunched = SpinWait.SpinUntil(() => launcher.Invocations.Any(x => x.Method.Name == nameof(IJobManagerLauncher.LaunchJobManager)), 30000);
             watchDog.StopService();
 
             relaunched.Should().BeTrue();

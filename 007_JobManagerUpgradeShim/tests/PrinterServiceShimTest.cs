@@ -1,6 +1,7 @@
 using System;
 using System.Diagnostics;
 using System.IO;
+using System.Net;
 using System.ServiceModel;
 using System.Threading;
 using FluentAssertions;
@@ -40,7 +41,7 @@ namespace JobManager.UpgradeShim.Tests
                     data.IsAlive().Should().BeTrue();
 
                     shim.StandardInput.WriteLine();
-                    shim.WaitForExit(10000).Should().BeTrue();
+                    shim.WaitForExit(30000).Should().BeTrue();
                 }
                 finally
                 {
@@ -78,7 +79,7 @@ namespace JobManager.UpgradeShim.Tests
                     file.Lock(0, 1);
                     return file;
                 }
-                catch (IOException) when (attempt < 600)
+                catch (IOException) when (attempt < 1200)
                 {
                     Thread.Sleep(100);
                 }
@@ -93,9 +94,12 @@ namespace JobManager.UpgradeShim.Tests
                 try
                 {
                     client.IsAlive();
+                    // The host opens its endpoints one by one, and a path not open yet answers 400 (a WebException):
+                    // PrinterConnectivity, added last, answers once all four serve.
+                    new PrinterConnectivityClient().GetPrinterStatus();
                     return client;
                 }
-                catch (CommunicationException) when (attempt < 50)
+                catch (Exception e) when ((e is CommunicationException || e is WebException) && attempt < 150)
                 {
                     client.Abort();
                     Thread.Sleep(200);

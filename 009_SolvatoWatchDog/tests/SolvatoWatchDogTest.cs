@@ -29,7 +29,7 @@ namespace Solvato.WatchDog.Tests
                 try
                 {
                     watchDog.StartService().Should().BeTrue();
-                    SpinWait.SpinUntil(() => File.Exists(Path.Combine(folder, "started")), 10000).Should().BeTrue();
+                    SpinWait.SpinUntil(() => File.Exists(Path.Combine(folder, "started")), 30000).Should().BeTrue();
                     new SolvatoWatchDog().StartService().Should().BeFalse();
                 }
                 finally

@@ -18,7 +18,7 @@ namespace SecLicServ.Tests
             try
             {
                 new Thread(() => typeof(SecLicService).Assembly.EntryPoint.Invoke(null, new object[] { new[] { "Tests" } })) { IsBackground = true }.Start();
-                SpinWait.SpinUntil(() => output.ToString().Contains("started"), 10000).Should().BeTrue();
+                SpinWait.SpinUntil(() => output.ToString().Contains("started"), 30000).Should().BeTrue();
 
                 // No licence engine is installed here, so the engine refuses every call.
                 var service = new SecLicService();

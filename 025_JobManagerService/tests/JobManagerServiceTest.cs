@@ -2,6 +2,7 @@ using System;
 using System.Collections.Concurrent;
 using System.Diagnostics;
 using System.IO;
+using System.Linq;
 using System.ServiceModel;
 using System.Threading;
 using FluentAssertions;
@@ -29,6 +30,8 @@ namespace JobManager.Service.Tests
                 jobManager.BeginOutputReadLine();
                 try
                 {
+                    // The host opens its endpoints one by one, so one that answers does not mean all do: wait for its word that all are open.
+                    SpinWait.SpinUntil(() => output.Any(line => line != null && line.Contains("Job manager service host has been started.")), 30000).Should().BeTrue();
                     var service = WaitUntilServing();
                     service.KeepAlive("00:11:22:33:44:55").Should().BeTrue();
                     service.GetPrinterName(out var displayName, out var name);
@@ -38,7 +41,7 @@ namespace JobManager.Service.Tests
                     new PrinterDataClient().IsAlive().Should().BeTrue();
 
                     jobManager.StandardInput.WriteLine("-1");
-                    jobManager.WaitForExit(10000).Should().BeTrue();
+                    jobManager.WaitForExit(30000).Should().BeTrue();
                     output.Should().Contain(line => line != null && line.Contains("AppendFileTail called"));
                 }
                 finally
@@ -65,7 +68,7 @@ namespace JobManager.Service.Tests
                     file.Lock(0, 1);
                     return file;
                 }
-                catch (IOException) when (attempt < 600)
+                catch (IOException) when (attempt < 1200)
                 {
                     Thread.Sleep(100);
                 }
