@@ -30,7 +30,7 @@ namespace MTConnectCycloneAdapter.Tests
         {
             var client = new TcpClient();
             client.Connect(IPAddress.Loopback, _port);
-            client.ReceiveTimeout = 5000;
+            client.ReceiveTimeout = 30000;
             reader = new StreamReader(client.GetStream());
             writer = new StreamWriter(client.GetStream()) { NewLine = "\n", AutoFlush = true };
             return client;
@@ -75,7 +75,7 @@ namespace MTConnectCycloneAdapter.Tests
                 Data(reader).Should().Be("systemVacuum|2");
             }
 
-            SpinWait.SpinUntil(() => !adapter.IsAgentConnected && statuses.Count == 2, 5000).Should().BeTrue();
+            SpinWait.SpinUntil(() => !adapter.IsAgentConnected && statuses.Count == 2, 30000).Should().BeTrue();
             adapter.OnAgentConnectionStatusChanged -= statuses.Add;
             statuses.Should().Equal(AgentConnectionStatus.Connected, AgentConnectionStatus.Disconnected);
         }

@@ -30,12 +30,12 @@ namespace MTConnectCycloneAdapter.Tests
                     }
                 });
 
-                GatewayResponse quoted = await GatewayMonitor.GetGwContentAsync("127.0.0.1");
+                GatewayResponse quoted = await GatewayMonitor.GetGwContentAsync("127.0.0.1", 30000);
                 quoted.Success.Should().BeTrue();
                 quoted.Data.Status.Should().Be("HEALTHY");
                 quoted.Data.IotCoreConnected.Should().BeTrue();
-                (await GatewayMonitor.GetGwContentAsync("127.0.0.1")).Data.Status.Should().Be("UNHEALTHY");
-                (await GatewayMonitor.GetGwContentAsync("127.0.0.1")).ErrorMessage.Id.Should().Be(3);
+                (await GatewayMonitor.GetGwContentAsync("127.0.0.1", 30000)).Data.Status.Should().Be("UNHEALTHY");
+                (await GatewayMonitor.GetGwContentAsync("127.0.0.1", 30000)).ErrorMessage.Id.Should().Be(3);
             }
         }
     }

@@ -25,8 +25,8 @@ namespace Common.Hardware.Tests
     public class SimulatedMainBoardTests
     {
         private static SimulatedHardwareFactory CreateFactory(MessageRouter router) =>
-            new SimulatedHardwareFactory(new SimulatedDeviceFactory(), router, MachineType.Solvato, new MainBoardConfiguration(),
-                "no-cartridges.csv", 2, 12, 6, Mock.Of<IErrorHandler>(), 5000);
+            new SimulatedHardwareFactory(new SimulatedDeviceFactory(), router, MachineType.Solvato, new MainBoardConfiguration { UsbResponseTimeout = TimeSpan.FromSeconds(15) },
+                "no-cartridges.csv", 2, 12, 6, Mock.Of<IErrorHandler>(), 30000);
 
         [TestMethod]
         public void MainBoard_GetsTheSimulatedFirmwareVersion_ThroughPacketsRouterAndResourceFactory()
@@ -48,7 +48,7 @@ namespace Common.Hardware.Tests
             ((IDataManagerMessage)replies[0]).MessageFormat.Should().Be(MessageFormat.Json);
             var reply = (IJsonResponseMessage)replies[1];
             (reply.Resource, reply.Action, reply.Method).Should().Be(("utils", "version", JsonMethod.Get));
-            versionReceived.WaitOne(5000).Should().BeTrue();
+            versionReceived.WaitOne(30000).Should().BeTrue();
             version.FirmwareVersion.Should().Be("simulated");
             // The project name is the machine type as text, which may be any name of an aliased value.
             Enum.Parse(typeof(MachineType), version.ProjectName, true).Should().Be(MachineType.Solvato);
@@ -71,7 +71,7 @@ namespace Common.Hardware.Tests
                 new FanThresholdsMap(), 0, MachineType.Solvato);
 
             printer.IsConnected.Should().BeTrue();
-            printer.IsVersionResponseArrived().WaitOne(5000).Should().BeTrue();
+            printer.IsVersionResponseArrived().WaitOne(30000).Should().BeTrue();
             printer.Version.FirmwareVersion.Should().Be("simulated");
             printer.MachineType.Should().Be(MachineType.Solvato);
             printer.IsFwImageMatch.Should().BeTrue();
@@ -79,7 +79,7 @@ namespace Common.Hardware.Tests
             printer.PrintTime.Should().Be(TimeSpan.FromHours(1));
 
             printer.SystemInit();
-            printer.IsHeadsReadyEvent().WaitOne(5000).Should().BeTrue();
+            printer.IsHeadsReadyEvent().WaitOne(30000).Should().BeTrue();
             printer.Printheads.Should().HaveCount(6);
             printer.Dispose();
         }

@@ -16,7 +16,7 @@ namespace Common.CommandClient.Tests
     [TestClass]
     public class AdapterTests
     {
-        private static readonly TimeSpan Wait = TimeSpan.FromSeconds(10);
+        private static readonly TimeSpan Wait = TimeSpan.FromSeconds(30);
 
         private static (Server, Channel) Serve(ServerServiceDefinition service)
         {

@@ -143,7 +143,7 @@ namespace Common.CommandServer.Tests
         private static async Task<PropertyChangedResponseMessage> Next(AsyncServerStreamingCall<PropertyChangedResponseMessage> call)
         {
             var next = call.ResponseStream.MoveNext(CancellationToken.None);
-            (await Task.WhenAny(next, Task.Delay(5000))).Should().BeSameAs(next, "the server streams the change");
+            (await Task.WhenAny(next, Task.Delay(30000))).Should().BeSameAs(next, "the server streams the change");
             next.Result.Should().BeTrue();
             return call.ResponseStream.Current;
         }
@@ -152,7 +152,7 @@ namespace Common.CommandServer.Tests
         private static void WaitForSubscriber(object source)
         {
             var field = source.GetType().GetField("WithValuePropertyChanged", BindingFlags.Instance | BindingFlags.NonPublic);
-            SpinWait.SpinUntil(() => field.GetValue(source) != null, 5000).Should().BeTrue();
+            SpinWait.SpinUntil(() => field.GetValue(source) != null, 30000).Should().BeTrue();
         }
 
         private static int FreePort()

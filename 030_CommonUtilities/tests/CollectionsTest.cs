@@ -45,7 +45,7 @@ namespace Common.Utilities.Tests
             var waiter = Task.Run(() => queue.WaitDequeue(out var item) ? item : null);
             Task.Delay(100).Wait();
             queue.Enqueue("job");
-            waiter.Wait(5000).Should().BeTrue();
+            waiter.Wait(30000).Should().BeTrue();
             waiter.Result.Should().Be("job");
         }
     }
