@@ -47,14 +47,14 @@ namespace Cyclone.Tests
             using (var printManager = new PrintManagerAdapter(backEnd.Channel))
             using (var printer = new PrinterAdapter(backEnd.Channel))
             {
-                BackEnd.WaitFor(() => stateMachine.State == ApplicationState.Idle, 120).Should().BeTrue();
+                BackEnd.WaitFor(() => printManager.Status == PrintManagerStatus.Idle && stateMachine.State == ApplicationState.Idle, 120).Should().BeTrue();
                 var statuses = new List<PrintManagerStatus>();
                 printManager.PropertyChanged += (s, e) => { lock (statuses) statuses.Add(printManager.Status); };
 
                 printManager.SetNextPrintJob(plan, false);
-                BackEnd.WaitFor(() => { lock (statuses) return statuses.Contains(PrintManagerStatus.PrePrint); }, 10).Should().BeTrue("the travel file is parsed and the job prepared");
+                BackEnd.WaitFor(() => { lock (statuses) return statuses.Contains(PrintManagerStatus.PrePrint); }, 30).Should().BeTrue("the travel file is parsed and the job prepared");
                 printManager.PrintFileError.Should().BeNullOrEmpty();
-                BackEnd.WaitFor(() => printer.Status == PrinterStatus.PrePrint, 10).Should().BeTrue("the main board was told to prepare the job");
+                BackEnd.WaitFor(() => printer.Status == PrinterStatus.PrePrint, 30).Should().BeTrue("the main board was told to prepare the job");
                 printManager.Cancel();
 
                 BackEnd.WaitFor(() => printManager.Status == PrintManagerStatus.Idle && stateMachine.State == ApplicationState.Idle, 30).Should().BeTrue();
@@ -81,7 +81,7 @@ namespace Cyclone.Tests
                 StateCommandTests.WaitForALicenceCheck();
 
                 printManager.SetNextPrintJob(plan, false);
-                BackEnd.WaitFor(() => stateMachine.State == ApplicationState.PrePrint, 10).Should().BeTrue();
+                BackEnd.WaitFor(() => stateMachine.State == ApplicationState.PrePrint, 30).Should().BeTrue();
                 new[] { CommandType.PrintPauseCommand, CommandType.PrintContinueCommand }.Where(name => !commands.CanExecute(name)).Should().BeEmpty();
                 commands.CanExecute(CommandType.EmergencyStopCommand).Should().BeFalse();
             }

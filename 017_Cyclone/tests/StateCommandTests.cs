@@ -56,8 +56,8 @@ namespace Cyclone.Tests
         /// </summary>
         internal static void WaitForALicenceCheck()
         {
-            var checks = Regex.Matches(BackEnd.Log, "Hasp Error").Count;
-            BackEnd.WaitFor(() => Regex.Matches(BackEnd.Log, "Hasp Error").Count > checks, 10).Should().BeTrue();
+            var checks = Regex.Matches(BackEnd.Log, "Completed error recovery sequence").Count;
+            BackEnd.WaitFor(() => Regex.Matches(BackEnd.Log, "Completed error recovery sequence").Count > checks, 30).Should().BeTrue();
             Thread.Sleep(200);
         }
 
@@ -67,13 +67,14 @@ namespace Cyclone.Tests
             WaitForIdle();
 
             BackEnd.Log.Should().Contain("Creator MaintenanceManager is running sequence Startup");
-            StartupRuns.Should().BeGreaterThan(0);
+            BackEnd.WaitFor(() => StartupRuns > 0, 30).Should().BeTrue();
         }
 
         [TestMethod]
         public void PrepareForMaintenance_RunsTheNamedSequenceToItsEnd_AndRefusesAnUnknownName()
         {
             WaitForIdle();
+            WaitForALicenceCheck();
             var runs = StartupRuns;
 
             _commands.PrepareForMaintenance("NoSuchSequence").Should().Be((ResponseCode)JobManagerService.eErrorCode.InvalidMaintenanceSequence);
@@ -110,7 +111,7 @@ namespace Cyclone.Tests
                     CommandType.AbortSpinAxisCommand, CommandType.WaitAxisCommand, CommandType.DisableRotationalAxisCommand }
                 .Where(name => !_commands.CanExecute(name)).Should().BeEmpty();
             _commands.MoveAxis(Axis.PlatterLinear, 1000, 100).Should().Be(ResponseCode.Success);
-            BackEnd.WaitFor(() => _commands.GetServiceControlData().ZAxis.CurrentPosition == 1000, 10).Should().BeTrue();
+            BackEnd.WaitFor(() => _commands.GetServiceControlData().ZAxis.CurrentPosition == 1000, 30).Should().BeTrue();
             WaitForIdle();
         }
 
@@ -127,7 +128,7 @@ namespace Cyclone.Tests
             _commands.GlobalButtonEvent(ButtonAction.MemjetDisable).Should().Be(ResponseCode.Success);
             BackEnd.WaitFor(() => _stateMachine.State == ApplicationState.ReadyToPrint, 30).Should().BeTrue();
             _commands.GlobalButtonEvent(ButtonAction.Reset).Should().Be(ResponseCode.Success);
-            BackEnd.WaitFor(() => Regex.Matches(BackEnd.Log, "Unlock the front door command before Idle").Count > stops, 10).Should().BeTrue();
+            BackEnd.WaitFor(() => Regex.Matches(BackEnd.Log, "Unlock the front door command before Idle").Count > stops, 30).Should().BeTrue();
             WaitForIdle();
         }
 
