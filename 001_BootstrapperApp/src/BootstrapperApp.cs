@@ -91,7 +91,7 @@ namespace BootstrapperApp
                                         Log.Standard(String.Format("Running as {0}. Re-run as interactive user", 
                                             Environment.UserName));
 
-                                        var reExecPath = Engine.StringVariables["WixBundleOriginalSource"] + " /cyclone";
+                                        var reExecPath = "\"" + Engine.StringVariables["WixBundleOriginalSource"] + "\" /cyclone";
                                         Log.Standard(String.Format("Re-executing path: [{0}]", reExecPath));
 
                                         RunProcessOnDesktopSessionHelper.LaunchProcess(reExecPath);
