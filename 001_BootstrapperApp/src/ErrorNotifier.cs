@@ -89,9 +89,9 @@ namespace BootstrapperApp {
             }
 
             public void SendRaygun(string message, Dictionary<string, object> customData, bool inBackground) {
-                // Skipping 3 frames leaves out this method and the ErrorNotifier frames above it,
+                // Skipping 2 frames leaves out this method and the ErrorNotifier.Send frame above it,
                 // so the trace starts at the code that reported the error.
-                var stackTrace = new StackTrace(3, true).ToString();
+                var stackTrace = new StackTrace(2, true).ToString();
                 // Marks reports whose trace was built here rather than taken from a thrown
                 // exception.
                 customData["DebugEnvironmentStacktrace"] = true;
