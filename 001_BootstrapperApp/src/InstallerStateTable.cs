@@ -508,6 +508,14 @@ namespace BootstrapperApp
                 Log.Verbose("Nothing is installed - need to give user choice of what to install");
                 InstallerAction = InstallerActionType.Install;
 
+                // Free space is checked only for a fresh install. An upgrade checks it when the
+                // Upgrade button is pressed. A failure here shows the error screen and no prompt.
+                ValidateDirFreeSpace();
+                if (InstallationResult == 1603)
+                {
+                    return;
+                }
+
                 if (PassiveUi)
                 {
                     InstallerStateData.PrinterType = InstallerOptions.PrinterType;
@@ -520,11 +528,6 @@ namespace BootstrapperApp
                 {
                     InstallationState = InstallationStateType.PrinterSelection;
                 }
-
-                // Free space is checked only for a fresh install. An upgrade checks it when the
-                // Upgrade button is pressed. A failure here replaces the prompt already shown with
-                // the error screen.
-                ValidateDirFreeSpace();
             }
         }
 
