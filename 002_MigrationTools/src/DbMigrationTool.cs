@@ -21,9 +21,11 @@ namespace MigrationTools
             bool migrationResult;
             try
             {
-                // Every "sqlite" in the path becomes "db3", so a path without it maps to itself
-                // and the original would be deleted below.
+                // Every "sqlite" in the path becomes "db3"; a path without it gets ".db3" appended
+                // so the copy never shares the original's path.
                 dbForRoundHouse = dbFilePath.Replace("sqlite", "db3");
+                if (dbForRoundHouse == dbFilePath)
+                    dbForRoundHouse = dbFilePath + ".db3";
                 // Clears a leftover copy so File.Copy, which does not overwrite, can succeed.
                 if (File.Exists(dbForRoundHouse))
                     File.Delete(dbForRoundHouse);

@@ -30,6 +30,21 @@ namespace MigrationTools.Tests
             Directory.GetFiles(dir).Should().Equal(db);
         }
 
+        [TestMethod]
+        public void MigratesADatabaseWhosePathHasNoSqlite_WithoutDeletingIt()
+        {
+            var dir = Path.Combine(Path.GetTempPath(), Guid.NewGuid().ToString("N"));
+            var scripts = Path.Combine(dir, "scripts");
+            var db = Path.Combine(dir, "demo.db");
+            Directory.CreateDirectory(scripts);
+            Run("sqlite3", $"{db} \"create table printer(name text)\"").Should().Be(0);
+            File.WriteAllText(Path.Combine(scripts, "001.sql"), "alter table printer add column serial text;");
+
+            Migrate(db, scripts).Should().Be(0);
+            Run("sqlite3", $"{db} \"select serial from printer\"").Should().Be(0);
+            Directory.GetFiles(dir).Should().Equal(db);
+        }
+
         private static int Migrate(string db, string scripts)
         {
             var exe = typeof(DbMigrationTool).Assembly.Location;
