@@ -13,9 +13,9 @@ namespace MigrationTools
         {
             if (args != null && args.Count > 0)
             {
-                // Arguments are lowercased, so switches match case-insensitively, but values such
-                // as paths and tool arguments are lowercased too.
-                ReceivedArguments = args.Select(x => x.ToLower()).ToList();
+                // Arguments are kept as given; switches match case-insensitively, and values such
+                // as paths and tool arguments keep their case.
+                ReceivedArguments = args.ToList();
             }
             else
             {
@@ -56,7 +56,7 @@ namespace MigrationTools
                     Console.WriteLine("Unknown argument format. please run the tool again with /?");
                     return -1;
                 }
-                switch (parameter[0])
+                switch (parameter[0].ToLower())
                 {
                     case "/db":
                         dbFilePath = parameter[1];

@@ -12,7 +12,6 @@ namespace MigrationTools.Tests
         [TestMethod]
         public void MigratesACopy_AndReplacesTheOriginalOnlyWhenTheToolSucceeds()
         {
-            // The program lowercases its arguments, so the paths are lowercase.
             var dir = Path.Combine(Path.GetTempPath(), Guid.NewGuid().ToString("N"));
             var scripts = Path.Combine(dir, "scripts");
             var db = Path.Combine(dir, "demo.sqlite");
@@ -45,10 +44,24 @@ namespace MigrationTools.Tests
             Directory.GetFiles(dir).Should().Equal(db);
         }
 
-        private static int Migrate(string db, string scripts)
+        [TestMethod]
+        public void KeepsTheCaseOfPaths_AndTakesSwitchesInAnyCase()
+        {
+            var dir = Path.Combine(Path.GetTempPath(), "Migration" + Guid.NewGuid().ToString("N"));
+            var scripts = Path.Combine(dir, "Scripts");
+            var db = Path.Combine(dir, "Demo.sqlite");
+            Directory.CreateDirectory(scripts);
+            Run("sqlite3", $"{db} \"create table printer(name text)\"").Should().Be(0);
+            File.WriteAllText(Path.Combine(scripts, "001.sql"), "alter table printer add column serial text;");
+
+            Migrate(db, scripts, "/DB").Should().Be(0);
+            Run("sqlite3", $"{db} \"select serial from printer\"").Should().Be(0);
+        }
+
+        private static int Migrate(string db, string scripts, string dbSwitch = "/db")
         {
             var exe = typeof(DbMigrationTool).Assembly.Location;
-            return Run("mono", $"{exe} /db={db} /migrations={scripts} /tool=/bin/sh \"/toolargs=-c 'cat {{1}}/*.sql | sqlite3 -bail {{0}}'\"");
+            return Run("mono", $"{exe} {dbSwitch}={db} /migrations={scripts} /tool=/bin/sh \"/toolargs=-c 'cat {{1}}/*.sql | sqlite3 -bail {{0}}'\"");
         }
 
         private static int Run(string file, string arguments)
