@@ -7,7 +7,7 @@ namespace JobManager.Service.WatchDog.LowLevel.Environment
     /// Wraps a native environment block so it is freed with DestroyEnvironmentBlock, not
     /// CloseHandle.
     /// </summary>
-    public class SafeEnvironmentBlockHandle : SafeHandleMinusOneIsInvalid
+    public class SafeEnvironmentBlockHandle : SafeHandleZeroOrMinusOneIsInvalid
     {
         public SafeEnvironmentBlockHandle()
             : base(true)

@@ -6,9 +6,9 @@ using Microsoft.Win32.SafeHandles;
 namespace JobManager.Service.WatchDog.LowLevel.Security
 {
     /// <summary>
-    /// A handle value of -1 counts as invalid, so ReleaseHandle is never called for it.
+    /// A handle value of 0 or -1 counts as invalid, so ReleaseHandle is never called for it.
     /// </summary>
-    public class SafeSecurityTokenHandle : SafeHandleMinusOneIsInvalid
+    public class SafeSecurityTokenHandle : SafeHandleZeroOrMinusOneIsInvalid
     {
         public SafeSecurityTokenHandle()
             : base(true)
