@@ -72,10 +72,12 @@ public class HidDeviceDataReader : DisposableModelBase, IDeviceDataReader
             return;
 
         _stopReadingData = false;
+        IsReadingData = true;
         // A new source is created on each start because StopReadingReports disposes the previous
         // one.
-        _cancellationTokenSource = new CancellationTokenSource();
-        _readingTask = Task.Factory.StartNew(() => ReadReports(_cancellationTokenSource.Token), _cancellationTokenSource.Token);
+        var cancellationTokenSource = new CancellationTokenSource();
+        _cancellationTokenSource = cancellationTokenSource;
+        _readingTask = Task.Factory.StartNew(() => ReadReports(cancellationTokenSource.Token), cancellationTokenSource.Token);
     }
 
     public void StopReadingData()
@@ -88,8 +90,7 @@ public class HidDeviceDataReader : DisposableModelBase, IDeviceDataReader
     {
         Logger.Log(LogLevel.Debug, $"{nameof(HidDeviceDataReader)}:{nameof(ReadReports)} - started");
 
-        // The flag is set inside the task, so for a short time after StartReadingData returns
-        // IsReadingData can still be false.
+        // The flag is also set by StartReadingData before the task is started.
         IsReadingData = true;
 
         try
@@ -104,9 +105,13 @@ public class HidDeviceDataReader : DisposableModelBase, IDeviceDataReader
                     // read itself does not complete.
                     readTask.Wait(token);
                 }
-                catch (TaskCanceledException)
+                catch (OperationCanceledException)
                 {
                     // Ignore this exception - it just means the read was cancelled.
+                }
+                catch (AggregateException)
+                {
+                    // The read faulted or was cancelled; its status is handled below.
                 }
 
                 if (token.IsCancellationRequested)
@@ -152,14 +157,18 @@ public class HidDeviceDataReader : DisposableModelBase, IDeviceDataReader
         try
         {
             _cancellationTokenSource.Cancel();
-            // The token is already cancelled, so this Wait throws at once rather than blocking
-            // until the task ends; the catch absorbs that.
-            _readingTask.Wait(_cancellationTokenSource.Token);
+            // Waiting without the token blocks until the task ends; a cancelled task throws,
+            // which the catch blocks absorb.
+            _readingTask?.Wait();
         }
         catch (OperationCanceledException)
         {
         }
+        catch (AggregateException)
+        {
+        }
 
+        IsReadingData = false;
         _cancellationTokenSource.Dispose();
         _readingTask = null;
     }
