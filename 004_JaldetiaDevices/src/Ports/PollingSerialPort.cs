@@ -209,12 +209,13 @@ namespace Jaldetia.Devices.Ports
 					_serialPort.BaudRate = BaudRate;
 					Logger.Log(LogLevel.Debug, "Connecting " + _serialPort.PortName + " with baud rate " + _serialPort.BaudRate);
 
-                    // Polling starts before Open. The worker skips its reads until IsOpen becomes
-                    // true, and if Open throws, polling keeps running.
+                    _serialPort.Open();
+
+                    // Polling starts only after Open succeeds, so a failed Open leaves no polling
+                    // running.
                     if (_autoPoll)
                         StartPollingSerialPort();
 
-                    _serialPort.Open();
                     NotifyPropertyChanged("IsConnected", "Connect");
 				}
 				catch (Exception ex)
@@ -371,6 +372,10 @@ namespace Jaldetia.Devices.Ports
                     var readTask = _serialPort.BaseStream.ReadAsync(_pollingReadBuffer, 0, _pollingReadBuffer.Length,
                         _tokenSource.Token);
 
+                    // A read in progress does not end when the token is cancelled, so the wait
+                    // takes the token and a stop ends it; the read is left to Close or new data.
+                    readTask.Wait(_tokenSource.Token);
+
                     // Blocking on Result wraps any read failure in an AggregateException, which
                     // the catch below relies on.
                     var bytesRead = readTask.Result;
@@ -395,6 +400,10 @@ namespace Jaldetia.Devices.Ports
                             IncrementPacketCount();
                         }
                     }
+                }
+                catch (OperationCanceledException)
+                {
+                    // Polling is being stopped; the loop ends once the flag is cleared.
                 }
                 catch (AggregateException ex)
                 {
@@ -457,20 +466,21 @@ namespace Jaldetia.Devices.Ports
                     return;
                 }
 
-                // Cancelling aborts the pending ReadAsync. Clearing the flag afterwards ends the
-                // worker loop.
+                // Cancelling ends the worker's wait for a pending read. Clearing the flag
+                // afterwards ends the worker loop.
                 _tokenSource.Cancel();
 
                 _pollSerialPort = false;
 
                 try
                 {
-                    // The Wait uses the token that has just been cancelled, so it ends at once
-                    // with OperationCanceledException. The worker may still be running when the
-                    // token source is disposed.
-                    _pollingTask.Wait(_tokenSource.Token);
+                    // Wait for the worker to finish before the token source is disposed. A worker
+                    // that ended with an error or was cancelled before starting surfaces here.
+                    // A DataAvailable handler runs on the worker, so a stop from it does not wait.
+                    if (Task.CurrentId != _pollingTask.Id)
+                        _pollingTask.Wait();
                 }
-                catch (OperationCanceledException) { }
+                catch (AggregateException) { }
 
                 _pollingTask = null;
 
