@@ -1545,7 +1545,7 @@ namespace Common.Services.Errors
             // From here on, most assignments are made inside the Errors.Add call, so each entry is
             // created before it is added.
             Errors.Add(SliceAndZOrderMismatch = new Error(
-                (uint)ErrorsEnum.SliceAndZOrderMismatch + ErrorStart + 0x80000000u, "Mismatch between Slices position and Z position ", "SliceIDMismatchError"));
+                (uint)ErrorsEnum.SliceAndZOrderMismatch + ErrorStart + 0x80000000u, "Mismatch between Slices position and Z position ", "SliceAndZOrderMismatch"));
             Errors.Add(PrintControllerInitializeError = new Error(
                 (uint)ErrorsEnum.PrintControllerInitializeError + ErrorStart + 0x10000000u, "Printer Failed to initialize, please check head board connections", "PrintControllerInitializeError"));
 
@@ -1570,12 +1570,12 @@ namespace Common.Services.Errors
                     $"Print Head {i} failed to connect. Please check connections", "PrintheadDataCorrupted"));
             }
             Errors.Add(AllExpectedMaterialsCleanser = new Error(
-                (uint)ErrorsEnum.AllExpectedMaterialsCleanser + ErrorStart + 0x40000000u, "All materials are Cleansers, please run Material Replacement Wizard", "UndefinedChannelsInSystem"));
+                (uint)ErrorsEnum.AllExpectedMaterialsCleanser + ErrorStart + 0x40000000u, "All materials are Cleansers, please run Material Replacement Wizard", "AllExpectedMaterialsCleanser"));
             Errors.Add(AllExpectedMaterialsCleanserWarning = new Error(
                 (uint)ErrorsEnum.AllExpectedMaterialsCleanserWarning + ErrorStart + 0x80000000u, "All materials are Cleansers, please run Material Replacement Wizard", "AllExpectedMaterialsCleanserWarning"));
             // No high-nibble constant is added, so this code's top nibble is 0.
             Errors.Add(SequenceWaitTimeoutExpired = new Error(
-                (uint)ErrorsEnum.SequenceWaitTimeoutExpired + ErrorStart, "SequenceWaitTimeoutExpired - ReadyToRunSequenceEvent not detected", "AllExpectedMaterialsCleanserWarning"));
+                (uint)ErrorsEnum.SequenceWaitTimeoutExpired + ErrorStart, "SequenceWaitTimeoutExpired - ReadyToRunSequenceEvent not detected", "SequenceWaitTimeoutExpired"));
             Errors.Add(HeadsReplaceCompleteWarning = new Error(
                 (uint)ErrorsEnum.HeadsReplaceCompleteWarning + ErrorStart + 0x80000000u, "Need to complete Heads Replacement Wizard", "HeadsReplaceCompleteWarning"));
             HeadOptimizationRequieredWarning = new Error(
