@@ -218,7 +218,7 @@ namespace Common.Shared.Services
             catch (Exception e)
             {
                 Logger.Log(LogLevel.Critical, $"ServiceHandler.Uninstall failed: {e}");
-                status = false;
+                status = true;
             }
 
             return !status;
