@@ -48,11 +48,11 @@ namespace Common.Hardware.Builders
 
         public IMessage Build()
         {
-            if (!IsValidMessage)
-                throw new InvalidOperationException("Cannot build invalid message");
-
             lock (_packetLock)
             {
+                if (!IsValidMessage)
+                    throw new InvalidOperationException("Cannot build invalid message");
+
                 var data    = new List<byte>();
                 IMessage message;
 
@@ -135,8 +135,8 @@ namespace Common.Hardware.Builders
 
         /// <summary>
         /// Any rejected packet drops the partial message. A rejected packet with Sequence 0 becomes
-        /// the first packet of a new message. _lastPacket stays null, so the message is not
-        /// complete until another packet is accepted.
+        /// the first packet of a new message and becomes _lastPacket, so a one-packet message is
+        /// complete at once.
         /// </summary>
         private void RestartWithPacket(IPacket packet)
         {
@@ -145,6 +145,7 @@ namespace Common.Hardware.Builders
             if (packet.Sequence == 0)
             {
                 _packets.Add(packet); // this is the start of a new message
+                _lastPacket = packet;
             }
         }
 
