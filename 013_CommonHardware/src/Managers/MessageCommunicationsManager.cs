@@ -216,8 +216,16 @@ namespace Common.Hardware.Managers
 
                 // Takes the normal send lock only for the write. It can therefore wait behind a
                 // Send that is blocked on its own response timeout.
+                bool sent;
                 lock (_sendLock)
-                    SendMessage(message);
+                    sent = SendMessage(message);
+                if (!sent)
+                {
+                    Logger.Log(LogLevel.Error, "Cannot send low latency message to main board.");
+                    _lowLatencyHandshake = null;
+                    Thread.MemoryBarrier();
+                    return default(IMessage);
+                }
 
                 var replyValid = false;
                 // Loops in 200 ms waits while the device reports connected. With no matching reply
