@@ -96,7 +96,7 @@ namespace Common.Hardware.Printer
             LoadCellAtoD = (uint)cartridgeToken["weight_a2d"];
             // Assumed present unless the status says otherwise, so a known non-removed status
             // keeps it true.
-            InPlace = true;
+            var inPlace = true;
             var status = 0U; //transient fw did not support status field
             if (cartridgeToken["status"] != null)
                 status = (uint)cartridgeToken["status"];
@@ -105,13 +105,14 @@ namespace Common.Hardware.Printer
             // without that flag it stays true.
             if (status == (uint)CartridgeStatus.Removed)
             {
-                InPlace = false;
+                inPlace = false;
             }
             else if (status == (uint)CartridgeStatus.Unknown)
             {
                 if (cartridgeToken["in_place"] != null)
-                    InPlace = (bool)cartridgeToken["in_place"];
+                    inPlace = (bool)cartridgeToken["in_place"];
             }
+            InPlace = inPlace;
 
             // LastUpdate advances only when the firmware counter changes; if there is no counter
             // or it is invalid, it falls back to advancing on every call.
