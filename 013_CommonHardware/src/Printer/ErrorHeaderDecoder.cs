@@ -206,9 +206,14 @@ namespace Common.Hardware.Printer
                 uint op0 = 0;
                 uint op1 = 0;
 
-                // uint.TryParse takes decimal only, so a hex left operand must be an already
-                // defined name.
+                // uint.TryParse takes decimal only, so a hex left operand with a 0x prefix is
+                // converted separately; anything else must be an already defined name.
                 var convertible = uint.TryParse(operand0, out op0);
+                if (!convertible && operand0.IndexOf("0x", StringComparison.OrdinalIgnoreCase) >= 0)
+                {
+                    op0 = Convert.ToUInt32(operand0, 16);
+                    convertible = true;
+                }
 
                 if (!convertible)
                 {
@@ -329,7 +334,7 @@ namespace Common.Hardware.Printer
             else
             {
                 // split[2] should hold the error code, can be in 0x hex form or non 0x form
-                return split[2].Contains("0x") ? Convert.ToUInt32(split[2], 16) : Convert.ToUInt32(split[2], 10);
+                return split[2].IndexOf("0x", StringComparison.OrdinalIgnoreCase) >= 0 ? Convert.ToUInt32(split[2], 16) : Convert.ToUInt32(split[2], 10);
             }
         }
 
