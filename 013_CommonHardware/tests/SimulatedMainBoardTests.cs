@@ -125,5 +125,14 @@ namespace Common.Hardware.Tests
             Create("{\"resource\":\"log\",\"action\":\"log\",\"method\":\"ASYNC\",\"response\":{\"level\":\"warning\",\"message\":\"m\",\"time_stamp\":1250,\"has_details\":false}}")
                 .Should().BeAssignableTo<ILogResource>().Which.Level.Should().Be(FirmwareLogLevel.Warning);
         }
+
+        [TestMethod]
+        public void MainUvLampStatus_ReadsWorkTimeAndDoseBeyondTwentyFourDays()
+        {
+            var status = new MainUvLampStatus(TimeSpan.Zero, TimeSpan.Zero);
+            status.Update(Newtonsoft.Json.Linq.JToken.Parse("{\"enabled\":true,\"intensity_percent\":50,\"ready\":true,\"uv_work_time\":3600000000,\"uv_dose\":3600000}"));
+
+            (status.UvWorkTime, status.UvDose).Should().Be((TimeSpan.FromHours(1000), TimeSpan.FromHours(1)));
+        }
     }
 }

@@ -67,10 +67,10 @@ namespace Common.Hardware.Printer
             Intensity = (int)mainUvLampToken["intensity_percent"];
             Ready = (bool)mainUvLampToken["ready"];
 
-            // Firmware times are in milliseconds, for example 3600000 becomes one hour. The int
-            // cast limits them to int.MaxValue, about 24.8 days.
-            UvWorkTime = TimeSpan.FromMilliseconds((int)mainUvLampToken["uv_work_time"]);
-            UvDose = TimeSpan.FromMilliseconds((int)mainUvLampToken["uv_dose"]);
+            // Firmware times are in milliseconds, for example 3600000 becomes one hour. They are
+            // read as long values.
+            UvWorkTime = TimeSpan.FromMilliseconds((long)mainUvLampToken["uv_work_time"]);
+            UvDose = TimeSpan.FromMilliseconds((long)mainUvLampToken["uv_dose"]);
         }
 
         [Description("Enabled (true/false)")]
