@@ -346,7 +346,7 @@ namespace Common.Hardware.Printer
         {
             // This is called from the completion side without a lock, and the counter is shared
             // with the writer thread.
-            _numTravelsInBuffer--;
+            Interlocked.Decrement(ref _numTravelsInBuffer);
             _travelCompleteEvent.Set();
         }
 
@@ -501,7 +501,7 @@ namespace Common.Hardware.Printer
                     else
                     {
                         LastTravelIdWritten = travelId;
-                        _numTravelsInBuffer++;
+                        Interlocked.Increment(ref _numTravelsInBuffer);
                         // The data path starts only after the first successful write, so it never
                         // starts with an empty buffer.
                         if (!_dataPathStarted)
