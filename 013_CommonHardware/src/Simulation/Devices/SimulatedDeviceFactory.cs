@@ -78,8 +78,8 @@ namespace Common.Hardware.Simulation.Devices
         public IEnumerable<string> HardwareIds => new List<string> { @"HID\VID_0529&PID_0003&REV_0454", @"HID\VID_0529&PID_0003", @"HID\VID_0529&UP:FF00_U:0001", @"HID_DEVICE_UP:FF00_U:0001", @"HID_DEVICE_UPR:FF00-FFFF", @"HID_DEVICE" };
 
         /// <summary>
-        /// This path contains 1fc9 and fff0 only in lowercase, while the ID helpers below match
-        /// uppercase with a case-sensitive Contains.
+        /// This path contains 1fc9 and fff0 only in lowercase, which the ID helpers below match
+        /// without regard to case.
         /// </summary>
         public string WindowsDevicePath => @"\\?\usb#vid_1fc9&pid_fff0#1801701:#{a5dcbf10-6530-11d2-901f-00c04fb951ed}";
     }
@@ -121,7 +121,7 @@ namespace Common.Hardware.Simulation.Devices
         /// </summary>
         public string GetVendorIdFromDevicePath(string devicePath)
         {
-            if (devicePath.Contains("1FC9"))
+            if (devicePath.IndexOf("1FC9", StringComparison.OrdinalIgnoreCase) >= 0)
                 return "1FC9";
             return string.Empty;
         }
@@ -132,7 +132,7 @@ namespace Common.Hardware.Simulation.Devices
         /// </summary>
         public string GetProductIdFromDevicePath(string devicePath)
         {
-            if (devicePath.Contains("FFF0"))
+            if (devicePath.IndexOf("FFF0", StringComparison.OrdinalIgnoreCase) >= 0)
                 return "FFF0";
             return string.Empty;
         }
