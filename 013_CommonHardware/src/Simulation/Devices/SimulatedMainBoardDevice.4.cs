@@ -647,6 +647,19 @@ namespace Common.Hardware.Simulation.Devices
 
                     cartridges++;
                 }
+
+                // initialize defaults for slots the file did not provide
+                for (var cartridgeIndex = cartridges; cartridgeIndex < _cartridgeCount; cartridgeIndex++)
+                {
+                    _fwCartridgesData[cartridgeIndex] = new FwCartridge
+                    {
+                        Channel = cartridgeIndex,
+                        Bay = 0,
+                        InPlace = false,
+                        LoadCellAtoD = 0x00000226, // 550 - typical
+                        Active = false
+                    };
+                }
             }
         }
 
