@@ -218,6 +218,7 @@ namespace Common.Hardware.Simulation.Devices
             IPacket packet = _packetBuilder.Build(data.ToList());
             if (packet == null) return true;  // message just being built, no action for now
             _packets.Add(packet);
+            var statusAtWrite = _status;
 
             // True when this packet is the last of its message; Sequence is zero-based.
             bool isLastPacket = _packets.Count > 0 && packet.Sequence + 1 == packet.Total;
@@ -256,17 +257,18 @@ namespace Common.Hardware.Simulation.Devices
 
             // In most cases, the packet is only meant to set the connection and has no other meaning
             bool containsDataOfInterest = _packets.Any(p => p.Size > 1);
-            // Packets of at most one byte are dropped without a reply, and _packets is not cleared
+            // Packets of at most one byte are dropped without a reply, and _packets is cleared
             // on this path.
             if (!containsDataOfInterest)
             {
+                _packets.Clear();
                 return true;
             }
             // Firmware update data can come in two packets, one with the factory reset request,
             // the other with the firmware update data.
             // Note: the assumption is made that the reset command (quick delete) is coming before
             // the firmware data.
-            else if (_status == PrinterStatus.FirmwareUpdate && _packets.Count > 3 && _packets[3].Format == MessageFormat.Firmware)
+            else if (statusAtWrite == PrinterStatus.FirmwareUpdate && _packets.Count > 3 && _packets[3].Format == MessageFormat.Firmware)
             {
                 // Simulate sending a firmware updating response
                 {
