@@ -86,9 +86,8 @@ namespace Common.CommandClient.Adapters
                 RollerBathIsInPlace = response.RollerBathIsInPlace.Message;
                 CabinetFloodOk = response.CabinetFloodOk.Message;
                 ServiceStationOpen = response.ServiceStationOpen.Message;
-                // CabinetFloodOk is set to true here whatever the snapshot held. After that, only
-                // a later "CabinetFloodOk" stream message changes it.
-                CabinetFloodOk = true;
+                // CabinetFloodOk keeps the value the snapshot held. After that, only a later
+                // "CabinetFloodOk" stream message changes it.
                 Version = MessageToClass.BuildVersionResource(response.Version);
                 PressVac = MessageToClass.BuildPressVac(response.PressVac);
                 PrintTime = MessageToClass.BuildTimeSpan(response.PrintTime);
@@ -196,70 +195,85 @@ namespace Common.CommandClient.Adapters
                         // message, in the list from the last snapshot or the last full
                         // "Printheads" message. The first match wins if several share a channel.
                         case "Printhead_CurrentTemperature":
-                            var printhead = _printheads.FirstOrDefault(p => p.Channel == notificationMessage.ChannelFloatMessage.Channel);
-                            printhead.Heater.CurrentTemperature = notificationMessage.ChannelFloatMessage.Message;
+                            var printhead = _printheads?.FirstOrDefault(p => p.Channel == notificationMessage.ChannelFloatMessage.Channel);
+                            if (printhead != null)
+                                printhead.Heater.CurrentTemperature = notificationMessage.ChannelFloatMessage.Message;
                             break;
                         case "Printhead_SetTemperature":
-                            var printhead2 = _printheads.FirstOrDefault(p => p.Channel == notificationMessage.ChannelFloatMessage.Channel);
-                            printhead2.Heater.SetTemperature = notificationMessage.ChannelFloatMessage.Message;
+                            var printhead2 = _printheads?.FirstOrDefault(p => p.Channel == notificationMessage.ChannelFloatMessage.Channel);
+                            if (printhead2 != null)
+                                printhead2.Heater.SetTemperature = notificationMessage.ChannelFloatMessage.Message;
                             break;
                         case "Printhead_Pwm":
-                            var printhead3 = _printheads.FirstOrDefault(p => p.Channel == notificationMessage.ChannelFloatMessage.Channel);
-                            printhead3.Heater.Pwm = notificationMessage.ChannelFloatMessage.Message;
+                            var printhead3 = _printheads?.FirstOrDefault(p => p.Channel == notificationMessage.ChannelFloatMessage.Channel);
+                            if (printhead3 != null)
+                                printhead3.Heater.Pwm = notificationMessage.ChannelFloatMessage.Message;
                             break;
                         case "Printhead_AtTemperature":
                             // AtTemperature, IsFull and similar flags travel in
                             // ChannelBoolMessage, temperatures and Pwm in ChannelFloatMessage, and
                             // level, threshold and pump values in ChannelIntMessage. The payload
                             // field must match the one the server fills for that name.
-                            var printhead4 = _printheads.FirstOrDefault(p => p.Channel == notificationMessage.ChannelBoolMessage.Channel);
-                            printhead4.Heater.AtTemperature = notificationMessage.ChannelBoolMessage.Message;
+                            var printhead4 = _printheads?.FirstOrDefault(p => p.Channel == notificationMessage.ChannelBoolMessage.Channel);
+                            if (printhead4 != null)
+                                printhead4.Heater.AtTemperature = notificationMessage.ChannelBoolMessage.Message;
                             break;
                         case "Printhead_Status":
-                            var printhead5 = _printheads.FirstOrDefault(p => p.Channel == notificationMessage.ChannelPrintheadStatus.Channel);
-                            printhead5.Status = (PrintheadStatus)notificationMessage.ChannelPrintheadStatus.EPrintHeadStatusValue;
+                            var printhead5 = _printheads?.FirstOrDefault(p => p.Channel == notificationMessage.ChannelPrintheadStatus.Channel);
+                            if (printhead5 != null)
+                                printhead5.Status = (PrintheadStatus)notificationMessage.ChannelPrintheadStatus.EPrintHeadStatusValue;
                             break;
                         case "Printhead_IsFull":
-                            var printhead6 = _printheads.FirstOrDefault(p => p.Channel == notificationMessage.ChannelBoolMessage.Channel);
-                            printhead6.MaterialReservoirStatus.IsFull = notificationMessage.ChannelBoolMessage.Message;
+                            var printhead6 = _printheads?.FirstOrDefault(p => p.Channel == notificationMessage.ChannelBoolMessage.Channel);
+                            if (printhead6 != null)
+                                printhead6.MaterialReservoirStatus.IsFull = notificationMessage.ChannelBoolMessage.Message;
                             break;
                         case "Printhead_Level":
-                            var printhead7 = _printheads.FirstOrDefault(p => p.Channel == notificationMessage.ChannelIntMessage.Channel);
-                            printhead7.MaterialReservoirStatus.Level = notificationMessage.ChannelIntMessage.Message;
+                            var printhead7 = _printheads?.FirstOrDefault(p => p.Channel == notificationMessage.ChannelIntMessage.Channel);
+                            if (printhead7 != null)
+                                printhead7.MaterialReservoirStatus.Level = notificationMessage.ChannelIntMessage.Message;
                             break;
                         case "Printhead_Threshold":
-                            var printhead8 = _printheads.FirstOrDefault(p => p.Channel == notificationMessage.ChannelIntMessage.Channel);
-                            printhead8.MaterialReservoirStatus.Threshold = notificationMessage.ChannelIntMessage.Message;
+                            var printhead8 = _printheads?.FirstOrDefault(p => p.Channel == notificationMessage.ChannelIntMessage.Channel);
+                            if (printhead8 != null)
+                                printhead8.MaterialReservoirStatus.Threshold = notificationMessage.ChannelIntMessage.Message;
                             break;
                         case "Printhead_PumpSpeedSps":
-                            var printhead9 = _printheads.FirstOrDefault(p => p.Channel == notificationMessage.ChannelIntMessage.Channel);
-                            printhead9.MaterialReservoirStatus.PumpSpeedSps = notificationMessage.ChannelIntMessage.Message;
+                            var printhead9 = _printheads?.FirstOrDefault(p => p.Channel == notificationMessage.ChannelIntMessage.Channel);
+                            if (printhead9 != null)
+                                printhead9.MaterialReservoirStatus.PumpSpeedSps = notificationMessage.ChannelIntMessage.Message;
                             break;
                         case "Printhead_PumpTurnOnCounter":
-                            var printhead10 = _printheads.FirstOrDefault(p => p.Channel == notificationMessage.ChannelIntMessage.Channel);
-                            printhead10.MaterialReservoirStatus.PumpTurnOnCounter = notificationMessage.ChannelIntMessage.Message;
+                            var printhead10 = _printheads?.FirstOrDefault(p => p.Channel == notificationMessage.ChannelIntMessage.Channel);
+                            if (printhead10 != null)
+                                printhead10.MaterialReservoirStatus.PumpTurnOnCounter = notificationMessage.ChannelIntMessage.Message;
                             break;
                         case "Printhead_PumpContent":
-                            var printhead11 = _printheads.FirstOrDefault(p => p.Channel == notificationMessage.ChannelStringMessage.Channel);
-                            printhead11.MaterialReservoirStatus.PumpContent = notificationMessage.ChannelStringMessage.Message;
+                            var printhead11 = _printheads?.FirstOrDefault(p => p.Channel == notificationMessage.ChannelStringMessage.Channel);
+                            if (printhead11 != null)
+                                printhead11.MaterialReservoirStatus.PumpContent = notificationMessage.ChannelStringMessage.Message;
                             break;
                         // Block heater updates use the same channel lookup as the printheads,
                         // against the list set by InitValues or the last "BlockHeaters" message.
                         case "BlockHeater_CurrentTemperature":
-                            var blockHeater = _blockHeaters.FirstOrDefault(b => b.Channel == notificationMessage.ChannelFloatMessage.Channel);
-                            blockHeater.CurrentTemperature = notificationMessage.ChannelFloatMessage.Message;
+                            var blockHeater = _blockHeaters?.FirstOrDefault(b => b.Channel == notificationMessage.ChannelFloatMessage.Channel);
+                            if (blockHeater != null)
+                                blockHeater.CurrentTemperature = notificationMessage.ChannelFloatMessage.Message;
                             break;
                         case "BlockHeater_SetTemperature":
-                            var blockHeater2 = _blockHeaters.FirstOrDefault(b => b.Channel == notificationMessage.ChannelFloatMessage.Channel);
-                            blockHeater2.SetTemperature = notificationMessage.ChannelFloatMessage.Message;
+                            var blockHeater2 = _blockHeaters?.FirstOrDefault(b => b.Channel == notificationMessage.ChannelFloatMessage.Channel);
+                            if (blockHeater2 != null)
+                                blockHeater2.SetTemperature = notificationMessage.ChannelFloatMessage.Message;
                             break;
                         case "BlockHeater_Pwm":
-                            var blockHeater3 = _blockHeaters.FirstOrDefault(b => b.Channel == notificationMessage.ChannelFloatMessage.Channel);
-                            blockHeater3.Pwm = notificationMessage.ChannelFloatMessage.Message;
+                            var blockHeater3 = _blockHeaters?.FirstOrDefault(b => b.Channel == notificationMessage.ChannelFloatMessage.Channel);
+                            if (blockHeater3 != null)
+                                blockHeater3.Pwm = notificationMessage.ChannelFloatMessage.Message;
                             break;
                         case "BlockHeater_AtTemperature":
-                            var blockHeater4 = _blockHeaters.FirstOrDefault(b => b.Channel == notificationMessage.ChannelBoolMessage.Channel);
-                            blockHeater4.AtTemperature = notificationMessage.ChannelBoolMessage.Message;
+                            var blockHeater4 = _blockHeaters?.FirstOrDefault(b => b.Channel == notificationMessage.ChannelBoolMessage.Channel);
+                            if (blockHeater4 != null)
+                                blockHeater4.AtTemperature = notificationMessage.ChannelBoolMessage.Message;
                             break;
                         case "PressVac_CurrentLevel":
                             _pressVac.CurrentLevel = notificationMessage.FloatValue;

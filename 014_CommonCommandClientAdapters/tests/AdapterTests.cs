@@ -7,6 +7,7 @@ using Common.CommandClient.Adapters;
 using Common.Services;
 using FluentAssertions;
 using GalleNo;
+using Google.Protobuf.WellKnownTypes;
 using Grpc.Core;
 using Microsoft.VisualStudio.TestTools.UnitTesting;
 using eState = GalleNo.ApplicationStateMessage.Types.eApplicationState;
@@ -135,6 +136,44 @@ namespace Common.CommandClient.Tests
             service.Opened.WizardName.Should().Be("Startup");
             service.Opened.ScreenName.Should().Be("Welcome");
             service.Exited.Should().BeTrue();
+            Task.Run(() => adapter.Dispose()).Wait(Wait).Should().BeTrue();
+            server.KillAsync().Wait();
+        }
+
+        private class FakePrinter : PrinterService.PrinterServiceBase
+        {
+            public readonly TaskCompletionSource<bool> Release = new TaskCompletionSource<bool>();
+            public override Task<PrinterAllValuesMessage> GetAllValues(VoidMessage request, ServerCallContext context) =>
+                Task.FromResult(new PrinterAllValuesMessage
+                {
+                    PrinterStatusMessage = new PrinterStatusMessage(), IsConnected = new BoolMessage(), PowerButtonPressed = new BoolMessage(),
+                    BofaIsInstalled = new BoolMessage(), RollerBathIsInPlace = new BoolMessage(), ServiceStationOpen = new BoolMessage(),
+                    CabinetFloodOk = new BoolMessage { Message = false }, PrintTime = new TimeSpanMessage { Duration = new Duration() },
+                    OnTime = new TimeSpanMessage { Duration = new Duration() }, PrintedTravels = new LongMessage(), NumWipes = new LongMessage(),
+                    AsyncCommandInProgress = new BoolMessage(), Printheads = new PrintheadsMessage(), BlockHeaters = new ChannelHeatersMessage(),
+                });
+            public override async Task PropertyChangedSubscribe(VoidMessage request, IServerStreamWriter<PropertyChangedResponseMessage> responseStream, ServerCallContext context)
+            {
+                await Release.Task;
+                // A channel that the snapshot's printhead list does not hold.
+                await responseStream.WriteAsync(new PropertyChangedResponseMessage { PropertyName = "Printhead_CurrentTemperature", ChannelFloatMessage = new ChannelFloatMessage { Channel = 5, Message = 60 } });
+                await responseStream.WriteAsync(new PropertyChangedResponseMessage { PropertyName = "CabinetFloodOk", BoolValue = true });
+            }
+        }
+
+        [TestMethod]
+        public void PrinterAdapterKeepsTheSnapshotsFlood_AndReadsOnPastAnUnknownChannel()
+        {
+            var service = new FakePrinter();
+            var (server, channel) = Serve(PrinterService.BindService(service));
+            var adapter = new PrinterAdapter(channel);
+            var floodOk = new ManualResetEventSlim();
+            adapter.PropertyChanged += (s, e) => { if (adapter.CabinetFloodOk) floodOk.Set(); };
+
+            adapter.CabinetFloodOk.Should().BeFalse();
+            service.Release.SetResult(true);
+            floodOk.Wait(Wait).Should().BeTrue();
+
             Task.Run(() => adapter.Dispose()).Wait(Wait).Should().BeTrue();
             server.KillAsync().Wait();
         }
