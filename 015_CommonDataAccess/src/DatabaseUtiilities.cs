@@ -126,6 +126,10 @@ namespace Common.DataAccess
                         }
                     }
                 }
+                else
+                {
+                    return false;
+                }
 
             }
             // Reached for any stage other than StageOne or StageTwo, and when the database exists
