@@ -139,9 +139,6 @@ namespace Common.DataAccess
                     // method looks up mode materials by the WorkingMode value, and a retired mode
                     // would find no rows.
                     CheckUnsupportedWorkingModes(parameterRepository);
-                    // UpdateParametersTable dereferences its mode materials without null checks.
-                    // An exception here lands in the catch below and makes the whole method return
-                    // false.
                     UpdateParametersTable(parameterRepository);
 
                     // Counter material data is refreshed last, after counters and parameters hold
@@ -2034,8 +2031,8 @@ namespace Common.DataAccess
                 var migVppOffsetChannelParameter = repository.GetParameter(migVppOffsetChannelParameters[i], false) as IIntegerParameter;
                 var materialId = repository.GetIdByMaterialId(migVppOffsetChannelParameter.Value);
                 Logger.Log(LogLevel.Debug, $"channel {i}, material database id: {materialId}, printmode id: {currentWorkingMode}");
-                // A channel with no mode material for this mode and material gets null. Fans skip
-                // it through the -1 fallback; the PWM lines do not.
+                // A channel with no mode material for this mode and material gets null. Fans and
+                // PWM skip it through the -1 fallback.
                 modeMaterials[i] = repository.GetModeMaterialOnly(currentWorkingMode, materialId);
             }
 
@@ -2053,20 +2050,20 @@ namespace Common.DataAccess
             var pwmVals = new int[numChannels];
             // Channel N takes the PWMChN column of its own mode material, so each material record
             // supplies only its own channel's value.
-            pwmVals[0] = modeMaterials[0].PWMCh0;
-            pwmVals[1] = modeMaterials[1].PWMCh1;
-            pwmVals[2] = modeMaterials[2].PWMCh2;
+            pwmVals[0] = modeMaterials[0]?.PWMCh0 ?? -1;
+            pwmVals[1] = modeMaterials[1]?.PWMCh1 ?? -1;
+            pwmVals[2] = modeMaterials[2]?.PWMCh2 ?? -1;
             // With 4 active channels, the fourth slot takes PWMCh5 from the fourth channel's
             // material, not PWMCh3.
             if (numChannels == 4)
             {
-                pwmVals[3] = modeMaterials[3].PWMCh5;
+                pwmVals[3] = modeMaterials[3]?.PWMCh5 ?? -1;
             }
             else
             {
-                pwmVals[3] = modeMaterials[3].PWMCh3;
-                pwmVals[4] = modeMaterials[4].PWMCh4;
-                pwmVals[5] = modeMaterials[5].PWMCh5;
+                pwmVals[3] = modeMaterials[3]?.PWMCh3 ?? -1;
+                pwmVals[4] = modeMaterials[4]?.PWMCh4 ?? -1;
+                pwmVals[5] = modeMaterials[5]?.PWMCh5 ?? -1;
             }
             // Update pump fans if needed
             if (maxFan[0] > ((IIntegerParameter) roverSpeedParameter).Value)
@@ -2081,7 +2078,7 @@ namespace Common.DataAccess
             {
                 // PWM is saved into PWMChannelNMinValue, one per active channel.
                 var newPWMParameter = repository.GetParameter(currentPWMParameters[i], false) as IIntegerParameter;
-                newPWMParameter.Value = pwmVals[i];
+                newPWMParameter.Value = pwmVals[i] == -1 ? newPWMParameter.Value : pwmVals[i];
                 repository.SetParameter(newPWMParameter, true);
                 Logger.Log(LogLevel.Debug, $"Save in DB => PWMChannel{i} = {newPWMParameter.Value}");
             }
