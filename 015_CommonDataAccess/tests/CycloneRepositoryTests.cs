@@ -76,5 +76,17 @@ namespace Common.DataAccess.Tests
             _repository.ClearMaintenanceOperationData();
             _repository.GetMaintenanceOperationData().Should().BeNull();
         }
+
+        [TestMethod]
+        public void MaintenanceOperationData_RaisesItsUpdate_WhenAskedTo()
+        {
+            string raised = null;
+            _repository.MaintenanceOperationDataUpdate += (sender, e) => raised = e.JsonData;
+
+            _repository.SaveMaintenanceOperationData("{\"step\":1}");
+            raised.Should().BeNull();
+            _repository.SaveMaintenanceOperationData("{\"step\":2}", true);
+            raised.Should().Be("{\"step\":2}");
+        }
     }
 }

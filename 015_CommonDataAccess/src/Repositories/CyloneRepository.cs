@@ -272,8 +272,9 @@ namespace Common.DataAccess.Repositories
                     }
                 }
             }
-            catch (Exception)
+            catch (Exception ex)
             {
+                HandleDatabaseException(ex);
             }
         }
 
@@ -342,8 +343,9 @@ namespace Common.DataAccess.Repositories
                     }
                 }
             }
-            catch (Exception)
+            catch (Exception ex)
             {
+                HandleDatabaseException(ex);
             }
         }
 
@@ -786,8 +788,8 @@ namespace Common.DataAccess.Repositories
         }
 
         /// <summary>
-        /// Single-row table: the first row is overwritten or created. raiseEvent is not read here,
-        /// so saving never raises MaintenanceOperationDataUpdate.
+        /// Single-row table: the first row is overwritten or created. When raiseEvent is true,
+        /// MaintenanceOperationDataUpdate is raised after saving.
         /// </summary>
         public void SaveMaintenanceOperationData(string maintenanceOperationJson, bool raiseEvent = false)
         {
@@ -810,6 +812,9 @@ namespace Common.DataAccess.Repositories
                     }
                 }
             }
+
+            if (raiseEvent)
+                MaintenanceOperationDataUpdate.RaiseEvent(this, new MaintenanceOperationDataEventArgs(maintenanceOperationJson));
         }
 
         /// <summary>
