@@ -1,5 +1,7 @@
 using System;
+using System.Collections.Generic;
 using System.IO;
+using System.Linq;
 using Common.DataAccess.Counters;
 using Common.DataAccess.Entities;
 using Common.DataAccess.Interfaces;
@@ -180,6 +182,20 @@ namespace Common.DataAccess.Tests
             _repository.CommitCache(CacheTable.Calibrations).Should().Be(ResponseCode.Success);
             _repository.UpdatePrintHeadVppValues("head", new[] { 9f, 9, 9, 9, 9, 9 }, bypassCache: true).Should().Be(ResponseCode.Success);
             _repository.GetCalibration("head").PrintHeadVppArr.Should().OnlyContain(vpp => vpp == 9f);
+        }
+
+        [TestMethod]
+        public void VirtualChannels_AreKept_WhenTheirReplacementFails()
+        {
+            _repository.SetVirtualChannelsDefinitions(new IVirtualChannelData[] { new VirtualChannelData(0, new IPrintingTogetherGroup[] { new PrintingTogetherGroup(0, 1) }) })
+                .Should().Be(ResponseCode.Success);
+
+            _repository.SetVirtualChannelsDefinitions(new IVirtualChannelData[] { new VirtualChannelData(0, new IPrintingTogetherGroup[] { null }) })
+                .Should().Be(ResponseCode.DatabaseError);
+            _repository.SaveBulkVirtualChannelsDefinitionsTable(new List<VirtualChannelsDefinition> { new VirtualChannelsDefinition { Id = 9, NodeId = 2 }, new VirtualChannelsDefinition { Id = 9, NodeId = 3 } })
+                .Should().Be(ResponseCode.DatabaseError);
+
+            _repository.GetVirtualChannelsDefinitions().Should().ContainSingle().Which.PrintingTogetherGroups.Single().Channels.Should().Equal(0u, 1u);
         }
     }
 }

@@ -101,9 +101,11 @@ namespace Common.DataAccess.Repositories
                 lock (DbReadWriteLock)
                 {
                     using (var parameterDbContext = new ParameterDbContext())
+                    using (var transaction = parameterDbContext.Database.BeginTransaction())
                     {
-                        // The raw delete runs immediately, outside the change tracker and outside
-                        // the later SaveChanges. If the save then fails, the table is left empty.
+                        // The raw delete runs immediately, outside the change tracker, but inside
+                        // the same transaction as the later SaveChanges. If the save fails, the
+                        // delete is rolled back.
                         parameterDbContext.Database.ExecuteSqlRaw("delete from VirtualChannelsDefinitions");
 
                         // Physical channels use their channel numbers as NodeIds. Virtual-channel
@@ -149,6 +151,7 @@ namespace Common.DataAccess.Repositories
                         }
 
                         SaveChanges(parameterDbContext);
+                        transaction.Commit();
                         responseStatus = ResponseCode.Success;
                     }
                 }
@@ -193,12 +196,14 @@ namespace Common.DataAccess.Repositories
                 lock (DbReadWriteLock)
                 {
                     using (var parameterDbContext = new ParameterDbContext())
+                    using (var transaction = parameterDbContext.Database.BeginTransaction())
                     {
                         // The table is replaced, not merged: existing rows are deleted before the
                         // supplied rows are added and saved.
                         parameterDbContext.Database.ExecuteSqlRaw("delete from VirtualChannelsDefinitions");
                         parameterDbContext.VirtualChannelsDefinitions.AddRange(virtualChannelsDefinitionsTable);
                         SaveChanges(parameterDbContext);
+                        transaction.Commit();
                         responseStatus = ResponseCode.Success;
                     }
                 }
