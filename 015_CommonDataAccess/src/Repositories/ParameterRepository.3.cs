@@ -312,8 +312,8 @@ namespace Common.DataAccess.Repositories
                             updatedCounter.AccessRights = (int)counter.AccessRights;
                             updatedCounter.FactoryUpdate = counter.FactoryUpdate;
                             // The counter must implement IIntegerCounter; any other counter type
-                            // throws an invalid cast, which is handled below and still returns
-                            // Success.
+                            // throws an invalid cast, which is handled below and returns
+                            // Exception.
                             updatedCounter.DefaultValue = ((IIntegerCounter)counter).DefaultValue.ToString();
                             updatedCounter.Value = ((IIntegerCounter)counter).Value.ToString();
                             updatedCounter.MinValue = ((IIntegerCounter)counter).MinValue.ToString();
@@ -382,9 +382,9 @@ namespace Common.DataAccess.Repositories
             }
             catch (Exception e)
             {
-                // Exceptions are handled here and the method still returns Success, so callers
-                // cannot rely on the result to detect a failed write.
+                // Exceptions are handled here and reported to callers as Exception.
                 HandleDatabaseException(e);
+                return ResponseCode.Exception;
             }
 
             return ResponseCode.Success;
@@ -690,9 +690,15 @@ namespace Common.DataAccess.Repositories
                 {
                     // Check if the counter data match the material counter
                     StringBuilder sb = new StringBuilder();
-                    // GetCounter returns null for an id that has no counter row, and
-                    // counter.Threshold below would then throw.
+                    // GetCounter returns null for an id that has no counter row; such
+                    // counters are skipped.
                     ICounter counter = GetCounter(counterEnum);
+                    if (counter == null)
+                    {
+                        Logger.Log(LogLevel.Info, "Counter material name " + counterMaterialData.Key
+                            + " has no counter row.");
+                        continue;
+                    }
 
                     bool isCounterUpdateNeeded = false;
                     int previousThreshold = counter.Threshold;
@@ -734,8 +740,8 @@ namespace Common.DataAccess.Repositories
                 {
                     Logger.Log(LogLevel.Info, $"CounterName: {counter.Name}, Threshold: {counter.Threshold}");
                     // Each changed counter is saved in a separate call, so a failure part way
-                    // leaves the earlier counters updated; SetCounter reports Success even after a
-                    // handled exception.
+                    // leaves the earlier counters updated; the result of SetCounter is not
+                    // checked here.
                     this.SetCounter(counter);
                 }
             }
