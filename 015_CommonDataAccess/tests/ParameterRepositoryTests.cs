@@ -197,5 +197,21 @@ namespace Common.DataAccess.Tests
 
             _repository.GetVirtualChannelsDefinitions().Should().ContainSingle().Which.PrintingTogetherGroups.Single().Channels.Should().Equal(0u, 1u);
         }
+
+        [TestMethod]
+        public void ModeMaterials_NewRowsOfOneBatch_AreEachInserted()
+        {
+            _machine.Setup(m => m.MaxChannelsNum).Returns(6);
+            _machine.Setup(m => m.NumberOfChannels).Returns(6);
+            ModeMaterialData NewRow(float rollerSpeed) => new ModeMaterialData
+            {
+                RollerSpeed = rollerSpeed, PrintModeData = new PrintModeData { Name = "HighMix" }, MaterialData = new MaterialData { UserFriendlyName = "None" },
+                WaveformData = new WaveformData { Name = "SingleDrop", CalibrationData = new CalibrationData(6) { Name = "head", PrintHeadVppArr = new float[6], PrintheadDropWeightArr = new float[6] } }
+            };
+
+            _repository.AddUpdateModeMaterial(new IModeMaterialData[] { NewRow(1), NewRow(2) }, true).Should().OnlyHaveUniqueItems();
+            using (var db = new ParameterDbContext())
+                db.ModeMaterials.Select(row => row.RollerSpeed).ToList().Should().BeEquivalentTo(new[] { 1f, 2f });
+        }
     }
 }

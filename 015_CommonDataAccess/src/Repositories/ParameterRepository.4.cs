@@ -129,8 +129,12 @@ namespace Common.DataAccess.Repositories
                                 // same Id in this batch finds it and updates it. Without this, a
                                 // second Add with that Id would be attempted. In that update path
                                 // the entry state is Added, which is why the Modified switch is
-                                // guarded.
-                                dbRows.Add(dbModeMaterial);
+                                // guarded. Entries with the default Id are each a separate insert,
+                                // so they are not added.
+                                if (modeMaterialData.Id != 0)
+                                {
+                                    dbRows.Add(dbModeMaterial);
+                                }
                                 resultModeMaterials.Add(dbModeMaterial);
                             }
                             else
