@@ -488,9 +488,8 @@ namespace Common.DataAccess.Repositories
                 {
                     using (var db = new ParameterDbContext())
                     {
-                        // No ordering is applied, so "last" depends on the order the provider
-                        // returns rows in, not on Id or date.
-                        dbData = db.MaintenanceDataEntities.LastOrDefault();
+                        // Ordered by Id, so "last" is the most recently inserted record.
+                        dbData = db.MaintenanceDataEntities.OrderByDescending(x => x.Id).FirstOrDefault();
                     }
                 }
             }
