@@ -240,7 +240,7 @@ namespace Common
                 else
                 {
                     //This alert already exist in old excel file, so we need to check if its description is identical to previous one
-                    string alarmDescription = excelArray_FistSheet_alertsData[rowIndex_currentFile, 2].ToString();
+                    string alarmDescription = excelArray_FistSheet_alertsData[rowIndex_currentFile, 2]?.ToString() ?? "";
                     // If the description changed, only column B is updated here. Clearing stale
                     // translations is left to RemoveTranslationsInNeededColumns, which compares
                     // the English columns.

@@ -78,6 +78,25 @@ namespace Common.Tests
         }
 
         [TestMethod]
+        public void CreateExcelFiles_OnAnAlertsFileWithAnEmptyDescription_WritesTheDescriptionAgain()
+        {
+            new BuildTranslationFiles(false).CreateExcelFiles("alerts", false, false, _excelDir, _db, null, null);
+            var alertsFile = Path.Combine(_excelDir, "SolvatoEmbeddedAlerts.xlsx");
+            string description;
+            using (var book = new XLWorkbook(alertsFile))
+            {
+                description = book.Worksheet(1).Cell(3, 2).GetText();
+                book.Worksheet(1).Cell(3, 2).Clear();
+                book.Save();
+            }
+
+            new BuildTranslationFiles(false).CreateExcelFiles("alerts", false, false, _excelDir, _db, null, null);
+
+            using (var book = new XLWorkbook(alertsFile))
+                book.Worksheet(1).Cell(3, 2).GetString().Should().Be(description);
+        }
+
+        [TestMethod]
         public void CreateExcelFiles_WithoutTheDatabase_ThrowsAndWritesNothing()
         {
             File.Delete(_db);
