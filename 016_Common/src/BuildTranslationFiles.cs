@@ -767,7 +767,7 @@ namespace Common
                 switch (creatorName)
                 {
                     case "alerts":
-                        alertsToExcel = new AlertsToExcel(_showMessages, excelOutputDir);
+                        alertsToExcel = new AlertsToExcel(_showMessages, _folderName);
                         res = alertsToExcel.GenerateExcelFileWithMissingTranslations(xlApp, neededLanguage, currentExcelFile);
                         break;
                     case "generals":
@@ -844,18 +844,18 @@ namespace Common
             var res = true;
             try
             {
-                _alertsToExcel = new AlertsToExcel(_showMessages, excelOutputDir);
+                _alertsToExcel = new AlertsToExcel(_showMessages, _folderName);
                 // A failure is recorded in res without stopping the loop, so the later groups are
                 // still stamped.
                 if (!_alertsToExcel.SetVersion(xlApp, version, date)) res=false;
                 _generalStringsToExcel = new GuiStringsToExcel(_showMessages, "General",
-                    excelOutputDir, true, null);
+                    _folderName, true, null);
                 if (!_generalStringsToExcel.SetVersion(xlApp, version, date)) res = false;
                 _wizardStringsToExcel = new GuiStringsToExcel(_showMessages, "Wizards",
-                    excelOutputDir, true, null);
+                    _folderName, true, null);
                 if (!_wizardStringsToExcel.SetVersion(xlApp, version, date)) res = false;
                 _monitorsStringsToExcel = new GuiStringsToExcel(_showMessages, "Monitors",
-                    excelOutputDir, false, null);
+                    _folderName, false, null);
                 if (!_monitorsStringsToExcel.SetVersion(xlApp, version, date)) res = false;
                 _parametersToExcel = new ParametersCountersToExcel(_showMessages, "Parameters", _folderName, null);
                 if (!_parametersToExcel.SetVersion(xlApp, version, date)) res = false;
