@@ -152,7 +152,13 @@ namespace Common
                     // reading cell by cell would cost one interop round trip per cell. The block
                     // is anchored at A1 with the used range's size, so an offset used range trims
                     // the trailing rows or columns.
-                    object[,] arrData = (object[,])((Range)XlWorkBook.Worksheets[i].Cells[1, 1].Resize[rowCount, columnCount]).Value2;
+                    object rangeValue = ((Range)XlWorkBook.Worksheets[i].Cells[1, 1].Resize[rowCount, columnCount]).Value2;
+                    object[,] arrData = rangeValue as object[,];
+                    if (arrData == null)
+                    {
+                        arrData = (object[,])Array.CreateInstance(typeof(object), new[] { 1, 1 }, new[] { 1, 1 });
+                        arrData[1, 1] = rangeValue;
+                    }
 
                     using (var swToTxt = new StreamWriter(Path.Combine(_txtOutputDir, txtPath)))
                     {
