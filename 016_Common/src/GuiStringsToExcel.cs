@@ -289,7 +289,7 @@ namespace Common
         }
         else
         {
-          var descriptionExcelData = resizedRange_FirstSheet_data[indexInExcelFile, 2].ToString();
+          var descriptionExcelData = resizedRange_FirstSheet_data[indexInExcelFile, 2]?.ToString() ?? "";
 
           // Compare "Any Enum" Description for file
           if (descriptionExcelData != item.Value)
@@ -588,7 +588,7 @@ namespace Common
       var field_Description_English_CurrentFile = englishSheet_CurrentFile_Data[rowNumber_CurrentFile, 2]?.ToString();
       var field_Translation_English_CurrentFile = englishSheet_CurrentFile_Data[rowNumber_CurrentFile, 3]?.ToString();
 
-      if ((String.IsNullOrEmpty(field_Translation_English_CurrentFile) && String.IsNullOrEmpty(field_Description_English_CurrentFile)) || field_Description_English_CurrentFile.StartsWith("----"))
+      if ((String.IsNullOrEmpty(field_Translation_English_CurrentFile) && String.IsNullOrEmpty(field_Description_English_CurrentFile)) || (field_Description_English_CurrentFile?.StartsWith("----") ?? false))
         return false;
 
       bool needToModifyResultFile = false;
