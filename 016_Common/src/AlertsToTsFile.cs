@@ -27,7 +27,7 @@ namespace Common
             {
                 if (!ArchivedEntries[r])
                 {
-                    var alertsID = range[r, 1].ToString();
+                    var alertsID = range[r, 1] != null ? range[r, 1].ToString() : "";
                     // Carriage returns are dropped so "a\r\nb" becomes "a&#xA;b", one encoded line
                     // break. A null cell becomes an empty string.
                     var shortName = range[r, 3] != null ? range[r, 3].ToString().Replace("\r", "").Replace("\n", "&#xA;") : "";

@@ -36,8 +36,8 @@ namespace Common
                 // ArchivedEntries is indexed with the same 1-based row as dataFields.
                 if (ArchivedEntries[row] == false)
                 {
-                    string last = dataFields[row, 1].ToString();
-                    string description = dataFields[row, 2].ToString();
+                    string last = dataFields[row, 1] != null ? dataFields[row, 1].ToString() : "";
+                    string description = dataFields[row, 2] != null ? dataFields[row, 2].ToString() : "";
                     // An empty cell yields null, which becomes an empty translation; line breaks
                     // become the XML entity so the entry stays on one line.
                     string trValue = dataFields[row, 3] != null

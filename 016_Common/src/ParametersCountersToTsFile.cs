@@ -30,7 +30,7 @@ namespace Common
                     continue;
                 }
 
-                string alias = strArr[i, 1].ToString();
+                string alias = strArr[i, 1]?.ToString() ?? "";
                 // Carriage returns are dropped and line feeds become an XML character reference,
                 // because TsFileWriter writes the translation raw and a literal newline would not
                 // survive.
