@@ -19,6 +19,7 @@ namespace Common
         [STAThread]
         private static int Main(string[] args)
         {
+            int exitCode = 0;
             // With no arguments the tool does nothing and exits with 0, without printing the usage
             // text.
             if (args.Length > 0)
@@ -296,7 +297,7 @@ namespace Common
                         LogUtils.Log(LogUtils.LogOptions.LogFile, "");
                         LogUtils.Log(LogUtils.LogOptions.LogFile, "Remove translations for changed English texts - in progress...");
                         LogUtils.Log(LogUtils.LogOptions.LogFile, "===================================");
-                        // A false result is reported as failure but the process still returns 0.
+                        // A false result is reported as failure and the process returns -1.
                         bool res = translationFiles.RemoveTranslationsForChangedEnglishInExcelFile(creatorName, currentExcelFile, previousExcelFile);
                         if (res)
                         {
@@ -307,6 +308,7 @@ namespace Common
                         {
                             Console.ForegroundColor = ConsoleColor.Red;
                             LogUtils.Log(LogUtils.LogOptions.LogAll, "Operation failed!");
+                            exitCode = -1;
                         }
                         LogUtils.Log(LogUtils.LogOptions.LogFile, "===================================");
                     }
@@ -327,6 +329,7 @@ namespace Common
                         {
                             Console.ForegroundColor = ConsoleColor.Red;
                             LogUtils.Log(LogUtils.LogOptions.LogAll, "Merge failed!");
+                            exitCode = -1;
                         }
                         LogUtils.Log(LogUtils.LogOptions.LogFile, "===================================");
                     }
@@ -347,6 +350,7 @@ namespace Common
                         {
                             Console.ForegroundColor = ConsoleColor.Red;
                             LogUtils.Log(LogUtils.LogOptions.LogAll, "No file created with missing " + language + " translations.");
+                            exitCode = -1;
                         }
                         LogUtils.Log(LogUtils.LogOptions.LogFile, "===================================");
                     }
@@ -367,6 +371,7 @@ namespace Common
                         {
                             Console.ForegroundColor = ConsoleColor.Red;
                             LogUtils.Log(LogUtils.LogOptions.LogAll, "Set version failed!");
+                            exitCode = -1;
                         }
                         LogUtils.Log(LogUtils.LogOptions.LogFile, "===================================");
                     }
@@ -376,9 +381,8 @@ namespace Common
                     Console.ResetColor();
                 }
             }
-            // Every completed run returns 0, including failed operations; only bad parameters
-            // return -1.
-            return 0;
+            // Every completed run returns 0; bad parameters and failed operations return -1.
+            return exitCode;
         }
     }
 }
