@@ -55,7 +55,8 @@ namespace Common
             _tsFile.WriteStartElement("translation");
             _tsFile.WriteAttributeString("type", translationType);
             // WriteRaw is used instead of WriteString in order to avoid replacing any non-supported utf characters
-            _tsFile.WriteRaw(translation);
+            // Markup characters are escaped; the "&#xA;" line breaks that the callers put in are kept.
+            _tsFile.WriteRaw(translation?.Replace("&", "&amp;").Replace("<", "&lt;").Replace(">", "&gt;").Replace("&amp;#xA;", "&#xA;"));
             _tsFile.WriteEndElement();
             _tsFile.WriteEndElement();
         }

@@ -124,5 +124,22 @@ namespace Common.Tests
             messages.Should().Equal("NumHeads_shortName=ヘッド数:finished", "NumHeads_description=:unfinished");
             File.Exists(Path.Combine(tsDir, "English", "SolvatoEmbeddedParameters_English.ts")).Should().BeTrue();
         }
+
+        [TestMethod]
+        public void CreateTsFiles_WritesAmpersandsAnglesAndLineBreaksAsText()
+        {
+            CreateExcelFiles();
+            using (var book = new XLWorkbook(_excelFile))
+            {
+                book.Worksheet("Japanese").Cell(2, 3).Value = "R&D <1>\nB";
+                book.Save();
+            }
+            var tsDir = Path.Combine(_root, "ts");
+
+            new BuildTranslationFiles(false).CreateTsFiles("parameters", _excelDir, tsDir, false, false);
+
+            var ts = XDocument.Parse(File.ReadAllText(Path.Combine(tsDir, "Japanese", "SolvatoEmbeddedParameters_Japanese.ts")));
+            ((string)ts.Descendants("translation").First()).Should().Be("R&D <1>\nB");
+        }
     }
 }
