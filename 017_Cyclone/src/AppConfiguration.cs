@@ -72,7 +72,7 @@ namespace Cyclone
 
 				try
 				{
-					configuration = JsonConvert.DeserializeObject<SystemConfiguration>(File.ReadAllText(configFile));
+					configuration = JsonConvert.DeserializeObject<SystemConfiguration>(File.ReadAllText(configFile)) ?? LoadDefaultSystemConfiguration(configFile);
 				}
 				catch (Exception ex)
 				{
@@ -103,7 +103,7 @@ namespace Cyclone
 			{
 				try
 				{
-					monitorActuatorDefinitions = JsonConvert.DeserializeObject<List<IMonitorActuatorDefinition>>(File.ReadAllText(monitorsActuatorsreConfigFile));
+					monitorActuatorDefinitions = JsonConvert.DeserializeObject<List<IMonitorActuatorDefinition>>(File.ReadAllText(monitorsActuatorsreConfigFile)) ?? LoadDefaultMonitorsAndActuators(monitorsActuatorsreConfigFile);
 				}
 				catch (Exception ex)
 				{
@@ -154,7 +154,7 @@ namespace Cyclone
 			{
 				try
 				{
-					bitDefinitions = JsonConvert.DeserializeObject<List<BitDefinition>>(File.ReadAllText(bitDefinitionsConfigFile));
+					bitDefinitions = JsonConvert.DeserializeObject<List<BitDefinition>>(File.ReadAllText(bitDefinitionsConfigFile)) ?? LoadDefaultBitDefinitions(bitDefinitionsConfigFile);
 				}
 				catch (Exception ex)
 				{
@@ -246,7 +246,7 @@ namespace Cyclone
 			{
 				try
 				{
-					configuration = JsonConvert.DeserializeObject<PrimitivesConfiguration>(File.ReadAllText(primitivesConfigFile));
+					configuration = JsonConvert.DeserializeObject<PrimitivesConfiguration>(File.ReadAllText(primitivesConfigFile)) ?? LoadDefaultPrimitivesConfiguration(primitivesConfigFile);
 				}
 				catch (Exception ex)
 				{
@@ -276,7 +276,7 @@ namespace Cyclone
 			{
 				try
 				{
-					configuration = JsonConvert.DeserializeObject<WasteCuringConfiguration>(File.ReadAllText(wasteCuringConfigFile));
+					configuration = JsonConvert.DeserializeObject<WasteCuringConfiguration>(File.ReadAllText(wasteCuringConfigFile)) ?? LoadDefaultWasteCuringConfiguration(wasteCuringConfigFile);
 				}
 				catch (Exception ex)
 				{

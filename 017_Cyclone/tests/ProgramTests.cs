@@ -61,6 +61,26 @@ namespace Cyclone.Tests
         }
 
         /// <summary>
+        /// Definition and configuration files that exist but are empty, as an interrupted write
+        /// leaves them, are replaced by the defaults and the back end starts.
+        /// </summary>
+        [TestMethod]
+        public void SimulatedBackEnd_WithEmptyDefinitionAndConfigurationFiles_StartsOnTheDefaults()
+        {
+            if (Directory.Exists(PlatformSettings.DataFolderPath)) Directory.Delete(PlatformSettings.DataFolderPath, true);
+            Directory.CreateDirectory(PlatformSettings.DataFolderPath);
+            foreach (var name in new[] { "MonitorsAndActuatorsDefinitions.json", "primitives.json", "wasteCuring.json", "BitDefinitions.json" })
+                File.WriteAllText(Path.Combine(PlatformSettings.DataFolderPath, name), "");
+            using (var backEnd = BackEnd.Restart())
+            {
+                backEnd.Process.HasExited.Should().BeFalse();
+                new MachineConfigurationAdapter(backEnd.Channel).NumberOfChannels.Should().Be(6);
+                UpgradeRegistryHelper.SetApplicationStatus(0);
+                backEnd.Process.WaitForExit(60000);
+            }
+        }
+
+        /// <summary>
         /// ErrorShutdown is listed for the idle state; it records the off status, on which the
         /// program ends.
         /// </summary>
