@@ -36,5 +36,15 @@ namespace Common.UniLogger.Tests
             logs[2].Should().Be("raw bytes");
             logs[3].Should().StartWith("<0> ").And.EndWith(" : Info motor ready");
         }
+
+        [TestMethod]
+        public void LoggingAfterTheModelIsDisposed_IsDropped()
+        {
+            var model = new UnifiedLoggingModel(new DataQueue<IUnifiedLogMessage>(), "Info", "1.0");
+            model.Dispose();
+
+            System.Action log = () => UnifiedLogger.Log("after dispose");
+            log.Should().NotThrow();
+        }
     }
 }

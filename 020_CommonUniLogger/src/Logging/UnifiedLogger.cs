@@ -33,7 +33,7 @@ namespace Common.UniLogger.Logging {
             String[] words = SplitNewLine(message);
             foreach (string txt in words) {
                 // Messages are silently dropped while UnifiedLogging is null, i.e. before a
-                // UnifiedLoggingModel has been constructed.
+                // UnifiedLoggingModel has been constructed or after it has been disposed.
                 UnifiedLogging?.Publish(LogRecordCategory.General, level, txt);
             }
         }

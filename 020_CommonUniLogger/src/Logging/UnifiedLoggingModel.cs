@@ -81,6 +81,9 @@ namespace Common.UniLogger.Logging {
                     _uniLogMessageQueue.Dispose();
                     _uniLogMessageQueue = null;
                 }
+                if (UnifiedLogger.UnifiedLogging == this) {
+                    UnifiedLogger.UnifiedLogging = null;
+                }
             }
             base.Dispose(disposing);
         }
