@@ -141,7 +141,7 @@ namespace Cyclone.UserInterface
             var externallyProvidedPackageGitSha = GitRevisionProvider.GetHash();
             // A revision hash longer than seven characters is cut to its first seven for the
             // title, e.g. a 40-character hash becomes its leading 7.
-            if (externallyProvidedPackageGitSha.Length > GitShaLength)
+            if (externallyProvidedPackageGitSha?.Length > GitShaLength)
                 externallyProvidedPackageGitSha = externallyProvidedPackageGitSha.Substring(0, GitShaLength);
             var model = GetCommandHistory();
 
@@ -346,6 +346,7 @@ namespace Cyclone.UserInterface
             {
                 Logger.Log(LogLevel.Info, "App.xaml exception");
                 Logger.Log(exception);
+                Current.Shutdown();
             }
             finally
             {
