@@ -254,6 +254,8 @@ namespace Cyclone.UserInterface.Controls
             foreach (var i in _selectionList)
             {
                 i.OrigCursorLocation = cursor;
+                i.OrigHorizOffset = ResolveOffset(GetLeft(i.Element), GetRight(i.Element), out i.ModifyLeftOffset);
+                i.OrigVertOffset = ResolveOffset(GetTop(i.Element), GetBottom(i.Element), out i.ModifyTopOffset);
             }
         }
 
@@ -338,14 +340,15 @@ namespace Cyclone.UserInterface.Controls
                 }
                 // All items share this origin, because UpdateSelectedControls sets the same cursor
                 // on each one.
+                UpdateSelectedControls(_selectionList.First(), _selectionList.First().OrigCursorLocation);
                 var cursorLocation = _selectionList.First().OrigCursorLocation;
                 cursorLocation.X += lr;
                 cursorLocation.Y += tb;
                 MoveSelection(cursorLocation);
                 foreach (var item in _selectionList)
                 {
-                    item.OrigHorizOffset += lr;
-                    item.OrigVertOffset += tb;
+                    item.OrigHorizOffset += item.ModifyLeftOffset ? lr : -lr;
+                    item.OrigVertOffset += item.ModifyTopOffset ? tb : -tb;
                 }
                 e.Handled = true;
             }
@@ -366,10 +369,10 @@ namespace Cyclone.UserInterface.Controls
         {
             // Releasing an arrow key refreshes the view model. CtrlKeyDown is cleared only once
             // both Ctrl keys are up.
-            if (!CtrlKeyDown && (Keyboard.IsKeyUp(Key.Left) ||
-                Keyboard.IsKeyUp(Key.Right) ||
-                Keyboard.IsKeyUp(Key.Up) ||
-                Keyboard.IsKeyUp(Key.Down)))
+            if (!CtrlKeyDown && (e.Key == Key.Left ||
+                e.Key == Key.Right ||
+                e.Key == Key.Up ||
+                e.Key == Key.Down))
             {
                 e.Handled = true;
                 _maintenanceEditorViewModel.Refresh();
