@@ -39,8 +39,8 @@ namespace Cyclone.UserInterface.Controls.DrawingOperations
             Operation = operation;
 
             OperationConfiguration = operationConfiguration;
-            // Holds the loaded configuration list so HasChanges can compare link counts until the
-            // getter below is next read.
+            // Holds the loaded configuration list so HasChanges can compare link counts until Save
+            // makes the saved links the new baseline.
             ConnectionConfigurations = ((IDrawingPrimitiveConfiguration)OperationConfiguration)?.ConnectionConfigurations;
 
             HorizontalAlignment = HorizontalAlignment.Center;
@@ -104,16 +104,16 @@ namespace Cyclone.UserInterface.Controls.DrawingOperations
         {
             get
             {
-                // Reading this rebuilds the list from the current connections and replaces what
-                // was loaded, which changes what HasChanges compares against.
-                _connectionConfigurations = new List<IConnectionConfiguration>();
+                // Reading this builds a new list from the current connections and leaves what
+                // was loaded in place for HasChanges to compare against.
+                var connectionConfigurations = new List<IConnectionConfiguration>();
 
                 foreach (Connection connection in Connections)
                 {
-                    _connectionConfigurations.Add(connection.ConnectionConfiguration);
+                    connectionConfigurations.Add(connection.ConnectionConfiguration);
                 }
 
-                return _connectionConfigurations;
+                return connectionConfigurations;
             }
             set
             {
@@ -298,6 +298,8 @@ namespace Cyclone.UserInterface.Controls.DrawingOperations
             {
                 connection.Save();
             }
+
+            _connectionConfigurations = ConnectionConfigurations;
         }
         #endregion
 
