@@ -128,6 +128,7 @@ namespace Cyclone.UserInterface.Controls.DrawingOperations
             if (config != null)
                 _connectionConfigurations.Remove(config);
             _connections.Remove((Connection)connection);
+            _children.Remove(((Connection)connection).Ellipse);
         }
         #endregion
 
