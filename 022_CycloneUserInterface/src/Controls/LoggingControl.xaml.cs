@@ -89,7 +89,7 @@ namespace Cyclone.UserInterface.Controls
                 // Trims from the top until there is room for one more line, so after the append
                 // the document holds at most the configured line count. With a limit of 3 and
                 // three lines present, one line is removed first.
-                while (TextEditor.LineCount > _maxLines - 1)
+                while (TextEditor.LineCount > _maxLines - 1 && TextEditor.Document.TextLength > 0)
                 {
                     // TotalLength includes the line's delimiter, so removing it leaves no empty
                     // line at the top.
