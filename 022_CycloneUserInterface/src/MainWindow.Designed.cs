@@ -33,11 +33,12 @@ namespace Cyclone.UserInterface
         }
 
         /// <summary>
-        /// base.OnClosed is not called here, so Closed event handlers do not run.
+        /// Marks the first run as done, then lets base.OnClosed run the Closed event handlers.
         /// </summary>
         protected override void OnClosed(EventArgs e)
         {
             IsFirstRun = false;
+            base.OnClosed(e);
         }
 
         protected override void OnLocationChanged(EventArgs e)
