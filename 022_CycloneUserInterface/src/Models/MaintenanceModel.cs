@@ -319,12 +319,21 @@ namespace Cyclone.UserInterface.Models
             if (selectedMaintenanceSequence != null)
             {
                 // A non-empty message from TestSafeDelete blocks removal. When removal succeeds,
-                // the save result is discarded and success is returned even if that save failed.
+                // the result of the follow-up save is returned to the caller, and a failed save
+                // puts the sequence back.
                 var retString = selectedMaintenanceSequence.TestSafeDelete();
                 if (retString != String.Empty)
                     return retString;
+                var index = MaintenanceSequences.IndexOf(selectedMaintenanceSequence);
                 MaintenanceSequences.Remove(selectedMaintenanceSequence);
-                SaveSequence(string.Empty);
+                retString = SaveSequence(string.Empty);
+                if (retString != String.Empty && index >= 0)
+                {
+                    MaintenanceSequences.Insert(index, selectedMaintenanceSequence);
+                    UpdateErrorRecoverySequenceView();
+                    UpdateErrorRecoverySequenceList();
+                }
+                return retString;
             }
 
             return String.Empty;
