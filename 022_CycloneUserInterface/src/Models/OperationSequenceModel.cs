@@ -575,7 +575,7 @@ public abstract class OperationSequenceModel : IOperationSequenceModel
                 {
                     if (defViewModel.Labels.Count == child.Labels.Count)
                     {
-                        break;
+                        continue;
                     }
 
                     var count = 0;
@@ -606,7 +606,7 @@ public abstract class OperationSequenceModel : IOperationSequenceModel
                 {
                     if (defViewModel.Labels.Count == child.Labels.Count)
                     {
-                        break;
+                        continue;
                     }
 
                     var count = 0;
