@@ -147,13 +147,14 @@ namespace Cyclone.UserInterface.Simulation
                 int errorCount = 0;
                 foreach (Tuple<string, TimeSpan, uint> tuple in script)
                 {
-                    // Delays are relative to the first step's interval, e.g. steps at 0, 1000 and
+                    // Delays are relative to the previous step's interval, e.g. steps at 0, 1000 and
                     // 2000 ms wait 0, 1000 and 1000 ms.
                     TimeSpan delay = tuple.Item2 - totalTime;
 
                     // The first step waits its own interval.
                     if (tuple.Equals(script.First()))
                         delay = totalTime;
+                    totalTime = tuple.Item2;
 
                     Task.Delay(delay).Wait();
                     _printManagerAdapter.Post(tuple.Item1);
