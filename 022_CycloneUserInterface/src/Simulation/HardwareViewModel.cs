@@ -627,7 +627,7 @@ namespace Cyclone.UserInterface.Simulation
         private void ConfigureFwLoadCellsAndInPlace()
         {
             // The window is built once and then shown or hidden, which keeps its state between
-            // toggles. It is rebuilt only after CloseFwLoadCellsAndInPlaceWindow has cleared it.
+            // toggles. It is rebuilt only after it has been closed and cleared.
             if (_fwLoadCellsAndInPlaceView == null)
             {
                 if (_machineConfigurationAdapter.MachineType == MachineType.Solvato7)
@@ -651,11 +651,19 @@ namespace Cyclone.UserInterface.Simulation
                         DataContext = _fwLoadCellsAndInPlaceViewModel
                     };
                 }
+
+                _fwLoadCellsAndInPlaceView.Closed += (s, e) =>
+                {
+                    if (ReferenceEquals(s, _fwLoadCellsAndInPlaceView))
+                    {
+                        _fwLoadCellsAndInPlaceView = null;
+                        _isShowingFwLoadCellsAndInPlaceWindow = false;
+                    }
+                };
             }
 
             // This flag, not the window's own visibility, tracks whether it is shown. If the user
-            // closes the window directly the flag stays set, and the next toggle calls Hide on a
-            // closed window.
+            // closes the window directly, its Closed handler clears the flag and the window.
             if (_isShowingFwLoadCellsAndInPlaceWindow)
             {
                 _fwLoadCellsAndInPlaceView.Hide();
