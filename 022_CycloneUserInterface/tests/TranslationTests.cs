@@ -27,6 +27,21 @@ namespace Cyclone.UserInterface.Tests
         }
 
         [TestMethod]
+        public void ProviderReadsFilesThatStartWithADeclarationOrAComment()
+        {
+            var folder = Path.Combine(Path.GetTempPath(), Guid.NewGuid().ToString());
+            Directory.CreateDirectory(folder);
+            File.WriteAllText(Path.Combine(folder, "Translations.xml"),
+                "<?xml version=\"1.0\" encoding=\"utf-8\"?>\n<Translations>\n  <Language culture=\"en-US\" section=\"titles\" file=\"titles.xml\" />\n</Translations>");
+            File.WriteAllText(Path.Combine(folder, "titles.xml"),
+                "<!-- Titles -->\n<Translation>\n  <Entry key=\"AppName\" value=\"Cyclone\" />\n</Translation>");
+
+            Thread.CurrentThread.CurrentUICulture = new CultureInfo("en-US");
+            new XmlTranslationProvider(Path.Combine(folder, "Translations.xml")).Translate("AppName", "titles").Should().Be("Cyclone");
+            Directory.Delete(folder, true);
+        }
+
+        [TestMethod]
         public void ScreenNamesAreReadOnceEachFromAllWorkbooks()
         {
             var folder = Path.Combine(Path.GetTempPath(), Guid.NewGuid().ToString());

@@ -48,9 +48,9 @@ namespace Cyclone.UserInterface.Translation
             XmlDocument document = new XmlDocument();
             document.Load(xmlPath);
 
-            // The root element must be the document's first child. A leading XML declaration or
-            // comment fails this check.
-            if (document.FirstChild is not XmlElement translationRoot) throw new InvalidOperationException("Unable to get translation xml root");
+            // The document must have a root element. A leading XML declaration or comment is
+            // skipped.
+            if (document.DocumentElement is not XmlElement translationRoot) throw new InvalidOperationException("Unable to get translation xml root");
 
             foreach (XmlElement languageSectionNode in translationRoot.GetElements())
             {
@@ -71,7 +71,7 @@ namespace Cyclone.UserInterface.Translation
             var document = new XmlDocument();
             document.Load(Path.Combine(directory, fileName));
 
-            if (document.FirstChild is not XmlElement translationRoot) throw new InvalidOperationException("Unable to get translation xml root");
+            if (document.DocumentElement is not XmlElement translationRoot) throw new InvalidOperationException("Unable to get translation xml root");
 
             foreach (XmlElement translationNode in translationRoot.GetElements())
             {
