@@ -571,11 +571,12 @@ namespace Cyclone.UserInterface.ViewModels
                                         }
                                     }
 
+                                    // These resets run once the dialog has returned, so the next
+                                    // acknowledgement can prompt.
+                                    _ignoreResponseCode = false;
+                                    _inDialog = false;
                                 }
 
-                                // This reset runs even when no dialog was shown, so the next
-                                // acknowledgement can always prompt.
-                                _inDialog = false;
                                 break;
                         }
                     }, DispatcherPriority.Normal);
@@ -1221,8 +1222,8 @@ namespace Cyclone.UserInterface.ViewModels
         private void CancelDialogBox()
         {
             // While this flag is set, the dialog that gets closed returns without sending
-            // Continue, Yes, No or Cancel to the printer. The flag is cleared again only when a
-            // window was actually found and sent WM_CLOSE.
+            // Continue, Yes, No or Cancel to the printer. The flag is cleared again when a window
+            // was found and sent WM_CLOSE, or when the open prompt returns.
             _ignoreResponseCode = true;
             string windowName = "Acknowledgement Required";
             // Closes an open prompt by window caption so a prompt the printer no longer wants does
@@ -1517,12 +1518,12 @@ namespace Cyclone.UserInterface.ViewModels
         {
             RunOnDispatcher(() =>
             {
-                _browseForMigrationSourceFileCommand.RaiseCanExecuteChanged();
-                _browseForDncFileCommand.RaiseCanExecuteChanged();
-                _beginMigrationCommand.RaiseCanExecuteChanged();
-                _exportArchiveToZipFileCommand.RaiseCanExecuteChanged();
-                _errorShutdownCommand.RaiseCanExecuteChanged();
-                _resumeJobCommand.RaiseCanExecuteChanged();
+                _browseForMigrationSourceFileCommand?.RaiseCanExecuteChanged();
+                _browseForDncFileCommand?.RaiseCanExecuteChanged();
+                _beginMigrationCommand?.RaiseCanExecuteChanged();
+                _exportArchiveToZipFileCommand?.RaiseCanExecuteChanged();
+                _errorShutdownCommand?.RaiseCanExecuteChanged();
+                _resumeJobCommand?.RaiseCanExecuteChanged();
             }, DispatcherPriority.Normal);
         }
 
