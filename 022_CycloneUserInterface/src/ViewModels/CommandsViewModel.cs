@@ -177,9 +177,13 @@ namespace Cyclone.UserInterface.ViewModels
                 var response = PromptForDocumentSave(d);
                 if (response == MessageBoxResult.Yes)
                 {
-                    // For an untitled document this opens Save As, and cancelling that dialog does
-                    // not count as a cancel here.
-                    SaveDocument(d);
+                    // For an untitled document this opens Save As, and cancelling that dialog
+                    // counts as a cancel here.
+                    if (!SaveDocument(d))
+                    {
+                        cancel = true;
+                        break;
+                    }
                 }
                 else if (response == MessageBoxResult.Cancel)
                 {
