@@ -244,7 +244,7 @@ namespace Cyclone.UserInterface.ViewModels
         {
             if (string.IsNullOrEmpty(sourceAlias)) { return null; }
 
-            var op = _dragCanvas.DrawingOperatorChildren?.FirstOrDefault(i => i?.OperationViewModel is not null && i.OperationViewModel.Alias == sourceAlias);
+            var op = _dragCanvas?.DrawingOperatorChildren?.FirstOrDefault(i => i?.OperationViewModel is not null && i.OperationViewModel.Alias == sourceAlias);
             var dataSharing = op?.OperationViewModel as DataSharingViewModel; //  Using base class to test for Data Source interface.
             return dataSharing?.WriteType;
         }
