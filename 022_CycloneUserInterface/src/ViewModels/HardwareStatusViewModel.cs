@@ -266,6 +266,8 @@ namespace Cyclone.UserInterface.ViewModels
             {
                 for (int i = 0; i < 10; i++)
                 {
+                    if (_scaleWrapperAdapter == null)
+                        break;
                     ReadScaleStatus();
                     await Task.Delay(TimeSpan.FromSeconds(1.0));
                 }
@@ -283,6 +285,8 @@ namespace Cyclone.UserInterface.ViewModels
             {
                 for (int i = 0; i < 10; i++)
                 {
+                    if (_scaleWrapperAdapter == null)
+                        break;
                     ReadImmediatelyScaleStatus();
                     await Task.Delay(TimeSpan.FromSeconds(1.0));
                 }
