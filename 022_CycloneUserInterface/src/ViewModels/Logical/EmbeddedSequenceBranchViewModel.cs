@@ -108,13 +108,14 @@ namespace Cyclone.UserInterface.ViewModels.Logical
                 var configuration = Configuration as IEmbeddedSequenceBranchConfiguration;
                 if (configuration != null)
                 {
-                    // Configuration.Sequences must not be null here, or this throws.
-                    if (configuration.Sequences.Count != SequenceIntervals.Count)
+                    // A missing sequence list counts as empty.
+                    var storedSequences = configuration.Sequences ?? new List<Tuple<string, int, int>>();
+                    if (storedSequences.Count != SequenceIntervals.Count)
                         return true;
                     foreach (var sequence in SequenceIntervals)
                     {
                         var match =
-                            configuration.Sequences.FirstOrDefault(i => i.Item1 == sequence.Name);
+                            storedSequences.FirstOrDefault(i => i.Item1 == sequence.Name);
                         // Entries are matched by name; a differing multiple or a missing name
                         // counts as a change.
                         if (match == null || match.Item3 != sequence.Multiple)
@@ -129,8 +130,8 @@ namespace Cyclone.UserInterface.ViewModels.Logical
             }
         }
         /// <summary>
-        /// Only acts when something differs; restores Sequences from the configuration but leaves
-        /// SequenceIntervals as edited.
+        /// Only acts when something differs; restores Sequences and SequenceIntervals from the
+        /// configuration.
         /// </summary>
         public override void Cancel()
         {
@@ -141,6 +142,14 @@ namespace Cyclone.UserInterface.ViewModels.Logical
                 if (configuration != null)
                 {
                     Sequences = configuration.Sequences;
+                    SequenceIntervals.Clear();
+                    if (configuration.Sequences != null)
+                    {
+                        foreach (var sequence in configuration.Sequences)
+                        {
+                            SequenceIntervals.Add(new SequenceInterval(sequence.Item1, _masterSequenceInterval, sequence.Item3));
+                        }
+                    }
                 }
             }
         }
