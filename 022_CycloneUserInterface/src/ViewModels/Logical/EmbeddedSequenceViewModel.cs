@@ -102,6 +102,7 @@ namespace Cyclone.UserInterface.ViewModels.Logical
 
             //Filter out this sequence in case it is already saved. 
             Sequences = seqs.Where(i => i != HostSequence).OrderBy(i => i).ToList();
+            NotifyPropertyChanged("", "Sequences");
         }
 
         private void OnMaintenanceConfigurationChanged(object o, EventArgs e)
