@@ -216,11 +216,12 @@ namespace Cyclone.UserInterface.ViewModels.Logical
                 var configuration = Configuration as IEnterValueConfiguration;
                 // Compares only step alias and property name; a changed display name alone does
                 // not count as a change.
-                var currentMap = _primitvesProperties.SelectMany(pair => pair.Keys.Where(i => i.IsSelected), (pair, property) => new KeyValuePair<string, string>(pair.Name, property.Name)).ToList();
+                var currentMap = _primitvesProperties == null ? (_propertyMap ?? new List<Tuple<string, string, string>>()).Select(p => new KeyValuePair<string, string>(p.Item1, p.Item2)).ToList() : _primitvesProperties.SelectMany(pair => pair.Keys.Where(i => i.IsSelected), (pair, property) => new KeyValuePair<string, string>(pair.Name, property.Name)).ToList();
 
                 // Set equality in both directions, so the same pairs in another order still count
                 // as unchanged.
-                var hasSame = currentMap.Count == configuration.PropertyMap.Count && currentMap.All(kvp => configuration.PropertyMap.Any(p => p.Item1 == kvp.Key && p.Item2 == kvp.Value)) && configuration.PropertyMap.All(p => currentMap.Any(kvp => kvp.Key == p.Item1 && kvp.Value == p.Item2));
+                var savedMap = configuration.PropertyMap ?? new List<Tuple<string, string, string>>();
+                var hasSame = currentMap.Count == savedMap.Count && currentMap.All(kvp => savedMap.Any(p => p.Item1 == kvp.Key && p.Item2 == kvp.Value)) && savedMap.All(p => currentMap.Any(kvp => kvp.Key == p.Item1 && kvp.Value == p.Item2));
                 if (!hasSame) return true;
 
                 if (_timeout != configuration.Timeout) return true;
@@ -230,9 +231,12 @@ namespace Cyclone.UserInterface.ViewModels.Logical
 
         public override void Cancel()
         {
-            // Clears the selection flags of every listed property before the saved map sets them
-            // again.
-            _primitvesProperties.Clear();
+            // Clears the selection flags of every editable listed property before the saved map
+            // sets them again.
+            foreach (var property in _primitvesProperties.SelectMany(p => p.Keys).Where(k => k.IsEnabled))
+            {
+                property.IsSelected = false;
+            }
             InitializeFromConfiguration();
 
             var eb = Configuration as IEnterValueConfiguration;
