@@ -110,10 +110,13 @@ namespace Cyclone.UserInterface.ViewModels.Logical
             {
                 // Choosing a mode clears the other flags and that mode's stored value, so only the
                 // chosen mode's value is saved.
-                _isTimeout = false;
-                _isMaxWastePumpTimeout = false;
+                if (value)
+                {
+                    _isTimeout = false;
+                    _isMaxWastePumpTimeout = false;
+                    Timeout = TimeSpan.Zero;
+                }
                 _isIterations = value;
-                Timeout = TimeSpan.Zero;
                 NotifyTypeChanged();
             }
         }
@@ -126,10 +129,13 @@ namespace Cyclone.UserInterface.ViewModels.Logical
             }
             set
             {
-                _isIterations = false;
-                _isMaxWastePumpTimeout = false;
+                if (value)
+                {
+                    _isIterations = false;
+                    _isMaxWastePumpTimeout = false;
+                    Iterations = -1;
+                }
                 _isTimeout = value;
-                Iterations = -1;
                 NotifyTypeChanged();
             }
         }
@@ -142,11 +148,14 @@ namespace Cyclone.UserInterface.ViewModels.Logical
             }
             set
             {
-                _isIterations = false;
-                _isTimeout = false;
+                if (value)
+                {
+                    _isIterations = false;
+                    _isTimeout = false;
+                    Iterations = -1;
+                    Timeout = TimeSpan.Zero;
+                }
                 _isMaxWastePumpTimeout = value;
-                Iterations = -1;
-                Timeout = TimeSpan.Zero;
                 NotifyTypeChanged();
             }
         }
@@ -245,8 +254,13 @@ namespace Cyclone.UserInterface.ViewModels.Logical
                 _isIterations = Iterations > -1;
                 _isTimeout = Timeout != TimeSpan.Zero;
                 _isMaxWastePumpTimeout = configuration.IsWastePumpTimeoutPressed;
+                NotifyTypeChanged();
 
-                if (configuration.ErrorCode != 0)
+                if (configuration.ErrorCode == 0)
+                {
+                    SelectedCode = 0;
+                }
+                else
                 {
                     // A saved code missing from the current table leaves the previous selection
                     // unchanged.
