@@ -88,8 +88,8 @@ public class Expression : ModelBase
         get => _term;
         set
         {
-            // Whatever the parse result, the raw value is stored below, so the typed values set
-            // inside these branches never survive.
+            // When parsing fails, the raw value is stored below; otherwise the typed value set
+            // inside these branches is kept.
             var isParsed = false;
 
             if (Type == ValueType.Bool)
@@ -116,7 +116,8 @@ public class Expression : ModelBase
                 _term = value;
             }
 
-            _term = value;
+            if (!isParsed)
+                _term = value;
         }
     }
 
@@ -148,20 +149,20 @@ public class Expression : ModelBase
     }
 
     /// <summary>
-    /// The checks run in order and do not stop early, so the last match wins. For "5", the int
-    /// check matches and then the float check does too, so the type ends as Float. For "true", only
-    /// the bool check matches.
+    /// The checks run in order and the last match wins, but the float check is skipped once the
+    /// int check matches. For "5", the int check matches, so the type ends as Integer. A float or
+    /// double term skips the int check, so 5.0 stays Float. For "true", only the bool check matches.
     /// </summary>
     private void EvaluateTerm(object term)
     {
-        if (int.TryParse(term.ToString(), out var intValue))
+        if (!(term is float || term is double) && int.TryParse(term.ToString(), out var intValue))
         {
             Type = ValueType.Integer;
             Term = intValue;
             CanDoMath = true;
         }
 
-        if (float.TryParse(term.ToString(), out var floatValue))
+        else if (float.TryParse(term.ToString(), out var floatValue))
         {
             Type = ValueType.Float;
             Term = floatValue;
@@ -175,7 +176,7 @@ public class Expression : ModelBase
         }
 
         // A string term keeps whatever Term the earlier checks set, but it forces the type to
-        // String. A string "5" therefore ends as String, with Term set to 5.0.
+        // String. A string "5" therefore ends as String, with Term set to 5.
         if (term is string)
         {
             Type = ValueType.String;

@@ -135,20 +135,21 @@ namespace Cyclone.UserInterface.ViewModels.Primitives
 
 
         /// <summary>
-        /// The checks are not exclusive, so a later match wins. For example "5" parses as an int,
-        /// then also as a float, so the type ends as Float. "true" ends as Bool. A string term ends
-        /// as String after any parse match.
+        /// The checks run in order and the last match wins, but the float check is skipped once the
+        /// int check matches. For example "5" ends as Int, while a float or double term skips the
+        /// int check and stays Float. "true" ends as Bool. A string term ends as String after any
+        /// parse match.
         /// </summary>
         private void EvaluateTerm(object term)
         {
-            if (int.TryParse(term.ToString(), out var intVal))
+            if (!(term is float || term is double) && int.TryParse(term.ToString(), out var intVal))
             {
                 Type = ValueType.Int;
                 Term = intVal;
                 CanDoMath = true;
             }
 
-            if (float.TryParse(term.ToString(), out var floatVal))
+            else if (float.TryParse(term.ToString(), out var floatVal))
             {
                 Type = ValueType.Float;
                 Term = floatVal;
