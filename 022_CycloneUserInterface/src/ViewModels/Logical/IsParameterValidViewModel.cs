@@ -104,9 +104,8 @@ namespace Cyclone.UserInterface.ViewModels.Logical
 			set
 			{
 				_selectedTreeItem = value;
-				// An empty property name signals that all properties may have changed, so every
-				// binding refreshes.
-				NotifyPropertyChanged(String.Empty);
+				// Only the selection binding refreshes.
+				NotifyPropertyChanged(nameof(SelectedTreeItem));
 			}
 		}
 
@@ -132,7 +131,7 @@ namespace Cyclone.UserInterface.ViewModels.Logical
 			set
 			{
 				_selectedParameterOperation = value;
-				NotifyPropertyChanged(String.Empty);
+				NotifyPropertyChanged(nameof(SelectedParameterOperation));
 			}
 		}
 

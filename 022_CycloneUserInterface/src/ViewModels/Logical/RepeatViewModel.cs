@@ -95,7 +95,7 @@ namespace Cyclone.UserInterface.ViewModels.Logical
             set
             {
                 _numRepeats = value;
-                NotifyPropertyChanged(string.Empty, nameof(NumRepeats));
+                NotifyPropertyChanged(nameof(NumRepeats));
                 NotifyPropertyChanged(nameof(RepeatStringToDisplay), nameof(NumRepeats));
             }
         }
@@ -134,7 +134,7 @@ namespace Cyclone.UserInterface.ViewModels.Logical
             set
             {
                 _selectedParameter = value;
-                NotifyPropertyChanged(string.Empty, nameof(SelectedParameter));
+                NotifyPropertyChanged(nameof(SelectedParameter));
                 NotifyPropertyChanged(nameof(RepeatStringToDisplay), nameof(SelectedParameter));
             }
         }
@@ -159,7 +159,7 @@ namespace Cyclone.UserInterface.ViewModels.Logical
                 // null selection maps to Invalid.
                 SetParameterRepeat(_selectedTreeItem?.ParameterIDs ?? ParameterIDs.Invalid);
                 SelectedParameter = _selectedTreeItem?.ParameterIDs ?? ParameterIDs.Invalid;
-                NotifyPropertyChanged(string.Empty, nameof(SelectedTreeItem));
+                NotifyPropertyChanged(nameof(SelectedTreeItem));
             }
         }
 

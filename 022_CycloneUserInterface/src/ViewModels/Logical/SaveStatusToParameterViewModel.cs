@@ -113,7 +113,7 @@ namespace Cyclone.UserInterface.ViewModels.Logical
             set
             {
                 _selectedTreeItem = value;
-                NotifyPropertyChanged(string.Empty, nameof(SelectedTreeItem));
+                NotifyPropertyChanged(nameof(SelectedTreeItem));
             }
         }
         #region Private Methods

@@ -132,7 +132,7 @@ public class SetParameterViewModel : LogicalViewModel, ISetParameterViewModel
         set
         {
             _selectedTreeItem = value;
-            NotifyPropertyChanged(string.Empty, nameof(SelectedTreeItem));
+            NotifyPropertyChanged(nameof(SelectedTreeItem));
         }
     }
 
