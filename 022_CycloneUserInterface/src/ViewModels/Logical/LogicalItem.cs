@@ -141,13 +141,14 @@ namespace Cyclone.UserInterface.ViewModels.Logical
 
         /// <summary>
         /// Bools offer only True and False, enums Unset and Reset, and every other type also
-        /// Configure and Calibrate; grouping nodes have a null Type, so this getter throws on them
-        /// once it is enumerated.
+        /// Configure and Calibrate; grouping nodes have a null Type and get no items.
         /// </summary>
         public IEnumerable<Tuple<ActionItem, string>> ActionItems
         {
             get
             {
+                if (Type == null) yield break;
+
                 if (Type == typeof(bool))
                 {
                     yield return new Tuple<ActionItem, string>(ActionItem.True,
