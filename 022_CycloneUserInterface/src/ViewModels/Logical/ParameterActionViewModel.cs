@@ -102,6 +102,8 @@ namespace Cyclone.UserInterface.ViewModels.Logical
                 var newRule = SimplifiedRule;
                 if (newRule == null)
                     return oldConfig.Rule != null || base.HasChanges;
+                if (oldConfig.Rule == null)
+                    return newRule.Count > 0 || oldConfig.Prompt != Prompt || oldConfig.BypassCache != BypassCache || base.HasChanges;
                 // Prompt and BypassCache are only compared here, once the rule is not null, and
                 // any difference in rule count counts as a change.
                 if (oldConfig.Rule.Count != newRule.Count || oldConfig.Prompt != Prompt || oldConfig.BypassCache != BypassCache) return true;
@@ -137,7 +139,8 @@ namespace Cyclone.UserInterface.ViewModels.Logical
                         // Action and logic link are checked only after the value matches, since
                         // any value difference has already returned.
                         if (oldConfig.Rule[counter].Item1 != newRule[counter].Item1 ||
-                            oldConfig.Rule[counter].Item2 != newRule[counter].Item2)
+                            oldConfig.Rule[counter].Item2 != newRule[counter].Item2 ||
+                            oldConfig.Rule[counter].Item4 != newRule[counter].Item4)
                         {
                             return true;
                         }
