@@ -79,9 +79,9 @@ namespace Cyclone.UserInterface.ViewModels.Logical
                 if (config != null)
                 {
                     hasChanges = _maximumDuration != config.MaximumDuration;
-                    // With no selected steps the selection is not compared, so clearing every
-                    // selection alone does not count as a change.
-                    if (!hasChanges && selectedPrimitives.Any())
+                    // The selection is compared even when no steps are selected, so clearing every
+                    // selection counts as a change.
+                    if (!hasChanges)
                     {
                         if (config.Primitives != null)
                         {
@@ -140,7 +140,7 @@ namespace Cyclone.UserInterface.ViewModels.Logical
         }
 
         /// <summary>
-        /// Reset only sets IsSelected on saved items and never clears the others, so any extra
+        /// Reset clears every selection and then sets IsSelected on the saved items, so no extra
         /// selection left from editing stays in place.
         /// </summary>
         private void Reset()
@@ -149,6 +149,8 @@ namespace Cyclone.UserInterface.ViewModels.Logical
             if (config != null)
             {
                 MaximumDuration = config.MaximumDuration;
+                foreach (var selectable in PrimitiveBranch)
+                    selectable.IsSelected = false;
                 if(config.Primitives != null)
                 {
                     foreach (var item in config.Primitives)
