@@ -82,14 +82,35 @@ public class SelectionViewModel : LogicalViewModel, ISelectionViewModel
             var opConfig = Configuration as ISelectionConfiguration;
             if (opConfig != null)
             {
-                // Only labels missing from Labels count as changes; labels added beyond the saved
-                // set go unnoticed here.
+                // Labels missing from Labels, and labels added beyond the saved set, count as changes.
                 foreach (var kvp in opConfig.Labels)
                 {
                     if (!Labels.Contains(kvp.Key))
                     {
                         bHasChanges = true;
                         break;
+                    }
+                }
+
+                if (!bHasChanges)
+                {
+                    foreach (var label in Labels)
+                    {
+                        var found = false;
+                        foreach (var kvp in opConfig.Labels)
+                        {
+                            if (kvp.Key == label)
+                            {
+                                found = true;
+                                break;
+                            }
+                        }
+
+                        if (!found)
+                        {
+                            bHasChanges = true;
+                            break;
+                        }
                     }
                 }
 
