@@ -232,8 +232,10 @@ public class SetParameterViewModel : LogicalViewModel, ISetParameterViewModel
         if (item1 == null && item2 == null)
             return true;
 
-        // A null item1 with a non-null item2 falls through to false. A non-null item1 with a null
-        // item2 throws when ToString is called.
+        // When only one of the two is null, they are not equal.
+        if (item1 == null || item2 == null)
+            return false;
+
         if (item1 is int)
         {
             if (int.TryParse(item2.ToString(), out var value2))
