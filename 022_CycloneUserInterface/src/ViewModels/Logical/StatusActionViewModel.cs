@@ -169,6 +169,9 @@ namespace Cyclone.UserInterface.ViewModels.Logical
                                         anyRuleItemChange = true;
                                     }
                                 }
+                                else {
+                                    anyRuleItemChange = !String.Equals(v1?.ToString(), v2?.ToString(), StringComparison.OrdinalIgnoreCase);
+                                }
 
                                 // Name, action and logic joiner are always compared; a differing
                                 // value only counts through anyRuleItemChange.
@@ -185,9 +188,13 @@ namespace Cyclone.UserInterface.ViewModels.Logical
                     }
 
                     // SimplifiedExpressions is null when the list is empty, so removing every
-                    // expression does not register as a change through the count check.
+                    // expression is checked against the saved list separately.
                     IList<Tuple<string, string, MathOperation, object, Type>> simplifiedExpressions = this
                         .SimplifiedExpressions;
+                    if (simplifiedExpressions == null && configuration.Expressions?.Any() == true) {
+                        return true;
+                    }
+
                     if (simplifiedExpressions != null) {
                         if (configuration.Expressions.Count != simplifiedExpressions.Count) {
                             return true;
@@ -195,15 +202,13 @@ namespace Cyclone.UserInterface.ViewModels.Logical
 
                         if (simplifiedExpressions.Any()) {
                             for (int it = 0; it < configuration.Expressions.Count; it++) {
-                                // This only reports a change when alias, name and operation all
-                                // match but the term differs; a changed alias, name or operation
-                                // alone is not reported here.
-                                if (configuration.Expressions[it].Item1 == simplifiedExpressions[it].Item1
-                                    && configuration.Expressions[it].Item2 == simplifiedExpressions[it].Item2
-                                    && configuration.Expressions[it].Item3 == simplifiedExpressions[it].Item3
-                                    && configuration.Expressions[it].Item4?.ToString() !=
+                                // A change in alias, name, operation or term is reported here.
+                                if (configuration.Expressions[it].Item1 != simplifiedExpressions[it].Item1
+                                    || configuration.Expressions[it].Item2 != simplifiedExpressions[it].Item2
+                                    || configuration.Expressions[it].Item3 != simplifiedExpressions[it].Item3
+                                    || configuration.Expressions[it].Item4?.ToString() !=
                                     simplifiedExpressions[it].Item4
-                                        .ToString()) {
+                                        ?.ToString()) {
                                     anyExpressionChange = true;
                                     break;
                                 }
@@ -213,6 +218,10 @@ namespace Cyclone.UserInterface.ViewModels.Logical
 
                     IList<Tuple<string, string, ExtendedOperation, string, Type>>
                         simplifiedExtendedExpressions = this.SimplifiedExtendedExpressions;
+                    if (simplifiedExtendedExpressions == null && configuration.ExtendedExpressions?.Any() == true) {
+                        return true;
+                    }
+
                     if (simplifiedExtendedExpressions != null) {
                         if (configuration.ExtendedExpressions.Count != simplifiedExtendedExpressions.Count) {
                             return true;
@@ -409,7 +418,7 @@ namespace Cyclone.UserInterface.ViewModels.Logical
                 foreach (ExtendedExpression item in this.ExtendedExpressions) {
                     extendedExpressions.Add(
                         new Tuple<string, string, ExtendedOperation, string, Type>(item.Alias,
-                            item.QualifiedName, item.ExtendedOperation, item.RightHandStatusItem.QualifiedName,
+                            item.QualifiedName, item.ExtendedOperation, item.RightHandStatusItem?.QualifiedName,
                             typeof(bool)));
                 }
 
@@ -536,9 +545,12 @@ namespace Cyclone.UserInterface.ViewModels.Logical
                 Expressions.Add(newExpression);
             }
             else if (_selectedTreeExtendedExpressionItem != null) {
-                // The alias number is one more than the current count, so after a delete a new
-                // alias can repeat an existing one.
+                // The alias number starts one above the current count and is raised until no
+                // existing extended expression uses it.
                 int count = this.ExtendedExpressions.Count + 1;
+                while (this.ExtendedExpressions.Any(i => i.Alias == "ExtendedExpression" + count)) {
+                    count++;
+                }
                 StatusItem statusItem = new StatusItem(_selectedTreeExtendedExpressionItem, false, true);
                 statusItem.Alias = "ExtendedExpression" + count;
                 ExtendedExpression newExtendedExpression = new ExtendedExpression(this.StatusItemTree,
