@@ -194,8 +194,7 @@ namespace Cyclone.UserInterface.ViewModels.Logical
         }
 
         /// <summary>
-        /// Set only through object initialisers during tree building. The axis nodes are created
-        /// without it, so their QualifiedName ends at the axis.
+        /// Set only through object initialisers during tree building.
         /// </summary>
         private StatusItem Parent { get; set; } = default;
 
@@ -604,9 +603,8 @@ namespace Cyclone.UserInterface.ViewModels.Logical
                             {
                                 for (var i = 0; i < _numOfElementsInProperty[prop.Name]; i++)
                                 {
-                                    // Axis nodes are named from _axisesNames and given no Parent,
-                                    // unlike the other element nodes.
-                                    var li = new StatusItem($"{_axisesNames[i].SnakeCaseToFullString()} Axis", $"Axis[{i}]",  $"{_axisesNames[i].SnakeCaseToFullString()} Status Information");
+                                    // Axis nodes are named from _axisesNames.
+                                    var li = new StatusItem($"{_axisesNames[i].SnakeCaseToFullString()} Axis", $"Axis[{i}]",  $"{_axisesNames[i].SnakeCaseToFullString()} Status Information") { Parent = member };
                                     member.Children.Add(li);
                                     RegisterProperties(typeof(IAxisStatus), li);
                                 }
