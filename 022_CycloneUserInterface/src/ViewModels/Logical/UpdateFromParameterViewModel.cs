@@ -275,8 +275,7 @@ namespace Cyclone.UserInterface.ViewModels.Logical
                 if (configuration?.PropertyMap != null)
                 {
                     // A different count of assigned entries is always a change; with equal counts,
-                    // a saved entry missing from the current list is not reported as a change
-                    // here.
+                    // a saved entry missing from the current list is a change too.
                     if (configuration.PropertyMap.Count != configurations.Count)
                     {
                         IsDirty = true;
@@ -286,6 +285,12 @@ namespace Cyclone.UserInterface.ViewModels.Logical
                     foreach (Tuple<string, string, ParameterIDs> property in configuration.PropertyMap)
                     {
                         Tuple<string, string, ParameterIDs> newProperty = configurations.FirstOrDefault(i => i.Item1 == property.Item1 && i.Item2 == property.Item2);
+
+                        if (newProperty == null)
+                        {
+                            IsDirty = true;
+                            break;
+                        }
 
                         if (newProperty != null)
                         {
@@ -428,7 +433,7 @@ namespace Cyclone.UserInterface.ViewModels.Logical
 
         private void InitializeFromConfiguration(IUpdateFromParameterConfiguration configuration)
         {
-            // Properties of a step absent from the map are left as they are; within a listed step,
+            // Properties of a step absent from the map are reset to None; within a listed step,
             // unlisted properties are reset to None.
             IList<Tuple<string, string, ParameterIDs>> map = configuration?.PropertyMap;
 
@@ -452,6 +457,13 @@ namespace Cyclone.UserInterface.ViewModels.Logical
                             {
                                 property.Parameter = ParameterIDs.None;
                             }
+                        }
+                    }
+                    else
+                    {
+                        foreach (PropertySet property in primitive.Keys)
+                        {
+                            property.Parameter = ParameterIDs.None;
                         }
                     }
                 }
