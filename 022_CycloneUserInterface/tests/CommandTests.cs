@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Concurrent;
+using System.ComponentModel;
 using System.Threading.Tasks;
 using Common.CommandClient.Interfaces;
 using Common.Hardware;
@@ -84,6 +85,15 @@ namespace Cyclone.UserInterface.Tests
             vm.ClearTclCommand.Execute(null);
             vm.SelectedCommand.Should().BeNull();
             send.CanExecute(null).Should().BeFalse();
+        }
+
+        [TestMethod]
+        public void ToolbarAndHistoryTakeAConnectionChangeBeforeTheirCommandsAreRead()
+        {
+            Create<IMainToolbarViewModel>("MainToolbarViewModel", new Mock<ICommandsViewModel>().Object, _history.Object);
+            Create<ICommandHistoryViewModel>("CommandHistoryViewModel", _history.Object);
+
+            _printer.Invoking(p => p.Raise(a => a.PropertyChanged += null, new PropertyChangedEventArgs("IsConnected"))).Should().NotThrow();
         }
     }
 }

@@ -143,7 +143,7 @@ namespace Cyclone.UserInterface.ViewModels
 		{
 			if (e.PropertyName == "IsConnected")
 			{
-				RunOnDispatcher(() => _sendToPrinterCommand.RaiseCanExecuteChanged(), DispatcherPriority.Normal);
+				RunOnDispatcher(() => _sendToPrinterCommand?.RaiseCanExecuteChanged(), DispatcherPriority.Normal);
 			}
 		}
 

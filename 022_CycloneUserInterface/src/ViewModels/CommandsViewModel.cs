@@ -352,7 +352,7 @@ namespace Cyclone.UserInterface.ViewModels
                 case "IsConnected":
                     RunOnDispatcher(() =>
                     {
-                        _sendDocumentToPrinterCommand.RaiseCanExecuteChanged();
+                        _sendDocumentToPrinterCommand?.RaiseCanExecuteChanged();
                         NotifyPropertyChanged("PrinterIsConnected", "OnPrinterPropertyChanged");
                     }, DispatcherPriority.Normal);
                     break;

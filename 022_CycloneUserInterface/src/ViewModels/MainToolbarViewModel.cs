@@ -225,13 +225,13 @@ namespace Cyclone.UserInterface.ViewModels
       switch (e.PropertyName)
       {
         case "IsConnected":
-          // Assumes all three commands have been created; a connection change before the bindings
-          // read them would hit null fields.
+          // Commands not yet created by the bindings are skipped; they read fresh state when
+          // first created.
           RunOnDispatcher(() =>
           {
-            _sendTclCommand.RaiseCanExecuteChanged();
-            _resetMainBoardCommand.RaiseCanExecuteChanged();
-            _abortScriptCommand.RaiseCanExecuteChanged();
+            _sendTclCommand?.RaiseCanExecuteChanged();
+            _resetMainBoardCommand?.RaiseCanExecuteChanged();
+            _abortScriptCommand?.RaiseCanExecuteChanged();
           }, System.Windows.Threading.DispatcherPriority.Normal);
           break;
       }

@@ -370,18 +370,17 @@ namespace Cyclone.UserInterface.ViewModels
         
         /// <summary>
         /// Adapter events may arrive off the UI thread, so CanExecuteChanged is raised through the
-        /// dispatcher. All command fields must already exist, which holds once the view has bound
-        /// every command.
+        /// dispatcher. Commands the view has not bound yet are skipped.
         /// </summary>
         private void UpdateStatusBasedCommands()
         {
             RunOnDispatcher(() =>
                 {
-                    _browseForPrinterFileCommand.RaiseCanExecuteChanged();
-                    _startPrintingCommand.RaiseCanExecuteChanged();
-                    _stopPrintingCommand.RaiseCanExecuteChanged();
-                    _pausePrintingCommand.RaiseCanExecuteChanged();
-                    _resumePrintingCommand.RaiseCanExecuteChanged();
+                    _browseForPrinterFileCommand?.RaiseCanExecuteChanged();
+                    _startPrintingCommand?.RaiseCanExecuteChanged();
+                    _stopPrintingCommand?.RaiseCanExecuteChanged();
+                    _pausePrintingCommand?.RaiseCanExecuteChanged();
+                    _resumePrintingCommand?.RaiseCanExecuteChanged();
                 }, 
                 DispatcherPriority.Normal);
         }
@@ -390,7 +389,7 @@ namespace Cyclone.UserInterface.ViewModels
         {
             RunOnDispatcher(() =>
                 {
-                    _emergencyStopCommand.RaiseCanExecuteChanged();
+                    _emergencyStopCommand?.RaiseCanExecuteChanged();
                 }, 
                 DispatcherPriority.Normal);
         }
