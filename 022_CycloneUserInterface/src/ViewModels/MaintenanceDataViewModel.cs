@@ -23,6 +23,8 @@ namespace Cyclone.UserInterface.ViewModels
         private DateTime _endDateTime;
         private ICommand _refreshCommand;
         private DelegateCommand _loadedCommand;
+        private readonly object _loadLock = new object();
+        private int _loadVersion;
 
         public MaintenanceDataViewModel()
             : base("MaintenanceDataViewModel", "MaintenanceDataViewer", "Maintenance Data Viewer")
@@ -95,13 +97,22 @@ namespace Cyclone.UserInterface.ViewModels
 
         /// <summary>
         /// Fetches the records off the UI thread and then notifies. Overlapping loads may finish in
-        /// any order, and the last one to finish wins.
+        /// any order, and only the result of the most recently started one is kept.
         /// </summary>
         private void Load()
         {
+            int version;
+            lock (_loadLock) { version = ++_loadVersion; }
+            var start = _startDateTime;
+            var end = _endDateTime;
             Task.Run(() =>
             {
-                _maintenanceDataList = _maintenanceDataManagerAdapter.GetMaintenanceRecords(_startDateTime, _endDateTime).ToList();
+                var list = _maintenanceDataManagerAdapter.GetMaintenanceRecords(start, end).ToList();
+                lock (_loadLock)
+                {
+                    if (version != _loadVersion) return;
+                    _maintenanceDataList = list;
+                }
                 NotifyPropertyChanged(nameof(MaintenanceDataList), nameof(Load));
             });
         }
