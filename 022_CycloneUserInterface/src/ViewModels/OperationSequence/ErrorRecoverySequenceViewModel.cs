@@ -70,7 +70,7 @@ namespace Cyclone.UserInterface.ViewModels.OperationSequence
             : base(OperationSequenceType.ErrorRecovery, operationConfigurationFactory, maintenanceSequencesAdapter, viewModelFactory, dragCanvas, drawingOperatorFactory, uiModelFactory, operationSequenceConfiguration)
         {
             _errorTable = errorTable;
-            IsPreemptible = true;
+            IsPreemptible = operationSequenceConfiguration?.States?.Contains(ApplicationState.Preemptible) ?? true;
             _reservedErrorCodesDictionary = new Dictionary<uint, string>();
             // If no configuration is specified the sequence has the default state.
             if (operationSequenceConfiguration != null)
