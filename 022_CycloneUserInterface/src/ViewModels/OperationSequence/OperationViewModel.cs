@@ -46,8 +46,8 @@ public class OperationViewModel : ViewModelBase, IOperationViewModel
     public virtual bool HasChanges => Configuration != null && _alias != Configuration.Alias;
     public virtual void Cancel()
     {
-        // Writes the field directly, so no property change is raised for Alias.
-        if(Configuration != null) _alias = Configuration.Alias;
+        // Goes through the property so a change is raised for Alias.
+        if(Configuration != null) Alias = Configuration.Alias;
     }
 
     public virtual void InitializeData()
