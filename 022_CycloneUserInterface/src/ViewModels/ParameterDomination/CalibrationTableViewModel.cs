@@ -100,6 +100,9 @@ namespace Cyclone.UserInterface.ViewModels.ParameterDomination
                 calibrationDataViewModel.Cancel();
             }
 
+            // Rows added since the last load or save are dropped by reloading the table.
+            if (_added) Loaded();
+
             CurrentCellChanged();
 
             _added = false;

@@ -87,10 +87,11 @@ namespace Cyclone.UserInterface.ViewModels.ParameterDomination
             {
                 viewModel.Cancel();
             }
+            // Added materials are dropped by reloading the table.
+            if (_added) Loaded();
             CurrentCellChanged();
-            // Cancel does not undo additions or deletions. A removed material stays removed and an
-            // added one stays in the list, but with both flags cleared, Save is no longer enabled
-            // by them.
+            // Cancel does not undo deletions. A removed material stays removed, but with both
+            // flags cleared, Save is no longer enabled by them.
             _added = false;
             _deleted = false;
         }

@@ -99,8 +99,8 @@ namespace Cyclone.UserInterface.ViewModels.ParameterDomination
         }
 
         /// <summary>
-        /// Cancel restores the values of rows still in the list, but rows already added stay in the
-        /// list and rows already deleted through the adapter stay removed.
+        /// Cancel restores the values of rows still in the list and drops added rows by reloading
+        /// the table, but rows already deleted through the adapter stay removed.
         /// </summary>
         public override void Cancel()
         {
@@ -109,6 +109,7 @@ namespace Cyclone.UserInterface.ViewModels.ParameterDomination
                 viewModel.Cancel();
             }
 
+            if (_added) Loaded();
             CurrentCellChanged();
             _added = false;
             _deleted = false;

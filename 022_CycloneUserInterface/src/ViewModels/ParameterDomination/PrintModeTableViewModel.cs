@@ -85,8 +85,8 @@ public class PrintModeTableViewModel : SaveableViewModelBase, IPrintModeTableVie
 	}
 
 	/// <summary>
-	/// Restores field edits only. Rows added since the last load stay in the list, and deleted rows
-	/// are not restored, although the flags are cleared.
+	/// Restores field edits and drops rows added since the last load or save by reloading the table.
+	/// Deleted rows are not restored, although the flags are cleared.
 	/// </summary>
 	public override void Cancel()
 	{
@@ -94,6 +94,7 @@ public class PrintModeTableViewModel : SaveableViewModelBase, IPrintModeTableVie
 		{
 			printModeData.Cancel();
 		}
+		if (_added) Loaded();
 		CurrentCellChanged();
 		_deleted = (_added = false);
 	}

@@ -85,8 +85,8 @@ public class RuleParameterTableViewModel : SaveableViewModelBase, IRuleParameter
 	}
 
 	/// <summary>
-	/// Reverts only the field edits. Added rows stay in the list and deleted rows stay deleted,
-	/// even though both flags reset.
+	/// Reverts the field edits and drops added rows by reloading the table. Deleted rows stay
+	/// deleted, even though both flags reset.
 	/// </summary>
 	public override void Cancel()
 	{
@@ -94,6 +94,7 @@ public class RuleParameterTableViewModel : SaveableViewModelBase, IRuleParameter
 		{
 			ruleParameterData.Cancel();
 		}
+		if (_added) Loaded();
 		CurrentCellChanged();
 		_added = false;
 		_deleted = false;
