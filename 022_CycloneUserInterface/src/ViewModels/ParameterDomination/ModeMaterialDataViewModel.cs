@@ -597,13 +597,13 @@ namespace Cyclone.UserInterface.ViewModels.ParameterDomination
             // The material is resolved from the display name only at save time, so changing
             // SelectedMaterial never updates MaterialData in the view model. A null selection, or
             // a name not in the list, stores null.
-            _modeMaterialData.MaterialData = _materialDataList.FirstOrDefault(i => (_selectedMaterial != null && i.UserFriendlyName == _selectedMaterial));
+            _modeMaterialData.MaterialData = _materialDataList != null ? _materialDataList.FirstOrDefault(i => (_selectedMaterial != null && i.UserFriendlyName == _selectedMaterial)) : null;
             _modeMaterialData.VppScaleFactor = VppScaleFactor;
             _modeMaterialData.TargetDropWeightForWetHow = TargetDropWeightForWetHow;
             _modeMaterialData.TargetDropWeightForHow = TargetDropWeightForHow;
             // The stored name is taken from the original list instead of the selected string. A
             // selection not in that list stores null.
-            _modeMaterialData.MaintSequenceName = _IjmaintenenceNameList.FirstOrDefault(i => (_selectedIJM != null && i == _selectedIJM));
+            _modeMaterialData.MaintSequenceName = _IjmaintenenceNameList != null ? _IjmaintenenceNameList.FirstOrDefault(i => (_selectedIJM != null && i == _selectedIJM)) : null;
             _modeMaterialData.MaintSequenceInterval = MaintSequenceInterval;
             _modeMaterialData.RollerSpeed = RollerSpeed;
             _modeMaterialData.UvIntensityFactor = UvIntensityFactor;
@@ -623,8 +623,8 @@ namespace Cyclone.UserInterface.ViewModels.ParameterDomination
             _modeMaterialData.PWMCh5 = PWMCh5;
             // Print mode and waveform are resolved by Name like the material. No match stores null
             // on the business object.
-            _modeMaterialData.PrintModeData = _printmodeDataList.FirstOrDefault(i => (_selectedPrintMode != null && i.Name == _selectedPrintMode));
-            _modeMaterialData.WaveformData = _waveformDataList.FirstOrDefault(i => (_selectedWaveform != null && i.Name == _selectedWaveform));
+            _modeMaterialData.PrintModeData = _printmodeDataList != null ? _printmodeDataList.FirstOrDefault(i => (_selectedPrintMode != null && i.Name == _selectedPrintMode)) : null;
+            _modeMaterialData.WaveformData = _waveformDataList != null ? _waveformDataList.FirstOrDefault(i => (_selectedWaveform != null && i.Name == _selectedWaveform)) : null;
             // This refreshes the view model's copy from what was just stored, so HasChanges sees
             // no difference in the maintenance name after a save. No change notification is
             // raised, because this property has no backing setter logic.
