@@ -147,9 +147,9 @@ namespace Cyclone.UserInterface.ViewModels.ParameterDomination
             // Does nothing when no row is selected, even though CanDelete always returns true.
             if (_selectedCalibration != null)
             {
-                // The deletion is sent to the parameter manager right away, by name, before Save;
-                // Cancel does not restore the row.
-                _parameterManagerAdapter.DeleteCalibration(_selectedCalibration.Name, true);
+                // The deletion is sent to the parameter manager right away, by its stored name,
+                // before Save; Cancel does not restore the row.
+                _parameterManagerAdapter.DeleteCalibration(_selectedCalibration.CalibrationData.Name, true);
                 CalibrationDataList.Remove(_selectedCalibration);
                 _deleted = true;
             }

@@ -138,9 +138,9 @@ namespace Cyclone.UserInterface.ViewModels.ParameterDomination
         {
             if (_selectedMaterial != null)
             {
-                // The machine deletes the material by its display name right away, before any
-                // Save. If two materials share a name, what gets deleted depends on the adapter.
-                _parameterDominationAdapter.DeleteMaterial(_selectedMaterial.UserFriendlyName);
+                // The machine deletes the material by its stored display name right away, before
+                // any Save. If two materials share a name, what gets deleted depends on the adapter.
+                _parameterDominationAdapter.DeleteMaterial(_selectedMaterial.MaterialData.UserFriendlyName);
                 MaterialDataList.Remove(_selectedMaterial);
                 // Selection moves to the first row, or to null once the list is empty, so a
                 // repeated Delete does nothing.

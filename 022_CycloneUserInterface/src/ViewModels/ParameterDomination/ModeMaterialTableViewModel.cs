@@ -168,7 +168,7 @@ namespace Cyclone.UserInterface.ViewModels.ParameterDomination
                 SelectedModeMaterial = _selectedModeMaterial;
                 // The adapter deletes the row right away, before any Save, and the row is then
                 // removed from the list.
-                _parameterDominationAdapter.DeleteModeMaterial(_selectedModeMaterial.Id);
+                _parameterDominationAdapter.DeleteModeMaterial(_selectedModeMaterial.ModeMaterialData.Id);
                 ModeMaterialDataList.Remove(_selectedModeMaterial);
                 // Removing a row leaves nothing in the remaining rows' HasChanges, so this flag is
                 // what keeps CanSave true.

@@ -119,9 +119,8 @@ namespace Cyclone.UserInterface.ViewModels.ParameterDomination
                 return;
             }
 
-            // Deletes by the row's current, possibly unsaved, material pair right away, before any
-            // Save.
-            _parameterDominationAdapter.DeleteMrw(_selectedMrwData.MaterialToId, _selectedMrwData.MaterialFromId);
+            // Deletes by the row's stored material pair right away, before any Save.
+            _parameterDominationAdapter.DeleteMrw(_selectedMrwData.MrwData.MaterialToId, _selectedMrwData.MrwData.MaterialFromId);
             MrwDataViewList.Remove(_selectedMrwData);
             // Moves the selection to the first remaining row, or null if the list is empty.
             SelectedMrwData = MrwDataViewList.FirstOrDefault();

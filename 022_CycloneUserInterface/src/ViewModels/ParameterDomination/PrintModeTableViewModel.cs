@@ -116,15 +116,15 @@ public class PrintModeTableViewModel : SaveableViewModelBase, IPrintModeTableVie
 	}
 
 	/// <summary>
-	/// Deletes in the adapter at once, before Save, using the current edited name. If the name was
-	/// edited but not saved, that edited name is what gets passed.
+	/// Deletes in the adapter at once, before Save, using the stored name. If the name was
+	/// edited but not saved, the stored name is what gets passed.
 	/// </summary>
 	public override void Delete()
 	{
 		if (_selectedPrintMode != null)
 		{
 			SelectedPrintMode = _selectedPrintMode;
-			_parameterDominationAdapter.DeletePrintMode(SelectedPrintMode.Name);
+			_parameterDominationAdapter.DeletePrintMode(SelectedPrintMode.PrintModeData.Name);
 			PrintModeDataList.Remove(_selectedPrintMode);
 			_deleted = true;
 		}

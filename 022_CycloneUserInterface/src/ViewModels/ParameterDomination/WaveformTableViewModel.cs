@@ -153,8 +153,9 @@ namespace Cyclone.UserInterface.ViewModels.ParameterDomination
                 return;
             }
 
-            // The adapter is called at once, before Save; Cancel does not bring the row back.
-            _parameterDominationAdapter.DeleteWaveform(_selectedWaveform.Name);
+            // The adapter is called at once, before Save, with the stored name; Cancel does not
+            // bring the row back.
+            _parameterDominationAdapter.DeleteWaveform(_selectedWaveform.WaveformData.Name);
             WaveformDataList.Remove(_selectedWaveform);
 
             _deleted = true;
