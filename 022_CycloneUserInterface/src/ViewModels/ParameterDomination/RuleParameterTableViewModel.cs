@@ -115,13 +115,14 @@ public class RuleParameterTableViewModel : SaveableViewModelBase, IRuleParameter
 
 	/// <summary>
 	/// The delete goes to the adapter immediately rather than waiting for Save. It uses the row's
-	/// current, possibly unsaved, ParameterName.
+	/// last saved ParameterName.
 	/// </summary>
 	public override void Delete()
 	{
 		if (_selectedRuleData != null)
 		{
 			SelectedRule = _selectedRuleData;
+			SelectedRule.Cancel();
 			_parameterDominationAdapter.DeleteRuleParameter(SelectedRule.ParameterName);
 			RuleParameterDataList.Remove(_selectedRuleData);
 			_deleted = true;
