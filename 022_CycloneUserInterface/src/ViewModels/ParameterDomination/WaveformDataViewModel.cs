@@ -340,7 +340,7 @@ namespace Cyclone.UserInterface.ViewModels.ParameterDomination
             _waveformData.DropWeight = DropWeight;
 
             // A null selection, or a name not in the list, clears the record's calibration.
-            _waveformData.CalibrationData = _calibrationDataList.FirstOrDefault(i => _selectedCalibration != null && i.Name == _selectedCalibration);
+            _waveformData.CalibrationData = _calibrationDataList?.FirstOrDefault(i => _selectedCalibration != null && i.Name == _selectedCalibration);
             CalibrationData = _waveformData.CalibrationData;
         }
 
