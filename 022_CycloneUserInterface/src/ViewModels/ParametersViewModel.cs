@@ -154,6 +154,8 @@ namespace Cyclone.UserInterface.ViewModels
 
                 _parameterList.RemoveAt(index);
                 _parameterList.Insert(index, originalParameter);
+                if (ReferenceEquals(parameter, _selectedParameter))
+                    _selectedParameter = originalParameter;
             }
             // The queue is cleared only after every entry is restored, and the list is then
             // re-announced so the grid rebinds to the stored values.
