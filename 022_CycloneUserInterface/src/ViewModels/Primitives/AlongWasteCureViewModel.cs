@@ -86,10 +86,10 @@ namespace Cyclone.UserInterface.ViewModels.Primitives
                 var configuration = Configuration as LedOperationConfig;
                 if(configuration != null)
                 {
-                    // These writes go to the backing fields and skip the setters, so no change
-                    // notice is raised for the restored values.
-                    _dutyCycle = configuration.DutyCycle;
-                    _duration = configuration.Duration;
+                    // These writes go through the setters, so a change notice is raised for the
+                    // restored values.
+                    DutyCycle = configuration.DutyCycle;
+                    Duration = configuration.Duration;
                 }
             }
         }
