@@ -604,10 +604,9 @@ namespace Cyclone.UserInterface.ViewModels.Primitives
                             {
                                 for (int i = 0; i < _numOfElementsInProperty[propertyInfo.Name]; i++)
                                 {
-                                    // Unlike the other indexed entries, axis entries get no
-                                    // Parent, so their QualifiedName stops at "Axis[i]" instead of
-                                    // including the list name.
-                                    var channelHeater = new BitSampleItem(name: $"{SnakeCaseConverter.SnakeCaseToFullString(_axisesNames[i])} Axis", undecoratedName: $"Axis[{i}]", description: $"{SnakeCaseConverter.SnakeCaseToFullString(_axisesNames[i])} Status Information");
+                                    // Like the other indexed entries, axis entries get the list
+                                    // as Parent, so their QualifiedName includes the list name.
+                                    var channelHeater = new BitSampleItem(name: $"{SnakeCaseConverter.SnakeCaseToFullString(_axisesNames[i])} Axis", undecoratedName: $"Axis[{i}]", description: $"{SnakeCaseConverter.SnakeCaseToFullString(_axisesNames[i])} Status Information") { Parent = list };
                                     list.Children.Add(channelHeater);
                                     RegisterProperties(typeof(IAxisStatus), channelHeater);
                                 }
