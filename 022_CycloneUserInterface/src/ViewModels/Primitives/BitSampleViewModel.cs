@@ -198,8 +198,9 @@ namespace Cyclone.UserInterface.ViewModels.Primitives
                         }
                     }
 
-                    // SimplifiedExpressions is null when there are no expressions, so this
-                    // comparison is skipped in that case.
+                    // SimplifiedExpressions is null when there are no expressions, so deleting
+                    // every stored expression is reported here.
+                    if (SimplifiedExpressions == null && configuration.Expressions?.Any() == true) return true;
                     if (SimplifiedExpressions != null)
                     {
                         if (configuration.Expressions.Count != SimplifiedExpressions.Count) return true;
@@ -216,7 +217,7 @@ namespace Cyclone.UserInterface.ViewModels.Primitives
                                     configuration.Expressions[i].Item2 != SimplifiedExpressions[i].Item2 ||
                                     configuration.Expressions[i].Item3 != SimplifiedExpressions[i].Item3 ||
                                     configuration.Expressions[i].Item4?.ToString() !=
-                                    SimplifiedExpressions[i].Item4.ToString() ||
+                                    SimplifiedExpressions[i].Item4?.ToString() ||
                                     configuration.Expressions[i].Item6 != SimplifiedExpressions[i].Item6)
                                 {
                                     hasExpressionChanged = true;
@@ -427,7 +428,7 @@ namespace Cyclone.UserInterface.ViewModels.Primitives
                 foreach (var item in ExtendedExpressions)
                 {
                     result.Add(new Tuple<string, string, ExtendedOperation, string, Type, Common.Services.Units>(item.Alias,
-                        item.QualifiedName, item.ExtendedOperation, item.RightHandBitSampleItem.QualifiedName, typeof(bool), item.Units));
+                        item.QualifiedName, item.ExtendedOperation, item.RightHandBitSampleItem?.QualifiedName, typeof(bool), item.Units));
                 }
                 return result.Any() ? result : null;
             }
@@ -457,9 +458,10 @@ namespace Cyclone.UserInterface.ViewModels.Primitives
             }
             else if (_selectedTreeExtendedExpressionItem != null)
             {
-                // The alias number is one past the current count. For example, two existing
-                // extended expressions give "ExtendedExpression3".
+                // The alias number starts one past the current count and is raised until no
+                // existing extended expression uses it.
                 var aliasCount = ExtendedExpressions.Count + 1;
+                while (ExtendedExpressions.Any(i => i.Alias == $"ExtendedExpression{aliasCount}")) aliasCount++;
                 var leftBitSampleItem = new BitSampleItem(_selectedTreeExtendedExpressionItem, false, true);
                 leftBitSampleItem.Alias = $"ExtendedExpression{aliasCount}";
                 var extendedExpression = new SampleExtendedExpression(BitSampleItemTree, leftBitSampleItem, leftBitSampleItem.Alias, null, default(ExtendedOperation));
