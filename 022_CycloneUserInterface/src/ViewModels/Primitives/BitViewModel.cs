@@ -272,9 +272,13 @@ namespace Cyclone.UserInterface.ViewModels.Primitives
                                             numberChanged = true;
                                     }
                                 }
+                                else
+                                {
+                                    numberChanged = !String.Equals(item3OfConfig?.ToString(), item3OfRule?.ToString(), StringComparison.OrdinalIgnoreCase);
+                                }
                                 // Item3 is not compared directly here; numberChanged stands in for
                                 // it on float, bool and int rows. For any other type the set value
-                                // takes no part in detecting a change.
+                                // is compared by its text, ignoring case as for the enums above.
                                 if ((bitConfiguration.Rule[i].Item1 != rule[i].Item1 ||
                                     (bitConfiguration.Rule[i].Item2 != rule[i].Item2 ||
                                     (bitConfiguration.Rule[i].Item5 != rule[i].Item5)) || (bitConfiguration.Rule[i].Item6 != rule[i].Item6))
@@ -287,11 +291,12 @@ namespace Cyclone.UserInterface.ViewModels.Primitives
                         }
                     }
                     IList<Tuple<string, string, MathOperation, object, Type, Common.Services.Units>> expressions = SimplifiedExpressions;
+                    if (expressions == null && bitConfiguration.Expressions != null && bitConfiguration.Expressions.Any()) return true;
                     if (expressions != null)
                     {
                         // SimplifiedExpressions returns null rather than an empty list, so a
                         // configuration that has stored expressions while the screen now has none
-                        // is not reported as changed here.
+                        // is reported as changed just above.
                         if (bitConfiguration.Expressions.Count != expressions.Count) return true;
 
                         if (expressions.Any())
@@ -511,9 +516,9 @@ namespace Cyclone.UserInterface.ViewModels.Primitives
                 {
                     // Extended expressions are always stored with bool as the result type. The
                     // right-hand side is stored by qualified name, so RightHandStatusItem must be
-                    // set before saving or this line throws.
+                    // set before saving.
                     extList.Add( new Tuple<string, string, ExtendedOperation, string, Type, Common.Services.Units>(exp.Alias, exp.QualifiedName, exp.ExtendedOperation,
-                        exp.RightHandStatusItem.QualifiedName, typeof(bool), exp.Units));
+                        exp.RightHandStatusItem?.QualifiedName, typeof(bool), exp.Units));
                 }
                 return extList.Any() ? extList : null;
             }
@@ -546,10 +551,10 @@ namespace Cyclone.UserInterface.ViewModels.Primitives
                 {
                     if (_selectedTreeExtendedExpressionItem != null)
                     {
-                        // The alias number is one more than the current count, so after a deletion
-                        // a new alias can repeat an existing one, e.g. deleting the first of two
-                        // and adding gives "ExtendedExpression2" twice.
+                        // The alias number starts one above the current count and is raised until
+                        // no existing extended expression already uses that alias.
                         int i = ExtendedExpressions.Count + 1;
+                        while (ExtendedExpressions.Any(x => x.Alias == "ExtendedExpression" + i)) i++;
                         StatusItem statusItem = new StatusItem(_selectedTreeExtendedExpressionItem, false, true);
                         statusItem.Alias = "ExtendedExpression" + i;
                         Cyclone.UserInterface.ViewModels.Logical.ExtendedExpression extendedExpression = new Cyclone.UserInterface.ViewModels.Logical.ExtendedExpression(StatusItemTree, statusItem, statusItem.Alias, null, ExtendedOperation.Equals);
