@@ -83,6 +83,8 @@ namespace Cyclone.UserInterface.ViewModels.Primitives
                 if (configuration != null)
                 {
                     Timeout = configuration.Timeout;
+                    _selectedBlockStatusMode = configuration.BlockStatusMode;
+                    NotifyModeChanged();
                 }
             }
         }
