@@ -111,10 +111,10 @@ namespace Cyclone.UserInterface.ViewModels.Primitives
                 var configuration = Configuration as ICalibrateCartridgeConfiguration;
                 if (configuration != null)
                 {
-                    // Fields are written directly, so no change notification is raised for the
+                    // Properties are written so that change notifications are raised for the
                     // restored values.
-                    _timeout = configuration.Timeout;
-                    _calibrateLevelSensors = configuration.CalibrateLevelSensors;
+                    Timeout = configuration.Timeout;
+                    CalibrateLevelSensors = configuration.CalibrateLevelSensors;
                 }
             }
         }
