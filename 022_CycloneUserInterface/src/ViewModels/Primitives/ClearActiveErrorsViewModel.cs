@@ -101,8 +101,8 @@ namespace Cyclone.UserInterface.ViewModels.Primitives
                 IClearActiveErrorsConfiguration config = Configuration as IClearActiveErrorsConfiguration;
                 if (config != null)
                 {
-                    // Writes the field directly, so no change notification reaches bound views.
-                    _timeout = config.Timeout;
+                    // Assigns through the property, so bound views are notified of the change.
+                    Timeout = config.Timeout;
                 }
             }
         }
