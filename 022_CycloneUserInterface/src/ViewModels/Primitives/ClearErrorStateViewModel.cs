@@ -140,11 +140,14 @@ namespace Cyclone.UserInterface.ViewModels.Primitives
                 IClearErrorStateConfiguration config = Configuration as IClearErrorStateConfiguration;
                 if (config != null)
                 {
-                    // Fields are written directly, which bypasses the exclusivity rules and raises
-                    // no notifications.
+                    // Fields are written directly, which bypasses the exclusivity rules; the
+                    // notifications are raised afterwards.
                     _clearAnyError = config.ClearAnyError;
                     _clearOfflineError = config.ClearOfflineErrors;
                     _clearActiveErrors = config.ClearActiveErrors;
+                    NotifyPropertyChanged("", "ClearAnyError");
+                    NotifyPropertyChanged("", "ClearOfflineErrors");
+                    NotifyPropertyChanged("", "ClearActiveErrors");
                 }
             }
         }
