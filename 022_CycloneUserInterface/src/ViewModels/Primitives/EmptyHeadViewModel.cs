@@ -131,8 +131,8 @@ namespace Cyclone.UserInterface.ViewModels.Primitives
         }
 
         /// <summary>
-        /// Reverts edits to the stored configuration. Fields are written directly, so bindings
-        /// receive no change notification for the reverted values.
+        /// Reverts edits to the stored configuration. Values are restored through the properties,
+        /// so bindings receive change notifications for the reverted values.
         /// </summary>
         public override void Cancel()
         {
@@ -143,11 +143,11 @@ namespace Cyclone.UserInterface.ViewModels.Primitives
             
             if (Configuration is IEmptyHeadConfiguration config)
             {
-                _timeout = config.Timeout;
-                _purgeCycles = config.PurgeCycles;
-                _buildDuration = config.BuildDuration;
-                _dwellDuration = config.DwellDuration;
-                _delay = config.Delay;
+                Timeout = config.Timeout;
+                PurgeCycles = config.PurgeCycles;
+                BuildDuration = config.BuildDuration;
+                DwellDuration = config.DwellDuration;
+                Delay = config.Delay;
             }
         }
 
