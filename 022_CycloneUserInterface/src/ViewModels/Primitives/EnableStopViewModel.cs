@@ -25,8 +25,7 @@ namespace Cyclone.UserInterface.ViewModels.Primitives
                    opConfiguration,
                    null)
         {
-            // Only the stage is loaded from the configuration. Timeout keeps its zero default
-            // until it is set.
+            // The stage and the timeout are loaded from the configuration.
             var config = opConfiguration == null 
                 ? operationConfigurationFactory.GetConfiguration(OperationPrimitive.EnableStop) as IEnableStopConfiguration
                 : opConfiguration as IEnableStopConfiguration;
@@ -34,6 +33,7 @@ namespace Cyclone.UserInterface.ViewModels.Primitives
             if (config == null) return;
 
             EnableStopStage = config.EnableStopStage;
+            Timeout = config.Timeout;
         }
 
         [DisplayName("Timeout")]
@@ -89,9 +89,9 @@ namespace Cyclone.UserInterface.ViewModels.Primitives
             set
             {
                 _selectedEnableStopStage = value;
-                // Unlike the other setters, this one reports the new stage text as the first
-                // argument, and it notifies even when the value is the same.
-                NotifyPropertyChanged(EnableStopStage.ToString(), nameof(EnableStopStage));
+                // Like the Timeout setter, this one notifies even when the value is the same.
+                NotifyPropertyChanged("", nameof(EnableStopStage));
+                NotifyStageChanged();
             }
         }
 
