@@ -150,10 +150,9 @@ namespace Cyclone.UserInterface.ViewModels.Primitives
 
                 if (Configuration is IErrorSimulatorConfiguration configuration)
                 {
-                    // The fields are restored directly, so no change notification is raised and
-                    // bound views keep showing the old values until something else refreshes them.
-                    _selectedError = configuration.Error;
-                    _repeats = configuration.Repeats;
+                    // The values are restored through the properties, so bound views are notified.
+                    SelectedError = configuration.Error;
+                    Repeats = configuration.Repeats;
                 }
             }
         }
