@@ -121,13 +121,13 @@ namespace Cyclone.UserInterface.ViewModels.Primitives
             if (HasChanges)
             {
                 // base.Cancel and the field restore run only when HasChanges reports something.
-                // The restore writes the fields directly and raises no notifications.
+                // The restore goes through the setters, which raise notifications.
                 base.Cancel();
 
                 if (Configuration is ILedConfiguration configuration)
                 {
-                    _duration = configuration.Duration;
-                    _dutyCycle = configuration.DutyCycle;
+                    Duration = configuration.Duration;
+                    DutyCycle = configuration.DutyCycle;
                 }
             }
         }
