@@ -167,6 +167,7 @@ namespace Cyclone.UserInterface.ViewModels.Primitives
       if (op != null)
       {
         _haspFileOperation = op.HaspFileOperation;
+        NotifyTypeChanged();
         EnteredVersion = op.EnteredVersion;
         EnteredSerial = op.EnteredSerial;
       }

@@ -40,8 +40,7 @@ namespace Cyclone.UserInterface.ViewModels.Primitives
       var op = Configuration as IIgnoreErrorConfiguration;
       if (op != null)
       {
-        // A stored code of 0 means no code was chosen; the ignore type is then also left at its
-        // default.
+        // A stored code of 0 means no code was chosen; the selection then returns to 0.
         if (op.ErrorCode != 0)
         {
           var errorLogItem = Errors.FirstOrDefault(i => i.Code == op.ErrorCode);
@@ -50,22 +49,27 @@ namespace Cyclone.UserInterface.ViewModels.Primitives
           {
             SelectedCode = errorLogItem.Code;
           }
-
-          _ignoreErrorType = op.IgnoreErrorType;
         }
+        else
+        {
+          SelectedCode = 0;
+        }
+
+        _ignoreErrorType = op.IgnoreErrorType;
+        NotifyTypeChanged();
       }
     }
 
     public bool SelectIgnoreOn
     {
       get { return _ignoreErrorType == IgnoreErrorType.On; }
-      set { _ignoreErrorType = IgnoreErrorType.On; NotifyTypeChanged(); }
+      set { if (!value) return; _ignoreErrorType = IgnoreErrorType.On; NotifyTypeChanged(); }
     }
 
     public bool SelectIgnoreOff
     {
       get { return _ignoreErrorType == IgnoreErrorType.Off; }
-      set { _ignoreErrorType = IgnoreErrorType.Off; NotifyTypeChanged(); }
+      set { if (!value) return; _ignoreErrorType = IgnoreErrorType.Off; NotifyTypeChanged(); }
     }
 
     private void NotifyTypeChanged()
@@ -118,9 +122,9 @@ namespace Cyclone.UserInterface.ViewModels.Primitives
     {
       get
       {
-        // An unknown code yields the default pair, whose null value makes .Description throw; with
+        // An unknown code yields the default pair, whose null value gives a null result; with
         // no table the result is null.
-        string error = _errorTable?.FirstOrDefault(error => error.Key.Equals(_selectedCode)).Value.Description;
+        string error = _errorTable?.FirstOrDefault(error => error.Key.Equals(_selectedCode)).Value?.Description;
         return error;
       }
       set
@@ -161,8 +165,8 @@ namespace Cyclone.UserInterface.ViewModels.Primitives
 
     public override void Cancel()
     {
-      // Reverting goes through Reset, which keeps the current selection when the stored code is 0
-      // or no longer in the table.
+      // Reverting goes through Reset, which keeps the current selection when the stored code is no
+      // longer in the table.
       if (HasChanges)
       {
         base.Cancel();

@@ -45,8 +45,8 @@ namespace Cyclone.UserInterface.ViewModels.Primitives
             if (errorTable == null) throw new ArgumentNullException(nameof(errorTable));
             _errorTable = errorTable;
 
-            // The None error is selected first, so a configuration with code 0 or an unknown code
-            // leaves that selection in place.
+            // The None error is selected first, so a configuration with an unknown code leaves that
+            // selection in place.
             var current = Errors.FirstOrDefault(i => i.Code == CycloneErrorsAlerts.None.Code);
             if (current != null) SelectedCode = current.Code;
             Reset();
@@ -54,7 +54,7 @@ namespace Cyclone.UserInterface.ViewModels.Primitives
 
         /// <summary>
         /// Restores the selection and raise type from the current configuration. When ErrorCode is
-        /// 0, both the code and the type keep their existing values.
+        /// 0, the selection returns to 0.
         /// </summary>
         private void Reset()
         {
@@ -68,8 +68,14 @@ namespace Cyclone.UserInterface.ViewModels.Primitives
                     {
                         SelectedCode = selectedError.Code;
                     }
-                    _raiseErrorType = configuration.RaiseErrorType;
                 }
+                else
+                {
+                    SelectedCode = 0;
+                }
+
+                _raiseErrorType = configuration.RaiseErrorType;
+                NotifyTypeChanged();
             }
         }
 
