@@ -71,16 +71,21 @@ namespace Cyclone.UserInterface.ViewModels.Primitives
 
                 if (configuration != null)
                 {
-                    // Only detects removed labels; a label added in the editor but absent from the
-                    // configuration does not set labelChanged.
+                    // Detects removed labels, and labels added in the editor but absent from the
+                    // configuration.
+                    HashSet<string> configuredLabels = new HashSet<string>();
                     foreach (KeyValuePair<string, int> label in configuration.Labels)
                     {
+                        configuredLabels.Add(label.Key);
                         if (!Labels.Contains(label.Key))
                         {
                             labelChanged = true;
                             break;
                         }
                     }
+
+                    if (!labelChanged && Labels.Count != configuredLabels.Count)
+                        labelChanged = true;
 
                     // Timeout and default label differences return early, before the base check.
                     if (_timeout != configuration.Timeout)
