@@ -91,7 +91,7 @@ namespace Cyclone.UserInterface.ViewModels.Primitives
     }
 
     /// <summary>
-    /// Reverts only when something differs. The timeout is written to the field, so no change
+    /// Reverts only when something differs. The timeout is set through the property, so a change
     /// notification is raised.
     /// </summary>
     public override void Cancel()
@@ -101,7 +101,7 @@ namespace Cyclone.UserInterface.ViewModels.Primitives
         base.Cancel();
         if (Configuration is IInitMaintConfiguration initMaintConfiguration)
         {
-          _timeout = initMaintConfiguration.Timeout;
+          Timeout = initMaintConfiguration.Timeout;
         }
       }
     }

@@ -94,8 +94,7 @@ namespace Cyclone.UserInterface.ViewModels.Primitives
     }
 
     /// <summary>
-    /// Reverts only when there are changes. It writes the field directly, so bindings are not
-    /// notified.
+    /// Reverts only when there are changes. It sets the property, so bindings are notified.
     /// </summary>
     public override void Cancel()
     {
@@ -104,7 +103,7 @@ namespace Cyclone.UserInterface.ViewModels.Primitives
         base.Cancel();
         if (Configuration is IInitPrintheadAxisConfiguration initPrintheadAxisConfiguration)
         {
-          _timeout = initPrintheadAxisConfiguration.Timeout;
+          Timeout = initPrintheadAxisConfiguration.Timeout;
         }
       }
     }

@@ -95,8 +95,7 @@ namespace Cyclone.UserInterface.ViewModels.Primitives
     }
 
     /// <summary>
-    /// Reverts only when there are changes. It writes the field directly, so bindings are not
-    /// notified.
+    /// Reverts only when there are changes. It sets the property, so bindings are notified.
     /// </summary>
     public override void Cancel()
     {
@@ -105,7 +104,7 @@ namespace Cyclone.UserInterface.ViewModels.Primitives
         base.Cancel();
         if (Configuration is IInitServiceStationAxisConfiguration initServiceStationAxisConfiguration)
         {
-          _timeout = initServiceStationAxisConfiguration.Timeout;
+          Timeout = initServiceStationAxisConfiguration.Timeout;
         }
       }
     }

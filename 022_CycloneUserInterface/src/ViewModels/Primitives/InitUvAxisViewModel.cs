@@ -93,8 +93,7 @@ namespace Cyclone.UserInterface.ViewModels.Primitives
     }
 
     /// <summary>
-    /// Reverts only when there are changes. It writes the field directly, so bindings are not
-    /// notified.
+    /// Reverts only when there are changes. It sets the property, so bindings are notified.
     /// </summary>
     public override void Cancel()
     {
@@ -103,7 +102,7 @@ namespace Cyclone.UserInterface.ViewModels.Primitives
         base.Cancel();
         if (Configuration is IInitUvAxisConfiguration initUvAxisPrimitiveConfiguration)
         {
-          _timeout = initUvAxisPrimitiveConfiguration.Timeout;
+          Timeout = initUvAxisPrimitiveConfiguration.Timeout;
         }
       }
     }
