@@ -78,9 +78,9 @@ namespace Cyclone.UserInterface.ViewModels.Primitives
 
                 if (configuration != null)
                 {
-                    // Written to the field directly, so bound views get no Timeout change
+                    // Written through the property, so bound views get a Timeout change
                     // notification.
-                    _timeout = configuration.Timeout;      
+                    Timeout = configuration.Timeout;      
                 }
             }
         }
