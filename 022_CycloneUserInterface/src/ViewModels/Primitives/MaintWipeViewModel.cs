@@ -94,10 +94,10 @@ namespace Cyclone.UserInterface.ViewModels.Primitives
 
                 if (configuration != null)
                 {
-                    // Fields are written directly, so bound views get no Timeout or Speed
+                    // Properties are written, so bound views get Timeout and Speed
                     // notifications.
-                    _timeout = configuration.Timeout;
-                    _speed = configuration.Speed;
+                    Timeout = configuration.Timeout;
+                    Speed = configuration.Speed;
                 }
             }
         }
