@@ -74,7 +74,7 @@ namespace Cyclone.UserInterface.ViewModels.Primitives
         }
         /// <summary>
         /// Unlike the other panels, this one always reverts, even with no pending changes, and
-        /// writes the fields directly, so no change notification is raised for Timeout or Speed.
+        /// sets Timeout and Speed through their properties, so change notifications are raised.
         /// </summary>
         public override void Cancel()
         {
@@ -82,8 +82,8 @@ namespace Cyclone.UserInterface.ViewModels.Primitives
 
             if (Configuration is IMovePlatterAxisInTrayHeightAdjustmentConfiguration config)
             {
-                _timeout = config.Timeout;
-                _speed = config.Speed;
+                Timeout = config.Timeout;
+                Speed = config.Speed;
             }
         }
         public override IOperationConfiguration CreateConfiguration(int id = 1, int nextId = -1)
