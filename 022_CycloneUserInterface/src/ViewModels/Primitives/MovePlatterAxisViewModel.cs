@@ -114,8 +114,8 @@ namespace Cyclone.UserInterface.ViewModels.Primitives
         }
 
         /// <summary>
-        /// Reverting only happens when there are changes; the fields are written directly, so
-        /// bindings get no notification for them here.
+        /// Reverting only happens when there are changes; the fields are written directly and
+        /// bindings are notified for each of them here.
         /// </summary>
         public override void Cancel()
         {
@@ -125,10 +125,10 @@ namespace Cyclone.UserInterface.ViewModels.Primitives
 
                 if (Configuration is IAxisMoveConfiguration config)
                 {
-                    _timeout = config.Timeout;
-                    _position = config.Position;
-                    _speed = config.Speed;
-                    _positionFromParameter = config.PositionFromParameter;
+                    _timeout = config.Timeout; NotifyPropertyChanged("", "Timeout");
+                    _position = config.Position; NotifyPropertyChanged("", "Position");
+                    _speed = config.Speed; NotifyPropertyChanged("", "Speed");
+                    _positionFromParameter = config.PositionFromParameter; NotifyPropertyChanged("", "PositionFromParameter");
                 }
             }
         }

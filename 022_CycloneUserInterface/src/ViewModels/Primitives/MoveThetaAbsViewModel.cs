@@ -96,8 +96,8 @@ namespace Cyclone.UserInterface.ViewModels.Primitives
         }
 
         /// <summary>
-        /// Reverts only when changes exist, and assigns the fields directly, so SpeedMicroRps and
-        /// DelayMs bindings get no notification.
+        /// Reverts only when changes exist, and sets the properties, so their bindings are
+        /// notified.
         /// </summary>
         public override void Cancel()
         {
@@ -107,9 +107,9 @@ namespace Cyclone.UserInterface.ViewModels.Primitives
 
                 if (Configuration is IMoveThetaAbsConfiguration config)
                 {
-                    _timeout = config.Timeout;
-                    _speed_urps = config.SpeedMicroRps;
-                    _delay_ms = config.DelayMs;
+                    Timeout = config.Timeout;
+                    SpeedMicroRps = config.SpeedMicroRps;
+                    DelayMs = config.DelayMs;
                 }
             }
         }

@@ -153,6 +153,10 @@ public class MoveThetaAxisViewModel : PrimitiveViewModel, IMoveAxisPrimitive
                 _position = primitive.Position;
                 _speed    = primitive.Speed;
                 _positionFromParameter = primitive.PositionFromParameter;
+                NotifyPropertyChanged(nameof(Timeout));
+                NotifyPropertyChanged(nameof(Position));
+                NotifyPropertyChanged(nameof(Speed));
+                NotifyPropertyChanged(nameof(PositionFromParameter));
             }
         }
     }

@@ -156,6 +156,10 @@ public class MoveUvAxisViewModel : PrimitiveViewModel, IMoveAxisPrimitive
                 _position = primitive.Position;
                 _speed    = primitive.Speed;
                 _positionFromParameter = primitive.PositionFromParameter;
+                NotifyPropertyChanged(nameof(Timeout));
+                NotifyPropertyChanged(nameof(Position));
+                NotifyPropertyChanged(nameof(Speed));
+                NotifyPropertyChanged(nameof(PositionFromParameter));
             }
         }
     }
