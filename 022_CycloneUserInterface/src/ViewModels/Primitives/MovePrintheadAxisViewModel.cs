@@ -110,7 +110,7 @@ namespace Cyclone.UserInterface.ViewModels.Primitives
         }
 
         /// <summary>
-        /// Only reverts when there are changes; the fields are set directly without property
+        /// Only reverts when there are changes; the fields are set directly, followed by property
         /// notifications.
         /// </summary>
         public override void Cancel()
@@ -121,10 +121,10 @@ namespace Cyclone.UserInterface.ViewModels.Primitives
 
                 if (Configuration is IAxisMoveConfiguration config)
                 {
-                    _timeout = config.Timeout;
-                    _position = config.Position;
-                    _speed = config.Speed;
-                    _positionFromParameter = config.PositionFromParameter;
+                    _timeout = config.Timeout; NotifyPropertyChanged("", "Timeout");
+                    _position = config.Position; NotifyPropertyChanged("", "Position");
+                    _speed = config.Speed; NotifyPropertyChanged("", "Speed");
+                    _positionFromParameter = config.PositionFromParameter; NotifyPropertyChanged("", "PositionFromParameter");
                 }
             }
         }
