@@ -111,8 +111,8 @@ namespace Cyclone.UserInterface.ViewModels.Primitives
         }
 
         /// <summary>
-        /// Skips reverting when nothing changed; restored fields bypass the setters, so no
-        /// notifications are raised.
+        /// Skips reverting when nothing changed; restored fields bypass the setters and raise
+        /// a notification for each restored property.
         /// </summary>
         public override void Cancel()
         {
@@ -126,6 +126,10 @@ namespace Cyclone.UserInterface.ViewModels.Primitives
                     _position = config.Position;
                     _speed = config.Speed;
                     _positionFromParameter = config.PositionFromParameter;
+                    NotifyPropertyChanged("", "Timeout");
+                    NotifyPropertyChanged("", "Position");
+                    NotifyPropertyChanged("", "Speed");
+                    NotifyPropertyChanged("", "PositionFromParameter");
                 }
             }
         }
