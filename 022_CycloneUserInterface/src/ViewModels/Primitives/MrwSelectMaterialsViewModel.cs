@@ -79,17 +79,16 @@ public class MrwSelectMaterialsViewModel : PrimitiveViewModel, IMrwSelectMateria
   }
 
   /// <summary>
-  /// The result is always false, whatever the configuration or base state, so this step never
-  /// reports edits.
+  /// The result follows the base state, since this step keeps no edited fields of its own.
   /// </summary>
   public override bool HasChanges
   {
     get
     {
       var primitive = Configuration as IMrwSelectMaterialsConfiguration;
-      if (primitive == null) return false;
+      if (primitive == null) return base.HasChanges;
 
-      return false;
+      return base.HasChanges;
     }
   }
 
