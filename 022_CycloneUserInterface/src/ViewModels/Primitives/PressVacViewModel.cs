@@ -78,7 +78,7 @@ public class PressVacViewModel : PrimitiveViewModel
 
       if (Configuration is IPressVacConfiguration primitive)
       {
-        _enable = primitive.Enable;
+        Enable = primitive.Enable;
       }
     }
   }
