@@ -256,9 +256,9 @@ namespace Cyclone.UserInterface.ViewModels.Primitives
             // dispatcher.
             RunOnDispatcher(new Action(() =>
             {
-                _enterMaintenanceStateCommand.RaiseCanExecuteChanged();
-                _leaveMaintenanceStateCommand.RaiseCanExecuteChanged();
-                _runCommand.RaiseCanExecuteChanged();
+                _enterMaintenanceStateCommand?.RaiseCanExecuteChanged();
+                _leaveMaintenanceStateCommand?.RaiseCanExecuteChanged();
+                _runCommand?.RaiseCanExecuteChanged();
             }), System.Windows.Threading.DispatcherPriority.Normal);
         }
         #endregion Private Methods
