@@ -155,11 +155,11 @@ namespace Cyclone.UserInterface.ViewModels.Primitives
 
                 if (cancelOpConfig != null)
                 {
-                    // The durations are written to the fields directly, so no change notification
-                    // is raised for them and the view keeps showing the old values.
-                    _timeout = cancelOpConfig.Timeout;
-                    _buildDuration = cancelOpConfig.BuildDuration;
-                    _dwellDuration = cancelOpConfig.DwellDuration;
+                    // The durations are written through the properties, so change notification
+                    // is raised for them and the view shows the restored values.
+                    Timeout = cancelOpConfig.Timeout;
+                    BuildDuration = cancelOpConfig.BuildDuration;
+                    DwellDuration = cancelOpConfig.DwellDuration;
                     PurgeSeqConfiguration = cancelOpConfig.PurgeSeqConfiguration;
                     // Setting the name parses it again and sets PurgeSeqConfiguration a second
                     // time; the result is the same value.
