@@ -95,10 +95,10 @@ namespace Cyclone.UserInterface.ViewModels.Primitives
                 var configuration = Configuration as IRetractMaterialConfiguration;
                 if (configuration != null)
                 {
-                    // The backing fields are written directly, so no change notification fires and
-                    // bound controls keep showing the cancelled values.
-                    _channel = configuration.Channel;
-                    _numSteps = configuration.NumSteps;
+                    // The values are restored through the properties, so change notifications fire and
+                    // bound controls show the restored values.
+                    Channel = configuration.Channel;
+                    NumSteps = configuration.NumSteps;
                 }
             }
         }
