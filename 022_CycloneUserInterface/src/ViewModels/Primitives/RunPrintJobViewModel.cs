@@ -106,9 +106,9 @@ namespace Cyclone.UserInterface.ViewModels.Primitives
             if (configuration != null)
             {
                 var referenced = _parameters.FirstOrDefault(i => i.ParameterIDs == configuration.PrintJob);
-                // The field is set directly with no notification, and an unmatched print job keeps
-                // the previous selection.
-                if (referenced != null) _selectedPrintJobParameter = referenced;
+                // The selection is set through the property so the view is notified, and an unmatched
+                // print job keeps the previous selection.
+                if (referenced != null) SelectedPrintJobParameter = referenced;
             }
         }
 
