@@ -97,10 +97,11 @@ namespace Cyclone.UserInterface.ViewModels.Primitives
         public bool On
         {
             get { return _rollerAction == RollerAction.On; }
-            // Any assignment selects On, even assigning false. The other two flags change too, so
-            // all dependent properties are notified.
+            // Assigning true selects On; false, as written by an unchecked radio, is ignored. The
+            // other two flags change too, so all dependent properties are notified.
             set
             {
+                if (!value) return;
                 _rollerAction = RollerAction.On;
                 NotifyPropertyChanged(string.Empty, "On");
                 NotifyPropertyChanged("Off", "On");
@@ -112,10 +113,11 @@ namespace Cyclone.UserInterface.ViewModels.Primitives
         public bool Off
         {
             get { return _rollerAction == RollerAction.Off; }
-            // Any assignment selects Off, whatever value is assigned. Siblings are renotified
-            // because they share one backing field.
+            // Assigning true selects Off; false is ignored. Siblings are renotified because they
+            // share one backing field.
             set
             {
+                if (!value) return;
                 _rollerAction = RollerAction.Off;
                 NotifyPropertyChanged(string.Empty, "Off");
                 NotifyPropertyChanged("On", "Off");
@@ -127,10 +129,11 @@ namespace Cyclone.UserInterface.ViewModels.Primitives
         public bool Variable
         {
             get { return _rollerAction == RollerAction.Variable; }
-            // Any assignment selects Variable, whatever value is assigned. On, Off and
-            // OnOrVariable are renotified for the same reason.
+            // Assigning true selects Variable; false is ignored. On, Off and OnOrVariable are
+            // renotified for the same reason.
             set
             {
+                if (!value) return;
                 _rollerAction = RollerAction.Variable;
                 NotifyPropertyChanged(string.Empty, "Variable");
                 NotifyPropertyChanged("On", "Variable");
@@ -202,12 +205,19 @@ namespace Cyclone.UserInterface.ViewModels.Primitives
                 var config = Configuration as IRollerConfiguration;
                 if (config != null)
                 {
-                    // Backing fields are written directly, so no property change notification is
+                    // Backing fields are written directly, and change notifications are then
                     // raised for the restored values.
                     _timeout = config.Timeout;
                     _rps = config.Rps;
                     _runTime = config.RunTime;
                     SetRollerAction(config);
+                    NotifyPropertyChanged(string.Empty, "Timeout");
+                    NotifyPropertyChanged(string.Empty, "Rps");
+                    NotifyPropertyChanged(string.Empty, "RunTime");
+                    NotifyPropertyChanged(string.Empty, "On");
+                    NotifyPropertyChanged(string.Empty, "Off");
+                    NotifyPropertyChanged(string.Empty, "Variable");
+                    NotifyPropertyChanged(string.Empty, "OnOrVariable");
                 }
             }
         }
