@@ -86,12 +86,6 @@ public class ParameterOperation
 
                 _openSaveFileService.ShowMessageBox(config);
             }
-            else
-            {
-                // After a successful parse the raw value is stored, overwriting the parsed one, so
-                // Term keeps the caller's object rather than the bool, float or int.
-                _term = value;
-            }
         }
     }
 

@@ -99,8 +99,6 @@ namespace Cyclone.UserInterface.ViewModels.Primitives
                 {
                     _term = value;
                 }
-
-                _term = value;
             }
         }
 
