@@ -85,12 +85,12 @@ namespace Cyclone.UserInterface.ViewModels.Primitives
         {
             base.Cancel();
 
-            // Fields are written directly, so no property change is raised and bound controls keep
-            // showing the reverted values until something refreshes them.
+            // Values are written through the properties, so bound controls are notified of the
+            // reverted values.
             if (Configuration is ISelectiveSetHeadboardVppConfiguration selectiveSetHeadboardVpp)
             {
-                _selectiveSetVpp = selectiveSetHeadboardVpp.SelectiveSetVpp;
-                _timeout = selectiveSetHeadboardVpp.Timeout;
+                SelectiveSetVpp = selectiveSetHeadboardVpp.SelectiveSetVpp;
+                Timeout = selectiveSetHeadboardVpp.Timeout;
             }
         }
 
