@@ -80,42 +80,42 @@ namespace Cyclone.UserInterface.ViewModels.Primitives
     }
 
     /// <summary>
-    /// Writing any value, true or false, selects the stage.
+    /// Writing true selects the stage; false, from an unchecked radio, is ignored.
     /// </summary>
     public bool Init
     {
       get { return _selectedHrwStage == HRWStage.Init; }
-      set { _selectedHrwStage = HRWStage.Init; MustGetData = false; NotifyStageChanged(); }
+      set { if (!value) return; _selectedHrwStage = HRWStage.Init; MustGetData = false; NotifyStageChanged(); }
     }
 
     public bool SelectHeadsToReplace
     {
       get { return _selectedHrwStage == HRWStage.SelectHeadsToReplace; }
-      set { _selectedHrwStage = HRWStage.SelectHeadsToReplace; MustGetData = false; NotifyStageChanged(); }
+      set { if (!value) return; _selectedHrwStage = HRWStage.SelectHeadsToReplace; MustGetData = false; NotifyStageChanged(); }
     }
 
     public bool CheckInstalledHeads
     {
       get { return _selectedHrwStage == HRWStage.CheckInstalledHeads; }
-      set { _selectedHrwStage = HRWStage.CheckInstalledHeads; MustGetData = false; NotifyStageChanged(); }
+      set { if (!value) return; _selectedHrwStage = HRWStage.CheckInstalledHeads; MustGetData = false; NotifyStageChanged(); }
     }
 
     public bool BeforeShutdown
     {
       get { return _selectedHrwStage == HRWStage.BeforeShutdown; }
-      set { _selectedHrwStage = HRWStage.BeforeShutdown; MustGetData = false; NotifyStageChanged(); }
+      set { if (!value) return; _selectedHrwStage = HRWStage.BeforeShutdown; MustGetData = false; NotifyStageChanged(); }
     }
 
     public bool SaveInstalledHeadsData
     {
       get { return _selectedHrwStage == HRWStage.SaveInstalledHeadsData; }
-      set { _selectedHrwStage = HRWStage.SaveInstalledHeadsData; MustGetData = false; NotifyStageChanged(); }
+      set { if (!value) return; _selectedHrwStage = HRWStage.SaveInstalledHeadsData; MustGetData = false; NotifyStageChanged(); }
     }
 
     public bool CloseRecord
     {
       get { return _selectedHrwStage == HRWStage.CloseRecord; }
-      set { _selectedHrwStage = HRWStage.CloseRecord; MustGetData = false; NotifyStageChanged(); }
+      set { if (!value) return; _selectedHrwStage = HRWStage.CloseRecord; MustGetData = false; NotifyStageChanged(); }
     }
 
     /// <summary>

@@ -36,14 +36,15 @@ namespace Cyclone.UserInterface.ViewModels.Primitives
     }
 
     /// <summary>
-    /// Each operation flag ignores the value it is given: any set selects that operation, so a
-    /// binding that writes false still switches to it.
+    /// Each operation flag selects its operation only when true is written, so a binding that
+    /// writes false from an unchecked radio does not switch to it.
     /// </summary>
     public bool Initialize
     {
       get { return _haspFileOperation == HaspFileOperation.Initialize; }
       set
       {
+        if (!value) return;
         _haspFileOperation = HaspFileOperation.Initialize;
         NotifyTypeChanged();
       }
@@ -53,6 +54,7 @@ namespace Cyclone.UserInterface.ViewModels.Primitives
       get { return _haspFileOperation == HaspFileOperation.CopyDataFromHaspToDb; }
       set
       {
+        if (!value) return;
         _haspFileOperation = HaspFileOperation.CopyDataFromHaspToDb;
         NotifyTypeChanged();
       }
@@ -62,6 +64,7 @@ namespace Cyclone.UserInterface.ViewModels.Primitives
       get { return _haspFileOperation == HaspFileOperation.CopyDataFromDbToHasp; }
       set
       {
+        if (!value) return;
         _haspFileOperation = HaspFileOperation.CopyDataFromDbToHasp;
         NotifyTypeChanged();
       }
@@ -71,6 +74,7 @@ namespace Cyclone.UserInterface.ViewModels.Primitives
       get { return _haspFileOperation == HaspFileOperation.ResetFile; }
       set
       {
+        if (!value) return;
         _haspFileOperation = HaspFileOperation.ResetFile;
         NotifyTypeChanged();
       }
@@ -80,6 +84,7 @@ namespace Cyclone.UserInterface.ViewModels.Primitives
       get { return _haspFileOperation == HaspFileOperation.ResetFileWithoutPrinterSerialNumber; }
       set
       {
+        if (!value) return;
         _haspFileOperation = HaspFileOperation.ResetFileWithoutPrinterSerialNumber;
         NotifyTypeChanged();
       }
@@ -89,6 +94,7 @@ namespace Cyclone.UserInterface.ViewModels.Primitives
       get { return _haspFileOperation == HaspFileOperation.SetSerialNumber; }
       set
       {
+        if (!value) return;
         _haspFileOperation = HaspFileOperation.SetSerialNumber;
         NotifyTypeChanged();
       }
@@ -110,6 +116,7 @@ namespace Cyclone.UserInterface.ViewModels.Primitives
       get { return _haspFileOperation == HaspFileOperation.SetVersionNumber; }
       set
       {
+        if (!value) return;
         _haspFileOperation = HaspFileOperation.SetVersionNumber;
         NotifyTypeChanged();
       }

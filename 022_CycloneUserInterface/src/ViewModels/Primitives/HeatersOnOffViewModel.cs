@@ -54,7 +54,7 @@ namespace Cyclone.UserInterface.ViewModels.Primitives
 
     /// <summary>
     /// Off and On are a pair over State; each setter notifies the other so both radio buttons
-    /// refresh. The value passed in is ignored.
+    /// refresh. Only true selects; a false write from an unchecked radio is ignored.
     /// </summary>
     [DisplayName("Off")]
     public bool Off
@@ -62,6 +62,7 @@ namespace Cyclone.UserInterface.ViewModels.Primitives
       get { return State == HeaterState.Off; }
       set
       {
+        if (!value) return;
         State = HeaterState.Off;
         NotifyPropertyChanged("", "Off");
         NotifyPropertyChanged("On", "Off");
@@ -74,6 +75,7 @@ namespace Cyclone.UserInterface.ViewModels.Primitives
       get { return State == HeaterState.On; }
       set
       {
+        if (!value) return;
         State = HeaterState.On;
         NotifyPropertyChanged("", "On");
         NotifyPropertyChanged("Off", "On");

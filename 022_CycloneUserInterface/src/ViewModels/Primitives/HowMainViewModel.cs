@@ -65,56 +65,56 @@ namespace Cyclone.UserInterface.ViewModels.Primitives
     #endregion
 
     /// <summary>
-    /// Each stage flag selects its stage whatever value is written. Init, finalize, clear and
-    /// check-previous stages set MustGetData false; the three Vpp stages and the weight checks set
-    /// it true.
+    /// Each stage flag selects its stage when true is written; false is ignored. Init, finalize,
+    /// clear and check-previous stages set MustGetData false; the three Vpp stages and the weight
+    /// checks set it true.
     /// </summary>
     public bool HowInit
     {
       get { return _selectedHowStage == HowStage.HowInit; }
-      set { _selectedHowStage = HowStage.HowInit; MustGetData = false; NotifyStageChanged(); }
+      set { if (!value) return; _selectedHowStage = HowStage.HowInit; MustGetData = false; NotifyStageChanged(); }
     }
 
     public bool SetFirstVpp
     {
       get { return _selectedHowStage == HowStage.SetFirstVpp; }
-      set { _selectedHowStage = HowStage.SetFirstVpp; MustGetData = true; NotifyStageChanged(); }
+      set { if (!value) return; _selectedHowStage = HowStage.SetFirstVpp; MustGetData = true; NotifyStageChanged(); }
     }
 
     public bool SetSecondVpp
     {
       get { return _selectedHowStage == HowStage.SetSecondVpp; }
-      set { _selectedHowStage = HowStage.SetSecondVpp; MustGetData = true; NotifyStageChanged(); }
+      set { if (!value) return; _selectedHowStage = HowStage.SetSecondVpp; MustGetData = true; NotifyStageChanged(); }
     }
 
     public bool SetThirdVpp
     {
       get { return _selectedHowStage == HowStage.SetThirdVpp; }
-      set { _selectedHowStage = HowStage.SetThirdVpp; MustGetData = true; NotifyStageChanged(); }
+      set { if (!value) return; _selectedHowStage = HowStage.SetThirdVpp; MustGetData = true; NotifyStageChanged(); }
     }
 
     public bool WtChecksAndCalculations
     {
       get { return _selectedHowStage == HowStage.WtChecksAndCalculations; }
-      set { _selectedHowStage = HowStage.WtChecksAndCalculations; MustGetData = true; NotifyStageChanged(); }
+      set { if (!value) return; _selectedHowStage = HowStage.WtChecksAndCalculations; MustGetData = true; NotifyStageChanged(); }
     }
 
     public bool HowFinalize
     {
       get { return _selectedHowStage == HowStage.HowFinalize; }
-      set { _selectedHowStage = HowStage.HowFinalize; MustGetData = false; NotifyStageChanged(); }
+      set { if (!value) return; _selectedHowStage = HowStage.HowFinalize; MustGetData = false; NotifyStageChanged(); }
     }
 
     public bool HowClear
     {
       get { return _selectedHowStage == HowStage.HowClear; }
-      set { _selectedHowStage = HowStage.HowClear; MustGetData = false; NotifyStageChanged(); }
+      set { if (!value) return; _selectedHowStage = HowStage.HowClear; MustGetData = false; NotifyStageChanged(); }
     }
 
     public bool HowCheckPrevious
     {
       get { return _selectedHowStage == HowStage.HowCheckPrevious; }
-      set { _selectedHowStage = HowStage.HowCheckPrevious; MustGetData = false; NotifyStageChanged(); }
+      set { if (!value) return; _selectedHowStage = HowStage.HowCheckPrevious; MustGetData = false; NotifyStageChanged(); }
     }
 
     public HowStage HowStage

@@ -75,10 +75,11 @@ namespace Cyclone.UserInterface.ViewModels.Primitives
     public bool Stage_1_VacuumSensorsCalibrationFailed
     {
       get => _wizardStage == InitialPrinterSetupWizardStage.VacuumSensorsCalibrationFailed;
-      // Any assignment selects this stage. The assigned value is not read, so the flags act like a
-      // radio group.
+      // Assigning true selects this stage; false, as written by an unchecked radio, is ignored, so
+      // the flags act like a radio group.
       set
       {
+        if (!value) return;
         _wizardStage = InitialPrinterSetupWizardStage.VacuumSensorsCalibrationFailed;
         NotifyStageChanged();
       }
@@ -88,6 +89,7 @@ namespace Cyclone.UserInterface.ViewModels.Primitives
       get => _wizardStage == InitialPrinterSetupWizardStage.HeadFillingCalibrationFailed;
       set
       {
+        if (!value) return;
         _wizardStage = InitialPrinterSetupWizardStage.HeadFillingCalibrationFailed;
         NotifyStageChanged();
       }
@@ -97,6 +99,7 @@ namespace Cyclone.UserInterface.ViewModels.Primitives
       get => _wizardStage == InitialPrinterSetupWizardStage.AllSucceded;
       set
       {
+        if (!value) return;
         _wizardStage = InitialPrinterSetupWizardStage.AllSucceded;
         NotifyStageChanged();
       }

@@ -77,10 +77,11 @@ namespace Cyclone.UserInterface.ViewModels.Primitives
     public bool Stage_1_SelectItemsBeforeRemovingFromLoadCell
     {
       get => _wizardStage == LoadCellCalibWizardStage.SelectItemsBeforeRemovingFromLoadCell;
-      // Any assignment selects this stage. The assigned value is not read, so the flags behave
-      // like a radio group.
+      // Assigning true selects this stage; false, as written by an unchecked radio, is ignored, so
+      // the flags behave like a radio group.
       set
       {
+        if (!value) return;
         _wizardStage = LoadCellCalibWizardStage.SelectItemsBeforeRemovingFromLoadCell;
         NotifyStageChanged();
       }
@@ -90,6 +91,7 @@ namespace Cyclone.UserInterface.ViewModels.Primitives
       get => _wizardStage == LoadCellCalibWizardStage.TakeMeasurementsWhenLoadCellEmpty;
       set
       {
+        if (!value) return;
         _wizardStage = LoadCellCalibWizardStage.TakeMeasurementsWhenLoadCellEmpty;
         NotifyStageChanged();
       }
@@ -99,6 +101,7 @@ namespace Cyclone.UserInterface.ViewModels.Primitives
       get => _wizardStage == LoadCellCalibWizardStage.SelectItemsBeforeFullCartridgesPlacement;
       set
       {
+        if (!value) return;
         _wizardStage = LoadCellCalibWizardStage.SelectItemsBeforeFullCartridgesPlacement;
         NotifyStageChanged();
       }
@@ -108,6 +111,7 @@ namespace Cyclone.UserInterface.ViewModels.Primitives
       get => _wizardStage == LoadCellCalibWizardStage.TakeMeasurementsWhenLoadCellFull;
       set
       {
+        if (!value) return;
         _wizardStage = LoadCellCalibWizardStage.TakeMeasurementsWhenLoadCellFull;
         NotifyStageChanged();
       }
@@ -117,6 +121,7 @@ namespace Cyclone.UserInterface.ViewModels.Primitives
       get => _wizardStage == LoadCellCalibWizardStage.Calculate;
       set
       {
+        if (!value) return;
         _wizardStage = LoadCellCalibWizardStage.Calculate;
         NotifyStageChanged();
       }
@@ -131,6 +136,7 @@ namespace Cyclone.UserInterface.ViewModels.Primitives
       get => _wizardStage == LoadCellCalibWizardStage.Finalizing;
       set
       {
+        if (!value) return;
         _wizardStage = LoadCellCalibWizardStage.Finalizing;
         NotifyStageChanged();
       }

@@ -67,8 +67,8 @@ namespace Cyclone.UserInterface.ViewModels.Primitives
             get { return _pumpState == MaterialPumpState.Off; }
             set
             {
-                // Any write selects Off, whatever value is passed, so the view must only write
-                // when the option is chosen.
+                if (!value) return;
+                // Only true selects Off; the false an unchecked option writes is ignored.
                 _pumpState = MaterialPumpState.Off;
                 NotifyPumpStateSelectionChanged();
             }
@@ -82,7 +82,8 @@ namespace Cyclone.UserInterface.ViewModels.Primitives
             get { return _pumpState == MaterialPumpState.On; }
             set
             {
-                // Any write selects On, whatever value is passed.
+                if (!value) return;
+                // Only true selects On.
                 _pumpState = MaterialPumpState.On;
                 NotifyPumpStateSelectionChanged();
             }
@@ -99,8 +100,9 @@ namespace Cyclone.UserInterface.ViewModels.Primitives
             get { return _mode == MoveMaterialPumpMode.Iterative; }
             set
             {
-                // Any write selects this mode regardless of the value passed; action options are
-                // refreshed too because they are notified with every mode change.
+                if (!value) return;
+                // Only true selects this mode; action options are refreshed too because they are
+                // notified with every mode change.
                 _mode = MoveMaterialPumpMode.Iterative;
                 NotifyModeChanged();
                 NotifyActionChanged();
@@ -116,7 +118,8 @@ namespace Cyclone.UserInterface.ViewModels.Primitives
             get { return _mode == MoveMaterialPumpMode.Clockwise; }
             set
             {
-                // Any write selects Clockwise regardless of the value passed.
+                if (!value) return;
+                // Only true selects Clockwise.
                 _mode = MoveMaterialPumpMode.Clockwise;
                 NotifyModeChanged();
                 NotifyActionChanged();
@@ -132,7 +135,8 @@ namespace Cyclone.UserInterface.ViewModels.Primitives
             get { return _mode == MoveMaterialPumpMode.Counterclockwise; }
             set
             {
-                // Any write selects Counterclockwise regardless of the value passed.
+                if (!value) return;
+                // Only true selects Counterclockwise.
                 _mode = MoveMaterialPumpMode.Counterclockwise;
                 NotifyModeChanged();
                 NotifyActionChanged();
@@ -148,7 +152,8 @@ namespace Cyclone.UserInterface.ViewModels.Primitives
             get { return _mode == MoveMaterialPumpMode.LeftHalf; }
             set
             {
-                // Any write selects LeftHalf regardless of the value passed.
+                if (!value) return;
+                // Only true selects LeftHalf.
                 _mode = MoveMaterialPumpMode.LeftHalf;
                 NotifyModeChanged();
                 NotifyActionChanged();
@@ -164,7 +169,8 @@ namespace Cyclone.UserInterface.ViewModels.Primitives
             get { return _mode == MoveMaterialPumpMode.RightHalf; }
             set
             {
-                // Any write selects RightHalf regardless of the value passed.
+                if (!value) return;
+                // Only true selects RightHalf.
                 _mode = MoveMaterialPumpMode.RightHalf;
                 NotifyModeChanged();
                 NotifyActionChanged();
@@ -195,8 +201,8 @@ namespace Cyclone.UserInterface.ViewModels.Primitives
             get { return _action == MoveMaterialPumpAction.Reset; }
             set
             {
-                // Any write selects Reset regardless of the value passed; the current mode is left
-                // as it is.
+                if (!value) return;
+                // Only true selects Reset; the current mode is left as it is.
                 _action = MoveMaterialPumpAction.Reset;
                 NotifyActionChanged();
             }
@@ -211,7 +217,8 @@ namespace Cyclone.UserInterface.ViewModels.Primitives
             get { return _action == MoveMaterialPumpAction.Next; }
             set
             {
-                // Any write selects Next regardless of the value passed.
+                if (!value) return;
+                // Only true selects Next.
                 _action = MoveMaterialPumpAction.Next;
                 NotifyActionChanged();
             }
@@ -226,7 +233,8 @@ namespace Cyclone.UserInterface.ViewModels.Primitives
             get { return _action == MoveMaterialPumpAction.Current; }
             set
             {
-                // Any write selects Current regardless of the value passed.
+                if (!value) return;
+                // Only true selects Current.
                 _action = MoveMaterialPumpAction.Current;
                 NotifyActionChanged();
             }
@@ -241,7 +249,8 @@ namespace Cyclone.UserInterface.ViewModels.Primitives
             get { return _action == MoveMaterialPumpAction.ExitIterativeMode; }
             set
             {
-                // Any write selects ExitIterativeMode regardless of the value passed.
+                if (!value) return;
+                // Only true selects ExitIterativeMode.
                 _action = MoveMaterialPumpAction.ExitIterativeMode;
                 NotifyActionChanged();
             }

@@ -118,10 +118,11 @@ namespace Cyclone.UserInterface.ViewModels.Primitives
         public bool RaiseErrorAfterUserCancel
         {
             get => _raiseErrorType == RaiseErrorType.HaltExecutionAndCancelPrinting;
-            // Both radio setters ignore the value they are given. Setting false still selects that
-            // option, so only setting true through the other property clears it.
+            // Both radio setters act only on true; the false written by an unchecked radio is
+            // ignored, so only setting true through the other property clears it.
             set
             {
+                if (!value) return;
                 _raiseErrorType = RaiseErrorType.HaltExecutionAndCancelPrinting;
                 NotifyTypeChanged();
             }
@@ -132,6 +133,7 @@ namespace Cyclone.UserInterface.ViewModels.Primitives
             get => _raiseErrorType == RaiseErrorType.HaltExecutionOnly;
             set
             {
+                if (!value) return;
                 _raiseErrorType = RaiseErrorType.HaltExecutionOnly;
                 NotifyTypeChanged();
             }

@@ -91,10 +91,11 @@ namespace Cyclone.UserInterface.ViewModels.Primitives
         public bool AllItemsSelected
         {
             get { return _defaultSelectionType == SelectCartridgesAndWasteContainerDefaultSelection.AllItemsSelected; }
-            // The setter ignores the incoming value and always selects this option; a radio
-            // binding that writes false on uncheck changes nothing.
+            // The setter selects this option only when true is written; a radio binding that
+            // writes false on uncheck changes nothing.
             set
             {
+                if (!value) return;
                 _defaultSelectionType = SelectCartridgesAndWasteContainerDefaultSelection.AllItemsSelected;
                 NotifyDefaultSelectionTypeChanged();
             }
@@ -105,6 +106,7 @@ namespace Cyclone.UserInterface.ViewModels.Primitives
             get { return _defaultSelectionType == SelectCartridgesAndWasteContainerDefaultSelection.AccordingToLastSelection; }
             set
             {
+                if (!value) return;
                 _defaultSelectionType = SelectCartridgesAndWasteContainerDefaultSelection.AccordingToLastSelection;
                 NotifyDefaultSelectionTypeChanged();
             }

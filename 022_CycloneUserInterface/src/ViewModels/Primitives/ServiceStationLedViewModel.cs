@@ -49,10 +49,11 @@ namespace Cyclone.UserInterface.ViewModels.Primitives
         public bool Off
         {
             get { return _selectedLedMode == ServiceStationLedMode.Off; }
-            // Like On, this setter always selects its mode whatever value is written, so an
+            // Like On, this setter only selects its mode when true is written, so an
             // uncheck from a radio binding is a no-op.
             set
             {
+                if (!value) return;
                 _selectedLedMode = ServiceStationLedMode.Off;
                 NotifyModeChanged();
             }
@@ -63,6 +64,7 @@ namespace Cyclone.UserInterface.ViewModels.Primitives
             get { return _selectedLedMode == ServiceStationLedMode.On; }
             set
             {
+                if (!value) return;
                 _selectedLedMode = ServiceStationLedMode.On;
                 NotifyModeChanged();
             }

@@ -10,7 +10,7 @@ namespace Cyclone.UserInterface.ViewModels.Primitives
 {
     /// <summary>
     /// Stores a mode and an action for the step; each option is exposed as a radio-style boolean
-    /// whose setter selects it regardless of the value written.
+    /// whose setter selects it when true is written.
     /// </summary>
     public class SetActiveCartridgeViewModel : PrimitiveViewModel
     {
@@ -44,6 +44,7 @@ namespace Cyclone.UserInterface.ViewModels.Primitives
             get { return _mode == SetActiveCartridgeMode.AllColor; }
             set
             {
+                if (!value) return;
                 _mode = SetActiveCartridgeMode.AllColor;
                 NotifyModeChanged();
                 // Action bindings are re-raised with the mode, since views may show or hide action
@@ -57,6 +58,7 @@ namespace Cyclone.UserInterface.ViewModels.Primitives
             get { return _mode == SetActiveCartridgeMode.CurrentPrintColor; }
             set
             {
+                if (!value) return;
                 _mode = SetActiveCartridgeMode.CurrentPrintColor;
                 NotifyModeChanged();
                 NotifyActionChanged();
@@ -68,6 +70,7 @@ namespace Cyclone.UserInterface.ViewModels.Primitives
             get { return _mode == SetActiveCartridgeMode.Idle; }
             set
             {
+                if (!value) return;
                 _mode = SetActiveCartridgeMode.Idle;
                 NotifyModeChanged();
                 NotifyActionChanged();
@@ -88,6 +91,7 @@ namespace Cyclone.UserInterface.ViewModels.Primitives
             get { return _action == SetActiveCartridgeAction.Reset; }
             set
             {
+                if (!value) return;
                 _action = SetActiveCartridgeAction.Reset;
                 NotifyActionChanged();
             }
@@ -98,6 +102,7 @@ namespace Cyclone.UserInterface.ViewModels.Primitives
             get { return _action == SetActiveCartridgeAction.Next; }
             set
             {
+                if (!value) return;
                 _action = SetActiveCartridgeAction.Next;
                 NotifyActionChanged();
             }

@@ -45,10 +45,11 @@ public class SetFirmwareStateViewModel : PrimitiveViewModel, ISetFirmwareState
 	public bool Idle
 	{
 		get => State == PrinterStatus.Idle;
-		// A radio button setter: any assigned value, even false, selects Idle, so the sibling
+		// A radio button setter: true selects Idle (false is ignored), and the sibling
 		// Maintenance flag is raised too to keep the pair in step.
 		set
 		{
+			if (!value) return;
 			State = PrinterStatus.Idle;
 			NotifyPropertyChanged();
 			NotifyPropertyChanged(nameof(Maintenance));
@@ -59,10 +60,11 @@ public class SetFirmwareStateViewModel : PrimitiveViewModel, ISetFirmwareState
 	public bool Maintenance
 	{
 		get => State == PrinterStatus.Maintenance;
-		// Like Idle, any assigned value selects Maintenance, and Idle is re-notified so only one
-		// button reads true.
+		// Like Idle, true selects Maintenance, and Idle is re-notified so only one button reads
+		// true.
 		set
 		{
+			if (!value) return;
 			State = PrinterStatus.Maintenance;
 			NotifyPropertyChanged();
 			NotifyPropertyChanged(nameof(Idle));

@@ -43,14 +43,15 @@ namespace Cyclone.UserInterface.ViewModels.Primitives
         }
 
         /// <summary>
-        /// Radio-button style binding: any assignment selects Set, whatever bool is passed, so a
-        /// false written by an unchecked button also selects it.
+        /// Radio-button style binding: true selects Set; a false written by an unchecked button
+        /// is ignored.
         /// </summary>
         public bool Set
         {
             get => _type == TimerOperationType.Set;
             set
             {
+                if (!value) return;
                 _type = TimerOperationType.Set;
                 NotifyTimerTypeChanged();
             }
@@ -61,6 +62,7 @@ namespace Cyclone.UserInterface.ViewModels.Primitives
             get => _type == TimerOperationType.Reset;
             set
             {
+                if (!value) return;
                 _type = TimerOperationType.Reset;
                 NotifyTimerTypeChanged();
             }
@@ -71,6 +73,7 @@ namespace Cyclone.UserInterface.ViewModels.Primitives
             get => _type == TimerOperationType.CheckExpired;
             set
             {
+                if (!value) return;
                 _type = TimerOperationType.CheckExpired;
                 NotifyTimerTypeChanged();
             }

@@ -95,14 +95,15 @@ namespace Cyclone.UserInterface.ViewModels.Primitives
         }
 
         /// <summary>
-        /// Radio-button style binding: any assignment selects this stage whatever bool is passed,
-        /// so an unchecked button writing false also selects it.
+        /// Radio-button style binding: true selects this stage; an unchecked button writing false
+        /// is ignored.
         /// </summary>
         public bool Stage_Initialize
         {
             get => _wizardStage == TrayHeightAdjustmentWizardStage.Initialize;
             set
             {
+                if (!value) return;
                 _wizardStage = TrayHeightAdjustmentWizardStage.Initialize;
                 NotifyStageChanged();
             }
@@ -113,6 +114,7 @@ namespace Cyclone.UserInterface.ViewModels.Primitives
             get => _wizardStage == TrayHeightAdjustmentWizardStage.ReInitialize;
             set
             {
+                if (!value) return;
                 _wizardStage = TrayHeightAdjustmentWizardStage.ReInitialize;
                 NotifyStageChanged();
             }
@@ -123,6 +125,7 @@ namespace Cyclone.UserInterface.ViewModels.Primitives
             get => _wizardStage == TrayHeightAdjustmentWizardStage.EnterMeasuredModelHeight;
             set
             {
+                if (!value) return;
                 _wizardStage = TrayHeightAdjustmentWizardStage.EnterMeasuredModelHeight;
                 NotifyStageChanged();
             }
@@ -133,6 +136,7 @@ namespace Cyclone.UserInterface.ViewModels.Primitives
             get => _wizardStage == TrayHeightAdjustmentWizardStage.FixPlatterPosition;
             set
             {
+                if (!value) return;
                 _wizardStage = TrayHeightAdjustmentWizardStage.FixPlatterPosition;
                 NotifyStageChanged();
             }
@@ -143,6 +147,7 @@ namespace Cyclone.UserInterface.ViewModels.Primitives
             get => _wizardStage == TrayHeightAdjustmentWizardStage.AddOneStepUpForPlatterPosition;
             set
             {
+                if (!value) return;
                 _wizardStage = TrayHeightAdjustmentWizardStage.AddOneStepUpForPlatterPosition;
                 NotifyStageChanged();
             }
@@ -153,6 +158,7 @@ namespace Cyclone.UserInterface.ViewModels.Primitives
             get => _wizardStage == TrayHeightAdjustmentWizardStage.SuccessfullyFinished;
             set
             {
+                if (!value) return;
                 _wizardStage = TrayHeightAdjustmentWizardStage.SuccessfullyFinished;
                 NotifyStageChanged();
             }
@@ -163,6 +169,7 @@ namespace Cyclone.UserInterface.ViewModels.Primitives
             get => _wizardStage == TrayHeightAdjustmentWizardStage.ReturnOriginalPlatterPosition;
             set
             {
+                if (!value) return;
                 _wizardStage = TrayHeightAdjustmentWizardStage.ReturnOriginalPlatterPosition;
                 NotifyStageChanged();
             }
@@ -173,6 +180,7 @@ namespace Cyclone.UserInterface.ViewModels.Primitives
             get => _wizardStage == TrayHeightAdjustmentWizardStage.UpdateJobNextSliceZAxis;
             set
             {
+                if (!value) return;
                 _wizardStage = TrayHeightAdjustmentWizardStage.UpdateJobNextSliceZAxis;
                 NotifyStageChanged();
             }
@@ -183,6 +191,7 @@ namespace Cyclone.UserInterface.ViewModels.Primitives
             get => _wizardStage == TrayHeightAdjustmentWizardStage.UpdateStartZPlatterPosition;
             set
             {
+                if (!value) return;
                 _wizardStage = TrayHeightAdjustmentWizardStage.UpdateStartZPlatterPosition;
                 NotifyStageChanged();
             }
@@ -193,6 +202,7 @@ namespace Cyclone.UserInterface.ViewModels.Primitives
             get => _wizardStage == TrayHeightAdjustmentWizardStage.Initialize_ZStartCalibration;
             set
             {
+                if (!value) return;
                 _wizardStage = TrayHeightAdjustmentWizardStage.Initialize_ZStartCalibration;
                 NotifyStageChanged();
             }
@@ -203,6 +213,7 @@ namespace Cyclone.UserInterface.ViewModels.Primitives
             get => _wizardStage == TrayHeightAdjustmentWizardStage.AddOneStepUpForPlatterPosition_ZStartCalibration;
             set
             {
+                if (!value) return;
                 _wizardStage = TrayHeightAdjustmentWizardStage.AddOneStepUpForPlatterPosition_ZStartCalibration;
                 NotifyStageChanged();
             }
@@ -213,6 +224,7 @@ namespace Cyclone.UserInterface.ViewModels.Primitives
             get => _wizardStage == TrayHeightAdjustmentWizardStage.ReturnOriginalPlatterPosition_ZStartCalibration;
             set
             {
+                if (!value) return;
                 _wizardStage = TrayHeightAdjustmentWizardStage.ReturnOriginalPlatterPosition_ZStartCalibration;
                 NotifyStageChanged();
             }
@@ -223,6 +235,7 @@ namespace Cyclone.UserInterface.ViewModels.Primitives
             get => _wizardStage == TrayHeightAdjustmentWizardStage.UpdateStartZPlatterPosition_ZStartCalibration;
             set
             {
+                if (!value) return;
                 _wizardStage = TrayHeightAdjustmentWizardStage.UpdateStartZPlatterPosition_ZStartCalibration;
                 NotifyStageChanged();
             }
