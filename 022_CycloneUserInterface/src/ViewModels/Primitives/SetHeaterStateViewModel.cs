@@ -40,7 +40,7 @@ public class SetHeaterStateViewModel : PrimitiveViewModel, ISetHeaterState
 
 		if (configuration != null)
 		{
-			State = configuration.State;
+			SelectedHeaterState = configuration.State.ToString();
 		}
 	}
 	
