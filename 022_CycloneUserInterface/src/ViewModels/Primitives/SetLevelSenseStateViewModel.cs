@@ -39,11 +39,11 @@ public class SetLevelSenseStateViewModel : PrimitiveViewModel, ISetLevelSenseSta
 	public bool IsOff 
 	{
 		get => State == MdsLevelSenseState.Off;
-		// Each radio setter selects its own state whatever value it receives, then refreshes all
+		// Each radio setter selects its own state when it receives true, then refreshes all
 		// four flags so the previous selection clears.
 		set
 		{
-			State = MdsLevelSenseState.Off;
+			if (value) State = MdsLevelSenseState.Off;
 			NotifyRadioButtons();
 		}
 	}
@@ -54,7 +54,7 @@ public class SetLevelSenseStateViewModel : PrimitiveViewModel, ISetLevelSenseSta
 		get => State == MdsLevelSenseState.Printing;
 		set
 		{
-			State = MdsLevelSenseState.Printing;
+			if (value) State = MdsLevelSenseState.Printing;
 			NotifyRadioButtons();
 		}
 	}
@@ -65,7 +65,7 @@ public class SetLevelSenseStateViewModel : PrimitiveViewModel, ISetLevelSenseSta
 		get => State == MdsLevelSenseState.Standby;
 		set
 		{
-			State = MdsLevelSenseState.Standby;
+			if (value) State = MdsLevelSenseState.Standby;
 			NotifyRadioButtons();
 		}
 	}
@@ -76,7 +76,7 @@ public class SetLevelSenseStateViewModel : PrimitiveViewModel, ISetLevelSenseSta
 		get => State == MdsLevelSenseState.Maintenance;
 		set
 		{
-			State = MdsLevelSenseState.Maintenance;
+			if (value) State = MdsLevelSenseState.Maintenance;
 			NotifyRadioButtons();
 		}
 	}
@@ -133,6 +133,7 @@ public class SetLevelSenseStateViewModel : PrimitiveViewModel, ISetLevelSenseSta
 			if (configuration != null)
 			{
 				State = configuration.State;
+				NotifyRadioButtons();
 			}
 		}
 	}
