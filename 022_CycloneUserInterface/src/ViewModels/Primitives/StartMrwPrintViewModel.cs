@@ -12,7 +12,7 @@ using static Common.Business.Operations.OperationPrimitive;
 namespace Cyclone.UserInterface.ViewModels.Primitives;
 
 /// <summary>
-/// Print-start step whose only value is SequenceName, and that value is not compared for changes.
+/// Print-start step whose only value is SequenceName, and that value is compared for changes.
 /// </summary>
 public class StartMrwPrintViewModel : PrimitiveViewModel, IStartMrwPrint, IRunPrintJob, IRunPrintJobViewModel
 {
@@ -21,11 +21,12 @@ public class StartMrwPrintViewModel : PrimitiveViewModel, IStartMrwPrint, IRunPr
 	public StartMrwPrintViewModel(CancellationTokenSource tokenSource, IOperationConfigurationFactory operationConfigurationFactory, IOperationConfiguration opConfiguration, IDragCanvas? dragCanvas = null) 
 		: base(Common.Business.Operations.OperationPrimitive.StartMrwPrint, tokenSource, operationConfigurationFactory, opConfiguration, dragCanvas)
 	{
+		// The saved name is the baseline HasChanges compares against.
+		SequenceName = (opConfiguration as IStartMrwPrintConfiguration)?.SequenceName;
 	}
 	
 	/// <summary>
-	/// Any stored IStartMrwPrintConfiguration makes this true, so once a configuration has been
-	/// created this step always reports unsaved changes.
+	/// True when SequenceName differs from the one in the stored IStartMrwPrintConfiguration.
 	/// </summary>
 	public override bool HasChanges
 	{
@@ -37,7 +38,7 @@ public class StartMrwPrintViewModel : PrimitiveViewModel, IStartMrwPrint, IRunPr
 			
 			if (configuration != null)
 			{
-				hasChanges = true;
+				hasChanges = configuration.SequenceName != SequenceName;
 			}
 
 			return base.HasChanges || hasChanges;
