@@ -255,15 +255,15 @@ namespace Cyclone.UserInterface.ViewModels.Primitives
 
                 if (Configuration is IFireAllConfiguration configuration)
                 {
-                    // The fields are restored directly, so no change notifications are raised for
-                    // the restored values.
-                    _frequencyHz = configuration.FrequencyHz;
-                    _numFires = configuration.NumFires;
-                    _duration = configuration.Duration;
-                    _timeout = configuration.Timeout;
-                    _useErrorModuleId = configuration.UseErrorModuleId;
-                    _oddChannels = configuration.OddChannels;
-                    _evenChannels = configuration.EvenChannels;
+                    // The values are restored through the setters, which raise change
+                    // notifications.
+                    FrequencyHz = configuration.FrequencyHz;
+                    NumFires = configuration.NumFires;
+                    Duration = configuration.Duration;
+                    Timeout = configuration.Timeout;
+                    UseErrorModuleId = configuration.UseErrorModuleId;
+                    OddChannels = configuration.OddChannels;
+                    EvenChannels = configuration.EvenChannels;
                 }
             }
         }

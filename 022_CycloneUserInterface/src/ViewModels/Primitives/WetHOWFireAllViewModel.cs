@@ -111,11 +111,10 @@ namespace Cyclone.UserInterface.ViewModels.Primitives
             var config = Configuration as IWetHOWFireAllConfiguration;
             if (config != null)
             {
-                // Fields are written directly, so no change notifications are raised and bound
-                // views keep showing the edited values until refreshed.
-                _frequencyHz = config.FrequencyHz;
-                _duration = config.Duration;
-                _timeout = config.Timeout;
+                // Properties are set so bound views receive change notifications.
+                FrequencyHz = config.FrequencyHz;
+                Duration = config.Duration;
+                Timeout = config.Timeout;
             }
         }
 
