@@ -122,6 +122,8 @@ public class SetFirmwareStateViewModel : PrimitiveViewModel, ISetFirmwareState
 			if (configuration != null)
 			{
 				State = configuration.State;
+				NotifyPropertyChanged(nameof(Idle));
+				NotifyPropertyChanged(nameof(Maintenance));
 			}
 		}
 	}

@@ -205,15 +205,15 @@ namespace Cyclone.UserInterface.ViewModels.Primitives
         }
 
         /// <summary>
-        /// Each bool below backs one radio button. Its setter ignores the value passed in and
-        /// selects its own category; a false write from an unchecked button still selects this
-        /// category.
+        /// Each bool below backs one radio button. Its setter selects its own category when set
+        /// to true; a false write from an unchecked button is ignored.
         /// </summary>
         public bool Init
         {
             get { return _selectedHowStageCategory == WetHOWStageCategory.Init; }
             set
             {
+                if (!value) return;
                 _selectedHowStageCategory = WetHOWStageCategory.Init;
                 NotifyCategoryChanged();
             }
@@ -224,6 +224,7 @@ namespace Cyclone.UserInterface.ViewModels.Primitives
             get { return _selectedHowStageCategory == WetHOWStageCategory.ChannelToCalibrate; }
             set
             {
+                if (!value) return;
                 _selectedHowStageCategory = WetHOWStageCategory.ChannelToCalibrate;
                 NotifyCategoryChanged();
             }
@@ -234,6 +235,7 @@ namespace Cyclone.UserInterface.ViewModels.Primitives
             get { return _selectedHowStageCategory == WetHOWStageCategory.SaveResults; }
             set
             {
+                if (!value) return;
                 _selectedHowStageCategory = WetHOWStageCategory.SaveResults;
                 NotifyCategoryChanged();
             }
@@ -244,6 +246,7 @@ namespace Cyclone.UserInterface.ViewModels.Primitives
             get { return _selectedHowStageCategory == WetHOWStageCategory.Part1; }
             set
             {
+                if (!value) return;
                 _selectedHowStageCategory = WetHOWStageCategory.Part1;
                 NotifyCategoryChanged();
             }
@@ -254,6 +257,7 @@ namespace Cyclone.UserInterface.ViewModels.Primitives
             get { return _selectedHowStageCategory == WetHOWStageCategory.Part2; }
             set
             {
+                if (!value) return;
                 _selectedHowStageCategory = WetHOWStageCategory.Part2;
                 NotifyCategoryChanged();   
             }
@@ -264,6 +268,7 @@ namespace Cyclone.UserInterface.ViewModels.Primitives
             get { return _selectedHowStageCategory == WetHOWStageCategory.Part3_1_Gain; }
             set
             {
+                if (!value) return;
                 _selectedHowStageCategory = WetHOWStageCategory.Part3_1_Gain;
                 NotifyCategoryChanged();
             }
@@ -274,6 +279,7 @@ namespace Cyclone.UserInterface.ViewModels.Primitives
             get { return _selectedHowStageCategory == WetHOWStageCategory.Part3_2_WeightMax; }
             set
             {
+                if (!value) return;
                 _selectedHowStageCategory = WetHOWStageCategory.Part3_2_WeightMax;
                 NotifyCategoryChanged();
             }
@@ -284,6 +290,7 @@ namespace Cyclone.UserInterface.ViewModels.Primitives
             get { return _selectedHowStageCategory == WetHOWStageCategory.Part3_3_Vn3; }
             set
             {
+                if (!value) return;
                 _selectedHowStageCategory = WetHOWStageCategory.Part3_3_Vn3;
                 NotifyCategoryChanged();
             }
@@ -294,6 +301,7 @@ namespace Cyclone.UserInterface.ViewModels.Primitives
             get { return _selectedHowStageCategory == WetHOWStageCategory.Part3_4_Vn4_Vn5; }
             set
             {
+                if (!value) return;
                 _selectedHowStageCategory = WetHOWStageCategory.Part3_4_Vn4_Vn5;
                 NotifyCategoryChanged();
             }
@@ -304,6 +312,7 @@ namespace Cyclone.UserInterface.ViewModels.Primitives
             get { return _selectedHowStageCategory == WetHOWStageCategory.Part4; }
             set
             {
+                if (!value) return;
                 _selectedHowStageCategory = WetHOWStageCategory.Part4;
                 NotifyCategoryChanged();
             }
@@ -314,6 +323,7 @@ namespace Cyclone.UserInterface.ViewModels.Primitives
             get { return _selectedHowStageCategory == WetHOWStageCategory.Finalize; }
             set
             {
+                if (!value) return;
                 _selectedHowStageCategory = WetHOWStageCategory.Finalize;
                 NotifyCategoryChanged();
             }
@@ -373,6 +383,7 @@ namespace Cyclone.UserInterface.ViewModels.Primitives
             if (config != null)
             {
                 WetHowStageCategory = config.WetHowStageCategory;
+                NotifyCategoryChanged();
                 WetHowStage = config.WetHowStage;
                 SelectedStage = Enum.GetName(typeof(WetHOWStage), config.WetHowStage);
                 StagesToSelect = new ObservableCollection<string>(GetNames());
