@@ -35,8 +35,8 @@ namespace Cyclone.UserInterface.ViewModels.Primitives
 
             if (config != null)
             {
-                // Setting the enum properties changes the fields, but their events use the enum
-                // value as the property name, so the radio bools are not refreshed by these lines.
+                // Setting the enum properties changes the fields, but the state and pump events use the enum
+                // value as the property name, so those radio bools are not refreshed by these lines.
                 WetWastePumpState = config.WetWastePumpState;
                 WetWasteSpeed = config.WetWasteSpeed;
                 Timeout = config.Timeout;
@@ -47,9 +47,9 @@ namespace Cyclone.UserInterface.ViewModels.Primitives
         }
 
         /// <summary>
-        /// Each radio setter ignores the value passed in and selects its own option. It returns
-        /// early when already selected, so writing false from an unchecked button does nothing. It
-        /// then notifies its partner buttons.
+        /// Each radio setter selects its own option when true is written. It returns early on
+        /// false or when already selected, so writing false from an unchecked button does nothing.
+        /// It then notifies its partner buttons.
         /// </summary>
         public bool RollerPump
         {
@@ -59,7 +59,7 @@ namespace Cyclone.UserInterface.ViewModels.Primitives
             }
             set
             {
-                if (_pumpId == WetWastePumpId.RollerPump)
+                if (!value || _pumpId == WetWastePumpId.RollerPump)
                     return;
                 _pumpId = WetWastePumpId.RollerPump;
                 NotifyPropertyChanged();
@@ -75,7 +75,7 @@ namespace Cyclone.UserInterface.ViewModels.Primitives
             }
             set
             {
-                if (_pumpId == WetWastePumpId.ServiceStationPump)
+                if (!value || _pumpId == WetWastePumpId.ServiceStationPump)
                     return;
                 _pumpId = WetWastePumpId.ServiceStationPump;
                 NotifyPropertyChanged();
@@ -102,7 +102,7 @@ namespace Cyclone.UserInterface.ViewModels.Primitives
             get { return _state == WetWastePumpState.On; }
             set
             {
-                if (_state == WetWastePumpState.On)
+                if (!value || _state == WetWastePumpState.On)
                     return;
                 _state = WetWastePumpState.On;
                 NotifyPropertyChanged();
@@ -115,7 +115,7 @@ namespace Cyclone.UserInterface.ViewModels.Primitives
             get { return _state == WetWastePumpState.Off; }
             set
             {
-                if (_state == WetWastePumpState.Off)
+                if (!value || _state == WetWastePumpState.Off)
                     return;
                 _state = WetWastePumpState.Off;
                 NotifyPropertyChanged();
@@ -144,7 +144,7 @@ namespace Cyclone.UserInterface.ViewModels.Primitives
             get { return _speed == WetWastePumpSpeed.Normal; }
             set
             {
-                if (_speed == WetWastePumpSpeed.Normal)
+                if (!value || _speed == WetWastePumpSpeed.Normal)
                     return;
                 _speed = WetWastePumpSpeed.Normal;
                 NotifyPropertyChanged();
@@ -158,7 +158,7 @@ namespace Cyclone.UserInterface.ViewModels.Primitives
             get { return _speed == WetWastePumpSpeed.High; }
             set
             {
-                if (_speed == WetWastePumpSpeed.High)
+                if (!value || _speed == WetWastePumpSpeed.High)
                     return;
                 _speed = WetWastePumpSpeed.High;
                 NotifyPropertyChanged();
@@ -172,7 +172,7 @@ namespace Cyclone.UserInterface.ViewModels.Primitives
             get { return _speed == WetWastePumpSpeed.Back; }
             set
             {
-                if (_speed == WetWastePumpSpeed.Back)
+                if (!value || _speed == WetWastePumpSpeed.Back)
                     return;
                 _speed = WetWastePumpSpeed.Back;
                 NotifyPropertyChanged();
@@ -225,7 +225,10 @@ namespace Cyclone.UserInterface.ViewModels.Primitives
                 if (_speed == value)
                     return;
                 _speed = value;
-                NotifyPropertyChanged(_speed.ToString());
+                NotifyPropertyChanged();
+                NotifyPropertyChanged(nameof(NormalSpeed));
+                NotifyPropertyChanged(nameof(HighSpeed));
+                NotifyPropertyChanged(nameof(BackSpeed));
             }
         }
 
@@ -272,7 +275,7 @@ namespace Cyclone.UserInterface.ViewModels.Primitives
                 var config = Configuration as IWetWastePumpConfiguration;
                 if (config != null)
                 {
-                    // Writing through the enum properties skips radio refresh for the options not
+                    // Writing state and pump through the enum properties skips radio refresh for the options not
                     // named by the restored value, so a view may keep showing the old choice.
                     WetWastePumpState = config.WetWastePumpState;
                     WetWasteSpeed = config.WetWasteSpeed;
