@@ -41,23 +41,23 @@ namespace Cyclone.UserInterface.ViewModels.Primitives
             set
             {
                 _selectedWiperCalibrationStage = value;
-                // The event name is the stage value, not "WiperCalibrationStage". The radio bools
-                // are refreshed only by NotifyStageChanged, so the constructor and Cancel do not
-                // update them.
-                NotifyPropertyChanged(WiperCalibrationStage.ToString());
+                // Raises the stage property and refreshes the radio bools, so the constructor and
+                // Cancel update them too.
+                NotifyPropertyChanged(nameof(WiperCalibrationStage));
+                NotifyStageChanged();
             }
         }
 
         /// <summary>
-        /// Setters ignore the value passed in and always select their stage. Unlike the pump editor
-        /// there is no early return, so an unchecked button writing false still moves the
-        /// selection.
+        /// Setters select their stage only when true is written, so an unchecked button writing
+        /// false does not move the selection.
         /// </summary>
         public bool Init
         {
             get { return _selectedWiperCalibrationStage == WiperCalibrationStage.Initialize; }
             set
             {
+                if (!value) return;
                 _selectedWiperCalibrationStage = WiperCalibrationStage.Initialize;
                 NotifyStageChanged();
             }
@@ -68,6 +68,7 @@ namespace Cyclone.UserInterface.ViewModels.Primitives
             get { return _selectedWiperCalibrationStage == WiperCalibrationStage.Decrease; }
             set
             {
+                if (!value) return;
                 _selectedWiperCalibrationStage = WiperCalibrationStage.Decrease;
                 NotifyStageChanged();
             }
@@ -78,6 +79,7 @@ namespace Cyclone.UserInterface.ViewModels.Primitives
             get { return _selectedWiperCalibrationStage == WiperCalibrationStage.Increase; }
             set
             {
+                if (!value) return;
                 _selectedWiperCalibrationStage = WiperCalibrationStage.Increase;
                 NotifyStageChanged();
             }
@@ -88,6 +90,7 @@ namespace Cyclone.UserInterface.ViewModels.Primitives
             get { return _selectedWiperCalibrationStage == WiperCalibrationStage.Validate; }
             set
             {
+                if (!value) return;
                 _selectedWiperCalibrationStage = WiperCalibrationStage.Validate;
                 NotifyStageChanged();
             }
@@ -98,6 +101,7 @@ namespace Cyclone.UserInterface.ViewModels.Primitives
             get { return _selectedWiperCalibrationStage == WiperCalibrationStage.Restore; }
             set
             {
+                if (!value) return;
                 _selectedWiperCalibrationStage = WiperCalibrationStage.Restore;
                 NotifyStageChanged();
             }
