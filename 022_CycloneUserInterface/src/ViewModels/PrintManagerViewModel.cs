@@ -161,6 +161,11 @@ namespace Cyclone.UserInterface.ViewModels
                 if (_loadingFile == value) return;
                 _loadingFile = value;
                 NotifyPropertyChanged();
+                RunOnDispatcher(() =>
+                    {
+                        _startPrintingCommand?.RaiseCanExecuteChanged();
+                    },
+                    DispatcherPriority.Normal);
             }
         }
 
@@ -224,8 +229,8 @@ namespace Cyclone.UserInterface.ViewModels
         /// </summary>
         private void StartPrinting()
         {
-            Task.Run(() => _printManagerAdapter.SetNextPrintJob(_printerFilePath, Status == PrintManagerStatus.PrintCompleted));
             LoadingFile = true;
+            Task.Run(() => _printManagerAdapter.SetNextPrintJob(_printerFilePath, Status == PrintManagerStatus.PrintCompleted));
         }
 
         /// <summary>
