@@ -91,7 +91,14 @@ namespace Cyclone.UserInterface.ViewModels
             switch (propertyChangedEventArgs.PropertyName)
             {
                 case "CanUpdate":
-                    RunOnDispatcher(() => { _programHeadboardFpgaCommand.RaiseCanExecuteChanged(); });
+                    RunOnDispatcher(() =>
+                    {
+                        _programHeadboardFpgaCommand?.RaiseCanExecuteChanged();
+                        _programMaterialboardFpgaCommand?.RaiseCanExecuteChanged();
+                        _programMainboardFpgaCommand?.RaiseCanExecuteChanged();
+                        _programMainboardPlusFpgaCommand?.RaiseCanExecuteChanged();
+                        _programBootloaderCommand?.RaiseCanExecuteChanged();
+                    });
                     break;
             }
         }
@@ -317,9 +324,8 @@ namespace Cyclone.UserInterface.ViewModels
         #region Property Events
 
         /// <summary>
-        /// Commands are created lazily by their properties, so these handlers assume the bound
-        /// views have already read every command property before the printer raises a change; an
-        /// unread command field is still null here.
+        /// Commands are created lazily by their properties; a command field the bound views have
+        /// not read yet is still null here and is skipped.
         /// </summary>
         private void PrinterPropertyChanged(object sender, PropertyChangedEventArgs e)
         {
@@ -333,17 +339,17 @@ namespace Cyclone.UserInterface.ViewModels
                     {
                         // Status drives both the init command and every browse command, so all of
                         // them are re-queried together.
-                        _sendInitCommand.RaiseCanExecuteChanged();
-                        _browseForHeadboardFpgaCommand.RaiseCanExecuteChanged();
-                        _browseForMainboardFpgaCommand.RaiseCanExecuteChanged();
-                        _browseForMainboardPlusFpgaCommand.RaiseCanExecuteChanged();
-                        _browseForBootloaderCommand.RaiseCanExecuteChanged();
-                        _browseForMaterialboardFpgaCommand.RaiseCanExecuteChanged();
+                        _sendInitCommand?.RaiseCanExecuteChanged();
+                        _browseForHeadboardFpgaCommand?.RaiseCanExecuteChanged();
+                        _browseForMainboardFpgaCommand?.RaiseCanExecuteChanged();
+                        _browseForMainboardPlusFpgaCommand?.RaiseCanExecuteChanged();
+                        _browseForBootloaderCommand?.RaiseCanExecuteChanged();
+                        _browseForMaterialboardFpgaCommand?.RaiseCanExecuteChanged();
                     });
                     break;
 
                 case "AsyncCommandInProgress":
-                    RunOnDispatcher(() => { _sendInitCommand.RaiseCanExecuteChanged(); });
+                    RunOnDispatcher(() => { _sendInitCommand?.RaiseCanExecuteChanged(); });
                     break;
             }
         }
@@ -506,9 +512,9 @@ namespace Cyclone.UserInterface.ViewModels
         }
 
         /// <summary>
-        /// Each program command needs both a chosen file and the adapter's CanUpdate. Only the
-        /// headboard command is re-queried when CanUpdate changes, so the other program commands
-        /// refresh only after a browse or update of their own.
+        /// Each program command needs both a chosen file and the adapter's CanUpdate. All program
+        /// commands are re-queried when CanUpdate changes, and each also after a browse or update
+        /// of its own.
         /// </summary>
         private bool CanProgramHeadboardFpga(object obj)
         {
