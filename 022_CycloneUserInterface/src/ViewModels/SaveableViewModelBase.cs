@@ -50,13 +50,13 @@ public abstract class SaveableViewModelBase : ViewModelBase
 
 	/// <summary>
 	/// The command fields are null until their properties are first read. Calling this before the
-	/// view binds Save, Delete and Cancel throws NullReferenceException.
+	/// view binds Save, Delete and Cancel skips the commands that do not exist yet.
 	/// </summary>
 	protected void CurrentCellChanged()
 	{
-		_saveCommand.RaiseCanExecuteChanged();
-		_deleteCommand.RaiseCanExecuteChanged();
-		_cancelCommand.RaiseCanExecuteChanged();
+		_saveCommand?.RaiseCanExecuteChanged();
+		_deleteCommand?.RaiseCanExecuteChanged();
+		_cancelCommand?.RaiseCanExecuteChanged();
 	}
 
 	public abstract void Save();
