@@ -1,4 +1,5 @@
 using System.Collections.Generic;
+using System.Threading;
 using Common.CommandClient.Interfaces;
 using Common.Services;
 using Common.Utilities;
@@ -36,6 +37,24 @@ namespace Cyclone.UserInterface.Tests
 
             new object[] { service.RAxis, service.ZAxis, service.UvAxis, service.ServiceStationAxis, service.ThetaAxis, service.RollerAxis }
                 .Should().NotContainNulls();
+        }
+
+        [TestMethod]
+        public void ServiceCanBeBegunAgainBeforeTheEndedPollHasStopped()
+        {
+            var handler = new Mock<ICommandHandlerAdapter>();
+            handler.Setup(h => h.GetServiceControlData()).Returns(() => { Thread.Sleep(500); return null; });
+            InterfaceRepository.Remove(typeof(ICommandHandlerAdapter));
+            InterfaceRepository.Add(typeof(ICommandHandlerAdapter), handler.Object);
+            InterfaceRepository.Remove(typeof(IStateMachineAdapter));
+            InterfaceRepository.Add(typeof(IStateMachineAdapter), Mock.Of<IStateMachineAdapter>());
+            var service = new ServiceViewModel(new IAxisViewModel[0], new List<IRgbLedStripViewModel>(), Mock.Of<IMainUvLampViewModel>(), Mock.Of<ISSLedViewModel>(),
+                Mock.Of<IDoorsViewModel>(), Mock.Of<IWasteCuringMonitorViewModel>(), Mock.Of<IEnvironmentMonitorViewModel>(), Mock.Of<IPressvacMonitorViewModel>(),
+                Mock.Of<IPrintBlockServiceMonitorViewModel>(), new List<IFanMonitorViewModel>(), new List<IMaterialPumpMonitorViewModel>());
+
+            service.BeginServiceCommand.Execute(null);
+            service.EndServiceCommand.Execute(null);
+            service.Invoking(s => s.BeginServiceCommand.Execute(null)).Should().NotThrow();
         }
     }
 }

@@ -80,8 +80,8 @@ namespace Cyclone.UserInterface.ViewModels
           FanMonitorViewModels        = fanVms;
           MaterialPumpMonitorViewModels = materialPumpVms;
 
-          // One worker is reused for every begin/end cycle. It supports cancellation so that
-          // EndService and Dispose can stop the loop.
+          // The worker is reused for each begin/end cycle while it is idle. It supports
+          // cancellation so that EndService and Dispose can stop the loop.
           _pollThread = new BackgroundWorker
           {
             WorkerSupportsCancellation = true
@@ -242,7 +242,15 @@ namespace Cyclone.UserInterface.ViewModels
           RunningService = true;
 
           // RunWorkerAsync throws if the worker is still busy, for example when service is begun
-          // again before the previous loop has seen the cancellation.
+          // again before the previous loop has seen the cancellation, so a fresh worker is used then.
+          if (_pollThread.IsBusy)
+          {
+            _pollThread = new BackgroundWorker
+            {
+              WorkerSupportsCancellation = true
+            };
+            _pollThread.DoWork += PollThread;
+          }
           _pollThread.RunWorkerAsync();
         }
         //---------------------------------------------
