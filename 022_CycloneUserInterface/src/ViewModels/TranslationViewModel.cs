@@ -131,7 +131,7 @@ namespace Cyclone.UserInterface.ViewModels
             {
                 // If the command getter has not been read yet, the field is still null when this
                 // runs.
-                _exitTranslationModeCommand.RaiseCanExecuteChanged();
+                _exitTranslationModeCommand?.RaiseCanExecuteChanged();
             });
         }
         
