@@ -65,8 +65,8 @@ namespace Cyclone.UserInterface.ViewModels
 
         private void OnWasteCuringManagerPropertyChanged(object sender, PropertyChangedEventArgs e)
         {
-            // Only names in this list are forwarded. WasteContainerCalculatedLevel is absent, so
-            // bindings to it are not refreshed by adapter events.
+            // Only names in this list are forwarded. WasteContainerCalculatedLevel is not listed; it
+            // is refreshed together with CalculatedWasteCartridgeVolume.
             switch (e.PropertyName)
             {
                 case nameof(PipelineRunning):
@@ -84,6 +84,8 @@ namespace Cyclone.UserInterface.ViewModels
                     // Forwarding the incoming name works only because these properties share their
                     // names with the adapter's.
                     NotifyPropertyChanged(e.PropertyName);
+                    if (e.PropertyName == nameof(CalculatedWasteCartridgeVolume))
+                        NotifyPropertyChanged(nameof(WasteContainerCalculatedLevel));
                     break;
             }
         }
