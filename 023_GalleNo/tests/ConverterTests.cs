@@ -89,6 +89,18 @@ namespace GalleNo.Tests
         }
 
         [TestMethod]
+        public void MaterialsArrayWithAnEmptySlotComesBackWithTheOtherCartridges()
+        {
+            var material = new Mock<IMaterial>();
+            material.Setup(m => m.CartridgeInfo).Returns(new Common.Business.Models.CartridgeInfo { CartridgeIndex = 0, SerialNumber = "SN-1" });
+
+            var message = ClassToMessage.BuildMaterialsArrayMessage(new[] { material.Object, null });
+            var received = MessageToClass.BuildMaterialsArray(MaterialsArrayMessage.Parser.ParseFrom(message.ToByteArray()));
+
+            received.Should().ContainSingle().Which.CartridgeInfo.SerialNumber.Should().Be("SN-1");
+        }
+
+        [TestMethod]
         public void AlertsComeBackAsErrorsWithCodeTextAndTime()
         {
             var time = new DateTime(2024, 1, 2, 3, 4, 5, DateTimeKind.Local);

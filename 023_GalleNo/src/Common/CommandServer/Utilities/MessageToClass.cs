@@ -1031,11 +1031,10 @@ namespace Common.CommandServer.Utilities
             if (materialsArrayMessage == null || materialsArrayMessage.MaterialMessages == null)
                 return null;
 
-            // The count reads CartridgeInfo on every message, while the loop below skips messages
-            // whose CartridgeInfo is null. A null CartridgeInfo therefore throws here, before the
-            // skip in the loop is ever reached.
+            // The count skips the same messages as the loop below, those that are null or whose
+            // CartridgeInfo is null.
             int numberOfCartridges = 
-                materialsArrayMessage.MaterialMessages.Select(material => material.CartridgeInfo.Cartridge).Distinct().Count();
+                materialsArrayMessage.MaterialMessages.Where(material => material != null && material.CartridgeInfo != null).Select(material => material.CartridgeInfo.Cartridge).Distinct().Count();
             var materialsArray = new IMaterial[numberOfCartridges];
 
             foreach (MaterialMessage materialMessage in materialsArrayMessage.MaterialMessages)
