@@ -56,12 +56,12 @@ namespace Common.Business.Configuration.Logical
                 // Groups the sequences by their third item and keeps any group with more than one
                 // member. For example, third items 1, 2 and 2 give one duplicate group.
                 var duplicates =
-                    this.Sequences.GroupBy(c => c.Item3)
+                    this.Sequences?.GroupBy(c => c.Item3)
                         .Where(
                             g => g.Skip(1).Any());
 
-                // An empty list is invalid. A null list makes this throw rather than return false.
-                return this.Sequences.Any() && !duplicates.Any() && base.IsValid;
+                // An empty list is invalid. A null list is invalid too.
+                return this.Sequences != null && this.Sequences.Any() && !duplicates.Any() && base.IsValid;
             }
         }
 
