@@ -133,15 +133,16 @@ namespace Common.Business.Configuration.Primitives
         public uint AirBlastRecover2SwitchTimeoutMs { get; set; }
 
         /// <summary>
-        /// PurgeSpeed may be zero, but every other speed, pressure and time must be strictly
+        /// PurgeSpeed and PressureMilliPsi may be zero, RecoverSpeed may be negative but not zero,
+        /// and every other speed and time must be strictly
         /// positive. The three uint settings added at 1.3 are not checked, since zero is a
         /// meaningful value for them.
         /// </summary>
         public override bool IsValid => Timeout.TotalMilliseconds > 0 &&
-                                        PressureMilliPsi > 0 &&
+                                        PressureMilliPsi >= 0 &&
                                         BuildSpeed > 0 &&
                                         BuildTimeout.TotalMilliseconds > 0 &&
-                                        PurgeTime.TotalMilliseconds > 0 && PurgeSpeed >= 0 && RecoverSpeed > 0 &&
+                                        PurgeTime.TotalMilliseconds > 0 && PurgeSpeed >= 0 && RecoverSpeed != 0 &&
                                         base.IsValid;
     }
 }
