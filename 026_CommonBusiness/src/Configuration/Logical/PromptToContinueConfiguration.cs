@@ -19,6 +19,7 @@ namespace Common.Business.Configuration.Logical
         public PromptToContinueConfiguration()
             : base(Version, OperationPrimitive.PromptToContinue.ToString())
         {
+            this.Primitive = OperationPrimitive.PromptToContinue;
             this.Index = 1;
             this.NextOperationIndex = -1;
             this.Prompt = "Prompt?";

@@ -24,6 +24,7 @@ namespace Common.Business.Configuration.Primitives
         /// </summary>
         public AirBlastConfiguration() : base(Version, OperationPrimitive.AirBlast.ToString(), 1, -1)
         {        
+            Primitive = OperationPrimitive.AirBlast;
         }
 
         /// <summary>

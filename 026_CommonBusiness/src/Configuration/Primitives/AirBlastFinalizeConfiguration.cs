@@ -14,8 +14,8 @@ namespace Common.Business.Configuration.Primitives
     public sealed class AirBlastFinalizeConfiguration : OperationConfiguration, IAirBlastFinalizeConfiguration, IAirBlastFinalize
     {
         /// <summary>
-        /// The default constructor gives the alias AirBlast and does not set Primitive, so it stays
-        /// at whatever the base sets. Only the full constructor sets it to AirBlastFinalize.
+        /// The default constructor gives the alias AirBlast. Both constructors set Primitive to
+        /// AirBlastFinalize.
         /// </summary>
         private static readonly Version Version = new Version(1, 0);
 
@@ -24,6 +24,7 @@ namespace Common.Business.Configuration.Primitives
         /// </summary>
         public AirBlastFinalizeConfiguration() : base(Version, OperationPrimitive.AirBlast.ToString(), 1, -1)
         {
+            Primitive = OperationPrimitive.AirBlastFinalize;
         }
 
         /// <summary>

@@ -18,6 +18,7 @@ namespace Common.Business.Configuration.Primitives
         public FireAllConfiguration()
             : base(Version, OperationPrimitive.FireAll.ToString(), 1, -1)
         {
+            Primitive = OperationPrimitive.FireAll;
         }
 
         /// <summary>

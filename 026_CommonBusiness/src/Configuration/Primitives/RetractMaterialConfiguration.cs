@@ -17,6 +17,7 @@ namespace Common.Business.Configuration.Primitives
 
 	public RetractMaterialConfiguration() : base(Version, OperationPrimitive.RetractMaterial.ToString(), 1, -1)
         {
+            Primitive = OperationPrimitive.RetractMaterial;
         }
 
         /// <summary>

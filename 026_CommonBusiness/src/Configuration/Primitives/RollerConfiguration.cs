@@ -21,6 +21,7 @@ namespace Common.Business.Configuration.Primitives
 
         public RollerConfiguration() : base(Version, OperationPrimitive.RunRoller.ToString(), 1, -1)
         {
+            Primitive = OperationPrimitive.RunRoller;
         }
 
         /// <summary>
