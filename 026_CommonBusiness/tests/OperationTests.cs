@@ -6,6 +6,7 @@ using System.Linq;
 using System.Threading;
 using Common.Business.Configuration;
 using Common.Business.Configuration.Logical;
+using Common.Business.Configuration.Primitives;
 using Common.Business.Factories;
 using Common.Business.Interfaces.Configuration.Operation;
 using Common.Business.Interfaces.Configuration.Primitives;
@@ -227,6 +228,17 @@ namespace Common.Business.Tests
                 Branch(LogicItem.Empty).Should().Be(2);
                 Branch(LogicItem.Not).Should().Be(3);
             }
+        }
+
+        [TestMethod]
+        public void Primitives_StampedVersion0AsShipped_UpgradeToAValidAirBlast()
+        {
+            var primitives = new PrimitivesConfiguration { SchemaVersion = "0.0" };
+            var messages = new List<string>();
+
+            primitives.Upgrade(ref messages).Should().BeTrue();
+            primitives.AirBlast.PressureMilliPsi.Should().Be(5000);
+            primitives.AirBlast.IsValid.Should().BeTrue();
         }
 
         [TestMethod]

@@ -246,11 +246,16 @@ namespace Common.Business.Configuration.Primitives
             }),
             new ConfigMigration(new Version(1, 13), new Version(1, 14), () =>
             {
-                // This replaces the AirBlast object from the 1.12 to 1.13 step, so only Timeout
-                // (90 s) is set here. The pressure, speed and time values are left at the type's
-                // defaults until the 1.51 to 1.52 step.
+                // This replaces the AirBlast object from the 1.12 to 1.13 step, so the pressure,
+                // speed and time values are listed again and Timeout (90 s) is added.
                 AirBlast = new AirBlastConfiguration
                 {
+                    PressureMilliPsi = 5000,
+                    BuildSpeed = 32000,
+                    BuildTimeout = TimeSpan.FromMilliseconds(60000),
+                    PurgeTime = TimeSpan.FromMilliseconds(3000),
+                    PurgeSpeed = 0,
+                    RecoverSpeed = 32000,
                     Timeout = TimeSpan.FromMilliseconds(90000)
                 };
                 // The same head and voltage as the 1.11 to 1.12 step, with a 60 s timeout added.
