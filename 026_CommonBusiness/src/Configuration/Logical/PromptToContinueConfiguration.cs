@@ -42,6 +42,7 @@ namespace Common.Business.Configuration.Logical
             int index,
             int nextOperationIndex) : base(version, primitive.ToString(), index, nextOperationIndex)
         {
+            this.Primitive = primitive;
             this.ReadDisplayDataFromDb = false;
             this.GenerateDynamicArguments = false;
             this.PromptToContinueBlockingType = Business.PromptToContinueBlockingType.BlockingOkOnly;

@@ -15,12 +15,13 @@ namespace Common.Business.Configuration.Primitives
     public abstract class PurgeConfigurationBase : OperationConfiguration, IPurgeConfiguration, IBuildDwell
     {
         /// <summary>
-        /// This parameterless path leaves Primitive, the durations and PurgeSeqConfiguration at
+        /// This short path sets Primitive but leaves the durations and PurgeSeqConfiguration at
         /// their defaults. IsValid is false until both durations and the timeout are set above
         /// zero.
         /// </summary>
         protected PurgeConfigurationBase(Version version, OperationPrimitive primitive) : base(version, primitive.ToString(), 1, -1)
         {
+            Primitive = primitive;
         }
 
         /// <summary>
