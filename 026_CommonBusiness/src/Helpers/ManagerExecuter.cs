@@ -62,9 +62,16 @@ internal class ManagerExecuter : IManagerExecuter
                 {
                     var args                              =   qitem.Item1;
                     var action                            =   qitem.Item2;
-                    // An exception from the action is not caught here and ends this queue's loop
-                    // for good.
-                    action(args);
+                    // An exception from the action is logged here so this queue's loop keeps
+                    // running.
+                    try
+                    {
+                        action(args);
+                    }
+                    catch (Exception ex)
+                    {
+                        Logger.Log(LogLevel.Error, $"ManagerExecuter queue {queueIndex} action failed: {ex}");
+                    }
                 }
             }
             // Blocks until the next add; cancellation alone does not set the event, so a waiting
