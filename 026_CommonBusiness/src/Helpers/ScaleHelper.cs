@@ -43,10 +43,10 @@ public static class ScaleHelper
                 if (element.Contains("RADWAG"))
                 {
                     var index  = element.IndexOf("COM");
-                    // Reads the single character after "COM", so COM10 and above give only its
-                    // first digit; with no "COM" in the line, IndexOf gives -1, the read lands on
-                    // index 2, and that character is parsed.
-                    var result = char.GetNumericValue(element, index + posCom);
+                    // Reads all digits after "COM"; a line with no "COM" is skipped.
+                    if (index < 0) continue;
+                    var digits = new string(element.Skip(index + posCom).TakeWhile(c => c >= '0' && c <= '9').ToArray());
+                    var result = digits.Length == 0 ? -1 : double.Parse(digits);
                     return result;
                 }
             }
