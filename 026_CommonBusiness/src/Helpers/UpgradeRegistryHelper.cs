@@ -239,26 +239,26 @@ namespace Common.Business.Helpers
 			// Mainboard bits set removes both of those version names.
 			if ((code & (int)FirmwareImageType.MucFpga) != 0)
 			{
-				// These deletes are unguarded, so a flag whose version was never written throws
-				// ArgumentException, and the remaining names are left in place.
-				registryKey?.DeleteValue(HeadboardFpgaVersionRegistryKey);
+				// A flag whose version was never written is skipped without an error, and the
+				// remaining names are still removed.
+				registryKey?.DeleteValue(HeadboardFpgaVersionRegistryKey, false);
 			}
 
 			if ((code & (int)FirmwareImageType.SecondaryBrdFpga) != 0)
 			{
-				registryKey?.DeleteValue(SecondaryboardFpgaVersionRegistryKey);
+				registryKey?.DeleteValue(SecondaryboardFpgaVersionRegistryKey, false);
 			}
 
 			if ((code & (int)FirmwareImageType.Mainboard) != 0)
 			{
 			
-				registryKey?.DeleteValue(MainboardFpgaVersionRegistryKey);
+				registryKey?.DeleteValue(MainboardFpgaVersionRegistryKey, false);
 			}
 
 			if ((code & (int)FirmwareImageType.Mainboard_plus) != 0)
 			{
 		
-				registryKey?.DeleteValue(MainboardPlusFpgaVersionRegistryKey);
+				registryKey?.DeleteValue(MainboardPlusFpgaVersionRegistryKey, false);
 			}
 		}
 
@@ -293,8 +293,8 @@ namespace Common.Business.Helpers
 		{
 			using RegistryKey registryKey = Registry.LocalMachine.OpenSubKey(FirmwareUpgradeRegistryPath, true);
 
-			// Unguarded delete: throws if the value is absent. The code argument is not used.
-			registryKey?.DeleteValue(CycloneUpgradeRegistryKey);
+			// An absent value is ignored. The code argument is not used.
+			registryKey?.DeleteValue(CycloneUpgradeRegistryKey, false);
 		}
 
 		public static int GetCycloneUpgradeOptions()
@@ -314,9 +314,8 @@ namespace Common.Business.Helpers
 		{
 			using RegistryKey registryKey = Registry.LocalMachine.OpenSubKey(FirmwareUpgradeRegistryPath, true);
 
-			// A uint is stored as a string by SetValue, not as DWORD, so the (int?) cast in
-			// GetCycloneUpgradeOptions would fail on a value written here.
-			registryKey?.SetValue(CycloneUpgradeRegistryKey, code);
+			// Written as DWORD so the (int?) cast in GetCycloneUpgradeOptions can unbox it.
+			registryKey?.SetValue(CycloneUpgradeRegistryKey, code, RegistryValueKind.DWord);
 		}
 
 		public static void DeleteMachineTypeUpgradeKeys()
