@@ -46,7 +46,7 @@ namespace Common.Business.Logging
 
         public void Publish(string message)
         {
-            _bitReportMessageQueue.Add(message);
+            _bitReportMessageQueue?.Add(message);
         }
 
         /// <summary>
