@@ -31,6 +31,7 @@ namespace Common.Business.Tests
 
         private readonly Mock<IPrinter> _printer = new Mock<IPrinter>();
         private readonly Mock<IAlertSubscriber> _subscriber = new Mock<IAlertSubscriber>();
+        private readonly Mock<IAlertIndicationManager> _indicator = new Mock<IAlertIndicationManager>();
         private int _resumes;
         private AlertManager _alerts;
 
@@ -41,7 +42,7 @@ namespace Common.Business.Tests
                 .ToDictionary(code => code, code => new Error(code, "e" + code)));
             _printer.Setup(p => p.IsFwImageMatch).Returns(true);
             _alerts = new AlertManager(_printer.Object, new List<IAlertSubscriber> { _subscriber.Object }, Mock.Of<IParameterManager>(),
-                Mock.Of<IErrorHandler>(), Mock.Of<IAlertIndicationManager>());
+                Mock.Of<IErrorHandler>(), _indicator.Object);
         }
 
         private uint[] Codes => _alerts.CurrentAlerts.Select(a => a.Code).ToArray();
@@ -110,6 +111,20 @@ namespace Common.Business.Tests
             Codes.Should().Equal(FwError);
             _alerts.ClearAlert(FwError, forceClear: true, src: Alert.ClearSource.Recovery);
             Codes.Should().BeEmpty();
+        }
+
+        [TestMethod]
+        public void Indicator_IsClearedForTheAlertsRemoved_AndKeptForAnAlertLeftInTheList()
+        {
+            _alerts.PublishAlert(FwWarning);
+            _alerts.PublishAlert(FwError);
+
+            _alerts.ClearAlert(FwError, src: Alert.ClearSource.User);
+            _alerts.ClearAllAlerts(Alert.ClearSource.AllAlertsClear);
+
+            Codes.Should().Equal(FwError);
+            _indicator.Verify(i => i.Clear(FwError), Times.Never);
+            _indicator.Verify(i => i.Clear(It.Is<IEnumerable<uint>>(codes => codes.SequenceEqual(new[] { FwWarning }))), Times.Once);
         }
 
         [TestMethod]

@@ -266,10 +266,6 @@ namespace Common.Business.Managers
                 return;
             }
 
-            // The indicator is cleared before the per-source check, so it can turn off even when
-            // every alert below is skipped and stays in the list.
-            _indicator.Clear(code);
-
             int nAlertsCleared = 0;
             foreach (var al in alertsToClear)
             {
@@ -288,6 +284,9 @@ namespace Common.Business.Managers
             {
                 return;
             }    
+
+            // The indicator is cleared only when at least one alert was actually removed.
+            _indicator.Clear(code);
 
             // The printer's error is reset only for firmware warnings, and only when at least one
             // alert was actually removed.
@@ -329,6 +328,8 @@ namespace Common.Business.Managers
                     if (ErrorEvaluator.IsWarning(alert.Code) && ErrorEvaluator.IsFirmwareError(alert.Code))
                         _printer.ResetError(alert.Code);
                 }
+
+                _indicator.Clear(alertsToClear.Select(alert => alert.Code));
 
 
                 foreach (var sub in _subscribers) sub.UpdateAlerts(CurrentAlerts);
