@@ -359,9 +359,9 @@ namespace Common.Business.Managers
         /// </summary>
         private static int UserLevelNameToId_NoCaseSensitive(string userLevelName)
         {
-            // ToLower means a null name throws NullReferenceException. Only names that lowercase
-            // exactly to a map key are recognised, so a name with an underscore maps to -1.
-            if (_userLevelToIdMap.TryGetValue(userLevelName.ToLower(), out int id))
+            // ToLower means a null name throws NullReferenceException. Underscores are removed
+            // before lowercasing, so SERVICE_ENGINEER and serviceEngineer map to the same key.
+            if (_userLevelToIdMap.TryGetValue(userLevelName.Replace("_", "").ToLower(), out int id))
                 return id;
             else
                 return -1;
