@@ -88,6 +88,17 @@ namespace Common.Business.Tests
         }
 
         [TestMethod]
+        public void ErrorManager_FilteredCodeInABatch_StillHandlesTheCodesAfterIt()
+        {
+            var manager = CreateErrorManager(handleErrors: false);
+
+            manager.OnError(this, new ErrorEventArgs(new ErrorData(Filtered), new ErrorData(CycloneError)));
+            WaitFor(() => Codes.Contains(CycloneError));
+
+            Codes.Should().Equal(CycloneError);
+        }
+
+        [TestMethod]
         public void Alerts_AreClearedOnlyBySourcesTheyAllow_AndMaskingTakesASourceAway()
         {
             _alerts.PublishAlert(FwWarning);

@@ -362,8 +362,7 @@ namespace Common.Business.Managers
             bool anyEnqueued = false;
             foreach (ErrorData x in e.ErrorData)
             {
-                // A filtered code also ends handling of the rest of the batch, because of the
-                // return below; later codes in the same batch are not processed.
+                // A filtered code is skipped; later codes in the same batch are still processed.
                 if (_maintenanceManager.IsErrorFiltered(x.Code))
                 {
                     Logger.Log(LogLevel.Info, "Error " + ToHex(x.Code) + " is filtered by Maintenance Manager");
@@ -372,7 +371,7 @@ namespace Common.Business.Managers
                     ResetPrinterErrorIfNotFatal(x.Code);
 
                     ClearErrorState(x.Code);
-                    return;
+                    continue;
                 }
 
                 if (ErrorEvaluator.IsWarning(x.Code))
