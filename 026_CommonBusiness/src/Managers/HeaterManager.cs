@@ -175,10 +175,12 @@ namespace Common.Business.Managers
     /// </summary>
     private void UpdateAreHeatersReady()
     {
-      // When disabled, the status is set to Unknown and then recomputed below, so only a listener
-      // sees Unknown briefly; the final value is still True or False.
+      // When disabled, the status is set to Unknown and left there; it is not recomputed.
       if (!IsEnabled)
+      {
         AreHeatersReady = HeatersReadyStatus.Unknown;
+        return;
+      }
 
       bool preheaterAtTemperature = _printer.Preheater.AtTemperature;
       int readyBlockHeaters = _printer.BlockHeaters.Count(b => b.AtTemperature);
