@@ -311,8 +311,8 @@ namespace Common.Business.Managers
         }
 
         /// <summary>
-        /// Loops until cancellation, with one sync every PollInterval (2000 ms). An exception that
-        /// escapes PollJm ends the loop and is reported through the BackgroundWorker's completion.
+        /// Loops until cancellation, with one sync every PollInterval (2000 ms). An exception in
+        /// one poll cycle is logged and the loop continues with the next cycle.
         /// </summary>
         private void JmPollThread(object sender, DoWorkEventArgs e)
         {
@@ -330,9 +330,17 @@ namespace Common.Business.Managers
                     break;
                 }
 
-                _isZalneVikConnected = IsAlive();
+                try
+                {
+                    _isZalneVikConnected = IsAlive();
 
-                PollJm();
+                    PollJm();
+                }
+                catch (Exception ex)
+                {
+                    Logger.Log(LogLevel.Trace, "Polling the job manager failed.");
+                    Logger.Log(ex.Message);
+                }
 
                 Thread.Sleep(PollInterval);
             }
@@ -352,6 +360,7 @@ namespace Common.Business.Managers
             var printerState = _commandHandler.Poll();
 
             var activeJobs = GetJobList(MacAddress, ActiveJobsFilter, true, out currentJob);
+            var activeJobsFetched = _isZalneVikConnected;
             _queueState.ActiveJobsQueue = activeJobs;
 
             if (currentJob != null)
@@ -379,6 +388,8 @@ namespace Common.Business.Managers
             // This call overwrites currentJob with null, which is why the current job was stored
             // in the queue state first.
             var jobHistory = GetJobList(MacAddress, JobHistoryFilter, true, out currentJob);
+            if (!activeJobsFetched)
+                _isZalneVikConnected = false;
             _queueState.JobHistoryQueue = jobHistory;
             // The history is reversed in place, flipping the order in which the service returned
             // it.
@@ -955,10 +966,10 @@ namespace Common.Business.Managers
                 // so far.
                 PrinterHistoryParameters printerResponse = _queueDataClientProxy.ReadPrinterHistoryData(ref failReason, int.MaxValue, macAddress);
 
-                // A null response returns null, not an empty array. Callers that take Length of
-                // the result, as PollJm does with ActiveJobsQueue, would then fail.
+                // A null response returns an empty array, so callers that take Length of the
+                // result, as PollJm does with ActiveJobsQueue, can rely on it.
                 if (response == null)
-                    return null;
+                    return listOfJobData.ToArray();
 
                 foreach (var desc in response)
                 {
