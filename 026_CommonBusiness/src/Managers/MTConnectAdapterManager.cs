@@ -1246,6 +1246,7 @@ namespace Common.Business.Managers
                 _printer.RemoveFromPrinterClients(this);
                 if (_printer != null)
                 {
+                    UnRegisterNotifications();
                     _printer.RemoveFromPrinterStatusClients(this);
                     _printer.Dispose();
                     _printer = null;
@@ -1295,8 +1296,6 @@ namespace Common.Business.Managers
 
                 MTConnectCycloneAdapter.MTConnectCycloneAdapter.GetInstance.OnAgentConnectionStatusChanged -= MTConnect_OnAgentConnectionStatusChanged;
                 _haspDataStorageApi.PropertyChanged -= OnHaspPropertyChanged;
-                // Runs after _printer has been set to null above.
-                UnRegisterNotifications();
             }
 
             base.Dispose(disposing);
