@@ -7,6 +7,8 @@ using Common.Business.Interfaces.Managers;
 using Common.Business.Interfaces.Models;
 using Common.Business.Interfaces.StateMachines;
 using Common.Business.Managers;
+using Common.Business.Models;
+using Common.DataAccess;
 using Common.DataAccess.Interfaces;
 using Common.DataAccess.Repositories;
 using Common.Hardware.Interfaces.Printer;
@@ -47,6 +49,21 @@ namespace Common.Business.Tests
 
             // The lookup of PrintManager.GetFailedPrintJob.
             (_records.GetLastRecord(MaintenanceDbAction.PrintJob)?.Id).Should().Be(record.Id);
+        }
+
+        [TestMethod]
+        public void SequenceRecordClosed_AfterAnEarlierHowRun_KeepsTheChannelSelectedInThisRun()
+        {
+            var operations = new Mock<IMaintenanceOperationRepository>();
+            _records = new MaintenanceDataManager(new MaintenanceDataFactory(), operations.Object, new ParameterRepository(Mock.Of<IErrorHandler>()));
+            // The HOW wizard's data, then the next wizard's channel selection, as the operation data is saved.
+            operations.Raise(o => o.MaintenanceOperationDataUpdate += null, new MaintenanceOperationDataEventArgs("{\"HowMainMaintenanceData\":{\"Guid\":\"" + Guid.NewGuid() + "\"}}"));
+            operations.Raise(o => o.MaintenanceOperationDataUpdate += null, new MaintenanceOperationDataEventArgs("{\"SelectedChannelIndex\":3}"));
+            var record = _records.AddSequenceRecord("Purge", Guid.NewGuid(), CycloneErrorsAlerts.ScheduledReplaceWiper.Code, TimeSpan.Zero, TimeSpan.Zero);
+
+            _records.UpdateRecordState(record.Id, MaintenanceDbStatus.Cancelled);
+
+            ((SequenceMaintenanceData)MaintenanceDataBase.FromJson(_records.GetSequenceRecord(record.Id))).SelectedChannel.Should().Be(3);
         }
 
         [TestMethod]

@@ -412,12 +412,13 @@ namespace Common.Business.Managers {
         /// <summary>
         /// Writes the wizard state held in memory into the sequence record before it is closed.
         /// Only one kind of state is written, checked in the same order the handler stores them.
-        /// The first non-null field wins even if its payload is later rejected, and later fields
-        /// are then not tried.
+        /// A held payload that is not written (e.g. left from another wizard run, with another
+        /// Guid) does not stop the later fields from being tried.
         /// </summary>
         private void UpdateRecordMaintenanceOperationData(long id) {
             IMaintenanceData record = GetSequenceRecord(id);
             if (record != null) {
+                var saved = false;
                 if (_maintenanceOperationData != null) {
                     IMaintenanceDataBase decodedJsonData = _maintenanceDataFactory.CreateSequenceMaintenanceData(record);
                     if (decodedJsonData != null) {
@@ -435,12 +436,14 @@ namespace Common.Business.Managers {
                                         record.JsonType = typeof(HowMainMaintenanceData).ToString();
                                         record.JsonData = MaintenanceDataBase.ToJson(data);
                                         _repository.UpdateMaintenanceData(record);
+                                        saved = true;
                                     }
                                 }
                             }
                         }
                     }
-                } else if (_headsReplacementData != null) {
+                }
+                if (!saved && _headsReplacementData != null) {
                     IMaintenanceDataBase decodedJsonData = _maintenanceDataFactory.CreateSequenceMaintenanceData(record);
                     if (decodedJsonData != null) {
                         if (_headsReplacementData is HRWMainMaintenanceData) {
@@ -451,12 +454,14 @@ namespace Common.Business.Managers {
                                         record.JsonType = typeof(HRWMainMaintenanceData).ToString();
                                         record.JsonData = MaintenanceDataBase.ToJson(data);
                                         _repository.UpdateMaintenanceData(record);
+                                        saved = true;
                                     }
                                 }
                             }
                         }
                     }
-                } else if (_patternTestData != null) {
+                }
+                if (!saved && _patternTestData != null) {
                     IMaintenanceDataBase decodedJsonData = _maintenanceDataFactory.CreateSequenceMaintenanceData(record);
                     if (decodedJsonData != null) {
                         if (_patternTestData is PatternTestMaintanenceData) {
@@ -467,12 +472,14 @@ namespace Common.Business.Managers {
                                         record.JsonType = typeof(PatternTestMaintanenceData).ToString();
                                         record.JsonData = MaintenanceDataBase.ToJson(data);
                                         _repository.UpdateMaintenanceData(record);
+                                        saved = true;
                                     }
                                 }
                             }
                         }
                     }
-                } else if (_blockStatusData != null) {
+                }
+                if (!saved && _blockStatusData != null) {
                     IMaintenanceDataBase decodedJsonData = _maintenanceDataFactory.CreateSequenceMaintenanceData(record);
                     if (decodedJsonData != null) {
                         if (_blockStatusData is BlockStatusMaintenanceData) {
@@ -483,14 +490,16 @@ namespace Common.Business.Managers {
                                         record.JsonType = typeof(BlockStatusMaintenanceData).ToString();
                                         record.JsonData = MaintenanceDataBase.ToJson(data);
                                         _repository.UpdateMaintenanceData(record);
+                                        saved = true;
                                     }
                                 }
                             }
                         }
                     }
-                } else if (_selectedChannel != -1 || _selectedHead != -1) {
-                    // This branch is reached only when no wizard payload is held. It keeps the
-                    // record's sequence type and stamps the current channel and head selection
+                }
+                if (!saved && (_selectedChannel != -1 || _selectedHead != -1)) {
+                    // This branch is reached only when no held wizard payload was written. It keeps
+                    // the record's sequence type and stamps the current channel and head selection
                     // into it. A field still at -1 is stored as -1.
                     SequenceMaintenanceData decodedJsonData = _maintenanceDataFactory.CreateSequenceMaintenanceData(record) as SequenceMaintenanceData;
                     if (decodedJsonData != null) {
