@@ -39,6 +39,7 @@ namespace Common.Business.Managers
 
             lock (_dataLock)
             {
+                if (_currentMaintenanceOperationData == null) return;
                 // Unsubscribing before dropping the reference stops the old record from saving
                 // itself back after a clear.
                 _currentMaintenanceOperationData.PropertyChanged -=
