@@ -36,6 +36,7 @@ namespace Common.Business.Managers
         /// </summary>
         private void CartridgeStatusLoop()
         {
+            while (_cancellationTokenSource != null && !_cancellationTokenSource.IsCancellationRequested)
             try
             {
                 // The loop runs once for each signal from UpdateCartridgeUpdate. Cancellation is
