@@ -150,16 +150,19 @@ namespace Common.Business.Managers
                 if (materialToRemove > 0)
                 {
                     updateCartridgeProperties = this.MaterialsUpdateConsumption(cartridge, materialToRemove);
-                    lock (this._cartridgeConsumptionLock)
+                    if (updateCartridgeProperties)
                     {
-                        // Only the amount actually sent is subtracted under the lock, so
-                        // consumption added meanwhile by other threads is not lost.
-                        this._mgSinceLastUpdate[cartridge] -= materialToRemove;
-                    }
+                        lock (this._cartridgeConsumptionLock)
+                        {
+                            // Only the amount actually sent is subtracted under the lock, so
+                            // consumption added meanwhile by other threads is not lost.
+                            this._mgSinceLastUpdate[cartridge] -= materialToRemove;
+                        }
 
-                    if (this._accumulatedConsumption != null)
-                    {
-                        this._accumulatedConsumption[cartridge] += materialToRemove;
+                        if (this._accumulatedConsumption != null)
+                        {
+                            this._accumulatedConsumption[cartridge] += materialToRemove;
+                        }
                     }
                 }
             }
