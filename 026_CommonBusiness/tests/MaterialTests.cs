@@ -42,6 +42,22 @@ namespace Common.Business.Tests
             manager.IsChannelUsable(-1).Should().BeFalse();
         }
 
+        [TestMethod]
+        public void UpdateFillChannels_WithNoCartridgeLoadCellCalibrated_ReportsTheNotCalibratedError()
+        {
+            var machine = new MachineConfigurationSolvato(Path.GetTempPath()) { NumberOfChannels = 6, NumberOfBays = 2 };
+            var parameters = new Mock<IParameterManager> { DefaultValue = DefaultValue.Mock };
+            var errors = new Mock<IErrorHandler>();
+            var manager = new MaterialManager(parameters.Object, Mock.Of<IMaterialsLicenseApiWrapper>(), "hook", errors.Object,
+                Mock.Of<IPrinter>(), Mock.Of<IModelFactory>(), Mock.Of<IMaintenanceDataManager>(), Mock.Of<IGmApiWrapper>(), Mock.Of<IScaleWrapper>(),
+                Mock.Of<IHaspStatus>(), false, Mock.Of<IHaspDataStorageHelper>(), Mock.Of<IMrwManager>(), machine, true);
+            manager.SetPrintMode(WorkingMode.LongPrint);
+
+            manager.UpdateFillChannels(new bool[6]);
+
+            errors.Verify(e => e.OnError(manager, It.Is<Services.ErrorEventArgs>(a => a.ErrorData[0].Code == CycloneErrorsAlerts.MaterialLoadCellIsNotCalibratedError.Code)));
+        }
+
         /// <summary>
         /// The material manager's cartridge loop, which runs only after a licence login (refused
         /// here), authenticates a cartridge in place whose status reads None, and reads the result

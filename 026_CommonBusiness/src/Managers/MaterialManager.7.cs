@@ -119,15 +119,15 @@ namespace Common.Business.Managers
 
         private void CallFillBlockChannels()
         {
-            // This is the AND of CheckChannelCartridgesCalibration over all channels. The error
+            // This is the OR of CheckChannelCartridgesCalibration over all channels. The error
             // report depends only on that combined result.
-            bool isAnyChannelNotCalibrated = true;
+            bool isAnyChannelNotCalibrated = false;
             for (int i = 0; i < _channelCount; i++)
             {
-                isAnyChannelNotCalibrated &= CheckChannelCartridgesCalibration(i);
+                isAnyChannelNotCalibrated |= CheckChannelCartridgesCalibration(i);
             }
 
-            if (!isAnyChannelNotCalibrated)
+            if (isAnyChannelNotCalibrated)
             {
                 ReportMaterialError(CartridgeErrorUrgency.HighUrgency, Common.Services.Errors.CycloneErrorsAlerts.MaterialLoadCellIsNotCalibratedError.Code,
                     Common.Services.Errors.CycloneErrorsAlerts.MaterialLoadCellIsNotCalibratedError.Code);
@@ -456,12 +456,12 @@ namespace Common.Business.Managers
                 return;
             }
             // Channels fed by the cartridge just calibrated are skipped. The loop stops at the
-            // first channel whose check returns false, and the warning is cleared only if every
-            // checked channel returned true.
+            // first channel found not calibrated, and the warning is cleared only if every
+            // checked channel is calibrated.
             for (int channel = 0; channel < _channelCount && AreAllChannelsCalibrated; channel++)
             {
                 if (!cartridgesList[channel].Any(c => (int)c == cartridge))
-                    AreAllChannelsCalibrated &= CheckChannelCartridgesCalibration(channel);
+                    AreAllChannelsCalibrated &= !CheckChannelCartridgesCalibration(channel);
             }
             if (AreAllChannelsCalibrated)
                 _errorManager?.ClearWarningAlert(CycloneErrorsAlerts.MaterialLoadCellIsNotCalibratedError.Code);
