@@ -253,6 +253,11 @@ namespace Common.Business.Managers
             {
                 foreach (var cartridgeErrors in AllCartridgesErrors)
                 {
+                    if (cartridgeErrors == null)
+                    {
+                        continue;
+                    }
+
                     // The lookup is repeated for every error array, and the first match wins. Each
                     // array must hold at least ChannelCount * BayCount entries, or the indexer
                     // throws.
