@@ -1670,9 +1670,9 @@ namespace Common.Business.Managers
 
             for (var chan = 0; chan < _channelCount; chan++)
             {
-                // The parameter value is added to every channel, including channels whose pedestal
-                // weight is zero.
-                additionalWeights[chan] += partialAdditionalGr;
+                // The parameter value, converted to milligrams, is added to every channel,
+                // including channels whose pedestal weight is zero.
+                additionalWeights[chan] += partialAdditionalGr * 1000f; // gram to milligram conversion
                 Logger.Log(LogLevel.Info, $"Additional weight needed for channel{chan} = {additionalWeights[chan]} mg");
             }
 
