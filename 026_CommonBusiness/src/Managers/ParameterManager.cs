@@ -619,6 +619,7 @@ namespace Common.Business.Managers
                     if (parametersEvent?.Parameters != null && parametersEvent.Parameters.Count > 0)
                     {
                         var changedParameters = _parameterRepository.GetParameters(parametersEvent.Parameters.Keys.ToList(), false);
+                        var validCount = 0;
 
                         foreach (var parameter in changedParameters)
                         {
@@ -630,11 +631,10 @@ namespace Common.Business.Managers
                                 if (parameterCurrentValue != null)
                                 {
                                     var parsedNewValue = Convert.ToInt32(newValue);
-                                    // Any one in-range integer sets the result to true. Nothing
-                                    // later sets it back to false, so the result reflects whether
-                                    // at least one checked value passed.
+                                    // Each in-range integer is counted. The result is true only
+                                    // when every checked value passed.
                                     if (parsedNewValue <= parameterCurrentValue.MaxValue && parsedNewValue >= parameterCurrentValue.MinValue)
-                                        returnCode = true;
+                                        validCount++;
                                 }
                                 else
                                 {
@@ -653,7 +653,7 @@ namespace Common.Business.Managers
                                     // conversion.
                                     var doubleParsed = Math.Round(parsedNewValue, 7);
                                     if (doubleParsed <= parameterCurrentValue.MaxValue && doubleParsed >= parameterCurrentValue.MinValue)
-                                        returnCode = true;
+                                        validCount++;
                                 }
                                 else
                                 {
@@ -664,9 +664,11 @@ namespace Common.Business.Managers
                             {
                                 // Booleans, strings and unknown values have no range, so they
                                 // count as valid.
-                                returnCode = true;
+                                validCount++;
                             }
                         }
+
+                        returnCode = validCount > 0 && validCount == changedParameters.Count();
                     }
 
                     waitEvent.Set();
@@ -935,22 +937,22 @@ namespace Common.Business.Managers
         {
             var returnCode = ResponseCode.ArgumentInvalid;
 
-            // The value's type (Item1) selects the setter. The default, min and max items must box
-            // the same type, since they are cast directly.
+            // The value's type (Item1) selects the setter. Numeric default, min and max items are
+            // converted to the setter's type; bool and string items are cast directly.
             if (values.Item1 is byte || values.Item1 is sbyte || values.Item1 is short || values.Item1 is ushort || values.Item1 is int ||
                     values.Item1 is uint || values.Item1 is long || values.Item1 is ulong)
             {
                 int.TryParse(values.Item1.ToString(), out int intValue);
                 int prevIntValue = GetIntegerValue(parameterType);
                 UnifiedLogger.Log($"Parameter change: {parameterType} from {prevIntValue} to {intValue}");
-                returnCode = SetIntegerValue(parameterType, ((int)values.Item1, (int?)values.Item2, (int?)values.Item3, (int?)values.Item4), bypassCache);
+                returnCode = SetIntegerValue(parameterType, (intValue, values.Item2 == null ? (int?)null : Convert.ToInt32(values.Item2), values.Item3 == null ? (int?)null : Convert.ToInt32(values.Item3), values.Item4 == null ? (int?)null : Convert.ToInt32(values.Item4)), bypassCache);
             }
             else if (values.Item1 is float || values.Item1 is double)
             {
                 float.TryParse(values.Item1.ToString(), out float floatValue);
                 float prevFloatValue = GetFloatValue(parameterType);
                 UnifiedLogger.Log($"Parameter change: {parameterType} from {prevFloatValue} to {floatValue}");
-                returnCode = SetFloatValue(parameterType, ((float)values.Item1, (float?)values.Item2, (float?)values.Item3, (float?)values.Item4), bypassCache);
+                returnCode = SetFloatValue(parameterType, (Convert.ToSingle(values.Item1), values.Item2 == null ? (float?)null : Convert.ToSingle(values.Item2), values.Item3 == null ? (float?)null : Convert.ToSingle(values.Item3), values.Item4 == null ? (float?)null : Convert.ToSingle(values.Item4)), bypassCache);
             }
             else if (values.Item1 is bool)
             {
