@@ -78,6 +78,25 @@ namespace Common.Tests
         }
 
         [TestMethod]
+        public void CreateExcelFiles_OnAnAlertsFileWithAnEmptyDescription_WritesTheDescriptionAgain()
+        {
+            new BuildTranslationFiles(false).CreateExcelFiles("alerts", false, false, _excelDir, _db, null, null);
+            var alertsFile = Path.Combine(_excelDir, "SolvatoEmbeddedAlerts.xlsx");
+            string description;
+            using (var book = new XLWorkbook(alertsFile))
+            {
+                description = book.Worksheet(1).Cell(3, 2).GetText();
+                book.Worksheet(1).Cell(3, 2).Clear();
+                book.Save();
+            }
+
+            new BuildTranslationFiles(false).CreateExcelFiles("alerts", false, false, _excelDir, _db, null, null);
+
+            using (var book = new XLWorkbook(alertsFile))
+                book.Worksheet(1).Cell(3, 2).GetString().Should().Be(description);
+        }
+
+        [TestMethod]
         public void CreateExcelFiles_WithoutTheDatabase_ThrowsAndWritesNothing()
         {
             File.Delete(_db);
@@ -104,6 +123,23 @@ namespace Common.Tests
                 .Select(m => (string)m.Element("source") + "=" + (string)m.Element("translation") + ":" + (string)m.Element("translation").Attribute("type"));
             messages.Should().Equal("NumHeads_shortName=ヘッド数:finished", "NumHeads_description=:unfinished");
             File.Exists(Path.Combine(tsDir, "English", "SolvatoEmbeddedParameters_English.ts")).Should().BeTrue();
+        }
+
+        [TestMethod]
+        public void CreateTsFiles_WritesAmpersandsAnglesAndLineBreaksAsText()
+        {
+            CreateExcelFiles();
+            using (var book = new XLWorkbook(_excelFile))
+            {
+                book.Worksheet("Japanese").Cell(2, 3).Value = "R&D <1>\nB";
+                book.Save();
+            }
+            var tsDir = Path.Combine(_root, "ts");
+
+            new BuildTranslationFiles(false).CreateTsFiles("parameters", _excelDir, tsDir, false, false);
+
+            var ts = XDocument.Parse(File.ReadAllText(Path.Combine(tsDir, "Japanese", "SolvatoEmbeddedParameters_Japanese.ts")));
+            ((string)ts.Descendants("translation").First()).Should().Be("R&D <1>\nB");
         }
     }
 }

@@ -161,6 +161,11 @@ namespace Cyclone.UserInterface.ViewModels
                 if (_loadingFile == value) return;
                 _loadingFile = value;
                 NotifyPropertyChanged();
+                RunOnDispatcher(() =>
+                    {
+                        _startPrintingCommand?.RaiseCanExecuteChanged();
+                    },
+                    DispatcherPriority.Normal);
             }
         }
 
@@ -224,8 +229,8 @@ namespace Cyclone.UserInterface.ViewModels
         /// </summary>
         private void StartPrinting()
         {
-            Task.Run(() => _printManagerAdapter.SetNextPrintJob(_printerFilePath, Status == PrintManagerStatus.PrintCompleted));
             LoadingFile = true;
+            Task.Run(() => _printManagerAdapter.SetNextPrintJob(_printerFilePath, Status == PrintManagerStatus.PrintCompleted));
         }
 
         /// <summary>
@@ -370,18 +375,17 @@ namespace Cyclone.UserInterface.ViewModels
         
         /// <summary>
         /// Adapter events may arrive off the UI thread, so CanExecuteChanged is raised through the
-        /// dispatcher. All command fields must already exist, which holds once the view has bound
-        /// every command.
+        /// dispatcher. Commands the view has not bound yet are skipped.
         /// </summary>
         private void UpdateStatusBasedCommands()
         {
             RunOnDispatcher(() =>
                 {
-                    _browseForPrinterFileCommand.RaiseCanExecuteChanged();
-                    _startPrintingCommand.RaiseCanExecuteChanged();
-                    _stopPrintingCommand.RaiseCanExecuteChanged();
-                    _pausePrintingCommand.RaiseCanExecuteChanged();
-                    _resumePrintingCommand.RaiseCanExecuteChanged();
+                    _browseForPrinterFileCommand?.RaiseCanExecuteChanged();
+                    _startPrintingCommand?.RaiseCanExecuteChanged();
+                    _stopPrintingCommand?.RaiseCanExecuteChanged();
+                    _pausePrintingCommand?.RaiseCanExecuteChanged();
+                    _resumePrintingCommand?.RaiseCanExecuteChanged();
                 }, 
                 DispatcherPriority.Normal);
         }
@@ -390,7 +394,7 @@ namespace Cyclone.UserInterface.ViewModels
         {
             RunOnDispatcher(() =>
                 {
-                    _emergencyStopCommand.RaiseCanExecuteChanged();
+                    _emergencyStopCommand?.RaiseCanExecuteChanged();
                 }, 
                 DispatcherPriority.Normal);
         }

@@ -87,10 +87,11 @@ namespace Cyclone.UserInterface.ViewModels.ParameterDomination
             {
                 viewModel.Cancel();
             }
+            // Added materials are dropped by reloading the table.
+            if (_added) Loaded();
             CurrentCellChanged();
-            // Cancel does not undo additions or deletions. A removed material stays removed and an
-            // added one stays in the list, but with both flags cleared, Save is no longer enabled
-            // by them.
+            // Cancel does not undo deletions. A removed material stays removed, but with both
+            // flags cleared, Save is no longer enabled by them.
             _added = false;
             _deleted = false;
         }
@@ -137,9 +138,9 @@ namespace Cyclone.UserInterface.ViewModels.ParameterDomination
         {
             if (_selectedMaterial != null)
             {
-                // The machine deletes the material by its display name right away, before any
-                // Save. If two materials share a name, what gets deleted depends on the adapter.
-                _parameterDominationAdapter.DeleteMaterial(_selectedMaterial.UserFriendlyName);
+                // The machine deletes the material by its stored display name right away, before
+                // any Save. If two materials share a name, what gets deleted depends on the adapter.
+                _parameterDominationAdapter.DeleteMaterial(_selectedMaterial.MaterialData.UserFriendlyName);
                 MaterialDataList.Remove(_selectedMaterial);
                 // Selection moves to the first row, or to null once the list is empty, so a
                 // repeated Delete does nothing.

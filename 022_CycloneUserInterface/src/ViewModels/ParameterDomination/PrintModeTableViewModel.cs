@@ -85,8 +85,8 @@ public class PrintModeTableViewModel : SaveableViewModelBase, IPrintModeTableVie
 	}
 
 	/// <summary>
-	/// Restores field edits only. Rows added since the last load stay in the list, and deleted rows
-	/// are not restored, although the flags are cleared.
+	/// Restores field edits and drops rows added since the last load or save by reloading the table.
+	/// Deleted rows are not restored, although the flags are cleared.
 	/// </summary>
 	public override void Cancel()
 	{
@@ -94,6 +94,7 @@ public class PrintModeTableViewModel : SaveableViewModelBase, IPrintModeTableVie
 		{
 			printModeData.Cancel();
 		}
+		if (_added) Loaded();
 		CurrentCellChanged();
 		_deleted = (_added = false);
 	}
@@ -115,15 +116,15 @@ public class PrintModeTableViewModel : SaveableViewModelBase, IPrintModeTableVie
 	}
 
 	/// <summary>
-	/// Deletes in the adapter at once, before Save, using the current edited name. If the name was
-	/// edited but not saved, that edited name is what gets passed.
+	/// Deletes in the adapter at once, before Save, using the stored name. If the name was
+	/// edited but not saved, the stored name is what gets passed.
 	/// </summary>
 	public override void Delete()
 	{
 		if (_selectedPrintMode != null)
 		{
 			SelectedPrintMode = _selectedPrintMode;
-			_parameterDominationAdapter.DeletePrintMode(SelectedPrintMode.Name);
+			_parameterDominationAdapter.DeletePrintMode(SelectedPrintMode.PrintModeData.Name);
 			PrintModeDataList.Remove(_selectedPrintMode);
 			_deleted = true;
 		}

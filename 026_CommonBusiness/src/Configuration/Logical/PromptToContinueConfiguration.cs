@@ -19,6 +19,7 @@ namespace Common.Business.Configuration.Logical
         public PromptToContinueConfiguration()
             : base(Version, OperationPrimitive.PromptToContinue.ToString())
         {
+            this.Primitive = OperationPrimitive.PromptToContinue;
             this.Index = 1;
             this.NextOperationIndex = -1;
             this.Prompt = "Prompt?";
@@ -41,6 +42,7 @@ namespace Common.Business.Configuration.Logical
             int index,
             int nextOperationIndex) : base(version, primitive.ToString(), index, nextOperationIndex)
         {
+            this.Primitive = primitive;
             this.ReadDisplayDataFromDb = false;
             this.GenerateDynamicArguments = false;
             this.PromptToContinueBlockingType = Business.PromptToContinueBlockingType.BlockingOkOnly;
