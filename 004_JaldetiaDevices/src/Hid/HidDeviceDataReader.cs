@@ -90,9 +90,6 @@ public class HidDeviceDataReader : DisposableModelBase, IDeviceDataReader
     {
         Logger.Log(LogLevel.Debug, $"{nameof(HidDeviceDataReader)}:{nameof(ReadReports)} - started");
 
-        // The flag is also set by StartReadingData before the task is started.
-        IsReadingData = true;
-
         try
         {
             while (!_stopReadingData)

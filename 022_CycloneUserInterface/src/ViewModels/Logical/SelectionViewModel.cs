@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.Collections.ObjectModel;
+using System.Linq;
 using Common.Business.Interfaces.Configuration.Logical;
 using Cyclone.UserInterface.Interfaces;
 using Cyclone.UserInterface.Interfaces.Logical;
@@ -92,27 +93,8 @@ public class SelectionViewModel : LogicalViewModel, ISelectionViewModel
                     }
                 }
 
-                if (!bHasChanges)
-                {
-                    foreach (var label in Labels)
-                    {
-                        var found = false;
-                        foreach (var kvp in opConfig.Labels)
-                        {
-                            if (kvp.Key == label)
-                            {
-                                found = true;
-                                break;
-                            }
-                        }
-
-                        if (!found)
-                        {
-                            bHasChanges = true;
-                            break;
-                        }
-                    }
-                }
+                if (!bHasChanges && Labels.Any(label => opConfig.Labels.All(kvp => kvp.Key != label)))
+                    bHasChanges = true;
 
                 // A timeout difference returns at once, before base.HasChanges is consulted.
                 if (_timeout != opConfig.Timeout)

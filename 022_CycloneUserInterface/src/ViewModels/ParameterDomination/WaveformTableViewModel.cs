@@ -29,7 +29,6 @@ namespace Cyclone.UserInterface.ViewModels.ParameterDomination
 
         private IWaveformDataViewModel _selectedWaveform;
         private IList<ICalibrationData> _calibrationDataList;
-        private readonly List<IWaveformDataViewModel> _addedRows = new List<IWaveformDataViewModel>();
 
         /// <summary>
         /// Default constructor
@@ -94,7 +93,6 @@ namespace Cyclone.UserInterface.ViewModels.ParameterDomination
             // Raised after the records are updated so the command state is read again with no
             // pending changes.
             CurrentCellChanged();
-            _addedRows.Clear();
 
             _added = false;
             _deleted = false;
@@ -106,15 +104,12 @@ namespace Cyclone.UserInterface.ViewModels.ParameterDomination
         /// </summary>
         public override void Cancel()
         {
-            foreach (var addedRow in _addedRows)
-            {
-                WaveformDataList.Remove(addedRow);
-            }
-            _addedRows.Clear();
             foreach (var viewModel in WaveformDataList)
             {
                 viewModel.Cancel();
             }
+            // Rows added since the last load or save are dropped by reloading the table.
+            if (_added) Loaded();
             CurrentCellChanged();
 
             _added = false;
@@ -145,9 +140,7 @@ namespace Cyclone.UserInterface.ViewModels.ParameterDomination
 
             // Rows created here are not subscribed to PropertyChanged, unlike rows from Loaded, so
             // editing them does not call CurrentCellChanged.
-            var addedViewModel = _viewModelFactory.CreateWaveformDataViewModel(waveformData, _calibrationDataList);
-            _addedRows.Add(addedViewModel);
-            WaveformDataList.Add(addedViewModel);
+            WaveformDataList.Add(_viewModelFactory.CreateWaveformDataViewModel(waveformData, _calibrationDataList));
             NotifyPropertyChanged("WaveformDataList", "Add");
             SelectedWaveform = WaveformDataList.LastOrDefault();
         }

@@ -78,20 +78,6 @@ public class MrwSelectMaterialsViewModel : PrimitiveViewModel, IMrwSelectMateria
     }
   }
 
-  /// <summary>
-  /// The result follows the base state, since this step keeps no edited fields of its own.
-  /// </summary>
-  public override bool HasChanges
-  {
-    get
-    {
-      var primitive = Configuration as IMrwSelectMaterialsConfiguration;
-      if (primitive == null) return base.HasChanges;
-
-      return base.HasChanges;
-    }
-  }
-
   #endregion
 
   #region Methods
