@@ -424,8 +424,7 @@ namespace Common.Business.Managers
                 ClearRestartData();
             }
 
-            // Cartridge batch usage is discarded after each update.
-            _cartridgeBatches?.Clear();
+            // Cartridge batch usage is kept until the record is closed.
         }
         
         /// <summary>
@@ -656,7 +655,8 @@ namespace Common.Business.Managers
             lock (_statusLock)
             {
                 Logger.Log(LogLevel.Info, "StartProgramTmbFpga");
-                Task.Run(() => StartProgramSecondaryBoardFpga(image, cancellationToken), cancellationToken);
+                Task.Run(() => StartProgramSecondaryBoardFpga(image, cancellationToken), cancellationToken)
+                    .ContinueWith(t => Logger.Log(LogLevel.Error, $"Programming secondary board FPGA failed: {t.Exception}"), TaskContinuationOptions.OnlyOnFaulted);
             }
         }
 
