@@ -91,11 +91,11 @@ namespace Common.Business.Managers
 
         public async Task<bool> EnterFirmwareUpdate(TimeSpan waitStateTimeout)
         {
-            // The awaited zero delay is there only so the method can stay async; the state change
-            // is not awaited, and the result is always true.
+            // After the request, the method waits up to the given timeout for the board to reach
+            // the FirmwareUpdate state and returns whether it did.
             await Task.Delay(0);
             Printer.EnterFirmwareUpdateState();
-            return true;
+            return await WaitForFirmwareUpdateState(waitStateTimeout);
         }
 
         #endregion
