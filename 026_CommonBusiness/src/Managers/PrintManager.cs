@@ -294,9 +294,9 @@ namespace Common.Business.Managers
             // at construction StateMachine is still null, so this transition is always applied.
             ChangeStatus(PrintManagerStatus.Unknown);
             _currentAlerts = new IAlert[] { };
-            // Printing errors are handled only when this parameter is set; otherwise
+            // Printing errors are handled unless this parameter is set; when it is set,
             // PrinterOffline is always false.
-            _handleErrors = _parameterManager.GetBooleanValue(ParameterIDs.IgnorePrintingErrorsComm3A, false);
+            _handleErrors = !_parameterManager.GetBooleanValue(ParameterIDs.IgnorePrintingErrorsComm3A, false);
             _cancelledBySliceToTravelError = false;
             // Starts unsignalled; waiters obtained through IsCancelEnableReadyEvent block until it
             // is set.
