@@ -336,15 +336,22 @@ namespace Common.Business.Managers
             #endregion
 
             // This is the polling loop. Each pass runs Update and then waits _wetWasteInterval.
-            // Cancellation during the delay throws, so the catch ends the loop. Any exception
-            // thrown from Update also ends polling permanently.
+            // Cancellation during the delay throws, so the catch ends the loop. An exception
+            // thrown from Update is logged and polling continues with the next pass.
             Task.Run(() =>
             {
                 while (!_cancellationTokenSource.IsCancellationRequested)
                 {
                     try
                     {
-                        Update();
+                        try
+                        {
+                            Update();
+                        }
+                        catch (Exception ex)
+                        {
+                            Logger.Log(LogLevel.Error, $"WetWasteManager - Update failed during polling pass: {ex}");
+                        }
                         Task.Delay(_wetWasteInterval, _cancellationTokenSource.Token).Wait();
                     }
                     catch
