@@ -153,7 +153,7 @@ namespace Common.Business.Models
         {
             try
             {
-                var d = JsonConvert.DeserializeObject<IChannelMrwStatus>(json);
+                IChannelMrwStatus d = JsonConvert.DeserializeObject<ChannelMrwStatus>(json);
                 if (d == null)
                 {
                     throw new FormatException("Nothing to parse as JSON in string");
