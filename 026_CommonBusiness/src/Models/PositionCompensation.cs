@@ -376,7 +376,7 @@ namespace Common.Business.Models
 
             // Compares the raw strings; this is reached when both are full, or when neither is
             // full but at least one is not empty.
-            if(mainBoardTable != dbTable)
+            if(!dbEmpty && mainBoardTable != dbTable)
             {
                 Logger.Log(LogLevel.Info,
                     $"MainBoard & DB Position Compensation Tables of {axis} are different. Updating MainBoard from DB.");
