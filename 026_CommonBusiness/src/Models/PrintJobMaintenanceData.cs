@@ -38,6 +38,7 @@ namespace Common.Business.Models
         /// null.
         /// </summary>
         public PrintJobMaintenanceData(string json) 
+            : this()
         {
             var printJobMaintenanceData = JsonConvert.DeserializeObject<PrintJobMaintenanceData>(json);
             Name = printJobMaintenanceData.Name;
