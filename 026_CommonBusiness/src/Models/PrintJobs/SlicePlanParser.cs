@@ -42,6 +42,7 @@ namespace Common.Business.Models.PrintJobs {
     public bool InitializeFromFile(string printFilePath, uint jobId, string currentMode, out string error) {
       error = null;
       _printFilePath = null;
+      _currentSliceId = 0;
       // Cleared before any check, so a failed call leaves no slices from an earlier plan.
       _sliceFiles = new Dictionary<int, SliceFileInfo>();
       string directory = Path.GetDirectoryName(printFilePath);
