@@ -893,6 +893,7 @@ namespace Common.Business.Models.PrintJobs
             Logger.Log(LogLevel.Trace, $"This is one of AirPixelSlice. No travels generated for slice {sliceId}!");
             _airPixelSliceFound = true;
 
+            lock (TravelLock)
             lock (_emptySlicesDataListLock)
             {
                 // Find last slice to skip with empty slices the "stop slices" group to whom this AirPixelSlice belongs to ...
@@ -953,6 +954,7 @@ namespace Common.Business.Models.PrintJobs
                 Logger.Log(LogLevel.Trace, $"This is one of {NumberOfAcceptedLastEmptySlicesInModel} last empty slices of the job. No travels generated for slice {sliceId}!");
                 _emptySliceFoundInTheEndOfJob = true;
 
+                lock (TravelLock)
                 lock (_emptySlicesDataListLock)
                 {
                     _emptySlicesDataList.Add((sliceId, isAirPixelSlice: false, null));
