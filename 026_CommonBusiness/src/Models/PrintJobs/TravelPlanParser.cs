@@ -84,13 +84,13 @@ namespace Common.Business.Models.PrintJobs
         public IList<JToken> GetTravels(int firstTravelId)
         {
             // This returns null when no plan is loaded. Otherwise it returns the travels whose id
-            // is at least firstTravelId, in file order.
+            // is missing or at least firstTravelId, in file order.
             return _plan == null ?
-                null : _plan.Property("request") != null ? _plan["request"]["travels"]
-                .Where(t => (int)t["id"] >= firstTravelId)
+                null : _plan.Property("request") != null ? (_plan["request"]["travels"] ?? new JArray())
+                .Where(t => t["id"] == null || (int)t["id"] >= firstTravelId)
                 .ToList()
-                : _plan["travels"]
-                .Where(t => (int)t["id"] >= firstTravelId)
+                : (_plan["travels"] ?? new JArray())
+                .Where(t => t["id"] == null || (int)t["id"] >= firstTravelId)
                 .ToList();
         }
 
@@ -216,9 +216,9 @@ namespace Common.Business.Models.PrintJobs
             // Need to convert this to a nullable. Will set this value if it is in the json plan
             // file.
             float? firstLayerPlatterPosition = null;
-            // Presence is checked in both places, but the value is read from "request" whenever
-            // "request" exists.
-            if (plan["first_layer_platter_position"] != null || plan["request"]?["first_layer_platter_position"] != null)
+            // Presence is checked where the value is read: in "request" whenever "request"
+            // exists.
+            if (plan.Property("request") != null ? plan["request"]["first_layer_platter_position"] != null : plan["first_layer_platter_position"] != null)
             {
                 firstLayerPlatterPosition = plan.Property("request") != null ? (float)plan["request"]["first_layer_platter_position"] : (float)plan["first_layer_platter_position"];
             }
