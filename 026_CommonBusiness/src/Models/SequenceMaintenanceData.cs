@@ -35,7 +35,7 @@ namespace Common.Business.Models
         public SequenceMaintenanceData(string json)
         {
 
-            // Payload is not copied, so GetPayload on an object built from JSON returns null.
+            // Payload is copied too, so GetPayload on an object built from JSON returns the stored results.
             var sequenceMaintenanceData = JsonConvert.DeserializeObject<SequenceMaintenanceData>(json);
             Name = sequenceMaintenanceData.Name;
             Guid = sequenceMaintenanceData.Guid;
@@ -43,6 +43,7 @@ namespace Common.Business.Models
             SystemOnTime = sequenceMaintenanceData.SystemOnTime;
             SelectedChannel = sequenceMaintenanceData.SelectedChannel;
             SelectedHead = sequenceMaintenanceData.SelectedHead;
+            Payload = sequenceMaintenanceData.Payload;
         }
 
         public string Name { get; set; }
