@@ -79,7 +79,7 @@ namespace Common.Business.Models
                 var str = new StringBuilder($"Virtual Channel {i}:");
                 // A null group is logged as an empty pair of braces; a null PrintingTogetherGroups
                 // array makes Array.ForEach throw.
-                Array.ForEach(configuration[i].PrintingTogetherGroups, group => str.Append($" {{{string.Join(", ", group?.Channels)}}}"));
+                Array.ForEach(configuration[i].PrintingTogetherGroups, group => str.Append($" {{{(group?.Channels == null ? string.Empty : string.Join(", ", group.Channels))}}}"));
                 str.Append($", isSupport: {configuration[i].IsSupport}");
                 Logger.Log(LogLevel.Trace, str.ToString());
 
@@ -519,7 +519,10 @@ namespace Common.Business.Models
             var materialToHeadMap = new int[_machineConfiguration.ChannelsInUse.Length];
             foreach (var virtualChannel in VirtualChannelsList)
             {
-                if (virtualChannel.ActivePrintingTogetherGroupIndex == -1)
+                // SetConfiguration makes group 0 active before any check, so that group may have
+                // no channel list.
+                if ((virtualChannel.ActivePrintingTogetherGroupIndex == -1) ||
+                    (virtualChannel.VirtualChannelInfo.PrintingTogetherGroups[virtualChannel.ActivePrintingTogetherGroupIndex].Channels == null))
                 {
                     continue;
                 }
@@ -595,8 +598,10 @@ namespace Common.Business.Models
                 var printingTogetherGroups = virtualChannel.VirtualChannelInfo.PrintingTogetherGroups.Select(group => group?.Channels?.OrderBy(channel => channel));
                 foreach (var group in printingTogetherGroups)
                 {
-                    // A null group or a null Channels list gives a null sequence here, and
-                    // enumerating it throws.
+                    // A null group or a null Channels list gives a null sequence here, which
+                    // is skipped.
+                    if (group == null)
+                        continue;
                     foreach (var channel in group)
                     {
                         if ((channel >= 0) && (channel < associations.Count()))
@@ -660,7 +665,7 @@ namespace Common.Business.Models
             for (var i = 0; i < virtualChannelList.Count(); i++)
             {
                 var str = new StringBuilder($"Virtual Channel {i}:");
-                Array.ForEach(virtualChannelList[i].VirtualChannelInfo.PrintingTogetherGroups, group => str.Append($" {{{string.Join(", ", group?.Channels)}}}"));
+                Array.ForEach(virtualChannelList[i].VirtualChannelInfo.PrintingTogetherGroups, group => str.Append($" {{{(group?.Channels == null ? string.Empty : string.Join(", ", group.Channels))}}}"));
                 str.Append($", isSupport: {virtualChannelList[i].VirtualChannelInfo.IsSupport}");
                 Logger.Log(LogLevel.Trace, str.ToString());
             }
