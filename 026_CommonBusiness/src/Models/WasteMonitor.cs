@@ -123,11 +123,7 @@ namespace Common.Business.Models
                 // Dosage is volume times cure factor. For example, 0.5 mL at a cure factor of 4
                 // gives 2 DU.
                 var dosageUnits = CalculateDoseage(channelVolumes[channel], _materialManager.CureFactors[channel]);
-                // The cartridge enum is cast to int to look up the material. MixClick and
-                // BadMaterialNumber were already skipped above, so only real cartridge values get
-                // here.
-                var density = _materialManager.GetMaterialForCartridge((int)cartridge).Configuration.Density;
-                
+
                 Logger.Log(WasteCuringLogLevel, $"Channel { channel } vol:{ channelVolumes[channel]:F9}mL, cure fac.:{ _materialManager.CureFactors[channel]}. Waste: { dosageUnits} DU, { volumeMl}mL, ");
 
                 // this is now the amount of dosage unit that will be added to the accumulator
@@ -137,7 +133,8 @@ namespace Common.Business.Models
                 wasteTotalDu += dosageUnits;
 
                 // Add to array where every index represents the channel. Used to update the material manager.
-                materialVolumeUsed[channel] = volumeMl / density; // convert to grams
+                // The material manager takes millilitres and applies the material's density itself.
+                materialVolumeUsed[channel] = volumeMl;
 
                 // Update ChannelVolume data with the Volume of material dispensed by channel
                 _wasteChannelVolumeMonitor.UpdateWasteChannelVolume(channel, volumeMl);
@@ -156,7 +153,7 @@ namespace Common.Business.Models
             }
             else
             {
-                // Grams per channel are passed on, with zero for any skipped channel.
+                // Millilitres per channel are passed on, with zero for any skipped channel.
                 _materialManager.UpdateMaterialUsed(materialVolumeUsed);
             }
         }
