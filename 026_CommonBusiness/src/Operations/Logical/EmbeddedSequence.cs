@@ -48,7 +48,8 @@ namespace Common.Business.Operations.Logical
             //wait for Continue() method from embed sequence
             await Task.Run(() =>
             {
-                ContinueSignal.WaitOne();
+                WaitHandle.WaitAny(new[] { ContinueSignal, cancellationToken.WaitHandle });
+                cancellationToken.ThrowIfCancellationRequested();
             }, cancellationToken);
             return new OperationResult(true, NextOperationIndex);
         }
@@ -70,8 +71,8 @@ namespace Common.Business.Operations.Logical
             //wait for Continue() method from host sequence
             await Task.Run(() =>
             {
-                ContinueSignal.WaitOne();
-                
+                WaitHandle.WaitAny(new[] { ContinueSignal, cancellationToken.WaitHandle });
+                cancellationToken.ThrowIfCancellationRequested();
             }, cancellationToken);
             Logger.Log(LogLevel.Verbose, $"After release of ContinueSignal {DisplayName} - Sequence: {Sequence}. from HostSequence: {HostSequence}, nextIndex: {NextOperationIndex}");
             ReloadedFromSnapshotEmbedSequenceCompleted.RaiseEvent(this, new EmbeddedSequenceEventArgs(Sequence, HostSequence, NextOperationIndex));
