@@ -145,7 +145,7 @@ public class EnterValue : PromptUser
             }
             else if (typeof(IList).IsAssignableFrom(item.Value?.Item3.PropertyType))
             {
-                if (item.Value?.Item3.PropertyType.FullName?.ToLower().Contains("float") == true)
+                if (item.Value?.Item3.PropertyType.FullName?.ToLower().Contains("single") == true)
                 {
                     var propList = item.Value.Item7 as IList<float>;
                     if (propList != null)
