@@ -231,6 +231,23 @@ namespace Common.Business.Tests
         }
 
         [TestMethod]
+        public void FileExists_ConfiguredPathOfAnExistingFile_TakesTheOkBranch()
+        {
+            var file = Path.GetTempFileName();
+            try
+            {
+                var exists = new Operations.Logical.FileExists(new FileExistsConfiguration(false, file, "exists", 1, 2, 3), Mock.Of<IPrinter>(),
+                    Mock.Of<IErrorHandler>(), Mock.Of<IParameterManager>(), Mock.Of<IPeripheralsManager>());
+
+                Run(exists).NextOperationId.Should().Be(2);
+            }
+            finally
+            {
+                File.Delete(file);
+            }
+        }
+
+        [TestMethod]
         public void Primitives_StampedVersion0AsShipped_UpgradeToAValidAirBlast()
         {
             var primitives = new PrimitivesConfiguration { SchemaVersion = "0.0" };

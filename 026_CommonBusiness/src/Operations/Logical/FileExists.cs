@@ -56,8 +56,8 @@ namespace Common.Business.Operations.Logical
 			var newPath = FilePath;
 
 			// A non-empty InputPath overrides the configured path completely, and the USB flag is
-			// ignored. InputPath must not be null, or this throws.
-			if (InputPath.Length == 0)
+			// ignored. A null InputPath is treated as empty.
+			if (string.IsNullOrEmpty(InputPath))
 			{
 				if (OnUsbDrive)
 				{

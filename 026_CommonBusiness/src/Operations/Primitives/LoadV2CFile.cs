@@ -60,9 +60,9 @@ namespace Common.Business.Operations.Primitives
             // Throws if the token is already cancelled, before any file is touched.
             await Task.Delay(0, cancellationToken);
             bool loadSucceeded = false;
-            // InputPath must be non-null before DoWork runs. A non-empty InputPath wins over the
+            // A null InputPath is treated as empty. A non-empty InputPath wins over the
             // folder and USB settings and is used as a full file path.
-            if (InputPath.Length != 0)
+            if (!string.IsNullOrEmpty(InputPath))
             {
                 loadSucceeded = m_haspDonglePackagerHelper.LoadV2CFile(InputPath);
             }
