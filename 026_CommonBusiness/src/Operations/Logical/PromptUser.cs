@@ -31,8 +31,8 @@ namespace Common.Business.Operations.Logical
         /// </summary>
         private bool _wasTimeoutSet;
         /// <summary>
-        /// True only while the untimed wait is blocked, so Cancel signals ContinueSignal only when
-        /// a waiter exists.
+        /// True from the start of DoWork until the untimed wait ends, so Cancel signals
+        /// ContinueSignal only when a waiter exists or is about to block.
         /// </summary>
         private bool _isWaiting;
         #endregion
@@ -115,6 +115,7 @@ namespace Common.Business.Operations.Logical
         {
             // The blocking wait runs on a pool thread. The token only stops the task before it
             // starts; a wait already blocked ends only through ContinueSignal.
+            _isWaiting = true;
             await Task.Run(() => { WaitForOperationComplete(); }, cancellationToken);
             return true;
         }
