@@ -52,8 +52,9 @@ namespace Common.Business.Operations.Logical
         {
             // The failed job is read here so the print manager learns the resumable job id before
             // Run. Non-Studio records are erased at this point.
+            base.Initialize(sequenceName, guid, cancellationToken, maintenanceOperationData, errorStatus);
             var (printJobMaintenanceData, _) = _printManagerApi.GetFailedPrintJob();
-            if (printJobMaintenanceData != null)
+            if (printJobMaintenanceData?.RecoverablePrintJob != null)
             {
                 if (!printJobMaintenanceData.RecoverablePrintJob.IsStudioPrintJob)
                 {
@@ -74,7 +75,7 @@ namespace Common.Business.Operations.Logical
             // The record is read again instead of reusing _lostPrintJob, because Initialize may
             // have reset it or left the field unset.
             var (printJobMaintenanceData, _) = _printManagerApi.GetFailedPrintJob();
-            if (printJobMaintenanceData != null)
+            if (printJobMaintenanceData?.RecoverablePrintJob != null)
             {
                 if (!printJobMaintenanceData.RecoverablePrintJob.IsStudioPrintJob)
                 {
