@@ -70,7 +70,7 @@ namespace Common.Business.Operations.Logical
                          SetParameterMode.SetDatabaseToPrinterValueForAllFwParameters), false));
                 }
             }
-            else if (configuration.Mode != SetParameterMode.SetPrinterToDbValueForAllDifferentFwParametersAndForceRestart && configuration.ParameterList.Any())
+            else if (configuration.Mode != SetParameterMode.SetPrinterToDbValueForAllDifferentFwParametersAndForceRestart)
             {
                 _parameterList = configuration.ParameterList;
             }
@@ -103,8 +103,8 @@ namespace Common.Business.Operations.Logical
             }
             else
             {
-                // This branch dereferences _parameterList, which is null when the configuration
-                // supplied no list.
+                // This branch reads _parameterList, which is empty when the configuration
+                // supplied no entries, so nothing is prompted or written then.
                 var promptParameters =
                     _parameterList.Where(i => i.Item3).ToList();
                 if (promptParameters.Any())
