@@ -464,6 +464,7 @@ namespace Common.Business.Operations.Logical
                 || objectToObserve is IJobQueueManager
                 || objectToObserve is IMaintenanceManager
                 || objectToObserve is IErrorManager
+                || objectToObserve is IDiagnosticReport
                 ))
             {
                 var type = objectToObserve.GetType();
