@@ -127,6 +127,8 @@ namespace Common.Business.Operations.Logical
             if (_useParameter)
             {
                 var time = ParameterManager.GetParameter(_parameterType, false);
+                if (time == null)
+                    return;
                 // Units other than these four leave the configured timeout unchanged.
                 if ((int)time.Units != (int)Units.Msec_x_1000
                     && (int)time.Units != (int)Units.Msec
