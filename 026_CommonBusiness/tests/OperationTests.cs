@@ -8,6 +8,7 @@ using Common.Business.Configuration;
 using Common.Business.Configuration.Logical;
 using Common.Business.Configuration.Primitives;
 using Common.Business.Factories;
+using Common.Business.Interfaces;
 using Common.Business.Interfaces.Configuration.Operation;
 using Common.Business.Interfaces.Configuration.Primitives;
 using Common.Business.Interfaces.Helpers;
@@ -40,6 +41,7 @@ using Jaldetia.Common.Utilities.Helpers;
 using Microsoft.VisualStudio.TestTools.UnitTesting;
 using Moq;
 using ValueType = Common.Services.ValueType;
+using static MTConnectCycloneAdapter.MTConnectCommon;
 
 namespace Common.Business.Tests
 {
@@ -245,6 +247,25 @@ namespace Common.Business.Tests
             {
                 File.Delete(file);
             }
+        }
+
+        [TestMethod]
+        public void OperationRunner_WhenAWizardStepFails_ReportsTheWizardCompletedWithError()
+        {
+            // The printer gives no async id for the move, so the step fails.
+            var factory = CreateOperationFactory(Mock.Of<IPrinter>());
+            var move = factory.ConfigurationToOperation(factory.CreateMoveAxisConfiguration(OperationPrimitive.MoveUvAxis, "uv", 1, -1,
+                TimeSpan.FromSeconds(20), 100, 50, false));
+            var data = new Mock<IMaintenanceOperationData> { DefaultValue = DefaultValue.Mock };
+            var runner = factory.CreateOperationRunner(new WizardSequence("Wizard", new List<IOperation> { move }),
+                Mock.Of<IMaintenanceOperationDataManager>(m => m.GetMaintenanceOperationData() == data.Object));
+            var statuses = new List<WizardAction>();
+            runner.OperationRunnerWizardStatusChanged += (s, e) => statuses.Add(e.WizardStatus);
+
+            runner.Run().Wait(TimeSpan.FromSeconds(30)).Should().BeTrue();
+
+            runner.CancelledByError.Should().BeTrue();
+            statuses.Should().Equal(WizardAction.CompletedWithError);
         }
 
         [TestMethod]

@@ -247,6 +247,7 @@ namespace Common.Business.Operations
                         // Setting this flag makes the finally block skip teardown, because the
                         // early return happens before SetupSequence has run.
                         cancelOnRetriesExceeded = true;
+                        CancelledByError = true;
                         return;
                     }
                 }
@@ -376,6 +377,7 @@ namespace Common.Business.Operations
                                 _sequence?.UniqueName);
                             UnifiedLogger.Log(LogLevel.Error, "Operation " + _currentOperation.DisplayName + " failed, exiting sequence " +
                                                               _sequence?.UniqueName);
+                            CancelledByError = true;
                             break;
                         }
 
@@ -428,7 +430,7 @@ namespace Common.Business.Operations
 
                 // Shared data and maintenance data are cleared only by a top-level run outside a
                 // print job. Embedded and print-job runs keep them for the parent.
-                if (isTopLevelSequence && !WithinARunPrintJob)
+                if (isTopLevelSequence && !WithinARunPrintJob && !cancelOnRetriesExceeded)
                 {
                     _sharedOperationData.Clear();
                     _maintenanceOperationDataManager.ClearMaintenanceOperationData();
@@ -459,10 +461,9 @@ namespace Common.Business.Operations
                             new ErrorData(ErrorThrownOnCancel.Code, -1)));
                 }
 
-                // This branch is skipped when the operation failed without any cancellation. A
-                // failed result only breaks the loop and never sets _cancelled, so it is still
-                // reported as "completed without errors".
-                if (!_cancelled)
+                // This branch runs only when the run ended without any cancellation, error or
+                // failed result, so it is reported as "completed without errors".
+                if (!_cancelled && !CancelledByUser && !CancelledByError)
                 {
                     Logger.Log(LogLevel.Info, $"Sequence {_sequence?.UniqueName} completed without errors ");
 
