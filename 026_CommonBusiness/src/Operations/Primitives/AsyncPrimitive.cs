@@ -145,7 +145,7 @@ namespace Common.Business.Operations.Primitives
             await Task.Run(() =>
             {
                 WaitForOperationComplete(Timeout, cancellationToken);
-            }, cancellationToken);
+            }, CancellationToken.None);
 
             Logger.Log(LogLevel.Debug, $"AsyncPrimitive::{DisplayName} - completed");
             WaitingForTaskCompletionSource.SetResult();
