@@ -634,7 +634,8 @@ namespace Common.Business.Operations.Primitives
                 objectToObserve is IStateMachine ||
                 objectToObserve is IMachineConfiguration ||
                 objectToObserve is IJobQueueManager ||
-                objectToObserve is IMaintenanceManager
+                objectToObserve is IMaintenanceManager ||
+                objectToObserve is IDiagnosticReport
                 ))
             {
                 var type = objectToObserve.GetType();
