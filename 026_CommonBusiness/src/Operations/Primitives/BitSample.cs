@@ -234,9 +234,9 @@ namespace Common.Business.Operations.Primitives
                         }
 
                     }
-                    // On the expression branch the slot still receives the raw property value; the
-                    // computed value and the Type changes above do not reach the slot.
-                    bitSample[index] = GetStatus(rulePart.Property, rulePart.ObjectToObserve);
+                    // On the expression branch the slot receives the computed expression value; the
+                    // raw property value is used only when no expression value was obtained.
+                    bitSample[index] = value ?? GetStatus(rulePart.Property, rulePart.ObjectToObserve);
                 }
                 else if (rulePart.UsesExtendedExpression)
                 {
