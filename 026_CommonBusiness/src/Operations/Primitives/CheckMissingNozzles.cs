@@ -18,6 +18,7 @@ using static MTConnectCycloneAdapter.MTConnectCommon;
 using Jaldetia.Common.Utilities.Logging;
 using System;
 using System.Collections.Generic;
+using System.Linq;
 using System.Threading;
 using System.Threading.Tasks;
 
@@ -30,8 +31,7 @@ namespace Common.Business.Operations.Primitives
     public class CheckMissingNozzles : Primitive, ICheckMissingNozzles
     {
         /// <summary>
-        /// Static and never filled here, so every instance shares the same empty list that is
-        /// posted as the sequence record.
+        /// Static and never filled here, so every instance shares the same empty list.
         /// </summary>
         private static readonly IList<PatternTestData> PatternTestData = new List<PatternTestData>();
         private readonly IPrinter _printer;
@@ -341,11 +341,11 @@ namespace Common.Business.Operations.Primitives
 
         /// <summary>
         /// With init true a new record is added with zero durations; otherwise the existing record
-        /// is updated with the shared static list, not the patternTest argument.
+        /// is updated with the patternTest argument.
         /// </summary>
         private void UpdateMaintenanceOperationDataAndPostResults(List<IPatternTestData> patternTest, bool init = false)
         {
-            var patternTestData = new List<IMaintenanceDataBase>(PatternTestData);
+            var patternTestData = new List<IMaintenanceDataBase>(patternTest.Cast<IMaintenanceDataBase>());
             if (init)
                 _maintenanceDataManager.AddSequenceRecord(_sequenceName, _guid,
                     CycloneErrorsAlerts.PatternTestDataAlert.Code, TimeSpan.Zero, TimeSpan.Zero);
