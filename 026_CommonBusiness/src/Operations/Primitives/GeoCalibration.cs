@@ -141,8 +141,12 @@ namespace Common.Business.Operations.Primitives
             else
             {
               _printManager.InputPathValid = true;
+              _printManager.DataSavedSuccessfully = true;
               CsvHandler(InputPath);
+              var importSucceeded = _printManager.DataSavedSuccessfully;
               CopyFieldCalibrationFiles(InputPath);
+              if (!importSucceeded)
+                _printManager.DataSavedSuccessfully = false;
             }
           }
           Logger.Log(LogLevel.Debug, "Geo Calibration - Shared data with primitives that selects Geo Calibration as input.");
