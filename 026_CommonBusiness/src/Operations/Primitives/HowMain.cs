@@ -681,7 +681,7 @@ namespace Common.Business.Operations.Primitives
                 resultVpp = _minHowVppValue;
             }
 
-            calibrationData.PrintheadDropWeightArr[channelId] = resultVpp;
+            calibrationData.PrintHeadVppArr[channelId] = resultVpp;
             // The headboard takes an integer in thousandths. 24.1234 is rounded to 24.123 and sent
             // as 24123.
             Printer?.SetHeadboardVpp(channelId, (int)(Math.Round(resultVpp, 3) * 1000));
@@ -753,8 +753,8 @@ namespace Common.Business.Operations.Primitives
                 // weight[2]. A failed channel is marked OnlyMajorChange and keeps a gain of 0
                 // before clamping.
                 if ((measuredWeight[0] - measuredWeight[1] > _howErrorWeight || measuredWeight[2] - measuredWeight[0] > _howErrorWeight) &&
-                    !(_channelStatuses[channelId] == HOWChannelStatus.Calibrated &&
-                    _channelStatuses[channelId] == HOWChannelStatus.OverMaxMissingNozzles && _channelStatuses[channelId] == HOWChannelStatus.MissingNozzles))
+                    !(_channelStatuses[channelId] == HOWChannelStatus.Calibrated ||
+                    _channelStatuses[channelId] == HOWChannelStatus.OverMaxMissingNozzles || _channelStatuses[channelId] == HOWChannelStatus.MissingNozzles))
                 {
                     _channelStatuses[channelId] = HOWChannelStatus.OnlyMajorChange;
                     Logger.Log(LogLevel.Error, $"HOW - Update Gain: The measured weight inputs are wrong channel ID: {channelId}. The order should be like second weight inputs bigger than first and the first inputs are bigger than the last.");
