@@ -99,7 +99,7 @@ namespace Common.Business.Operations.Primitives
                         {
                             var countBeforeRemove = _errorFilter.Count;
                             var sequenceAndErrorCodeTupleToRemove =
-                                _errorFilter.Where(t => t.Item1 == Error.Code);
+                                _errorFilter.Where(t => t.Item1 == Error.Code && t.Item2 == _sequenceName);
                             _errorFilter.RemoveMany(sequenceAndErrorCodeTupleToRemove.ToArray());
                             // Active errors are raised again only when this call emptied the list;
                             // if it was already empty, or other codes remain, nothing is
