@@ -48,7 +48,7 @@ namespace Common.Business.Operations.Primitives
         public override void Initialize(string sequenceName, Guid guid, CancellationToken cancellationToken,
             IMaintenanceOperationData maintenanceOperationData, IErrorStatus errorStatus = null)
         {
-            base.Initialize(sequenceName, guid, cancellationToken, maintenanceOperationData);
+            base.Initialize(sequenceName, guid, cancellationToken, maintenanceOperationData, errorStatus);
             // Only the first stage to initialize creates the data; later stages keep its sequence
             // name, guid and print/on times.
             CreateInitialPrinterSetupMaintenanceDataIfNotExists(sequenceName, guid);
