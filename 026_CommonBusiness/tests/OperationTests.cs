@@ -280,6 +280,45 @@ namespace Common.Business.Tests
         }
 
         [TestMethod]
+        public void LoadCellCalibrationCalculate_WhenItemsWaitForALaterCycle_LeavesThemNotTested()
+        {
+            // Cycle 0 of a wizard with more cartridges than channels: cartridge 0 was weighed empty
+            // and full; cartridge 1 and the waste container, weighed empty only, wait for their cycles.
+            LoadCellCalibWizardData Item(bool selected, int empty, int full) => new LoadCellCalibWizardData("item")
+            {
+                IsItemSelectedInWizard = selected, LoadCellCalibStatus = LoadCellCalibStatus.NotTested,
+                WeightA2DEmptyLoadCell = empty, WeightA2DFullContainerLoadCell = full, FullContainerWeightInGrams = full == 0 ? 0 : 1000
+            };
+            var cartridges = new ICartridgeLoadCellCalibWizardData[]
+            {
+                new CartridgeLoadCellCalibWizardData(0) { LoadCellCalibWizardData = Item(true, 2000, 12000) },
+                new CartridgeLoadCellCalibWizardData(1) { LoadCellCalibWizardData = Item(false, 2000, 0) }
+            };
+            var waste = Item(false, 3000, 0);
+            var parameters = new Mock<IParameterManager>();
+            foreach (var limit in new[] { ParameterIDs.CartridgesLoadCellOffsetInGramsMinValue, ParameterIDs.WetWasteOffsetInGramsMinValue })
+                parameters.Setup(p => p.GetValue(limit, false)).Returns(-1000);
+            foreach (var limit in new[] { ParameterIDs.CartridgesLoadCellOffsetInGramsMaxValue, ParameterIDs.WetWasteOffsetInGramsMaxValue })
+                parameters.Setup(p => p.GetValue(limit, false)).Returns(1000);
+            foreach (var limit in new[] { ParameterIDs.CartridgesLoadCellSlopeMinValue, ParameterIDs.WetWasteSlopeMinValue })
+                parameters.Setup(p => p.GetValue(limit, false)).Returns(0.01f);
+            foreach (var limit in new[] { ParameterIDs.CartridgesLoadCellSlopeMaxValue, ParameterIDs.WetWasteSlopeMaxValue })
+                parameters.Setup(p => p.GetValue(limit, false)).Returns(1f);
+            var calculate = new Operations.Primitives.LoadCellCalibration(
+                new LoadCellCalibrationConfiguration("calculate", 1, 2, LoadCellCalibWizardStage.Stage_5_Calculate), Mock.Of<IPrinter>(),
+                Mock.Of<IErrorHandler>(), parameters.Object,
+                Mock.Of<IMaterialManager>(m => m.CartridgeCount == 2 && m.ChannelCount == 1 && m.CartridgesLoadCellCalibWizardData == cartridges),
+                Mock.Of<IWetWasteManager>(w => w.LoadCellCalibWizardData == waste), Mock.Of<IMachineConfiguration>(c => c.NumOfLoadCellCycles == 2));
+
+            calculate.Initialize("Load Cell Calibration", Guid.NewGuid(), CancellationToken.None, Mock.Of<IMaintenanceOperationData>());
+            calculate.Run(CancellationToken.None).Result.Succeeded.Should().BeTrue();
+
+            cartridges[0].LoadCellCalibWizardData.LoadCellCalibStatus.Should().Be(LoadCellCalibStatus.Ok);
+            cartridges[1].LoadCellCalibWizardData.LoadCellCalibStatus.Should().Be(LoadCellCalibStatus.NotTested);
+            waste.LoadCellCalibStatus.Should().Be(LoadCellCalibStatus.NotTested);
+        }
+
+        [TestMethod]
         public void ErrorRecoverySequence_SavedWithTheEditorsPreemptibleBox_IsPreemptible()
         {
             using (var printer = CreateSimulatedPrinter(out _))

@@ -637,9 +637,9 @@ namespace Common.Business.Operations.Primitives
 		{
 			for (int i = 0; i < _materialManager.CartridgeCount; ++i)
 			{
-				// Only NotTested items are calculated. Items already marked Ok or Failed in an
+				// Only selected NotTested items are calculated. Items already marked Ok or Failed in an
 				// earlier pass keep their values and status.
-				if (_materialManager.CartridgesLoadCellCalibWizardData[i].LoadCellCalibWizardData != null && _materialManager.CartridgesLoadCellCalibWizardData[i].LoadCellCalibWizardData.LoadCellCalibStatus == LoadCellCalibStatus.NotTested)
+				if (_materialManager.CartridgesLoadCellCalibWizardData[i].LoadCellCalibWizardData != null && _materialManager.CartridgesLoadCellCalibWizardData[i].LoadCellCalibWizardData.IsItemSelectedInWizard && _materialManager.CartridgesLoadCellCalibWizardData[i].LoadCellCalibWizardData.LoadCellCalibStatus == LoadCellCalibStatus.NotTested)
 				{
 					if (_materialManager.CartridgesLoadCellCalibWizardData[i].LoadCellCalibWizardData.WeightA2DEmptyLoadCell >= _materialManager.CartridgesLoadCellCalibWizardData[i].LoadCellCalibWizardData.WeightA2DFullContainerLoadCell)
 					{//wrong A2 data
@@ -725,7 +725,7 @@ namespace Common.Business.Operations.Primitives
 
 		void CalculateWasteSlopeAndOffsetIfNeeded()
 		{
-			if (_wetWasteManager.LoadCellCalibWizardData != null && _wetWasteManager.LoadCellCalibWizardData.LoadCellCalibStatus == LoadCellCalibStatus.NotTested)
+			if (_wetWasteManager.LoadCellCalibWizardData != null && _wetWasteManager.LoadCellCalibWizardData.IsItemSelectedInWizard && _wetWasteManager.LoadCellCalibWizardData.LoadCellCalibStatus == LoadCellCalibStatus.NotTested)
 			{
 				if (_wetWasteManager.LoadCellCalibWizardData.WeightA2DEmptyLoadCell >= _wetWasteManager.LoadCellCalibWizardData.WeightA2DFullContainerLoadCell)
 				{//wrong A2 data
