@@ -31,7 +31,15 @@ namespace Common.Business.Operations.Primitives
             // A fresh completion source is made for every run, and every exit path below resolves
             // it, so anyone awaiting it is never left hanging.
             WaitingForTaskCompletionSource = new TaskCompletionSource();
-            await DoStart(cancellationToken);
+            try
+            {
+                await DoStart(cancellationToken);
+            }
+            catch (OperationCanceledException)
+            {
+                WaitingForTaskCompletionSource.SetResult();
+                throw;
+            }
             Logger.Log(LogLevel.Trace,
                        " AsyncPrimitive :: DoWork, acquiring lock for " + GetType().Name);
 
@@ -49,7 +57,16 @@ namespace Common.Business.Operations.Primitives
                 // is written, keeps a fast completion event from being lost or paired with the
                 // wrong command.
                 Subscribe();
-                AsyncIdSemaphore.Wait(cancellationToken);
+                try
+                {
+                    AsyncIdSemaphore.Wait(cancellationToken);
+                }
+                catch (OperationCanceledException)
+                {
+                    UnSubscribe();
+                    WaitingForTaskCompletionSource.SetResult();
+                    throw;
+                }
                 Logger.Log(LogLevel.Trace,
                            $" MultiAsyncPrimitive : DoWork lock acquired for {GetType().Name}, async cmd #{i + 1}");
                 bool started;
@@ -102,7 +119,16 @@ namespace Common.Business.Operations.Primitives
 
                 // Each command gets the full Timeout separately, so the worst total wait is
                 // Timeout times the number of commands.
-                await Task.Run(() => WaitForOperationComplete(Timeout, cancellationToken), cancellationToken);
+                try
+                {
+                    await Task.Run(() => WaitForOperationComplete(Timeout, cancellationToken), cancellationToken);
+                }
+                catch (OperationCanceledException)
+                {
+                    UnSubscribe();
+                    WaitingForTaskCompletionSource.SetResult();
+                    throw;
+                }
 
                 // Operation completed
                 if (IsCancelled)
