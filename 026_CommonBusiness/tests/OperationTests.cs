@@ -32,6 +32,7 @@ using Common.Hardware.Simulation;
 using Common.Hardware.Simulation.Devices;
 using Common.Hardware.Simulation.Interfaces;
 using Common.Services;
+using Common.Services.Errors;
 using Common.Services.Interfaces;
 using Common.Services.Interfaces.Errors;
 using Common.Services.Models;
@@ -316,6 +317,27 @@ namespace Common.Business.Tests
             cartridges[0].LoadCellCalibWizardData.LoadCellCalibStatus.Should().Be(LoadCellCalibStatus.Ok);
             cartridges[1].LoadCellCalibWizardData.LoadCellCalibStatus.Should().Be(LoadCellCalibStatus.NotTested);
             waste.LoadCellCalibStatus.Should().Be(LoadCellCalibStatus.NotTested);
+        }
+
+        [TestMethod]
+        public void ReadWritePrintheadData_AfterAHeadReplacement_WritesTheReplacedHeadsDates()
+        {
+            // The head replacement wizard's last successful record: head 0 was replaced, head 1 kept.
+            var records = new MaintenanceDataFactory();
+            var record = records.UpdateSequenceMaintenanceRecord(records.CreateSequenceMaintenanceData("HRW", Guid.NewGuid(),
+                CycloneErrorsAlerts.HRWStatusAlert.Code, TimeSpan.Zero, TimeSpan.Zero, MaintenanceDbStatus.Success),
+                new List<IMaintenanceDataBase> { new HRWMainResult(0, 1, "PH-0"), new HRWMainResult(1, 1, "PH-1") });
+            var printer = new Mock<IPrinter>();
+            var write = new Operations.Primitives.ReadWritePrintheadData(new ReadWritePrintheadDataConfiguration(false, true, false, "write", 1, 2),
+                printer.Object, Mock.Of<IErrorHandler>(), Mock.Of<IParameterManager>(), Mock.Of<IMaterialManager>(),
+                Mock.Of<IMaintenanceDataManager>(m => m.GetSequenceRecord(CycloneErrorsAlerts.HRWStatusAlert.Code, MaintenanceDbStatus.Success) == record),
+                Mock.Of<IMachineConfiguration>(c => c.NumberOfHeads == 2));
+
+            Run(write).Succeeded.Should().BeTrue();
+
+            printer.Verify(p => p.PrintheadInfoSetRemovedDate(0));
+            printer.Verify(p => p.PrintheadInfoSetInstalledDate(0));
+            printer.Verify(p => p.PrintheadInfoSetRemovedDate(1), Times.Never);
         }
 
         [TestMethod]

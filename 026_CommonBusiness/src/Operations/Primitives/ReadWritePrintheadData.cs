@@ -97,7 +97,7 @@ namespace Common.Business.Operations.Primitives
                 ISequenceMaintenanceData sequenceMaintenanceDataRes = MaintenanceDataBase.FromJson(res) as ISequenceMaintenanceData;
                 if (sequenceMaintenanceDataRes != null)
                 {
-                    IHRWMainResult payload = (IHRWMainResult)sequenceMaintenanceDataRes.GetPayload();
+                    var payload = sequenceMaintenanceDataRes.GetPayload();
                     // headsCount comes from the payload itself, not from the configured head
                     // count.
                     var headsCount = sequenceMaintenanceDataRes.GetPayload().Count;
