@@ -51,9 +51,9 @@ namespace Common.Business.Operations.Primitives
 
             await Task.Delay(0, cancellationToken);
 
-            // With no triggering error both branches are skipped, even the channel-based clearing,
-            // which never uses the code.
-            if (_errorCode == null)
+            // With no triggering error the code-based branch is skipped; the channel-based clearing
+            // never uses the code and still runs.
+            if (_errorCode == null && !TurnOffPopupForEnabledChannel)
             {
                 Logger.Log(LogLevel.Trace, $"_errorCode is null.");
                 return true;
