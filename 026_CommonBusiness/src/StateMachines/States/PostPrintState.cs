@@ -55,6 +55,7 @@ namespace Common.Business.StateMachines.States
                 if (!success)
                 {
                     Logger.Log(LogLevel.Critical, "Error putting printer into in-job maintenance state");
+                    _runningPostPrintSequence = false;
                 }
                 else
                 {
