@@ -1,3 +1,4 @@
+using System;
 using System.ComponentModel;
 using System.Threading;
 using System.Threading.Tasks;
@@ -5,6 +6,7 @@ using Common.Business.Interfaces.Factories;
 using Common.Business.Interfaces.Managers;
 using Common.Business.Interfaces.Operations;
 using Common.Business.Interfaces.StateMachines;
+using Common.Business.Interfaces.Sync;
 using Common.Business.StateMachines.States;
 using Common.Hardware;
 using Common.Hardware.Interfaces.Printer;
@@ -69,6 +71,30 @@ namespace Common.Business.Tests
             new PostPrintState(_stateMachine.Object, Mock.Of<IOperationFactory>(), _printManager.Object, maintenance.Object, Mock.Of<IErrorHandler>()).Enter();
 
             maintenance.Verify(m => m.PrepareForMaintenance("Post Print", false, -99, true));
+        }
+
+        [TestMethod]
+        public void PrePrint_WhenThePrePrintSequenceIsCancelledByAnError_RunsItAgainOnTheNextReadyToPrint()
+        {
+            var maintenance = new Mock<IMaintenanceManager>();
+            maintenance.Setup(m => m.PrePrintSequence).Returns(Mock.Of<IOperationSequence>(s => s.UniqueName == "Pre Print"));
+            maintenance.Setup(m => m.SequenceCreationLock).Returns(new object());
+            var stateChanger = new Mock<ICentralStateChanger>();
+            stateChanger.Setup(c => c.Dispatch(It.IsAny<EventHandler>(), It.IsAny<object>(), It.IsAny<EventArgs>()))
+                .Callback<EventHandler, object, EventArgs>((work, sender, args) => work(sender, args)).Returns(true);
+            _printManager.Setup(p => p.Status).Returns(PrintManagerStatus.ReadyToPrint);
+            _printManager.Setup(p => p.Printer).Returns(Mock.Of<IPrinter>(p => p.Status == PrinterStatus.Idle));
+            _printManager.Setup(p => p.EnterInJobMaintenance(false)).Returns(Task.FromResult(true));
+            new PrePrintState(_stateMachine.Object, Mock.Of<IOperationFactory>(), _printManager.Object, maintenance.Object, Mock.Of<IErrorHandler>(), stateChanger.Object).Enter();
+
+            _printManager.Raise(p => p.PropertyChanged += null, new PropertyChangedEventArgs("Status"));
+            // The sequence ends, cancelled by an error that has since been handled.
+            maintenance.Setup(m => m.CancelledByError).Returns(true);
+            maintenance.Raise(m => m.PropertyChanged += null, new PropertyChangedEventArgs("InMaintenance"));
+            maintenance.Setup(m => m.CancelledByError).Returns(false);
+            _printManager.Raise(p => p.PropertyChanged += null, new PropertyChangedEventArgs("Status"));
+
+            maintenance.Verify(m => m.PrepareForMaintenance("Pre Print", false, -99, true), Times.Exactly(2));
         }
     }
 }

@@ -314,6 +314,7 @@ namespace Common.Business.StateMachines.States
             }
             else
             {
+                _startedPrePrintSequence = false;
                 Logger.Log(LogLevel.Debug,
                            $"PrePrint sequence is not complete - Need to restart PrePrint sequence: " +
                            $"ErrorCancelInProcess = {_stateMachine.ErrorCancelInProcess}, " +
