@@ -1,5 +1,6 @@
 using System;
 using System.Diagnostics;
+using System.Globalization;
 using System.IO.Ports;
 using System.Linq;
 using System.Text;
@@ -89,12 +90,12 @@ namespace Common.Business.Wrappers
             public bool IsReady { get; private set; }
 
             /// <summary>
-            /// A message is marked ready when the appended chunk itself contains CR LF.
+            /// A message is marked ready when the text gathered so far contains CR LF.
             /// </summary>
             public void Append(string str)
             {
                 _message.Append(str);
-                if (str.Contains(_endCommand))
+                if (_message.ToString().Contains(_endCommand))
                     IsReady = true;
             }
 
@@ -251,6 +252,7 @@ namespace Common.Business.Wrappers
                     _mSerialPort.DataBits = 8;
                     _mSerialPort.PortName = $"COM{portNum}";
                     _mSerialPort.StopBits = StopBits.One;
+                    _mSerialPort.DataReceived -= _mSerialPort_DataReceived;
                     _mSerialPort.DataReceived += _mSerialPort_DataReceived;
 
                     _mSerialPort.Open();
@@ -270,8 +272,8 @@ namespace Common.Business.Wrappers
         }
 
         /// <summary>
-        /// Runs on the serial port's event thread. Chunks are gathered into one message until a
-        /// chunk containing CR LF arrives, and only then is the message parsed. In the Idle state
+        /// Runs on the serial port's event thread. Chunks are gathered into one message until the
+        /// gathered text contains CR LF, and only then is the message parsed. In the Idle state
         /// all input is ignored, so only replies to a command sent by SendReceive are handled.
         /// </summary>
         private void _mSerialPort_DataReceived(object sender, SerialDataReceivedEventArgs e)
@@ -311,10 +313,13 @@ namespace Common.Business.Wrappers
                         _serialPortMessage.Append(receivedStr);
                         if (_serialPortMessage.IsReady)
                         {
-                            ParseCommand(_serialPortMessage.FirstChar, _serialPortMessage.Message);
-                            // The state goes back to Idle after one full message, so further input
-                            // is ignored until the next command sets Start.
-                            _currentMessageReceivingState = SerialPortMessageReceivingStates.Idle;
+                            var message = _serialPortMessage.Message;
+                            ParseCommand(_serialPortMessage.FirstChar, message);
+                            // After an in-progress reply the state goes back to Start to wait for the
+                            // final reply. Otherwise it goes back to Idle after one full message, so
+                            // further input is ignored until the next command sets Start.
+                            var inProgress = message.Contains(_tareInProgress) || message.Contains(_resetInProgress) || message.Contains(_readInProgress);
+                            _currentMessageReceivingState = inProgress ? SerialPortMessageReceivingStates.Start : SerialPortMessageReceivingStates.Idle;
                         }
                     }
                 }
@@ -406,9 +411,9 @@ namespace Common.Business.Wrappers
                 var weightString = scaleOutput.Substring(_massStartIndex, _massLength).Trim();
                 Logger.Log(LogLevel.Debug, "-----------scaleOutput contains WeightString after Trim = " + weightString + " -----------");
 
-                // float.Parse uses the current culture. If the parse throws, ParseCommand logs it
+                // float.Parse uses the invariant culture. If the parse throws, ParseCommand logs it
                 // and the event is never set, so the caller waits until timeout.
-                var weight = float.Parse(weightString);
+                var weight = float.Parse(weightString, CultureInfo.InvariantCulture);
                 if (minus)
                 {
                     weight *= -1;
@@ -729,8 +734,11 @@ namespace Common.Business.Wrappers
                             // Resets the event on every path, including timeout and cancellation,
                             // so that the next command waits for its own reply and is not released
                             // by a stale signal.
-                            _currentMessageReceivingState = SerialPortMessageReceivingStates.Idle;
-                            _scaleEventReceive.Reset();
+                            lock (_serialPortMessageReceivingLock)
+                            {
+                                _currentMessageReceivingState = SerialPortMessageReceivingStates.Idle;
+                                _scaleEventReceive.Reset();
+                            }
 
                             if (waitIndex == 1)
                             {
