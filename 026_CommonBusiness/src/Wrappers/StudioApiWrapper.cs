@@ -273,10 +273,9 @@ namespace Common.Business.Wrappers
                 // Reject any new file except for attempt to re-send recently failed file
                 if (!string.IsNullOrEmpty(_studioRestartJobName))
                 {
-                    // The bitwise & evaluates both sides, which gives the same result as && here.
-                    // A job with a different name passes on when isResumedJob is false. It then
-                    // reaches the line below, which sets _restartStudioJob.
-                    if ((_studioRestartJobName != jobNameStr) & isResumedJob)
+                    // Only the failed job, sent again, passes on. It then reaches the line
+                    // below, which sets _restartStudioJob.
+                    if (_studioRestartJobName != jobNameStr)
                     {
                         Logger.Log(LogLevel.Info, "Waiting to restart failed Studio job " + _studioRestartJobName);
                         Logger.Log(LogLevel.Info, $"Received job {jobNameStr} from StudioAPI with resume flag {isResumedJob}. Job will not be processed");
@@ -288,9 +287,9 @@ namespace Common.Business.Wrappers
                     Logger.Log(LogLevel.Info, "Restarting failed Studio job " + _studioRestartJobName);
                 }
 
-                // The total is reported only for resumed jobs. Any other job reports 0 from
-                // GetCurrentJobTotalSlicesNum until this field is set again.
-                _currentJobTotalSliceCount = isResumedJob ? totalNumberOfSlices : 0;
+                // The total is reported from GetCurrentJobTotalSlicesNum until this field is set
+                // again.
+                _currentJobTotalSliceCount = totalNumberOfSlices;
                 Logger.Log(LogLevel.Info, $"AddJobCommand: SetLastPrintedSliceNum = {_currentJobPrintedSliceCount}");
                 _printingStudioJob = true;
                 _modelEnded.Reset(); // reset event so we can wait for next EndModelCommand
@@ -1241,9 +1240,8 @@ namespace Common.Business.Wrappers
 
         public override float GetRMotorVelocity(byte requestedMode, string[] rModelNames, string[] rSupportNames)
         {
-            // The parameter is in microns per ms, which equals mm per s. Dividing by 1000 scales
-            // it further.
-            return (float)_parameterManager.GetIntegerValue(ParameterIDs.MaximalTrayRadialVelocity) / 1000; // MaximalTrayRadialVelocity parameter returns a velocity in microns/ms, while GetRMotorVelocity asks for mm/s. Conversion therein!
+            // The parameter is in microns per ms, which equals mm per s, so it is returned as is.
+            return (float)_parameterManager.GetIntegerValue(ParameterIDs.MaximalTrayRadialVelocity); // MaximalTrayRadialVelocity parameter returns a velocity in microns/ms, while GetRMotorVelocity asks for mm/s. The two units are equal.
         }
 
         public override float GetRNativeDPI(byte requestedMode)
@@ -1726,9 +1724,9 @@ namespace Common.Business.Wrappers
             if (_commandHandler == null) throw new InvalidOperationException("Command handler not set");
 
             var doorData = _commandHandler.GetDoorData();
-            // Doors[1] is read only when more than three doors are reported. A true value there
+            // Doors[1] is read only when more than one door is reported. A true value there
             // counts as open, because the result is negated.
-            if (doorData != null && doorData.Doors.Count > 3) return !doorData.Doors[1];
+            if (doorData != null && doorData.Doors.Count > 1) return !doorData.Doors[1];
 
             return false;
         }
