@@ -43,6 +43,7 @@ namespace Cyclone.Business.Configurations.Converters
 
         public override object ReadJson(JsonReader reader, Type objectType, object existingValue, JsonSerializer serializer)
         {
+            if (reader.TokenType == JsonToken.Null) return null;
             var result = new CommandHistory();
             var jResult = JObject.Load(reader);
 
