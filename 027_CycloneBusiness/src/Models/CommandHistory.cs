@@ -13,7 +13,7 @@ namespace Cyclone.Business.Models
     /// </summary>
     public class CommandHistory : ModelBase, ICommandHistory
     {
-        public CommandHistory() { }
+        public CommandHistory() { _readOnlyItems = new ReadOnlyCollection<ICommandHistoryItem>(new List<ICommandHistoryItem>()); }
         
         public void Add(ICommandHistoryItem item)
         {
