@@ -461,7 +461,7 @@ namespace Common.CommandServer.Services
                 // Print Restart implementation
                 if (!string.IsNullOrEmpty(_studioRestartJobName))
                 {
-                    if (_studioRestartJobName != studioNewJobName & isResumedJob) {
+                    if (_studioRestartJobName != studioNewJobName) {
                         Logger.Log(LogLevel.Info, "Waiting to restart failed Studio job " + _studioRestartJobName);
                         Logger.Log(LogLevel.Info,
                             $"Received job {studioNewJobName} from GC with resume flag {isResumedJob}. Job will not be processed");
@@ -814,7 +814,7 @@ namespace Common.CommandServer.Services
                     return DefaultTravelsPerSwath;
                 }
 
-                if (printMode.TravelsPerSwath < 0)
+                if (printMode.TravelsPerSwath <= 0)
                 {
                     Logger.Log(LogLevel.Warn, $"NumTravelsPerSwath parameter is invalid: {printMode.TravelsPerSwath}, using default {DefaultTravelsPerSwath}");
                     return DefaultTravelsPerSwath;

@@ -131,6 +131,46 @@ namespace Common.CommandServer.Tests
             service.CanExecute(new CommandTypeMessage { ECommand = (CommandTypeMessage.Types.eCommandType)CommandType.LoopFromList }, null).Result.Message.Should().BeTrue();
         }
 
+        [TestMethod]
+        public void EndModel_WhenThePrintModeHasNoTravelsPerSwath_AnswersTheEndOfTheJob()
+        {
+            // The shipped parameter database's HighMix mode has TravelsPerSwath 0.
+            var parameters = new Mock<IParameterManager>();
+            parameters.Setup(p => p.GetPrintMode("HighMix")).Returns(new Common.Services.Models.PrintModeData { Name = "HighMix", TravelsPerSwath = 0 });
+            var service = new QuavaVioService(Mock.Of<IPrinter>(), Mock.Of<IMaterialsLicenseApiWrapper>(), Mock.Of<IMaterialManager>(m => m.CurrentWorkingMode == WorkingMode.HighMix),
+                parameters.Object, Mock.Of<IMachineConfiguration>(), Mock.Of<ICommandHandler>(), "1.0");
+
+            service.StopPrintJob(5);
+
+            var end = service.EndModel(new QuavaVio.VoidMessage(), null).Result;
+            end.IsCompleted.Should().BeTrue();
+            end.LastPrintedSlice.Should().Be(5u);
+        }
+
+        [TestMethod]
+        public void PublishPrintJob_WhileAFailedJobWaitsToRestart_RefusesAnotherJobAndTakesTheFailedOne()
+        {
+            var licence = new Mock<IMaterialsLicenseApiWrapper>();
+            licence.Setup(l => l.GetLicensedModesListFullName(It.IsAny<string>())).Returns(new[] { "HighMix" });
+            licence.Setup(l => l.GetLicensedModesListTag(It.IsAny<string>())).Returns(new[] { "1" });
+            var highMix = new Common.Services.Models.PrintModeData { Name = "HighMix", LayerHeight = 20, TravelsPerSwath = 4 };
+            var parameters = new Mock<IParameterManager>();
+            parameters.Setup(p => p.GetPrintModes()).Returns(new IPrintModeData[] { highMix });
+            parameters.Setup(p => p.GetPrintMode("HighMix")).Returns(highMix);
+            var service = new QuavaVioService(Mock.Of<IPrinter>(), licence.Object, Mock.Of<IMaterialManager>(m => m.CurrentWorkingMode == WorkingMode.HighMix),
+                parameters.Object, Mock.Of<IMachineConfiguration>(), Mock.Of<ICommandHandler>(), "1.0");
+            var submitted = new List<string>();
+            service.PrintJobSubmitted += (sender, e) => submitted.Add(e.PrintJobMetadata.JobName);
+            service.SetStudioRestartJobName("Failed part");
+
+            var other = service.PublishPrintJob(new QuavaVio.PrintJob { ModelName = "Other part", PrintMode = "1", TotalSlices = 10 }, null).Result;
+            var failed = service.PublishPrintJob(new QuavaVio.PrintJob { ModelName = "Failed part", PrintMode = "1", TotalSlices = 10 }, null).Result;
+
+            ((StudioError)other.StudioErrorCode).Should().Be(StudioError.StudioRestart);
+            ((StudioError)failed.StudioErrorCode).Should().Be(StudioError.NoError);
+            submitted.Should().Equal("Failed part");
+        }
+
         private static void EnterState(ApplicationState state, uint error)
         {
             var handler = new Mock<IState>();
