@@ -97,9 +97,8 @@ namespace CycloneInstaller.DriverInstaller
         }
 
         /// <summary>
-        /// Returns true whenever the process exits within Timeout; its exit code is not checked, so
-        /// a failing wdreg still counts as success. The wdregDir parameter holds the full path to
-        /// wdreg.exe.
+        /// Returns true when the process exits within Timeout with a zero exit code. The wdregDir
+        /// parameter holds the full path to wdreg.exe.
         /// </summary>
         private static bool InstallUninstallDriver(string driversDir, string wdregDir, string infName, bool install)
         {
@@ -125,12 +124,12 @@ namespace CycloneInstaller.DriverInstaller
                 installUninstall.Kill();
                 return false;
             }
-            return true;
+            return installUninstall.ExitCode == 0;
         }
 
         /// <summary>
-        /// Fallback that removes the package with pnputil; like the others, it reports only whether
-        /// it finished in time.
+        /// Fallback that removes the package with pnputil; it reports only whether it finished
+        /// in time.
         /// </summary>
         private static bool ForceUninstallDriver(string driversDir, string infName)
         {
