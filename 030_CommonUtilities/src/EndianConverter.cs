@@ -15,7 +15,6 @@ namespace Common.Utilities
                 // Architecture already matches.
                 return;
 
-            var sizeSoFar = 0;
             //  Iterate all fields of the class
             foreach (FieldInfo propInfo in type.GetFields())
             {
@@ -34,11 +33,9 @@ namespace Common.Utilities
 
                 // Size of field - for enums, this can vary depending on compiler 'packing' size so must specifically get the size of the underlying enum type
                 var sizeOfFieldType = thisType.IsEnum ? Marshal.SizeOf(Enum.GetUnderlyingType(thisType)) : Marshal.SizeOf(thisType);
-                // Enum fields take their offset from the running total of field sizes, so they are
-                // placed correctly only when no padding comes before them.
-                var fieldOffset = thisType.IsEnum ? sizeSoFar : Marshal.OffsetOf(type, propInfo.Name).ToInt32();
-
-                sizeSoFar += sizeOfFieldType; //cumulative size of fields for enums
+                // Enum fields take their offset from the marshalled layout like all other fields,
+                // so padding before them is accounted for.
+                var fieldOffset = Marshal.OffsetOf(type, propInfo.Name).ToInt32();
 
                 var offset = startOffset + fieldOffset;
 
