@@ -8,6 +8,7 @@ using System;
 using System.Collections.Generic;
 using System.Diagnostics;
 using System.IO;
+using System.Runtime.InteropServices;
 using System.Security.Cryptography;
 using System.Security.Cryptography.X509Certificates;
 
@@ -240,6 +241,58 @@ namespace Common.Utilities
             return Path.GetExtension( path ) == JobManagerFileExtension;
         }
 
+        [StructLayout( LayoutKind.Sequential )]
+        private struct WinTrustFileInfo
+        {
+            public uint cbStruct;
+            public IntPtr pcwszFilePath;
+            public IntPtr hFile;
+            public IntPtr pgKnownSubject;
+        }
+
+        [StructLayout( LayoutKind.Sequential )]
+        private struct WinTrustData
+        {
+            public uint cbStruct;
+            public IntPtr pPolicyCallbackData;
+            public IntPtr pSIPClientData;
+            public uint dwUIChoice;
+            public uint fdwRevocationChecks;
+            public uint dwUnionChoice;
+            public IntPtr pFile;
+            public uint dwStateAction;
+            public IntPtr hWVTStateData;
+            public IntPtr pwszURLReference;
+            public uint dwProvFlags;
+            public uint dwUIContext;
+            public IntPtr pSignatureSettings;
+        }
+
+        [DllImport( "wintrust.dll", CharSet = CharSet.Unicode )]
+        private static extern int WinVerifyTrust( IntPtr hwnd, [MarshalAs( UnmanagedType.LPStruct )] Guid pgActionID, ref WinTrustData pWVTData );
+
+        /// <summary>
+        /// Checks that the Authenticode hash of the file matches its signature; the chain is checked separately
+        /// </summary>
+        private static bool IsFileHashValid( string path )
+        {
+            IntPtr pathPtr = Marshal.StringToHGlobalUni( path );
+            IntPtr fileInfoPtr = Marshal.AllocHGlobal( Marshal.SizeOf( typeof( WinTrustFileInfo ) ) );
+            try
+            {
+                var fileInfo = new WinTrustFileInfo { cbStruct = (uint)Marshal.SizeOf( typeof( WinTrustFileInfo ) ), pcwszFilePath = pathPtr };
+                Marshal.StructureToPtr( fileInfo, fileInfoPtr, false );
+                // No UI, file choice, no revocation check, hash-only verification.
+                var data = new WinTrustData { cbStruct = (uint)Marshal.SizeOf( typeof( WinTrustData ) ), dwUIChoice = 2, dwUnionChoice = 1, pFile = fileInfoPtr, dwProvFlags = 0x200 };
+                return WinVerifyTrust( IntPtr.Zero, new Guid( "00AAC56B-CD44-11d0-8CC2-00C04FC295EE" ), ref data ) == 0;
+            }
+            finally
+            {
+                Marshal.FreeHGlobal( fileInfoPtr );
+                Marshal.FreeHGlobal( pathPtr );
+            }
+        }
+
         /// <summary>
         /// Checks that the signer certificate chains to a root the system trusts and is meant for code signing
         /// </summary>
@@ -326,8 +379,8 @@ namespace Common.Utilities
                        
                         try
                         {
-                            // An unsigned file throws here and is skipped; only the Authenticode
-                            // signer certificate is read, not the file hash.
+                            // An unsigned file throws here and is skipped; the file hash is
+                            // verified separately below.
                             certificate = X509Certificate.CreateFromSignedFile(fPath);
                         }
                         catch (Exception)
@@ -335,10 +388,10 @@ namespace Common.Utilities
                             Logger.Log(LogLevel.LOW, $"From USB, file - {fPath} is not signed");
                             continue;
                         }
-                        // An entry is kept only when the signer subject contains the vendor name
-                        // and the chain passes the code-signing check; the subject test alone is a
-                        // substring match.
-                        if (certificate == null || !certificate.Subject.Contains("Brisavia") || !IsCodeSigningChainValid(certificate))
+                        // An entry is kept only when the signer subject contains the vendor name,
+                        // the chain passes the code-signing check and the file hash matches the
+                        // signature; the subject test alone is a substring match.
+                        if (certificate == null || !certificate.Subject.Contains("Brisavia") || !IsCodeSigningChainValid(certificate) || !IsFileHashValid(fPath))
                         {
                             Logger.Log(LogLevel.LOW, $"From USB,Trying to use unauthorized installer! - {installerVersionInfo.IsJobManagerFile}");
                         }
