@@ -194,7 +194,7 @@ namespace Common.Utilities
                     string allText = sr.ReadToEnd();
                     // Wraps the text after the first comma in braces, so the template's property
                     // list parses as a JSON object holding theseDrops.
-                    string json = '{' + allText.Substring(allText.IndexOf(',') + 1, allText.IndexOf(']')) + '}';
+                    string json = '{' + allText.Substring(allText.IndexOf(',') + 1, allText.IndexOf(']') - allText.IndexOf(',')) + '}';
                     JObject region = JObject.Parse(json);
                     // theseDrops is an array indexed by channel number.
                     return (int)region["theseDrops"][channel];
@@ -243,7 +243,7 @@ namespace Common.Utilities
             {
                 using var sr = new StreamReader(Path.Combine(MrwSpecificJsonPartsFolder, fileName));
                 string allText = sr.ReadToEnd();
-                string json = '{' + allText.Substring(allText.IndexOf(',') + 1, allText.IndexOf(']')) + '}';
+                string json = '{' + allText.Substring(allText.IndexOf(',') + 1, allText.IndexOf(']') - allText.IndexOf(',')) + '}';
                 JObject region = JObject.Parse(json);
                 return (uint)region["theseDrops"][channel];
             }
@@ -495,6 +495,7 @@ namespace Common.Utilities
             {
                 Logger.Log(LogLevel.Warn, "File " + fnfe.FileName + " is missing!");
                 Logger.Log(fnfe);
+                return false;
             }
             catch (Exception ex)
             {
