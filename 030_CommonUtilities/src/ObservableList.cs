@@ -6,7 +6,8 @@ using Common.Utilities.Interfaces;
 namespace Common.Utilities
 {
     /// <summary>
-    /// Raises Add or Remove for single-item changes and Reset when the whole list is replaced.
+    /// Raises Add or Remove for single-item changes and Reset when the whole list is replaced or
+    /// cleared.
     /// </summary>
     public class ObservableList<T> : IObservableList<T>, IEnumerable<T>, INotifyCollectionChanged
     {
@@ -42,6 +43,7 @@ namespace Common.Utilities
         public void Clear()
         {
             List.Clear();
+            OnCollectionChanged();
         }
 
         /// <summary>
