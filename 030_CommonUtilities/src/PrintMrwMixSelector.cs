@@ -102,8 +102,9 @@ public class PrintMrwMixSelector
         if (IsAllCleansers)
             return;
         
-        // The loop stops at the first channel that sets a target, because IsActive becomes true.
-        for (int i = 0; i < ChannelCount && !IsActive; i++)
+        // The loop stops at the first channel with a scheduled mix; an expected-mix channel is kept only as a fallback.
+        bool preferredFound = false;
+        for (int i = 0; i < ChannelCount && !preferredFound; i++)
         {
             if (SelectedMaterials[i] != -1)
             {
@@ -117,6 +118,7 @@ public class PrintMrwMixSelector
                     // PREFERED FIRST - set scheduled mix if usage group of scheduled material of channel i matches
                     TargetMaterialId = scheduled.MaterialId;
                     TargetChannel = i;
+                    preferredFound = true;
                 }
                 else if ((capable != null) && (uint)MixRequierdUsageGroup == capable.UsageGroup
                     && TargetMaterialId == 0)
