@@ -176,9 +176,10 @@ public class PriorityQueue<T>
 
         lock (_lock)
         {
-            // Removing from the middle of the list shifts later items and can break the heap
-            // property.
-            _data.Remove(element);
+            // Removing from the middle of the list shifts later items, so the list is re-sorted
+            // (a sorted list is a valid heap).
+            if (_data.Remove(element))
+                _data.Sort();
         }
     }
 

@@ -24,6 +24,19 @@ namespace Common.Utilities.Tests
         }
 
         [TestMethod]
+        public void PriorityQueue_WhenTheFrontItemIsRemoved_DequeuesTheNextSmallest()
+        {
+            var queue = new PriorityQueue<int>();
+            foreach (var item in new[] { 3, 1, 2 })
+                queue.Enqueue(item);
+
+            queue.Remove(1);
+
+            queue.Dequeue().Should().Be(2);
+            queue.Dequeue().Should().Be(3);
+        }
+
+        [TestMethod]
         public void RollingAverage_AveragesTheLastCapacityValues()
         {
             var average = new RollingAverage(3);
