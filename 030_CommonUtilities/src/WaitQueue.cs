@@ -12,6 +12,9 @@ public class WaitQueue<T> : IProducerConsumerCollection<T>
     private ConcurrentQueue<T> _queue;
     AutoResetEvent _justEnqueued = new AutoResetEvent(false);
     AutoResetEvent _justCleared = new AutoResetEvent(false);
+    int _waiters;             //threads blocked in WaitDequeue
+    int _pendingClearWakes;   //waiters still to be released by the last Clear
+    int _clearCount;
 
     public WaitQueue()
     {
@@ -37,9 +40,12 @@ public class WaitQueue<T> : IProducerConsumerCollection<T>
         {
             _queue.Clear();
             _justEnqueued.Reset();
-            // Set then Reset wakes at most the one waiter an auto-reset event releases.
+            // Each waiter released by _justCleared passes the signal on until all threads waiting at this point are released.
+            _clearCount++;
+            _pendingClearWakes = _waiters;
             _justCleared.Set();  //signal threads waiting for queue
-            _justCleared.Reset();
+            if (_pendingClearWakes == 0)
+                _justCleared.Reset();
         }
     }
 
@@ -86,6 +92,7 @@ public class WaitQueue<T> : IProducerConsumerCollection<T>
         bool output;
         for (; ; )
         {
+            int clearCount;
             lock (this)
             {
                 //try to get item from queue
@@ -94,13 +101,29 @@ public class WaitQueue<T> : IProducerConsumerCollection<T>
                     output = true;
                     break;
                 }
+                clearCount = _clearCount;
+                _waiters++;
             }
 
             //wait on signal events
-            if (WaitHandle.WaitAny(handles) == 0)   //check justCleared first
+            int signaled = WaitHandle.WaitAny(handles);   //check justCleared first
+            lock (this)
             {
-                output = false;
-                break;
+                _waiters--;
+                if (clearCount != _clearCount)   //Clear ran while this thread was waiting
+                {
+                    _pendingClearWakes--;
+                    if (signaled == 0 && _pendingClearWakes > 0)
+                        _justCleared.Set();   //pass the clear signal on to the next waiter
+                    else if (signaled != 0 && _pendingClearWakes == 0)
+                        _justCleared.Reset();
+                    if (signaled != 0 && !_queue.IsEmpty)
+                        _justEnqueued.Set();   //pass the unused item signal on
+                    output = false;
+                    break;
+                }
+                if (signaled == 0 && _pendingClearWakes > 0)
+                    _justCleared.Set();   //signal belongs to a thread waiting before the last Clear
             }
         }
         return output;

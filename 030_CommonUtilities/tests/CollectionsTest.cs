@@ -1,4 +1,5 @@
 using System;
+using System.Threading;
 using System.Threading.Tasks;
 using FluentAssertions;
 using Microsoft.VisualStudio.TestTools.UnitTesting;
@@ -60,6 +61,29 @@ namespace Common.Utilities.Tests
             queue.Enqueue("job");
             waiter.Wait(30000).Should().BeTrue();
             waiter.Result.Should().Be("job");
+        }
+
+        [TestMethod]
+        public void WaitQueue_WhenClearedWithTwoWaiters_ReleasesBoth()
+        {
+            var queue = new WaitQueue<string>();
+            var dequeued = new bool[] { true, true };
+            var waiters = new Thread[2];
+            for (int i = 0; i < waiters.Length; i++)
+            {
+                int index = i;
+                waiters[i] = new Thread(() => dequeued[index] = queue.WaitDequeue(out _)) { IsBackground = true };
+                waiters[i].Start();
+            }
+            foreach (var waiter in waiters)
+                SpinWait.SpinUntil(() => (waiter.ThreadState & ThreadState.WaitSleepJoin) != 0, 30000).Should().BeTrue();
+            Task.Delay(100).Wait();
+
+            queue.Clear();
+
+            foreach (var waiter in waiters)
+                waiter.Join(30000).Should().BeTrue();
+            dequeued.Should().Equal(false, false);
         }
     }
 }
