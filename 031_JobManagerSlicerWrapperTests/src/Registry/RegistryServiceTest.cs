@@ -127,8 +127,9 @@ namespace JobManager.SlicerWrapper.Tests.Registry
             }
 
             /// <summary>
-            /// This class has no TestClass attribute, so MSTest does not discover or run its tests.
+            /// This class has the TestClass attribute, so MSTest discovers and runs its tests.
             /// </summary>
+            [TestClass]
             public class AndRegistryKeyIsPresent
             {
                 private Mock<ICommonLoggerWrapper> _loggerMock;
@@ -139,14 +140,13 @@ namespace JobManager.SlicerWrapper.Tests.Registry
                 public void BeforeEachTest()
                 {
                     var embeddedRootDirectory = Guid.NewGuid().ToString();
-                    // The expected path is built from a fresh GUID that is never passed to the
-                    // mock, while the mock returns a different GUID.
+                    // The expected path is built from a fresh GUID that the mock also returns.
                     _expectedResult = System.IO.Path.Combine("C:\\", embeddedRootDirectory);
                     _loggerMock = new Mock<ICommonLoggerWrapper>();
                     var registryProviderMock = new Mock<IRegistryProvider>();
                     registryProviderMock.Setup(x =>
                             x.GetChildKeyNames("HKEY_LOCAL_MACHINE\\SOFTWARE\\WOW6432Node\\Brisavia Ltd."))
-                        .Returns(new[] {Guid.NewGuid().ToString()});
+                        .Returns(new[] {embeddedRootDirectory});
 
                     var service = new RegistryService(_loggerMock.Object,
                         registryProviderMock.Object);
