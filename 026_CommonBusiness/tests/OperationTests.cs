@@ -8,6 +8,7 @@ using Common.Business.Configuration;
 using Common.Business.Configuration.Logical;
 using Common.Business.Configuration.Primitives;
 using Common.Business.Factories;
+using Common.Business.Interfaces;
 using Common.Business.Interfaces.Configuration.Operation;
 using Common.Business.Interfaces.Configuration.Primitives;
 using Common.Business.Interfaces.Helpers;
@@ -31,6 +32,7 @@ using Common.Hardware.Simulation;
 using Common.Hardware.Simulation.Devices;
 using Common.Hardware.Simulation.Interfaces;
 using Common.Services;
+using Common.Services.Errors;
 using Common.Services.Interfaces;
 using Common.Services.Interfaces.Errors;
 using Common.Services.Models;
@@ -40,6 +42,7 @@ using Jaldetia.Common.Utilities.Helpers;
 using Microsoft.VisualStudio.TestTools.UnitTesting;
 using Moq;
 using ValueType = Common.Services.ValueType;
+using static MTConnectCycloneAdapter.MTConnectCommon;
 
 namespace Common.Business.Tests
 {
@@ -231,6 +234,42 @@ namespace Common.Business.Tests
         }
 
         [TestMethod]
+        public void FileExists_ConfiguredPathOfAnExistingFile_TakesTheOkBranch()
+        {
+            var file = Path.GetTempFileName();
+            try
+            {
+                var exists = new Operations.Logical.FileExists(new FileExistsConfiguration(false, file, "exists", 1, 2, 3), Mock.Of<IPrinter>(),
+                    Mock.Of<IErrorHandler>(), Mock.Of<IParameterManager>(), Mock.Of<IPeripheralsManager>());
+
+                Run(exists).NextOperationId.Should().Be(2);
+            }
+            finally
+            {
+                File.Delete(file);
+            }
+        }
+
+        [TestMethod]
+        public void OperationRunner_WhenAWizardStepFails_ReportsTheWizardCompletedWithError()
+        {
+            // The printer gives no async id for the move, so the step fails.
+            var factory = CreateOperationFactory(Mock.Of<IPrinter>());
+            var move = factory.ConfigurationToOperation(factory.CreateMoveAxisConfiguration(OperationPrimitive.MoveUvAxis, "uv", 1, -1,
+                TimeSpan.FromSeconds(20), 100, 50, false));
+            var data = new Mock<IMaintenanceOperationData> { DefaultValue = DefaultValue.Mock };
+            var runner = factory.CreateOperationRunner(new WizardSequence("Wizard", new List<IOperation> { move }),
+                Mock.Of<IMaintenanceOperationDataManager>(m => m.GetMaintenanceOperationData() == data.Object));
+            var statuses = new List<WizardAction>();
+            runner.OperationRunnerWizardStatusChanged += (s, e) => statuses.Add(e.WizardStatus);
+
+            runner.Run().Wait(TimeSpan.FromSeconds(30)).Should().BeTrue();
+
+            runner.CancelledByError.Should().BeTrue();
+            statuses.Should().Equal(WizardAction.CompletedWithError);
+        }
+
+        [TestMethod]
         public void Primitives_StampedVersion0AsShipped_UpgradeToAValidAirBlast()
         {
             var primitives = new PrimitivesConfiguration { SchemaVersion = "0.0" };
@@ -239,6 +278,66 @@ namespace Common.Business.Tests
             primitives.Upgrade(ref messages).Should().BeTrue();
             primitives.AirBlast.PressureMilliPsi.Should().Be(5000);
             primitives.AirBlast.IsValid.Should().BeTrue();
+        }
+
+        [TestMethod]
+        public void LoadCellCalibrationCalculate_WhenItemsWaitForALaterCycle_LeavesThemNotTested()
+        {
+            // Cycle 0 of a wizard with more cartridges than channels: cartridge 0 was weighed empty
+            // and full; cartridge 1 and the waste container, weighed empty only, wait for their cycles.
+            LoadCellCalibWizardData Item(bool selected, int empty, int full) => new LoadCellCalibWizardData("item")
+            {
+                IsItemSelectedInWizard = selected, LoadCellCalibStatus = LoadCellCalibStatus.NotTested,
+                WeightA2DEmptyLoadCell = empty, WeightA2DFullContainerLoadCell = full, FullContainerWeightInGrams = full == 0 ? 0 : 1000
+            };
+            var cartridges = new ICartridgeLoadCellCalibWizardData[]
+            {
+                new CartridgeLoadCellCalibWizardData(0) { LoadCellCalibWizardData = Item(true, 2000, 12000) },
+                new CartridgeLoadCellCalibWizardData(1) { LoadCellCalibWizardData = Item(false, 2000, 0) }
+            };
+            var waste = Item(false, 3000, 0);
+            var parameters = new Mock<IParameterManager>();
+            foreach (var limit in new[] { ParameterIDs.CartridgesLoadCellOffsetInGramsMinValue, ParameterIDs.WetWasteOffsetInGramsMinValue })
+                parameters.Setup(p => p.GetValue(limit, false)).Returns(-1000);
+            foreach (var limit in new[] { ParameterIDs.CartridgesLoadCellOffsetInGramsMaxValue, ParameterIDs.WetWasteOffsetInGramsMaxValue })
+                parameters.Setup(p => p.GetValue(limit, false)).Returns(1000);
+            foreach (var limit in new[] { ParameterIDs.CartridgesLoadCellSlopeMinValue, ParameterIDs.WetWasteSlopeMinValue })
+                parameters.Setup(p => p.GetValue(limit, false)).Returns(0.01f);
+            foreach (var limit in new[] { ParameterIDs.CartridgesLoadCellSlopeMaxValue, ParameterIDs.WetWasteSlopeMaxValue })
+                parameters.Setup(p => p.GetValue(limit, false)).Returns(1f);
+            var calculate = new Operations.Primitives.LoadCellCalibration(
+                new LoadCellCalibrationConfiguration("calculate", 1, 2, LoadCellCalibWizardStage.Stage_5_Calculate), Mock.Of<IPrinter>(),
+                Mock.Of<IErrorHandler>(), parameters.Object,
+                Mock.Of<IMaterialManager>(m => m.CartridgeCount == 2 && m.ChannelCount == 1 && m.CartridgesLoadCellCalibWizardData == cartridges),
+                Mock.Of<IWetWasteManager>(w => w.LoadCellCalibWizardData == waste), Mock.Of<IMachineConfiguration>(c => c.NumOfLoadCellCycles == 2));
+
+            calculate.Initialize("Load Cell Calibration", Guid.NewGuid(), CancellationToken.None, Mock.Of<IMaintenanceOperationData>());
+            calculate.Run(CancellationToken.None).Result.Succeeded.Should().BeTrue();
+
+            cartridges[0].LoadCellCalibWizardData.LoadCellCalibStatus.Should().Be(LoadCellCalibStatus.Ok);
+            cartridges[1].LoadCellCalibWizardData.LoadCellCalibStatus.Should().Be(LoadCellCalibStatus.NotTested);
+            waste.LoadCellCalibStatus.Should().Be(LoadCellCalibStatus.NotTested);
+        }
+
+        [TestMethod]
+        public void ReadWritePrintheadData_AfterAHeadReplacement_WritesTheReplacedHeadsDates()
+        {
+            // The head replacement wizard's last successful record: head 0 was replaced, head 1 kept.
+            var records = new MaintenanceDataFactory();
+            var record = records.UpdateSequenceMaintenanceRecord(records.CreateSequenceMaintenanceData("HRW", Guid.NewGuid(),
+                CycloneErrorsAlerts.HRWStatusAlert.Code, TimeSpan.Zero, TimeSpan.Zero, MaintenanceDbStatus.Success),
+                new List<IMaintenanceDataBase> { new HRWMainResult(0, 1, "PH-0"), new HRWMainResult(1, 1, "PH-1") });
+            var printer = new Mock<IPrinter>();
+            var write = new Operations.Primitives.ReadWritePrintheadData(new ReadWritePrintheadDataConfiguration(false, true, false, "write", 1, 2),
+                printer.Object, Mock.Of<IErrorHandler>(), Mock.Of<IParameterManager>(), Mock.Of<IMaterialManager>(),
+                Mock.Of<IMaintenanceDataManager>(m => m.GetSequenceRecord(CycloneErrorsAlerts.HRWStatusAlert.Code, MaintenanceDbStatus.Success) == record),
+                Mock.Of<IMachineConfiguration>(c => c.NumberOfHeads == 2));
+
+            Run(write).Succeeded.Should().BeTrue();
+
+            printer.Verify(p => p.PrintheadInfoSetRemovedDate(0));
+            printer.Verify(p => p.PrintheadInfoSetInstalledDate(0));
+            printer.Verify(p => p.PrintheadInfoSetRemovedDate(1), Times.Never);
         }
 
         [TestMethod]
