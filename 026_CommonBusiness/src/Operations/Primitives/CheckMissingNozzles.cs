@@ -30,10 +30,6 @@ namespace Common.Business.Operations.Primitives
     /// </summary>
     public class CheckMissingNozzles : Primitive, ICheckMissingNozzles
     {
-        /// <summary>
-        /// Static and never filled here, so every instance shares the same empty list.
-        /// </summary>
-        private static readonly IList<PatternTestData> PatternTestData = new List<PatternTestData>();
         private readonly IPrinter _printer;
         private readonly IPrintManagerPrimitiveApi _printManagerApi;
         private readonly IParameterManager _parameterManager;
