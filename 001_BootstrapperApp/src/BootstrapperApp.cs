@@ -126,17 +126,17 @@ namespace BootstrapperApp
                             }
                             break;
                         case CommandLineParserState.PrinterType:
-                            printerType = arg as string;
+                            printerType = arg;
                             Log.Standard("Got custom printer type: " + arg);
                             cmdlineParserState = CommandLineParserState.Idle;
                             break;
                         case CommandLineParserState.RevealPrinter:
-                            revealPrinter = arg as string;
+                            revealPrinter = arg;
                             Log.Standard("Got special printer to reveal: " + arg);
                             cmdlineParserState = CommandLineParserState.Idle;
                             break;
                         case CommandLineParserState.PrinterIp:
-                            printerIpAddr = arg as string;
+                            printerIpAddr = arg;
                             Log.Standard("Got custom printer IP: " + arg);
                             cmdlineParserState = CommandLineParserState.Idle;
                             break;

@@ -189,7 +189,7 @@ namespace Common
             //Update first sheet
             if (rowNeedsToBeAdded_CurrentFile)
             {
-                (XlWorkSheetArr[0] as Excel.Worksheet)?.Unprotect(ExcelPassword); 
+                XlWorkSheetArr[0]?.Unprotect(ExcelPassword); 
                 excelRange_FistSheet_alertsData.Value = excelArray_FistSheet_alertsData;
             }
 
@@ -220,7 +220,7 @@ namespace Common
                     excelArray_FistSheet_alertsData[lastRowIndex_FirstSheet, 1] = alert.Key;
                     excelArray_FistSheet_alertsData[lastRowIndex_FirstSheet, 2] = alert.Value.Description;
                     excelArray_FistSheet_alertsData[lastRowIndex_FirstSheet, 3] = "";
-                    (XlWorkSheetArr[0] as Excel.Worksheet)?.Unprotect(ExcelPassword);
+                    XlWorkSheetArr[0]?.Unprotect(ExcelPassword);
                     excelRange_FistSheet_alertsData.Value = excelArray_FistSheet_alertsData;
 
                     // Every language sheet is grown to the same new height, and the new row gets
@@ -233,7 +233,7 @@ namespace Common
 
                         CreateNewRowLinks(XlWorkSheetArr[i], (object[,])languagesExcelData_CurrentFile[i], lastRowIndex_FirstSheet);
                         
-                        (XlWorkSheetArr[i] as Excel.Worksheet)?.Unprotect(ExcelPassword);
+                        XlWorkSheetArr[i]?.Unprotect(ExcelPassword);
                         languagesExcelRangeArr_CurrentFile[i].Value = (object[,])languagesExcelData_CurrentFile[i];
                     }
                 }
@@ -256,7 +256,7 @@ namespace Common
                         excelArray_FistSheet_alertsData = excelRange_FistSheet_AlertsData_AlarmsDetected.Value2;
 
                         excelArray_FistSheet_alertsData[rowIndex_currentFile, 2] = alert.Value.Description;
-                        (XlWorkSheetArr[0] as Excel.Worksheet)?.Unprotect(ExcelPassword);
+                        XlWorkSheetArr[0]?.Unprotect(ExcelPassword);
                         excelRange_FistSheet_AlertsData_AlarmsDetected.Value = excelArray_FistSheet_alertsData;
                     }
 
@@ -275,7 +275,7 @@ namespace Common
                         excelArray_FistSheet_alertsData[rowIndex_currentFile, 2] = alert.Value.Description;
                         excelArray_FistSheet_alertsData[rowIndex_currentFile, 3] = "";
 
-                        (XlWorkSheetArr[0] as Excel.Worksheet)?.Unprotect(ExcelPassword);
+                        XlWorkSheetArr[0]?.Unprotect(ExcelPassword);
                         excelRange_FistSheet_AlertsData_AlarmsDetected.Value = excelArray_FistSheet_alertsData;
 
                         for (int i = 1; i < totalSheets_CurrentFile; i++)
@@ -288,7 +288,7 @@ namespace Common
                             // alone because they hold the code and SW description.
                             excelArray_LanguageSheet_CurrentFile_alertsData[rowIndex_currentFile, 3] = excelArray_LanguageSheet_CurrentFile_alertsData[rowIndex_currentFile, 4] = excelArray_LanguageSheet_CurrentFile_alertsData[rowIndex_currentFile, 5] = excelArray_LanguageSheet_CurrentFile_alertsData[rowIndex_currentFile, 6] = "";
 
-                            (XlWorkSheetArr[i] as Excel.Worksheet)?.Unprotect(ExcelPassword);
+                            XlWorkSheetArr[i]?.Unprotect(ExcelPassword);
                             languagesExcelRangeArr_CurrentFile[i].Value = (object[,])languagesExcelData_CurrentFile[i];
                         }
                     }

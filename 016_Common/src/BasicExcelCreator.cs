@@ -407,7 +407,7 @@ namespace Common
         {
             worksheet.Unprotect(ExcelPassword);
 
-            var range = (Excel.Range)worksheet.Range[rangeFormatStr];
+            var range = worksheet.Range[rangeFormatStr];
             range.EntireRow.Delete(Excel.XlDeleteShiftDirection.xlShiftUp);
             Marshal.ReleaseComObject(range);
 

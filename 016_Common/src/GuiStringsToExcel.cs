@@ -281,7 +281,7 @@ namespace Common
             resizedRange_otherSheets_data[currentSheetIndex] = (object[,])resizedRange_otherSheets[currentSheetIndex].Value2;
             // New rows on the language sheets are filled from sheet 0 through links, so their key
             // and description follow the English source.
-            CreateNewRowLinks(XlWorkSheetArr[currentSheetIndex], (object[,])resizedRange_otherSheets_data[currentSheetIndex], currentRowInExcelFile);
+            CreateNewRowLinks(XlWorkSheetArr[currentSheetIndex], resizedRange_otherSheets_data[currentSheetIndex], currentRowInExcelFile);
 
             XlWorkSheetArr[currentSheetIndex].Unprotect(ExcelPassword);
             resizedRange_otherSheets[currentSheetIndex].Value[MisValue] = resizedRange_otherSheets_data[currentSheetIndex];

@@ -285,7 +285,7 @@ public abstract class OperationSequenceModel : IOperationSequenceModel
         if (child.Index != -1)
         {
             indicies.Add(-1);
-            return (int) child.Index;
+            return child.Index;
         }
 
         child.Index = newIndex;

@@ -171,9 +171,8 @@ namespace Cyclone.UserInterface.Simulation
         [SuppressMessage("ReSharper", "InconsistentNaming", Justification = "WARNING - Do NOT rename this member.")]
         public uint LoadCellA2D0A00
         {
-            // The board value is cast to uint on read. Any fractional part or negative value is
-            // not range-checked here, so the conversion follows C# cast rules.
-            get { return (uint)FwCartridges[0].LoadCellAtoD; }
+            // The board value is returned unchanged. No range check happens here.
+            get { return FwCartridges[0].LoadCellAtoD; }
             set
             {
                 // The uint goes to the board unchanged. No range check or scaling happens in this
@@ -187,7 +186,7 @@ namespace Cyclone.UserInterface.Simulation
         [SuppressMessage("ReSharper", "InconsistentNaming", Justification = "WARNING - Do NOT rename this member.")]
         public uint LoadCellA2D1A01
         {
-            get { return (uint)FwCartridges[1].LoadCellAtoD; }
+            get { return FwCartridges[1].LoadCellAtoD; }
             set
             {
                 _simulatedMainBoardAdapter.UpdateCartridgeLoadCellA2D(1, value);
@@ -199,7 +198,7 @@ namespace Cyclone.UserInterface.Simulation
         [SuppressMessage("ReSharper", "InconsistentNaming", Justification = "WARNING - Do NOT rename this member.")]
         public uint LoadCellA2D2A02
         {
-            get { return (uint)FwCartridges[2].LoadCellAtoD; }
+            get { return FwCartridges[2].LoadCellAtoD; }
             set
             {
                 _simulatedMainBoardAdapter.UpdateCartridgeLoadCellA2D(2, value);
@@ -211,7 +210,7 @@ namespace Cyclone.UserInterface.Simulation
         [SuppressMessage("ReSharper", "InconsistentNaming", Justification = "WARNING - Do NOT rename this member.")]
         public uint LoadCellA2D3A03
         {
-            get { return (uint)FwCartridges[3].LoadCellAtoD; }
+            get { return FwCartridges[3].LoadCellAtoD; }
             set
             {
                 _simulatedMainBoardAdapter.UpdateCartridgeLoadCellA2D(3, value);
@@ -223,7 +222,7 @@ namespace Cyclone.UserInterface.Simulation
         [SuppressMessage("ReSharper", "InconsistentNaming", Justification = "WARNING - Do NOT rename this member.")]
         public uint LoadCellA2D4A04
         {
-            get { return (uint)FwCartridges[4].LoadCellAtoD; }
+            get { return FwCartridges[4].LoadCellAtoD; }
             set
             {
                 _simulatedMainBoardAdapter.UpdateCartridgeLoadCellA2D(4, value);
@@ -235,7 +234,7 @@ namespace Cyclone.UserInterface.Simulation
         [SuppressMessage("ReSharper", "InconsistentNaming", Justification = "WARNING - Do NOT rename this member.")]
         public uint LoadCellA2D5A05
         {
-            get { return (uint)FwCartridges[5].LoadCellAtoD; }
+            get { return FwCartridges[5].LoadCellAtoD; }
             set
             {
                 _simulatedMainBoardAdapter.UpdateCartridgeLoadCellA2D(5, value);

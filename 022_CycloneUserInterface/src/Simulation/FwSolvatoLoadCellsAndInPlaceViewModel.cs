@@ -257,9 +257,8 @@ namespace Cyclone.UserInterface.Simulation
         [SuppressMessage("ReSharper", "InconsistentNaming", Justification = "WARNING - Do NOT rename this member.")]
         public uint LoadCellA2D0A00
         {
-            // The cast to uint applies C# conversion rules to the board value. No range check
-            // happens here.
-            get { return (uint)FwCartridges[0].LoadCellAtoD; }
+            // The board value is returned unchanged. No range check happens here.
+            get { return FwCartridges[0].LoadCellAtoD; }
             set
             {
                 // The value is passed to the board unchanged, with no scaling or clamping.
@@ -272,7 +271,7 @@ namespace Cyclone.UserInterface.Simulation
         [SuppressMessage("ReSharper", "InconsistentNaming", Justification = "WARNING - Do NOT rename this member.")]
         public uint LoadCellA2D0B01
         {
-            get { return (uint)FwCartridges[1].LoadCellAtoD; }
+            get { return FwCartridges[1].LoadCellAtoD; }
             set
             {
                 _simulatedMainBoardAdapter.UpdateCartridgeLoadCellA2D(1, value);
@@ -284,7 +283,7 @@ namespace Cyclone.UserInterface.Simulation
         [SuppressMessage("ReSharper", "InconsistentNaming", Justification = "WARNING - Do NOT rename this member.")]
         public uint LoadCellA2D1A02
         {
-            get { return (uint)FwCartridges[2].LoadCellAtoD; }
+            get { return FwCartridges[2].LoadCellAtoD; }
             set
             {
                 _simulatedMainBoardAdapter.UpdateCartridgeLoadCellA2D(2, value);
@@ -296,7 +295,7 @@ namespace Cyclone.UserInterface.Simulation
         [SuppressMessage("ReSharper", "InconsistentNaming", Justification = "WARNING - Do NOT rename this member.")]
         public uint LoadCellA2D1B03
         {
-            get { return (uint)FwCartridges[3].LoadCellAtoD; }
+            get { return FwCartridges[3].LoadCellAtoD; }
             set
             {
                 _simulatedMainBoardAdapter.UpdateCartridgeLoadCellA2D(3, value);
@@ -308,7 +307,7 @@ namespace Cyclone.UserInterface.Simulation
         [SuppressMessage("ReSharper", "InconsistentNaming", Justification = "WARNING - Do NOT rename this member.")]
         public uint LoadCellA2D2A04
         {
-            get { return (uint)FwCartridges[4].LoadCellAtoD; }
+            get { return FwCartridges[4].LoadCellAtoD; }
             set
             {
                 _simulatedMainBoardAdapter.UpdateCartridgeLoadCellA2D(4, value);
@@ -320,7 +319,7 @@ namespace Cyclone.UserInterface.Simulation
         [SuppressMessage("ReSharper", "InconsistentNaming", Justification = "WARNING - Do NOT rename this member.")]
         public uint LoadCellA2D2B05
         {
-            get { return (uint)FwCartridges[5].LoadCellAtoD; }
+            get { return FwCartridges[5].LoadCellAtoD; }
             set
             {
                 _simulatedMainBoardAdapter.UpdateCartridgeLoadCellA2D(5, value);
@@ -332,7 +331,7 @@ namespace Cyclone.UserInterface.Simulation
         [SuppressMessage("ReSharper", "InconsistentNaming", Justification = "WARNING - Do NOT rename this member.")]
         public uint LoadCellA2D3A06
         {
-            get { return (uint)FwCartridges[6].LoadCellAtoD; }
+            get { return FwCartridges[6].LoadCellAtoD; }
             set
             {
                 _simulatedMainBoardAdapter.UpdateCartridgeLoadCellA2D(6, value);
@@ -344,7 +343,7 @@ namespace Cyclone.UserInterface.Simulation
         [SuppressMessage("ReSharper", "InconsistentNaming", Justification = "WARNING - Do NOT rename this member.")]
         public uint LoadCellA2D3B07
         {
-            get { return (uint)FwCartridges[7].LoadCellAtoD; }
+            get { return FwCartridges[7].LoadCellAtoD; }
             set
             {
                 _simulatedMainBoardAdapter.UpdateCartridgeLoadCellA2D(7, value);
@@ -356,7 +355,7 @@ namespace Cyclone.UserInterface.Simulation
         [SuppressMessage("ReSharper", "InconsistentNaming", Justification = "WARNING - Do NOT rename this member.")]
         public uint LoadCellA2D4A08
         {
-            get { return (uint)FwCartridges[8].LoadCellAtoD; }
+            get { return FwCartridges[8].LoadCellAtoD; }
             set
             {
                 _simulatedMainBoardAdapter.UpdateCartridgeLoadCellA2D(8, value);
@@ -368,7 +367,7 @@ namespace Cyclone.UserInterface.Simulation
         [SuppressMessage("ReSharper", "InconsistentNaming", Justification = "WARNING - Do NOT rename this member.")]
         public uint LoadCellA2D4B09
         {
-            get { return (uint)FwCartridges[9].LoadCellAtoD; }
+            get { return FwCartridges[9].LoadCellAtoD; }
             set
             {
                 _simulatedMainBoardAdapter.UpdateCartridgeLoadCellA2D(9, value);
@@ -380,7 +379,7 @@ namespace Cyclone.UserInterface.Simulation
         [SuppressMessage("ReSharper", "InconsistentNaming", Justification = "WARNING - Do NOT rename this member.")]
         public uint LoadCellA2D5A10
         {
-            get { return (uint)FwCartridges[10].LoadCellAtoD; }
+            get { return FwCartridges[10].LoadCellAtoD; }
             set
             {
                 _simulatedMainBoardAdapter.UpdateCartridgeLoadCellA2D(10, value);
@@ -392,7 +391,7 @@ namespace Cyclone.UserInterface.Simulation
         [SuppressMessage("ReSharper", "InconsistentNaming", Justification = "WARNING - Do NOT rename this member.")]
         public uint LoadCellA2D5B11
         {
-            get { return (uint)FwCartridges[11].LoadCellAtoD; }
+            get { return FwCartridges[11].LoadCellAtoD; }
             set
             {
                 _simulatedMainBoardAdapter.UpdateCartridgeLoadCellA2D(11, value);

@@ -168,8 +168,8 @@ namespace Cyclone.UserInterface.Controls.DrawingOperations
         {
             if (OperationConfiguration != null)
             {
-                X = ((IDrawingPrimitiveConfiguration)OperationConfiguration).X;
-                Y = ((IDrawingPrimitiveConfiguration)OperationConfiguration).Y;
+                X = OperationConfiguration.X;
+                Y = OperationConfiguration.Y;
 
                 foreach (Connection connection in Connections)
                 {

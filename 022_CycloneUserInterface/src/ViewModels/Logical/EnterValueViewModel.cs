@@ -49,9 +49,8 @@ namespace Cyclone.UserInterface.ViewModels.Logical
                 _propertyMap = evc.PropertyMap;
             }
 
-            // The cast is unchecked, so a configuration that is null or not an
-            // IPromptUserConfiguration throws here.
-            Timeout = ((IPromptUserConfiguration)evc).Timeout;
+            // A configuration that is null or not an IEnterValueConfiguration throws here.
+            Timeout = evc.Timeout;
             Prompt = "Map Values-Properties";
             _tempPrimitvesProperties = new ObservableCollection<PrimitivePropertySettings>();
             _viewModels = new ObservableCollection<IOperationViewModel>();

@@ -224,7 +224,7 @@ namespace Cyclone.UserInterface.ViewModels.Logical
                 {
                     // A saved code of 0 means no code, so only a nonzero selection then counts as
                     // a change.
-                    var hasErrorCodeChanged = el.ErrorCode != 0 ? el.ErrorCode != _selectedCode : _selectedCode != (uint)0;
+                    var hasErrorCodeChanged = el.ErrorCode != 0 ? el.ErrorCode != _selectedCode : _selectedCode != 0;
                     if (el.Timeout != _timeout || el.Iterations != _iterations || el.IsWastePumpTimeoutPressed != _isMaxWastePumpTimeout || el.BypassFatalError != _bypassFatalError || hasErrorCodeChanged)
                     {
                         hasChangedEl = true;

@@ -395,7 +395,7 @@ namespace Cyclone.UserInterface.ViewModels.Logical
 
                 var ruleName = rule.Item1.ToString();
                 var parameter = _parameterManagerAdapter.GetParameter(rule.Item1);
-                var item = new StatusItem(ruleName, parameter.Name, parameter.Description, (Units)parameter.Units, ParameterTypeToDotNetType((Common.Services.ValueType)parameter.ValueType), rule.Item3)
+                var item = new StatusItem(ruleName, parameter.Name, parameter.Description, parameter.Units, ParameterTypeToDotNetType(parameter.ValueType), rule.Item3)
                 {
                     SelectedActionItem = rule.Item2,
                     SelectedLogicItem = rule.Item4,

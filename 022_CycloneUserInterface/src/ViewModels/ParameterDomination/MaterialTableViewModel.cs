@@ -128,10 +128,10 @@ namespace Cyclone.UserInterface.ViewModels.ParameterDomination
             _added = true;
             // Rows created here get no PropertyChanged handler, unlike loaded rows, so their edits
             // do not call CurrentCellChanged until the list is reloaded.
-            MaterialDataList.Add((MaterialDataViewModel)_viewModelFactory.CreateMaterialDataViewModel(newMaterial));
+            MaterialDataList.Add(_viewModelFactory.CreateMaterialDataViewModel(newMaterial));
             NotifyPropertyChanged("MaterialDataList","Add");
             // Selects the new row, which is always last because Add appends.
-            SelectedMaterial = (IMaterialDataViewModel)MaterialDataList.LastOrDefault();
+            SelectedMaterial = MaterialDataList.LastOrDefault();
         }
 
         public override void Delete()
@@ -144,7 +144,7 @@ namespace Cyclone.UserInterface.ViewModels.ParameterDomination
                 MaterialDataList.Remove(_selectedMaterial);
                 // Selection moves to the first row, or to null once the list is empty, so a
                 // repeated Delete does nothing.
-                SelectedMaterial = (IMaterialDataViewModel)MaterialDataList.FirstOrDefault();
+                SelectedMaterial = MaterialDataList.FirstOrDefault();
                 _deleted = true;
             }
         }
@@ -186,7 +186,7 @@ namespace Cyclone.UserInterface.ViewModels.ParameterDomination
             foreach (var materialData in materialDatas)
             {
                 var materialDataViewModel = _viewModelFactory.CreateMaterialDataViewModel(materialData);
-                MaterialDataList.Add((IMaterialDataViewModel)materialDataViewModel);
+                MaterialDataList.Add(materialDataViewModel);
                 // The handler is added after the row is in the list. The old rows that Clear
                 // removed are never unsubscribed.
                 materialDataViewModel.PropertyChanged += OnPropertyChanged;
