@@ -60,8 +60,7 @@ namespace Common
             if (!ReadWizDefinitionsFile())
                 return null;
 
-            var wizardNamesList = FindAllTextsInWizards();
-            return wizardNamesList;
+            return FindAllTextsInWizards();
         }
 
         private void UpdateNames()

@@ -448,8 +448,7 @@ namespace Cyclone.UserInterface.Controls.DrawingOperations
             control1 = new Point(p1.X + percent.X, p1.Y + percent.Y);
             control2 = new Point(p1.X + percent2.X, p1.Y + percent2.Y);
 
-            var geometry = GetBezierGeometry(p1, p2, control1, control2);
-            return geometry;
+            return GetBezierGeometry(p1, p2, control1, control2);
         }
 
         private bool ControlPointsValid()

@@ -196,8 +196,7 @@ namespace Cyclone.UserInterface.ViewModels.Logical
                     }
                 }
 
-                var pErrors = errors.OrderBy(i => i.Description);
-                return pErrors;
+                return errors.OrderBy(i => i.Description);
             }
         }
 

@@ -34,7 +34,7 @@ namespace Cyclone.UserInterface.ViewModels.Logical
         {
             // When there is no existing configuration, the factory's logical default for this step
             // type supplies the starting values.
-            IPromptToContinueConfiguration config = null;
+            IPromptToContinueConfiguration config;
             if (opConfiguration != null)
                 config = opConfiguration as IPromptToContinueConfiguration;
             else

@@ -34,7 +34,7 @@ namespace Cyclone.UserInterface.ViewModels.Logical
         {
             // Without an existing configuration, the factory's default for PromptYesNo sets the
             // initial values.
-            IPromptYesNoConfiguration config = null;
+            IPromptYesNoConfiguration config;
             if (opConfiguration != null)
                 config = opConfiguration as IPromptYesNoConfiguration;
             else

@@ -100,8 +100,7 @@ namespace Cyclone.UserInterface.ViewModels.Primitives
                             collection.Add(new Error(pair.Value.Code, pair.Value.Description, null));
                     }
                 }
-                var errors = collection.OrderBy(i => i.Description);
-                return errors;
+                return collection.OrderBy(i => i.Description);
             }
         }
 

@@ -46,8 +46,7 @@ namespace Cyclone.UserInterface.ViewModels.Primitives
                 var configuration = Configuration as IReadHeadboardRegConfiguration;
                 // With no configuration of this type, the address is compared against null, and
                 // that always counts as changed.
-                var changed = base.HasChanges || Address != configuration?.Address; ;
-                return changed;
+                return base.HasChanges || Address != configuration?.Address;
             }
         }
         [DisplayName("Address")]

@@ -184,8 +184,7 @@ namespace Cyclone.UserInterface.ViewModels.Primitives
                 var configuration = Configuration as IReadWritePositionCompensationConfiguration;
                 // Only IsRead and SendToPrinter are compared; IsWrite and SendToDisplay are
                 // treated as their opposites and are not checked on their own.
-                var changed = base.HasChanges || (configuration != null && (configuration.Timeout != Timeout || configuration.IsRead != _isRead || configuration.SendToPrinter != _sendToPrinter || configuration.Axis != _selectedAxis || configuration.BackupOnStartUp != _backupOnStartUp));
-                return changed;
+                return base.HasChanges || (configuration != null && (configuration.Timeout != Timeout || configuration.IsRead != _isRead || configuration.SendToPrinter != _sendToPrinter || configuration.Axis != _selectedAxis || configuration.BackupOnStartUp != _backupOnStartUp));
             }
         }
 

@@ -82,8 +82,7 @@ namespace Cyclone.UserInterface.ViewModels.Primitives
                 var configuration = Configuration as IRetractMaterialConfiguration;
                 // With no configuration of this type, both comparisons are against null, so the
                 // block always reports changes.
-                var changed = base.HasChanges || ( _channel != configuration?.Channel || _numSteps != configuration?.NumSteps); 
-                    return changed;
+                return base.HasChanges || ( _channel != configuration?.Channel || _numSteps != configuration?.NumSteps);
             }
         }
 
