@@ -187,10 +187,10 @@ namespace Common
                         }
                     }
 
-                    var str2 = "Created " + txtPath + " file";
+                    var createdMessage = "Created " + txtPath + " file";
                     // This message is printed only when _showMessages is false.
                     if (!_showMessages)
-                        Console.WriteLine(str2);
+                        Console.WriteLine(createdMessage);
                 }
             }
 
