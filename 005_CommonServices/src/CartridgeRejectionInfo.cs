@@ -36,8 +36,8 @@ namespace Common.Services
         {
             if (_rejectionData.TryGetValue(key, out CartridgeRejectionCause value))
             {
-                _rejectionData[key] = (CartridgeRejectionCause)(value | flagValue);
-                return (CartridgeRejectionCause)(value | flagValue);
+                _rejectionData[key] = value | flagValue;
+                return value | flagValue;
             }
             else
             {
@@ -56,8 +56,8 @@ namespace Common.Services
         {
             if (_rejectionData.TryGetValue(key, out CartridgeRejectionCause value))
             {
-                _rejectionData[key] = (CartridgeRejectionCause)(value & ~flagValue);
-                return (CartridgeRejectionCause)(value & ~flagValue);
+                _rejectionData[key] = value & ~flagValue;
+                return value & ~flagValue;
             }
             else
             {

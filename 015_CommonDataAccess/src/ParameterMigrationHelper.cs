@@ -2066,10 +2066,10 @@ namespace Common.DataAccess
                 pwmVals[5] = modeMaterials[5]?.PWMCh5 ?? -1;
             }
             // Update pump fans if needed
-            if (maxFan[0] > ((IIntegerParameter) roverSpeedParameter).Value)
+            if (maxFan[0] > roverSpeedParameter.Value)
             {
                 pwmVals[pwmVals.Length - 1] =
-                    Math.Max(pwmVals.Last(), ((IIntegerParameter) roverBuildParameter).Value);
+                    Math.Max(pwmVals.Last(), roverBuildParameter.Value);
             }
 
             // Save all updates
@@ -2209,7 +2209,7 @@ namespace Common.DataAccess
                         if (!virtualChannelsDefinitions.Any(ch => ch.VirtualChannelId == oldVirtualChannelAssociationValues[i]))
                         {
                             virtualChannelsDefinitions.Add(new VirtualChannelData(oldVirtualChannelAssociationValues[i],
-                                new IPrintingTogetherGroup[] { new PrintingTogetherGroup((uint[]) new[] { (uint) i }) }));
+                                new IPrintingTogetherGroup[] { new PrintingTogetherGroup(new[] { (uint) i }) }));
                         }
                         else
                         {
@@ -2219,7 +2219,7 @@ namespace Common.DataAccess
                             var printingTogetherGroups = virtualChannelData.PrintingTogetherGroups.ToList();
                             // The group array is replaced rather than appended to, because
                             // PrintingTogetherGroups is exposed as an array.
-                            printingTogetherGroups.Add(new PrintingTogetherGroup((uint[]) new[] {(uint) i}));
+                            printingTogetherGroups.Add(new PrintingTogetherGroup(new[] {(uint) i}));
                             virtualChannelData.PrintingTogetherGroups = printingTogetherGroups.ToArray();
                         }
                     }

@@ -285,7 +285,7 @@ namespace Common.Utilities
                             MrwSpecificJsonPartsFolder,
                             kvp.Key._is1stInterlace ? travelFiles.filenameInt1 : travelFiles.filenameInt2));
                     // Skips the template up to and including its first comma.
-                    while (!sr.EndOfStream && sr.Read() != (int)',') { }
+                    while (!sr.EndOfStream && sr.Read() != ',') { }
                     // The template ends where GenerateJson writes the Z value. The '0' fills that
                     // slot so the text closes as valid JSON.
                     var jsonString = new StringBuilder(capacity: 512).Append('{').Append(sr.ReadToEnd()).Append('0').Append('}').ToString();
@@ -388,7 +388,7 @@ namespace Common.Utilities
                 int channel = 0;
                 // Only the first travel omits the start template up to its first comma. The
                 // rewinds below restore the full template for every later travel.
-                while (!drStartArc.EndOfStream && drStartArc.Read() != (int)',') { }
+                while (!drStartArc.EndOfStream && drStartArc.Read() != ',') { }
 
                 (string filenameInt1, string filenameInt2, uint interlaceLimit) mrwTravelFileNames;
                 IReadOnlyList<string> mixTravelFileNamesList;

@@ -244,7 +244,7 @@ namespace Common.Hardware.Printer
                     {
                         travelData[i] = 3;
                     }
-                    var buf = BitConverter.GetBytes((uint)0xdeadbeef);
+                    var buf = BitConverter.GetBytes(0xdeadbeef);
 
                     // The 32-bit constant overwrites bytes 8 to 11 of the second copy, at absolute
                     // index fileData.Length + 32.

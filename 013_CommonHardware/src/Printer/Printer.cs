@@ -1942,7 +1942,7 @@ namespace Common.Hardware.Printer
                         // flag before this line sets it, leaving the flag stuck at true.
                         lock (_waitForAsyncIdLock)
                         {
-                            ((IMessageSender)_mainBoard).Send(message, out sent, out asyncId);
+                            _mainBoard.Send(message, out sent, out asyncId);
                             // An id of 0 or less means the board did not accept an async command,
                             // so there is nothing to wait for.
                             AsyncCommandInProgress = asyncId > 0;
@@ -1950,7 +1950,7 @@ namespace Common.Hardware.Printer
                     }
                     else
                     {
-                        ((IMessageSender)_mainBoard).Send(message, out sent, out asyncId);
+                        _mainBoard.Send(message, out sent, out asyncId);
                     }
                     return asyncId;
                 }

@@ -45,21 +45,21 @@ public class CounterBase : CoreValue, ICounter
     /// <param name="other"></param>
     protected CounterBase(ICounter other) :
                                     base(
-                                        ((ICounterValue)other).CounterIDs.ToString(),
-                                        ((ICoreValue)other).Description,
-                                        ((IValueType)other).ValueType,
-                                        ((ICoreValue)other).Units
+                                        other.CounterIDs.ToString(),
+                                        other.Description,
+                                        other.ValueType,
+                                        other.Units
                                         )
     {
         // Copies every base field except DoCopy, which stays false in the copy.
-        this.CounterIDs = ((ICounterValue)other).CounterIDs;
+        this.CounterIDs = other.CounterIDs;
         this.Category = other.Category;
         this.SubCategory = other.SubCategory;
         this.LastUpdatedTime = other.LastUpdatedTime;
         this.FwName = other.FwName;
         this.WizardName = other.WizardName;
         this.AccessRights = other.AccessRights;
-        this.CounterTypeVal = ((ICounterValue)other).CounterTypeVal;
+        this.CounterTypeVal = other.CounterTypeVal;
         this.CategoryVal = other.CategoryVal;
         this.SubCategoryVal = other.SubCategoryVal;
         this.AccessRightsVal = other.AccessRightsVal;
@@ -67,7 +67,7 @@ public class CounterBase : CoreValue, ICounter
         this.Threshold = other.Threshold;
         this.LastSystemOnTime = other.LastSystemOnTime;
         this.LastPrintTime = other.LastPrintTime;
-        this.IsResetable = !CountersData.NoResetCounters.Contains(((ICounterValue)other).CounterIDs);
+        this.IsResetable = !CountersData.NoResetCounters.Contains(other.CounterIDs);
     }
 
     public CounterIDs CounterIDs { get; set; }

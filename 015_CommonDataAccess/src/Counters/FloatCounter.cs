@@ -43,7 +43,7 @@ public class FloatCounter : CounterBase, IFloatCounter
     /// <summary>
     /// Copies the base fields through the ICounter copy constructor, then the four values.
     /// </summary>
-    public FloatCounter(FloatCounter other) : base((ICounter)other)
+    public FloatCounter(FloatCounter other) : base(other)
     {
         this.MinValue = other.MinValue;
         this.MaxValue = other.MaxValue;

@@ -43,7 +43,7 @@ public class IntegerCounter : CounterBase, IIntegerCounter
     /// <summary>
     /// Copy constructor; DoCopy is not copied by the base and stays false.
     /// </summary>
-    public IntegerCounter(IntegerCounter other) : base((ICounter)other)
+    public IntegerCounter(IntegerCounter other) : base(other)
     {
         this.MinValue = other.MinValue;
         this.MaxValue = other.MaxValue;

@@ -754,7 +754,7 @@ namespace Common.DataAccess.Repositories
 
             // Raised even when the argument is null or the save failed, so listeners can receive a
             // record without a valid Id, or null.
-            MaintenanceDataUpdate.RaiseEvent((object)this, new MaintenanceDataEventArgs(maintenanceData));
+            MaintenanceDataUpdate.RaiseEvent(this, new MaintenanceDataEventArgs(maintenanceData));
 
             // -1 means the argument was null or the insert threw before the entity was created.
             if (newData != null)
@@ -803,7 +803,7 @@ namespace Common.DataAccess.Repositories
             }
 
             // Raised on every call; data is null when the record was missing or the update failed.
-            MaintenanceDataUpdate.RaiseEvent((object)this, new MaintenanceDataEventArgs(data));
+            MaintenanceDataUpdate.RaiseEvent(this, new MaintenanceDataEventArgs(data));
         }
 
         public void CloseRecord(long id, MaintenanceDbStatus status)
@@ -838,7 +838,7 @@ namespace Common.DataAccess.Repositories
             }
 
             // Raised even when no record has this id, with null data.
-            MaintenanceDataUpdate.RaiseEvent((object)this, new MaintenanceDataEventArgs(data));
+            MaintenanceDataUpdate.RaiseEvent(this, new MaintenanceDataEventArgs(data));
         }
 
         /// <summary>

@@ -410,7 +410,7 @@ namespace Common.DataAccess.Repositories
             }
 
             // Null entries stay null, so the stored fields they correspond to are not overwritten.
-            return UpdateParameterAllValues(parameterData, (values.NewValue, (int?)values.DefaultValue, (int?)values.Min, (int?)values.Max), bypassCache);
+            return UpdateParameterAllValues(parameterData, (values.NewValue, values.DefaultValue, values.Min, values.Max), bypassCache);
         }
 
         public ResponseCode SetFloatValue(ParameterIDs parameterType, float value, bool bypassCache = false)

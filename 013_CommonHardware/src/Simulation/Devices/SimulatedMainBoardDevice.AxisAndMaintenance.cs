@@ -813,9 +813,9 @@ namespace Common.Hardware.Simulation.Devices
                         //turn on air pressure:
                         //send the response
                         JObject response2 = new JObject();
-                        ((JObject)response2).Add("air_pressure_idx", 0);
-                        ((JObject)response2).Add("air_pump_pressure", 60);
-                        ((JObject)response2).Add("purge_ms", purgeMs);
+                        response2.Add("air_pressure_idx", 0);
+                        response2.Add("air_pump_pressure", 60);
+                        response2.Add("purge_ms", purgeMs);
                         JObject final2 = new JObject
                         {
                             { "resource", "maint" },
@@ -831,9 +831,9 @@ namespace Common.Hardware.Simulation.Devices
                         //turn off pressure after one second
                         Task.Delay(1000).Wait();
                         response2 = new JObject();
-                        ((JObject)response2).Add("air_pressure_idx", 0);
-                        ((JObject)response2).Add("air_pump_pressure", 0);
-                        ((JObject)response2).Add("purge_ms", purgeMs);
+                        response2.Add("air_pressure_idx", 0);
+                        response2.Add("air_pump_pressure", 0);
+                        response2.Add("purge_ms", purgeMs);
                         final2 = new JObject
                         {
                             { "resource", "maint" },

@@ -67,7 +67,7 @@ namespace Common.Hardware.Simulation.Devices
             $"    {{" +
             $"      \"{JsonMessageKeys.Programmed}\": {2655236524}," +
             $"      \"{JsonMessageKeys.InstalledTimestamp}\": {1465479151}," +
-            $"      \"{JsonMessageKeys.ReplacedTimestamp}\": {(int)0}," +
+            $"      \"{JsonMessageKeys.ReplacedTimestamp}\": {0}," +
             $"      \"{JsonMessageKeys.Location}\": {head}," +
             $"      \"{JsonMessageKeys.OnSeconds1}\": {12345}," +
             $"      \"{JsonMessageKeys.OnSeconds2}\": {12360}," +

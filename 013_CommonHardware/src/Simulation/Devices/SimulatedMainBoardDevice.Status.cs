@@ -136,7 +136,7 @@ namespace Common.Hardware.Simulation.Devices
 
             // Only the first property of the request is inspected. The axis is matched by a
             // substring of its text, not by key.
-            var error = (((JToken)jsonRequest.Request).First).ToString();
+            var error = jsonRequest.Request.First.ToString();
 
             if (error.Contains("printhead_r"))
             {
@@ -187,7 +187,7 @@ namespace Common.Hardware.Simulation.Devices
             if (jsonRequest == null)
                 return;
 
-            var error = (((JToken)jsonRequest.Request).First).ToString();
+            var error = jsonRequest.Request.First.ToString();
 
             if (error.Contains("printhead_r"))
             {
@@ -438,13 +438,13 @@ namespace Common.Hardware.Simulation.Devices
                                   $"    \"current_temp\": {printhead?.Heater?.CurrentTemperature ?? 0}," +
                                   $"    \"set_temp\": {printhead?.Heater?.SetTemperature ?? 0}," +
                                   $"    \"pwm\": {printhead?.Heater?.Pwm ?? 0}," +
-                                  $"    \"at_temp\": {GetJsonBoolString((bool?)printhead?.Heater?.AtTemperature ?? false)}" +
+                                  $"    \"at_temp\": {GetJsonBoolString(printhead?.Heater?.AtTemperature ?? false)}" +
                                   $"  }}," +
                                   $"  \"material\": {{" +
-                                  $"    \"full\": {GetJsonBoolString((bool?)(printhead?.LevelSense?.IsFull) ?? false)}," +
+                                  $"    \"full\": {GetJsonBoolString(printhead?.LevelSense?.IsFull ?? false)}," +
                                   $"    \"thermistor_counts\": {printhead?.LevelSense?.ThermistorCounts ?? 0}," +
                                   $"    \"threshold_counts\": {printhead?.LevelSense?.ThresholdCounts ?? 0}," +
-                                  $"    \"speed\": {((bool?)printhead?.LevelSense?.PumpOn == true ? printhead.LevelSense?.PumpSpeedSps : 0)}," +
+                                  $"    \"speed\": {(printhead?.LevelSense?.PumpOn == true ? printhead.LevelSense?.PumpSpeedSps : 0)}," +
                                   $"    \"pump_turn_on_counter\": {printhead?.LevelSense?.PumpTurnOnCounter ?? 0}" +
                                   $"  }}" +
                                   $"}}";
