@@ -129,8 +129,7 @@ namespace Common.Services
         /// </summary>
         public override List<string> GetChannelTitleListByMode(WorkingMode mode)
         {
-            var channelTitlesList = new List<string>() { "M1", "M2", "M3", "S" };
-            return channelTitlesList;
+            return new List<string>() { "M1", "M2", "M3", "S" };
         }
 
         /// <summary>

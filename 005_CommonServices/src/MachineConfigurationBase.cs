@@ -360,7 +360,7 @@ public abstract class MachineConfigurationBase : IMachineConfiguration
         // Get the usage of the channels relevant for the current mode.
         var channelUsage = GetChannelUsageByMode(mode);
 
-        int currentValue = 0;
+        int currentValue;
         // build the titles by the types of channels. Each channel will be labeled with the main color, followed by the number of repetitions of that channel.
         foreach (var chType in channelUsage)
         {

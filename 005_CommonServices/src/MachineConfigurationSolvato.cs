@@ -480,7 +480,7 @@ namespace Common.Services
         /// </summary>
         public override List<string> GetChannelTitleListByMode(WorkingMode mode)
         {
-            var res = new List<string>();
+            List<string> res;
             switch (mode)
             {
                 case WorkingMode.HighMix:

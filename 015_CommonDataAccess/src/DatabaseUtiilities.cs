@@ -143,8 +143,7 @@ namespace Common.DataAccess
             // only null.
             if (string.IsNullOrEmpty(path)) throw new ArgumentNullException(nameof(path));
 
-            string filePath = Path.Combine(path, ParameterDatabaseFileName);
-            return filePath;
+            return Path.Combine(path, ParameterDatabaseFileName);
         }
 
         /// <summary>

@@ -59,7 +59,7 @@ namespace Common.Utilities
         public static bool Remove(Type type)
         {
             Logger.Log(LogLevel.LOW, $"Remove interface: {type}");
-            return _internalInterfaces.TryRemove(type, out object value);
+            return _internalInterfaces.TryRemove(type, out _);
         }
     }
 }

@@ -352,7 +352,7 @@ namespace Common.Utilities
 
         private static IReadOnlyList<string> GetMrwMixTravelFileNamesList(int channel, int partner)
         {
-            if (!_mrwMixTravelFileNamesList.TryGetValue(channel, out var partnerChannels))
+            if (!_mrwMixTravelFileNamesList.TryGetValue(channel, out _))
             {
                 Logger.Log(LogLevel.Warn, $"Could not find mix travel files for travel of channel {channel} ");
             }

@@ -497,8 +497,7 @@ namespace Common.Hardware.Printer
 
             // A name without "(...)" makes Substring throw, caught by AddDescriptions, and the
             // line is skipped.
-            var subName = name.Substring(indexBeginCodeName, indexEndCodeName - indexBeginCodeName);
-            return subName;
+            return name.Substring(indexBeginCodeName, indexEndCodeName - indexBeginCodeName);
         }
         #endregion
     }

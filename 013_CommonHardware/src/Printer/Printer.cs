@@ -2570,7 +2570,7 @@ namespace Common.Hardware.Printer
           
             // The result is not used further; the call only writes a trace log for failed
             // responses.
-            var succeeded = AsyncMessageSucceeded(e.Message);
+            AsyncMessageSucceeded(e.Message);
             lock (_printerClients)
             {
                 foreach (IPrinterClient client in _printerClients.ToList())
@@ -3053,8 +3053,7 @@ namespace Common.Hardware.Printer
             // The history keeps at most 100 buffers, dropping the oldest first.
             if (_thetaEncoderErrorBufferHistory.Count > 100)
             {
-                ushort[] oldestBuffer;
-                _thetaEncoderErrorBufferHistory.TryDequeue(out oldestBuffer);
+                _thetaEncoderErrorBufferHistory.TryDequeue(out _);
             }
             NotifyPropertyChanged(nameof(ThetaEncoderErrorBuffer));
         }
@@ -3325,8 +3324,7 @@ namespace Common.Hardware.Printer
             }
 
             UnifiedLogger.Log($"WetWastePump: Pump mode= {wetWastePumpMode}, Pump Id = {wetWastePumpId}, Pump Timeout = {(int)pumpTimeout.TotalMilliseconds} ms, async = {true}");
-            int asyncId = Send(_messageFactory.CreateWetWastePumpAsyncMessage(wetWastePumpMode, wetWastePumpId, pumpTimeout, true, enableDutyCycle));
-            return asyncId;
+            return Send(_messageFactory.CreateWetWastePumpAsyncMessage(wetWastePumpMode, wetWastePumpId, pumpTimeout, true, enableDutyCycle));
         }
         /// <summary>
         /// A slope of 0.01 or below counts as zero. Together with an offset of exactly 0, it means
@@ -3638,8 +3636,7 @@ namespace Common.Hardware.Printer
 
         public int HeaterEnable(int heaterId, bool isEnable)
         {
-            var heaterEnableAsyncId = Send(_messageFactory.CreateHeaterEnableMessage(heaterId, isEnable, false));
-            return heaterEnableAsyncId;
+            return Send(_messageFactory.CreateHeaterEnableMessage(heaterId, isEnable, false));
         }
 
         /// <summary>
@@ -3657,8 +3654,7 @@ namespace Common.Hardware.Printer
                     allChannelsAreFull[i++] = printehead.MaterialReservoirStatus.IsFull;
                 }
                 Logger.Log(LogLevel.Debug, string.Join(", ", allChannelsAreFull) ?? "");
-                var value = allChannelsAreFull.All(x => x);
-                return value;
+                return allChannelsAreFull.All(x => x);
             }
         }
 
@@ -3673,8 +3669,7 @@ namespace Common.Hardware.Printer
                     allChannelsAreAtTemperature[i++] = printehead.Heater.AtTemperature;
                 }
                 Logger.Log(LogLevel.Debug, string.Join(", ", allChannelsAreAtTemperature) ?? "");
-                var value = allChannelsAreAtTemperature.All(x => x);
-                return value;
+                return allChannelsAreAtTemperature.All(x => x);
             }
         }
 

@@ -172,8 +172,7 @@ namespace Common.DataAccess.Repositories
                 }
             }
 
-            var res = (parIdList.ToArray());
-            return res;
+            return parIdList.ToArray();
         }
 
         public IParameter[] GetParametersBackupToHasp()
@@ -203,8 +202,7 @@ namespace Common.DataAccess.Repositories
                 HandleDatabaseException(e);
             }
 
-            var res = (parameters.ToArray());
-            return res;
+            return parameters.ToArray();
         }
 
         public ResponseCode Clear()

@@ -338,8 +338,7 @@ public partial class ParameterRepository : RepositoryBase, IParameterRepository,
             HandleDatabaseException( ex );
         }
 
-        IParameter[] r = parameters.ToArray();
-        return r;
+        return parameters.ToArray();
     }
 
     public IParameter[] GetParameters( bool bypassCache = false )

@@ -383,8 +383,6 @@ namespace Common.Hardware.Simulation.Devices
         /// <param name="message"><see cref="IMessage"/> to use for the json request</param>
         private void SendErrorsGetAllResponse(IJsonResponseMessage responseMessage, IMessage message)
         {
-            var jsonMessage = message as IJsonRequestMessage;
-
             var errorsJson = _simulatedFirmwareErrors.GetAll(responseMessage);
             var json = JsonConvert.SerializeObject(errorsJson);
             var jsonBytes = System.Text.Encoding.ASCII.GetBytes(json);
