@@ -490,20 +490,20 @@ namespace Common.Hardware.Simulation.Devices
 
             _preheater = new Heater
             {
-                SetTemperature = 65,
+                SetTemperature = PreheaterSetTemperatureDefault,
                 CurrentTemperature = StartTemperature,
                 AtTemperature = false,
                 Pwm = 0
             };
 
             // Exactly two block heaters are created, each with a 65 degree set point.
-            _blockHeaters = new Heater[2];
+            _blockHeaters = new Heater[NumberOfBlockHeaters];
             
-            for (int i = 0; i < 2; i++)
+            for (int i = 0; i < NumberOfBlockHeaters; i++)
             {
                 var blockHeater = new Heater
                 {
-                    SetTemperature = 65,
+                    SetTemperature = BlockHeaterSetTemperatureDefault,
                     CurrentTemperature = StartTemperature,
                     AtTemperature = false,
                     Pwm = 0
@@ -606,7 +606,7 @@ namespace Common.Hardware.Simulation.Devices
                         Channel = cartridgeIndex,
                         Bay = 0,
                         InPlace = false,
-                        LoadCellAtoD = 0x00000226, // 550 - typical
+                        LoadCellAtoD = LoadCellA2DNoCartridge, // 550 - typical
                         Active = false
                     };
                     _fwCartridgesData[cartridgeIndex] = fwCartridgeData;
@@ -654,7 +654,7 @@ namespace Common.Hardware.Simulation.Devices
                         Channel = cartridgeIndex,
                         Bay = 0,
                         InPlace = false,
-                        LoadCellAtoD = 0x00000226, // 550 - typical
+                        LoadCellAtoD = LoadCellA2DNoCartridge, // 550 - typical
                         Active = false
                     };
                 }
@@ -667,10 +667,10 @@ namespace Common.Hardware.Simulation.Devices
 
         private void StartUpdatingEnvironments()
         {
-            _environments = new Environment[5];
-            _fans = new Fan[7];
+            _environments = new Environment[NumberOfEnvironments];
+            _fans = new Fan[NumberOfFans];
 
-            for (var i = 0; i < 5; i++)
+            for (var i = 0; i < NumberOfEnvironments; i++)
             {
                 var environment = new Environment
                 {
@@ -682,7 +682,7 @@ namespace Common.Hardware.Simulation.Devices
                 _environments[i] = environment;
             }
 
-            for (int i = 0; i < 7; i++)
+            for (int i = 0; i < NumberOfFans; i++)
             {
                 _fans[i] = new Fan()
                 {
@@ -723,7 +723,7 @@ namespace Common.Hardware.Simulation.Devices
 
         private void OnEnvironmentTimerElapsed(object sender, ElapsedEventArgs e)
         {
-            for (var zone = 0; zone < 5; zone++)
+            for (var zone = 0; zone < NumberOfEnvironments; zone++)
             {
                 var environment = _environments[zone];
                 UpdateEnvironment(environment);
@@ -894,7 +894,7 @@ namespace Common.Hardware.Simulation.Devices
 
         private void StartUpdatingSafety()
         {
-            _safety = new Safety {LockPowered = true, LockActive = InterlockEngaged, DoorsOpen = new bool[7]};
+            _safety = new Safety {LockPowered = true, LockActive = InterlockEngaged, DoorsOpen = new bool[NumberOfDoors]};
         }
 
         #endregion
