@@ -2240,7 +2240,7 @@ namespace Common.DataAccess
         /// statements can read both files. A fresh context and connection are used per call, so the
         /// attach lasts only for this statement.
         /// </summary>
-        private static void DbCommand(string str)
+        private static void DbCommand(string sql)
         {
             try
             {
@@ -2272,7 +2272,7 @@ namespace Common.DataAccess
 
                 // The statement text is run as given, so callers must build it only from fixed
                 // SQL.
-                updateCmd.CommandText = str;
+                updateCmd.CommandText = sql;
                 rowsAffected = updateCmd.ExecuteNonQuery();
 
                 if (connection.State == ConnectionState.Open)

@@ -126,11 +126,11 @@ namespace Common.Hardware.Messages
                 currentMaxProcessTime = elapsed;                                
                 // Builds a printable preview of the raw message, each byte cast straight to a
                 // char. The check after the append lets it hold at most 51 bytes.
-                string str = new string("".ToCharArray());
+                string messagePreview = new string("".ToCharArray());
                 int i = 0;
                 foreach (byte b in message.Data)
                 {
-                    str += ((char)b).ToString();
+                    messagePreview += ((char)b).ToString();
                     if (++i > 50)
                     {
                         break;
@@ -139,7 +139,7 @@ namespace Common.Hardware.Messages
                 
                 // Runs only when a new maximum is reached, so a steady stream of equally slow
                 // messages is not logged each time.
-                Logger.Log(LogLevel.Info, $"--- {resource?.GetType()} {str} took {elapsed}");
+                Logger.Log(LogLevel.Info, $"--- {resource?.GetType()} {messagePreview} took {elapsed}");
             }
             else
             {

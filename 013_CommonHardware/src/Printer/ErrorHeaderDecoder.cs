@@ -116,14 +116,14 @@ namespace Common.Hardware.Printer
         private uint ParseExpression(string[] split)
         {
             // first check to see if there are any comments in the line
-            var d = Array.IndexOf(split, "//");
+            var commentIndex = Array.IndexOf(split, "//");
 
             // Tokens must be split by spaces for this to work; "//" glued to a value is not found
             // and the value fails to convert.
-            if (d >= 0)
+            if (commentIndex >= 0)
             {
                 // get rid of the comment at the end of the expression
-                split = split.Take(d).ToArray();
+                split = split.Take(commentIndex).ToArray();
             }
 
             // the expression at the moment will look something like this:

@@ -2043,7 +2043,7 @@ namespace Common.Hardware.Printer
 
             // Each resource is tested against every branch, so one resource can go through several
             // handlers. Some branches return early and skip the error check at the end.
-            var temp = String.Empty;
+            var headBoardVersion = String.Empty;
             if (e.Resource is IVersionResource)
             {
                 Version = e.Resource as IVersionResource;
@@ -2064,19 +2064,19 @@ namespace Common.Hardware.Printer
                 // Builds a display string for the headboard date and version from two-digit hex
                 // fields. Example: day 0x15, month 0x03, year 0x22, version 0x04 give
                 // "15-03-22_V04".
-                temp = temp + Version.Headboard.Day.ToString("X2") + "-";
-                temp = temp + Version.Headboard.Month.ToString("X2") + "-";
-                temp = temp + Version.Headboard.Year.ToString("X2") + "_";
-                temp = temp + "V" + Version.Headboard.Version.ToString("X2");
+                headBoardVersion = headBoardVersion + Version.Headboard.Day.ToString("X2") + "-";
+                headBoardVersion = headBoardVersion + Version.Headboard.Month.ToString("X2") + "-";
+                headBoardVersion = headBoardVersion + Version.Headboard.Year.ToString("X2") + "_";
+                headBoardVersion = headBoardVersion + "V" + Version.Headboard.Version.ToString("X2");
 
                 RetrieveMachineTypeByVersion();
 
                 foreach (IPrinterStatusClient client in _printerStatusClients.ToList())  
                      client.UpdateGotVersion();
 
-                var versionInfoStr1 = $"ProjectName = {Version.ProjectName}, MachineTypeFw = {Version.MachineTypeFw}, Head board version = {temp}, Firmware version = {Version.FirmwareVersion}, Main board FPGA version = {Version.MainBoardFpgaVersion}, EXB version = {Version.ExpansionBoardVersion}, Secondary board version = {Version.CurrentSecondaryBoard}, Main board hardware revision = {Version.BoardRevision}, Head board hardware revision = {Version.Headboard.AssemblyVersion}";
-                Logger.Log(LogLevel.Debug, versionInfoStr1);
-                UnifiedLogger.Log(versionInfoStr1);
+                var versionInfo = $"ProjectName = {Version.ProjectName}, MachineTypeFw = {Version.MachineTypeFw}, Head board version = {headBoardVersion}, Firmware version = {Version.FirmwareVersion}, Main board FPGA version = {Version.MainBoardFpgaVersion}, EXB version = {Version.ExpansionBoardVersion}, Secondary board version = {Version.CurrentSecondaryBoard}, Main board hardware revision = {Version.BoardRevision}, Head board hardware revision = {Version.Headboard.AssemblyVersion}";
+                Logger.Log(LogLevel.Debug, versionInfo);
+                UnifiedLogger.Log(versionInfo);
                 // Resetting and then setting leaves the manual event signalled for every later
                 // waiter.
                 _versionResponseArrived.Reset();
@@ -3649,9 +3649,9 @@ namespace Common.Hardware.Printer
             {
                 var allChannelsAreFull = new bool[_machineConfiguration.NumberOfChannels];
                 var i = 0;
-                foreach (var printehead in Printheads)
+                foreach (var printhead in Printheads)
                 {
-                    allChannelsAreFull[i++] = printehead.MaterialReservoirStatus.IsFull;
+                    allChannelsAreFull[i++] = printhead.MaterialReservoirStatus.IsFull;
                 }
                 Logger.Log(LogLevel.Debug, string.Join(", ", allChannelsAreFull) ?? "");
                 return allChannelsAreFull.All(x => x);
@@ -3664,9 +3664,9 @@ namespace Common.Hardware.Printer
             {
                 var allChannelsAreAtTemperature = new bool[_machineConfiguration.NumberOfChannels];
                 var i = 0;
-                foreach (var printehead in Printheads)
+                foreach (var printhead in Printheads)
                 {
-                    allChannelsAreAtTemperature[i++] = printehead.Heater.AtTemperature;
+                    allChannelsAreAtTemperature[i++] = printhead.Heater.AtTemperature;
                 }
                 Logger.Log(LogLevel.Debug, string.Join(", ", allChannelsAreAtTemperature) ?? "");
                 return allChannelsAreAtTemperature.All(x => x);

@@ -14,20 +14,20 @@ namespace Common.Hardware.Resources
     public FirmwareErrorsResource(JToken errorToken)
     {
       ErrorTable = new Dictionary<uint, Error>();
-      foreach (var errorArray in errorToken.Children<JObject>())
+      foreach (var errorEntry in errorToken.Children<JObject>())
       {
-        var code = errorArray["code"].ToString();
+        var code = errorEntry["code"].ToString();
         // A code that fails to parse becomes 0, so several bad codes collapse onto 0 as
         // duplicates.
-        uint.TryParse(code, out var c);
-        var desc = errorArray["desc"].ToString();
+        uint.TryParse(code, out var errorCode);
+        var desc = errorEntry["desc"].ToString();
 
-        if (ErrorTable.ContainsKey(c))
+        if (ErrorTable.ContainsKey(errorCode))
         {
-          Logger.Log(LogLevel.Warn, $"Duplicate error resource received. {desc} code: {c}");
+          Logger.Log(LogLevel.Warn, $"Duplicate error resource received. {desc} code: {errorCode}");
           continue;
         }
-        ErrorTable.Add(c, new Error(c, desc, null));
+        ErrorTable.Add(errorCode, new Error(errorCode, desc, null));
       }
     }
 

@@ -486,30 +486,30 @@ namespace Common.Hardware.Simulation.Devices
                 {
                     foreach (var category in categories)
                     {
-                        var c = category.ToString();
-                        if (c == "printing_time")
+                        var categoryName = category.ToString();
+                        if (categoryName == "printing_time")
                         {
                             jObject["printing_time"] = _printTimeSeconds;
                         }
-                        else if (c == "system.printed_travels")
+                        else if (categoryName == "system.printed_travels")
                         {
                             jObject["system.printed_travels"] = _travelsCompleted;
                         }
-                        else if (c == "mech.preprint_platter_position_microns")
+                        else if (categoryName == "mech.preprint_platter_position_microns")
                         {
                             jObject["mech.preprint_platter_position_microns"] = InitialPlatterPositionMicronsDefault;
                         }
-                        else if (c == "maint.num_wipes_current_wiper")
+                        else if (categoryName == "maint.num_wipes_current_wiper")
                         {
                             jObject["maint.num_wipes_current_wiper"] = _wipesCompleted;
                         }
-                        else if (c == "system.on_time_seconds")
+                        else if (categoryName == "system.on_time_seconds")
                             jObject["system.on_time_seconds"] = (int)DateTime.Now.Subtract(_initialOnTime).TotalSeconds;
-                        else if (c == "mds.pv.vacuum_sensor_offset_counts")
+                        else if (categoryName == "mds.pv.vacuum_sensor_offset_counts")
                         {
                             jObject["mds.pv.vacuum_sensor_offset_counts"] = 0;
                         }
-                        else if (c == "mds.pv.pressure_sensor_offset_counts")
+                        else if (categoryName == "mds.pv.pressure_sensor_offset_counts")
                         {
                             jObject["mds.pv.pressure_sensor_offset_counts"] = 0;
                         }

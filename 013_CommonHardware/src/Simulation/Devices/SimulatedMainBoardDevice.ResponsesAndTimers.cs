@@ -446,9 +446,9 @@ namespace Common.Hardware.Simulation.Devices
         #region Mainboard  InfoFirmware Update
         void SendMainboardFwUpdateCompleteResponse()
         {
-            var tomatJson = new JObject { ["resource"] = "firmware_update_status", ["action"] = "update_firmware", ["method"] = JsonMethod.Get.ToDescription() };
+            var updateStatusJson = new JObject { ["resource"] = "firmware_update_status", ["action"] = "update_firmware", ["method"] = JsonMethod.Get.ToDescription() };
 
-            var json = JsonConvert.SerializeObject(tomatJson);
+            var json = JsonConvert.SerializeObject(updateStatusJson);
             var jsonBytes = System.Text.Encoding.ASCII.GetBytes(json);
             SendResponse(new JsonResponseMessage(jsonBytes));
         }
