@@ -2066,10 +2066,10 @@ namespace Common.DataAccess
                 pwmVals[5] = modeMaterials[5]?.PWMCh5 ?? -1;
             }
             // Update pump fans if needed
-            if (maxFan[0] > ((IIntegerParameter) roverSpeedParameter).Value)
+            if (maxFan[0] > roverSpeedParameter.Value)
             {
                 pwmVals[pwmVals.Length - 1] =
-                    Math.Max(pwmVals.Last(), ((IIntegerParameter) roverBuildParameter).Value);
+                    Math.Max(pwmVals.Last(), roverBuildParameter.Value);
             }
 
             // Save all updates
@@ -2209,7 +2209,7 @@ namespace Common.DataAccess
                         if (!virtualChannelsDefinitions.Any(ch => ch.VirtualChannelId == oldVirtualChannelAssociationValues[i]))
                         {
                             virtualChannelsDefinitions.Add(new VirtualChannelData(oldVirtualChannelAssociationValues[i],
-                                new IPrintingTogetherGroup[] { new PrintingTogetherGroup((uint[]) new[] { (uint) i }) }));
+                                new IPrintingTogetherGroup[] { new PrintingTogetherGroup(new[] { (uint) i }) }));
                         }
                         else
                         {
@@ -2219,7 +2219,7 @@ namespace Common.DataAccess
                             var printingTogetherGroups = virtualChannelData.PrintingTogetherGroups.ToList();
                             // The group array is replaced rather than appended to, because
                             // PrintingTogetherGroups is exposed as an array.
-                            printingTogetherGroups.Add(new PrintingTogetherGroup((uint[]) new[] {(uint) i}));
+                            printingTogetherGroups.Add(new PrintingTogetherGroup(new[] {(uint) i}));
                             virtualChannelData.PrintingTogetherGroups = printingTogetherGroups.ToArray();
                         }
                     }
@@ -2240,7 +2240,7 @@ namespace Common.DataAccess
         /// statements can read both files. A fresh context and connection are used per call, so the
         /// attach lasts only for this statement.
         /// </summary>
-        private static void DbCommand(string str)
+        private static void DbCommand(string sql)
         {
             try
             {
@@ -2272,7 +2272,7 @@ namespace Common.DataAccess
 
                 // The statement text is run as given, so callers must build it only from fixed
                 // SQL.
-                updateCmd.CommandText = str;
+                updateCmd.CommandText = sql;
                 rowsAffected = updateCmd.ExecuteNonQuery();
 
                 if (connection.State == ConnectionState.Open)

@@ -383,8 +383,6 @@ namespace Common.Hardware.Simulation.Devices
         /// <param name="message"><see cref="IMessage"/> to use for the json request</param>
         private void SendErrorsGetAllResponse(IJsonResponseMessage responseMessage, IMessage message)
         {
-            var jsonMessage = message as IJsonRequestMessage;
-
             var errorsJson = _simulatedFirmwareErrors.GetAll(responseMessage);
             var json = JsonConvert.SerializeObject(errorsJson);
             var jsonBytes = System.Text.Encoding.ASCII.GetBytes(json);
@@ -448,9 +446,9 @@ namespace Common.Hardware.Simulation.Devices
         #region Mainboard  InfoFirmware Update
         void SendMainboardFwUpdateCompleteResponse()
         {
-            var tomatJson = new JObject { ["resource"] = "firmware_update_status", ["action"] = "update_firmware", ["method"] = JsonMethod.Get.ToDescription() };
+            var updateStatusJson = new JObject { ["resource"] = "firmware_update_status", ["action"] = "update_firmware", ["method"] = JsonMethod.Get.ToDescription() };
 
-            var json = JsonConvert.SerializeObject(tomatJson);
+            var json = JsonConvert.SerializeObject(updateStatusJson);
             var jsonBytes = System.Text.Encoding.ASCII.GetBytes(json);
             SendResponse(new JsonResponseMessage(jsonBytes));
         }
@@ -492,20 +490,20 @@ namespace Common.Hardware.Simulation.Devices
 
             _preheater = new Heater
             {
-                SetTemperature = 65,
+                SetTemperature = PreheaterSetTemperatureDefault,
                 CurrentTemperature = StartTemperature,
                 AtTemperature = false,
                 Pwm = 0
             };
 
             // Exactly two block heaters are created, each with a 65 degree set point.
-            _blockHeaters = new Heater[2];
+            _blockHeaters = new Heater[NumberOfBlockHeaters];
             
-            for (int i = 0; i < 2; i++)
+            for (int i = 0; i < NumberOfBlockHeaters; i++)
             {
                 var blockHeater = new Heater
                 {
-                    SetTemperature = 65,
+                    SetTemperature = BlockHeaterSetTemperatureDefault,
                     CurrentTemperature = StartTemperature,
                     AtTemperature = false,
                     Pwm = 0
@@ -608,7 +606,7 @@ namespace Common.Hardware.Simulation.Devices
                         Channel = cartridgeIndex,
                         Bay = 0,
                         InPlace = false,
-                        LoadCellAtoD = 0x00000226, // 550 - typical
+                        LoadCellAtoD = LoadCellA2DNoCartridge, // 550 - typical
                         Active = false
                     };
                     _fwCartridgesData[cartridgeIndex] = fwCartridgeData;
@@ -656,7 +654,7 @@ namespace Common.Hardware.Simulation.Devices
                         Channel = cartridgeIndex,
                         Bay = 0,
                         InPlace = false,
-                        LoadCellAtoD = 0x00000226, // 550 - typical
+                        LoadCellAtoD = LoadCellA2DNoCartridge, // 550 - typical
                         Active = false
                     };
                 }
@@ -669,10 +667,10 @@ namespace Common.Hardware.Simulation.Devices
 
         private void StartUpdatingEnvironments()
         {
-            _environments = new Environment[5];
-            _fans = new Fan[7];
+            _environments = new Environment[NumberOfEnvironments];
+            _fans = new Fan[NumberOfFans];
 
-            for (var i = 0; i < 5; i++)
+            for (var i = 0; i < NumberOfEnvironments; i++)
             {
                 var environment = new Environment
                 {
@@ -684,7 +682,7 @@ namespace Common.Hardware.Simulation.Devices
                 _environments[i] = environment;
             }
 
-            for (int i = 0; i < 7; i++)
+            for (int i = 0; i < NumberOfFans; i++)
             {
                 _fans[i] = new Fan()
                 {
@@ -725,7 +723,7 @@ namespace Common.Hardware.Simulation.Devices
 
         private void OnEnvironmentTimerElapsed(object sender, ElapsedEventArgs e)
         {
-            for (var zone = 0; zone < 5; zone++)
+            for (var zone = 0; zone < NumberOfEnvironments; zone++)
             {
                 var environment = _environments[zone];
                 UpdateEnvironment(environment);
@@ -896,7 +894,7 @@ namespace Common.Hardware.Simulation.Devices
 
         private void StartUpdatingSafety()
         {
-            _safety = new Safety {LockPowered = true, LockActive = InterlockEngaged, DoorsOpen = new bool[7]};
+            _safety = new Safety {LockPowered = true, LockActive = InterlockEngaged, DoorsOpen = new bool[NumberOfDoors]};
         }
 
         #endregion
