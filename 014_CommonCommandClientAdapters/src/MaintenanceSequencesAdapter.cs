@@ -132,8 +132,7 @@ namespace Common.CommandClient.Adapters
             {
                 lock (_operationSequenceConfigurationLock)
                 {
-                    return _operationSequenceConfigurations?.OfType<IErrorRecoverySequenceConfiguration>().ToList()
-                        .ConvertAll(i => (IErrorRecoverySequenceConfiguration)i);
+                    return _operationSequenceConfigurations?.OfType<IErrorRecoverySequenceConfiguration>().ToList();
                 }
             }
 		}

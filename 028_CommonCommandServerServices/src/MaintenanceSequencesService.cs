@@ -159,10 +159,8 @@ namespace Common.CommandServer.Services
 
             // An empty string means no primitives configuration is loaded.
             var primitivesConfigurationJson = "";
-            // Assumes the factory also implements IOperationConfigurationFactory; otherwise the
-            // cast throws.
-            if (((IOperationConfigurationFactory)_operationFactory).PrimitivesConfiguration != null)
-                primitivesConfigurationJson = JsonConvert.SerializeObject(((IOperationConfigurationFactory)_operationFactory).PrimitivesConfiguration);
+            if (_operationFactory.PrimitivesConfiguration != null)
+                primitivesConfigurationJson = JsonConvert.SerializeObject(_operationFactory.PrimitivesConfiguration);
 
             return Task.FromResult(new StringMessage { Message = primitivesConfigurationJson });
         }

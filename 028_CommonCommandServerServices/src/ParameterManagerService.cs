@@ -191,11 +191,9 @@ namespace Common.CommandServer.Services
         {
             Logger.Log(LogLevel.Info, "Received GetCalibrationValues command");
             
-            // This call casts the parameter manager to a data-access interface. It throws
-            // InvalidCastException if the registered manager does not also implement that
-            // interface. It passes false, unlike the other calls, which take bypassCache from the
+            // This call passes false, unlike the other calls, which take bypassCache from the
             // request.
-            return Task.FromResult(ClassToMessage.BuildCalibrationValuesArray(((Common.DataAccess.Interfaces.IParameterDominationAccess)_parameterManager).GetCalibrations(false)));
+            return Task.FromResult(ClassToMessage.BuildCalibrationValuesArray(_parameterManager.GetCalibrations(false)));
         }
         
         public override Task<VoidMessage> ClearDatabase(VoidMessage request,

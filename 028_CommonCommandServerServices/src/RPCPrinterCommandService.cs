@@ -296,7 +296,7 @@ namespace Common.CommandServer.Services
 
             var axis = (Axis)request.Axis;
             var location = (float)request.Location;
-            var speed = (int)request.Speed;
+            var speed = request.Speed;
 
             Logger.Log(LogLevel.Debug, $"Received MoveAxis command - {axis}, {location}, {speed}");
             var result = m_commandHandler.MoveAxis(axis, location, speed);
@@ -749,7 +749,7 @@ namespace Common.CommandServer.Services
         {
             Logger.Log(LogLevel.Debug, $"EvaluateMrwSelection: EvaluateMrwSelectionData : WorkingMode - {request.WorkingMode} , Preset - {request.Preset} , Materials - {string.Join(", ", request.Materials.ToArray())} , MrwWithoutFlush = {request.MrwWithoutFlush}, CurrentUserLevel = {request.CurrentUserLevel}, PartialMrw = {request.PartialMrw}");
 
-            var result = m_commandHandler.EvaluateMrwSelection(request.WorkingMode, request.Materials.ToArray(), request.Preset, (bool)request.MrwWithoutFlush, request.CurrentUserLevel, request.PartialMrw);
+            var result = m_commandHandler.EvaluateMrwSelection(request.WorkingMode, request.Materials.ToArray(), request.Preset, request.MrwWithoutFlush, request.CurrentUserLevel, request.PartialMrw);
 
             EvaluateMrwSelectionStatus message = ClassToMessage.BuildEvaluateMrwSelectionStatus(result);
 

@@ -970,7 +970,7 @@ namespace Common.CommandServer.Utilities
                 return null;
 
             // Every position and limit is narrowed from double to float.
-            return (ILinearAxisData)new Services.LinearAxisData
+            return new Services.LinearAxisData
             {
                 Moving = linearAxisData.Moving,
                 Enabled = linearAxisData.Enabled,
@@ -987,7 +987,7 @@ namespace Common.CommandServer.Utilities
             if (rotationalAxisData == null)
                 return null;
 
-            return (IRotationalAxisData)new Services.RotationalAxisData
+            return new Services.RotationalAxisData
             {
                 Moving = rotationalAxisData.Moving,
                 Enabled = rotationalAxisData.Enabled,
