@@ -126,8 +126,6 @@ namespace Common.CommandServer.Services
 
         public override Task<ResponseCodeMessage> Cancel(BoolMessage request, ServerCallContext context)
         {
-            var stopJobFromStudio = request.Message;
-
             if (CanExecute(CommandType.Cancel) == false)
                 return Task.FromResult(new ResponseCodeMessage() { ResponseCode = (int)eErrorCode.CannotPerformOperation });
             

@@ -1673,7 +1673,6 @@ namespace Common.CommandServer.Utilities
                 return message;
 
             message.Length = getJobSnapshotResult.Length;
-            string data = getJobSnapshotResult.Stream.ToString();
             // The snapshot's bytes are copied into the ByteString, so later changes to the source
             // do not affect the message. Length is sent as reported, not taken from the copy.
             message.ByteStream = Google.Protobuf.ByteString.CopyFrom(getJobSnapshotResult.Stream);
