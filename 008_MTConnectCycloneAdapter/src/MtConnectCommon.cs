@@ -939,8 +939,7 @@ namespace MTConnectCycloneAdapter
 			// Two channels share one print head. Integer division gives the head number: idx 5
 			// becomes "printingHead2Channel5", and idx 0 and 1 both map to head 0.
 			var phNum = idx / 2;
-			string phPrefix = "printingHead" + phNum + "Channel" + idx;
-            return phPrefix;
+			return "printingHead" + phNum + "Channel" + idx;
 		}
 
 		private static string GenerateCountersParametersDataItemId(string item)

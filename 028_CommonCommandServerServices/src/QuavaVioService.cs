@@ -564,8 +564,7 @@ namespace Common.CommandServer.Services
             if (modeData == null)
                 modeData = _parameterManager.GetPrintMode(_materialManager.CurrentWorkingMode.ToString());
 
-            var layerHeight = modeData.LayerHeight;
-            return layerHeight;
+            return modeData.LayerHeight;
         }
 
         private IList<uint> GetPrintModes()

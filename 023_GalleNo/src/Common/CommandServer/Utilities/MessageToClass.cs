@@ -1122,8 +1122,7 @@ namespace Common.CommandServer.Utilities
                 CopyCartridgeGmInfoFromMessage(gmCartridge, gmCartridgeInfoArray[gmCartridge.Cartridge]);
             }
 
-            Common.Business.Interfaces.Wrappers.ICartridgeGmInfo[] gmCartridges = gmCartridgeInfoArray;
-            return gmCartridges;
+            return gmCartridgeInfoArray;
         }
 
         public static void CopyCartridgeGmInfoFromMessage(CartridgeGmInfoMessage gmCartridgeMessage, ICartridgeGmInfo cartridgeGmInfo)
@@ -1171,8 +1170,7 @@ namespace Common.CommandServer.Utilities
                 CopyFwCartridgeFromMessage(fwCartridge, fwCartridgeArray[fwCartridge.Cartridge]);
             }
 
-            FwCartridge[] fwCartridges = fwCartridgeArray;
-            return fwCartridges;
+            return fwCartridgeArray;
         }
 
         public static void CopyFwCartridgeFromMessage(SimulatedFwCartridgeMessage simulatedFwCartridgeMessage, FwCartridge fwCartridge)
