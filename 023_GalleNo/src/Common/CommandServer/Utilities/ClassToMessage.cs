@@ -740,14 +740,14 @@ namespace Common.CommandServer.Utilities
 
         public static PropertyValue BuildPropertyValue(ICoreValue prop)
         {
-            var prop1 = new PropertyValue();
+            var propertyValue = new PropertyValue();
 
-            prop1.Name = Utils.AssignString(prop.Name);
-            prop1.Description = Utils.AssignString(prop.Description);
-            prop1.ValueType = prop.ValueTypeVal;
-            prop1.Units = prop.UnitsVal;
+            propertyValue.Name = Utils.AssignString(prop.Name);
+            propertyValue.Description = Utils.AssignString(prop.Description);
+            propertyValue.ValueType = prop.ValueTypeVal;
+            propertyValue.Units = prop.UnitsVal;
 
-            return prop1;
+            return propertyValue;
         }
 
         public static IntegerProperty BuildIntegerProperty(ICoreValue prop)
