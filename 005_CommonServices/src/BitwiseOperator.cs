@@ -12,7 +12,7 @@ namespace Common.Services
         AND,
         /// <summary>
         /// Other files' names for the two operators, by what the preconditions mask callers pass:
-        /// a condition's own bit to set it, its complement to clear it (PrintManager.4 passes the
+        /// a condition's own bit to set it, its complement to clear it (PrintManager.PrinterUpdates.cs passes the
         /// bit as And and the complement as Or).
         /// </summary>
         OrEqual = OR,
