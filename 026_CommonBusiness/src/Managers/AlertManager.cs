@@ -369,7 +369,7 @@ namespace Common.Business.Managers
             {
                 _fwWarningsTimer.Stop();
                 _fwWarningsTimer.Elapsed -= OnFwWarningsTimerElapsed;
-                ((IDisposable)_fwWarningsTimer).Dispose();
+                _fwWarningsTimer.Dispose();
                 _fwWarningsTimer = null;
             }
 

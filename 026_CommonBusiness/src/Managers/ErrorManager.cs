@@ -1422,7 +1422,7 @@ namespace Common.Business.Managers
                 // clear the errors in queue
                 if (ErrorEvaluator.IsRestartable(RecentErrorInProcessCode()) ||
                     (ErrorEvaluator.IsNotRestartable(RecentErrorInProcessCode()) && _terminationMode == Common.Services.ErrorTerminationDefaultMode.JobCancelled)) //Need to clear error state in cyclone for Reboot / Pause/Cancel
-                    ClearErrorState((RunError)null);
+                    ClearErrorState(null);
                 _terminationMode = Common.Services.ErrorTerminationDefaultMode.None;
 
                 lock (_listOfOperationRunnersWaitingToBeDeleted)
@@ -2353,7 +2353,7 @@ namespace Common.Business.Managers
 
         private void OnPrintJobReceived(object sender, EventArgs e)
         {
-            ClearErrorState((RunError)null);
+            ClearErrorState(null);
         }
 
         /// <summary>

@@ -56,7 +56,7 @@ namespace Common.Business.Managers
                         // This should be done only in Initializing, Out of Order or Standby states.
                         // Otherwise the printing material is already in the channel:
                         // when you take cartridge during material print, the material shouldn't be affected.
-                        var printerStatus = ((IPrinterStatusMonitor)_printer).Status;
+                        var printerStatus = _printer.Status;
                         // Expiry is only recomputed while material is not being drawn, or right
                         // after authentication finishes. While printing, the stored IsExpired
                         // value is kept, so a date rollover does not stop the print.
@@ -197,7 +197,7 @@ namespace Common.Business.Managers
             // is still assigned.
             _materials[cartridge].Configuration = MaterialParameterDataToConfiguration(_parameterManager.GetMaterialById(cartridgeInfo.Id) ?? _parameterManager.GetMaterialById(-1));
             cartridgeInfo.LicenseName = _materials[cartridge].Configuration?.LicenseName ?? "Unknown";
-            cartridgeInfo.UsageGroup = (uint)(_materials[cartridge].Configuration?.UsageGroup ?? 0);
+            cartridgeInfo.UsageGroup = _materials[cartridge].Configuration?.UsageGroup ?? 0;
             cartridgeInfo.BatchNumber = updatedCartridgeGmInfo.BatchNumber;
             cartridgeInfo.SerialNumber = updatedCartridgeGmInfo.SerialNumber;
             cartridgeInfo.ExpirationDate = updatedCartridgeGmInfo.ExpirationDate;

@@ -258,10 +258,10 @@ namespace Common.Business.Managers
                 !_printer.IsMaterialsCabinetInitialized)
             {
                 Logger.Log(LogLevel.Error, "Printer not connected or Materials Cabinet not initialized");
-                return (UInt32)0;
+                return 0;
             }
 
-            return (UInt32)_printer.MaterialsCabinet[cartridge].LoadCellAtoD;
+            return _printer.MaterialsCabinet[cartridge].LoadCellAtoD;
         }
 
         private string MaterialsGetSerialNumber(int cartridge)
@@ -283,7 +283,7 @@ namespace Common.Business.Managers
             if (!_gmApiWrapper.IsInitialized)
             {
                 Logger.Log(LogLevel.Error, "GmApiWrapper is not initialized");
-                return (double)0;
+                return 0;
             }
 
             return _gmApiWrapper.CartridgeLevelData(cartridge).WeightCounter;

@@ -620,11 +620,11 @@ namespace Common.Business.Managers
                             {
                                 if (error_urgency == CartridgeErrorUrgency.LowUrgency)
                                 {
-                                    newChannelError = channelErrors.GetWarningCode((int)channel);
+                                    newChannelError = channelErrors.GetWarningCode(channel);
                                 }
                                 else
                                 {
-                                    newChannelError = channelErrors.GetErrorCode((int)channel);
+                                    newChannelError = channelErrors.GetErrorCode(channel);
                                 }
                             }
                         }
@@ -686,7 +686,7 @@ namespace Common.Business.Managers
                                         {
                                             if (_channelsErrorsTable.TryGetValue(cartridgeErrors[i], out var channelErrors))
                                             {
-                                                newChannelError = channelErrors.GetErrorCode((int)channel);
+                                                newChannelError = channelErrors.GetErrorCode(channel);
                                             }
                                         }
                                     }
@@ -712,7 +712,7 @@ namespace Common.Business.Managers
                                     {
                                         if (_channelsErrorsTable.TryGetValue(cartridgeErrors[i], out var channelErrors))
                                         {
-                                            newChannelError = channelErrors.GetErrorCode((int)channel);
+                                            newChannelError = channelErrors.GetErrorCode(channel);
                                         }
                                     }
                                 }

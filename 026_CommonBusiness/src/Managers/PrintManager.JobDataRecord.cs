@@ -145,7 +145,7 @@ namespace Common.Business.Managers
             if (IsResumedJob)
                 UpdateRecoveryPrintJobRecord();            
             else            
-                CreatePrintJobDataRecordIfNotExist(_printJobName, ((IPrintJob)PrintJob).JobId);     
+                CreatePrintJobDataRecordIfNotExist(_printJobName, PrintJob.JobId);     
             ResetTravelIdMismatchCount();
             _startsOfIjmDueToTimeoutCount = 0;
 

@@ -537,7 +537,7 @@ namespace Common.Business.Managers
                 {
                     int startZPosition = GetStartZPositionForNewStudioJob();
                     // LastSlice -1 marks the record as not yet printed.
-                    var printData = new RecoverablePrintJob(true, (float)startZPosition, -1, 0, 0, jobId, 0, 0, 0, 0f);
+                    var printData = new RecoverablePrintJob(true, startZPosition, -1, 0, 0, jobId, 0, 0, 0, 0f);
 
                     Logger.Log(LogLevel.Info, $"Set in DB: LastSlice = -1 for the recoverable data of jobId = {printData.JobId}");
                     _maintenanceDataManager.UpdatePrintJobRecord(_dbRecordId, _dbJobName, printData);

@@ -433,7 +433,7 @@ namespace Common.Business.Managers
         /// <summary>
         /// TimeRemaining from the job is taken as seconds; no job gives zero.
         /// </summary>
-        public TimeSpan TimeRemaining => PrintJob != null ? TimeSpan.FromSeconds((double)PrintJob.TimeRemaining) : TimeSpan.Zero;
+        public TimeSpan TimeRemaining => PrintJob != null ? TimeSpan.FromSeconds(PrintJob.TimeRemaining) : TimeSpan.Zero;
 
         /// <summary>
         /// Evaluated on each read; throws if ErrorManagerReference was never set while error

@@ -303,8 +303,8 @@ namespace Common.Business.Managers
 
 		public void RegisterToPrinter()
 		{
-			_printer.RegisterToPrinterClients(this as IPrinterClient);
-			_printer.RegisterToPrinterStatusClients(this as IPrinterStatusClient);
+			_printer.RegisterToPrinterClients(this);
+			_printer.RegisterToPrinterStatusClients(this);
 		}
 
 		private void OneSecondSampleTimer_Elapsed(object sender, ElapsedEventArgs e)
@@ -415,8 +415,8 @@ namespace Common.Business.Managers
 			_printer.PressVac.PropertyChanged -= OnPrinterStatusPropertyChanged;
 			_printer.PropertyChanged -= OnPrinterStatusPropertyChanged;
 
-			_printer.RemoveFromPrinterClients(this as IPrinterClient);
-			_printer.RemoveFromPrinterStatusClients(this as IPrinterStatusClient);
+			_printer.RemoveFromPrinterClients(this);
+			_printer.RemoveFromPrinterStatusClients(this);
 		}
 
 		private void LoadScheduledAlerts()
@@ -1612,7 +1612,7 @@ namespace Common.Business.Managers
 				// measure the time the printer was off.
 				SetDowntime();
 				_maintenanceDataManager.MaintenanceDataUpdate -= OnMaintenanceDataChanged;
-				_printer.RemoveFromPrinterClients(this as IPrinterClient);
+				_printer.RemoveFromPrinterClients(this);
 				_scheduledCountersTimer.Stop();
 				_scheduledCountersTimer.Dispose();
 				_oneSecondTimer.Stop();
