@@ -1119,8 +1119,7 @@ namespace Common.Business.Managers
             {
                 runError = _runErrors.LastOrDefault(i => (timeStamp - i.TimeStamp) < ClearRunErrorsInterval);
             }
-            var state = runError?.ApplicationState ?? ApplicationState.InIdle;
-            return state;
+            return runError?.ApplicationState ?? ApplicationState.InIdle;
         }
 
         /// <summary>
@@ -1350,8 +1349,7 @@ namespace Common.Business.Managers
         /// </summary>
         private IOperationSequence PrepareEmbeddedSequence(string sequenceName)
         {
-            var sequence = _operationFactory.AllOperationsList?.FirstOrDefault(o => o != null && o.UniqueName == sequenceName);
-            return sequence;
+            return _operationFactory.AllOperationsList?.FirstOrDefault(o => o != null && o.UniqueName == sequenceName);
         }
 
         /// <summary>

@@ -776,8 +776,7 @@ namespace Common.Business.Managers
                 }
 
                 Logger.Log(LogLevel.Debug, String.Join(", ", isChannelsUsable));
-                var result = isChannelsUsable.All(x => x);
-                return result;
+                return isChannelsUsable.All(x => x);
                 
             }
         }
@@ -795,8 +794,7 @@ namespace Common.Business.Managers
                 }
 
                 Logger.Log(LogLevel.Debug, String.Join(", ", isBaysEnabled));
-                var result =isBaysEnabled.All(x => x);
-                return result;
+                return isBaysEnabled.All(x => x);
             }
         }
 

@@ -1137,8 +1137,7 @@ namespace Common.Business.Managers
         /// <returns>A list of <see cref="ParametersHistory"/>.</returns>
         public ParametersHistory[] GetHistory(ParameterIDs parameterType)
         {
-            var history = _parameterRepository.GetHistory(parameterType);
-            return history;
+            return _parameterRepository.GetHistory(parameterType);
         }
 
 
@@ -2655,8 +2654,7 @@ namespace Common.Business.Managers
         {
             // Union drops the duplicate ids. The two lists of 6 share 140, 130, 120 and 102, so
             // the result has 8 ids.
-            IEnumerable<int> material = GetTrueDentMaterials().Union(GetTrueDentToughMaterials());
-            return material;
+            return GetTrueDentMaterials().Union(GetTrueDentToughMaterials());
         }
 
         public IAlertActionData[] GetAlertActions()
