@@ -1153,8 +1153,8 @@ namespace Common.Business.Managers
             Logger.Log(LogLevel.Trace, "Loading file " + filePath + " from USB");
 
             string fileNameAfterSaveToLocalTemporaryFile;
-            string model_name = null;
-            string fail_reason = null;
+            string model_name;
+            string fail_reason;
             bool status;
             // The upload must succeed before a tray is built from the temporary file name it
             // returns. Either failure returns false after logging.

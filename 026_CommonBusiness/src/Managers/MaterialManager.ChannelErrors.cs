@@ -126,7 +126,7 @@ namespace Common.Business.Managers
         {
             // Check if there was any update in the printer/s timetag.
             bool updateCartridgeProperties = false;
-            int materialToRemove = 0;
+            int materialToRemove;
 
             // First check if something moved in the cartridge.
             ICartridgeInfo cartridgeInfo = _materials[cartridge].CartridgeInfo;

@@ -1829,7 +1829,7 @@ namespace Common.Business.Managers
 
             // 1 and 2 follow the two all-expected checks, tested in that order; otherwise the
             // result is 0.
-            int presetID = 0;
+            int presetID;
 
             if (_materialManager.AllExpectedTrueDent)
                 presetID = 1;

@@ -476,7 +476,7 @@ namespace Common.Business.Managers
                     }
                 }
 
-                RecoverablePrintJob recoveryJob = null;
+                RecoverablePrintJob recoveryJob;
                 // Only errors and user cancellations keep the record, together with recovery data
                 // so the job can be resumed. Every other status deletes it and resets the
                 // controller's last slice id to 0.
