@@ -3344,7 +3344,7 @@ namespace Common.Business.Managers
         /// waits out any pause before entering ErrorHandler. When a top-level run ends, the error's
         /// InProcess mark is cleared.
         /// </summary>
-        private Task RunSequence(bool isTopLevelSequence, int startIndex = -99)
+        private Task RunSequence(bool isTopLevelSequence, int startIndex = OperationRunner.IndexToStartValue)
         {
             // After 130 s it proceeds anyway and tells the director the maintenance cancel timed
             // out.
@@ -3386,7 +3386,7 @@ namespace Common.Business.Managers
 
                     // Each path out of this block must release _seqRunLock, or later runs would
                     // block forever.
-                    if (isTopLevelSequence && startIndex == -99 && error.RecoveryStarted)
+                    if (isTopLevelSequence && startIndex == OperationRunner.IndexToStartValue && error.RecoveryStarted)
                     {
                         Logger.Log(LogLevel.Error, recoverySeqRef.CurrentSequenceName + " already running, run request ignored");
                         _stateMachine.ResetErrorCancelInProcessIndicator();

@@ -419,7 +419,7 @@ namespace Common.Business.Managers
         /// -99 marks a fresh start. Any other value is a resume index taken from a snapshot or a
         /// suspended runner.
         /// </summary>
-        public bool PrepareForMaintenance(string sequenceName, bool logToDb = false, int indexToStart = -99, bool isTopLevelSequence = true)
+        public bool PrepareForMaintenance(string sequenceName, bool logToDb = false, int indexToStart = OperationRunner.IndexToStartValue, bool isTopLevelSequence = true)
         {
             if (!IsInitialized)
                 throw new InvalidOperationException("Not initialized");
@@ -448,7 +448,7 @@ namespace Common.Business.Managers
                 // Per-run state (operation data, resume blocking, the prompt index, the start
                 // time) is reset only for a fresh top-level start, never for a resume or an
                 // embedded sequence.
-                if ((!IsSequenceStackPopulated() && indexToStart == -99) && isTopLevelSequence)
+                if ((!IsSequenceStackPopulated() && indexToStart == OperationRunner.IndexToStartValue) && isTopLevelSequence)
                 {
                     _maintenanceOperationDataManager.ClearMaintenanceOperationData();  // makes sure we always start with empty MOD, if we start maitenance from CM 
                     PreventResume = false;
@@ -1345,7 +1345,7 @@ namespace Common.Business.Managers
                     }
                     Logger.Log(LogLevel.Info, $"Running embedded sequence: {e.SequenceToRun}, nextIndex: {e.NextIndex}, from HostSequence: {e.HostSequence}");
                     _isReloadedFromSnapshot = false;
-                    PrepareForMaintenance(e.SequenceToRun, false, -99, false);
+                    PrepareForMaintenance(e.SequenceToRun, false, OperationRunner.IndexToStartValue, false);
                 }
             }
         }
