@@ -244,13 +244,12 @@ namespace Common.Business.Managers
 
         private static PrinterQueueClient InitializeQueueClient(string jobManagerIpAddress = null)
         {
-            // All three clients use the same limits. MaxSize and the literal 67108864 are the same
-            // value, 64 MiB (64 × 1024 × 1024).
+            // All three clients use the same limits, MaxSize: 64 MiB (64 × 1024 × 1024).
             var basicHttpBinding = new BasicHttpBinding
             {
-                MaxBufferPoolSize = 67108864,
+                MaxBufferPoolSize = MaxSize,
                 MaxBufferSize = MaxSize,
-                MaxReceivedMessageSize = 67108864,
+                MaxReceivedMessageSize = MaxSize,
                 ReaderQuotas =
                 {
                     MaxStringContentLength = MaxSize,
@@ -270,9 +269,9 @@ namespace Common.Business.Managers
         {
             var basicHttpBinding = new BasicHttpBinding
             {
-                MaxBufferPoolSize = 67108864,
+                MaxBufferPoolSize = MaxSize,
                 MaxBufferSize = MaxSize,
-                MaxReceivedMessageSize = 67108864,
+                MaxReceivedMessageSize = MaxSize,
                 ReaderQuotas =
                 {
                     MaxStringContentLength = MaxSize,
@@ -292,9 +291,9 @@ namespace Common.Business.Managers
         {
             var basicHttpBinding = new BasicHttpBinding
             {
-                MaxBufferPoolSize = 67108864,
+                MaxBufferPoolSize = MaxSize,
                 MaxBufferSize = MaxSize,
-                MaxReceivedMessageSize = 67108864,
+                MaxReceivedMessageSize = MaxSize,
                 ReaderQuotas =
                 {
                     MaxStringContentLength = MaxSize,

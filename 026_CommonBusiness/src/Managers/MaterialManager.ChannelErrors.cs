@@ -132,7 +132,7 @@ namespace Common.Business.Managers
             ICartridgeInfo cartridgeInfo = _materials[cartridge].CartridgeInfo;
             // Consumption is flushed after 10 slices or 50 mg, whichever comes first, to limit the
             // number of updates.
-            if (cartridgeInfo.Present && cartridgeInfo.Active && (this._slicesSinceLastUpdate >= 10 || this._mgSinceLastUpdate[cartridge] >= 50))
+            if (cartridgeInfo.Present && cartridgeInfo.Active && (this._slicesSinceLastUpdate >= UpdateIntervalNumSlices || this._mgSinceLastUpdate[cartridge] >= UpdateIntervalMilligrams))
             {
                 materialToRemove = (int)Math.Floor(this._mgSinceLastUpdate[cartridge]);
                 if (cartridgeInfo.CalculatedWeightMg < materialToRemove)

@@ -378,7 +378,7 @@ namespace Common.Business.Managers
 
             // Logs at Info once every 10 calls to limit log volume; every call still logs at
             // Trace.
-            if (++this._getModelMaterialTotalWeightCallCount == 10)
+            if (++this._getModelMaterialTotalWeightCallCount == GetModelMaterialTotalWeightLogInterval)
             {
                 Logger.Log(LogLevel.Info, $"Channel - ({channel}), materialIndex - ({materialIndex}) with updated list of material cartridges {string.Join(", ", materialCartridgeList)}. Total weight - {totalWeight} mg");
                 this._getModelMaterialTotalWeightCallCount = 0;

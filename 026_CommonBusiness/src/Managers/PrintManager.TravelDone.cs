@@ -161,7 +161,7 @@ namespace Common.Business.Managers
             _waitForLastTravelBeforeIjmTimer.Stop();
             // Six timeout-driven IJM starts per job are tolerated; the seventh and later raise the
             // threshold-exceeded error instead.
-            if (++_startsOfIjmDueToTimeoutCount <= 6)
+            if (++_startsOfIjmDueToTimeoutCount <= MaxNumOfIjmStartsDueToTimeoutInJob)
             {
                 Logger.Log(LogLevel.Info, $"{_startsOfIjmDueToTimeoutCount} times of IJM starts due to a timeout in current job <= configured max (6), continuing print job");
                 RaiseErrorEvent(CycloneErrorsAlerts.StartIjmDueToTimeoutError.Code);
