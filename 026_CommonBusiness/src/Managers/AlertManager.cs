@@ -105,8 +105,7 @@ namespace Common.Business.Managers
             Alert alert = _printer.ErrorTable.ContainsKey(code) ? new Alert(_printer.ErrorTable[code]) : null;
             if (alert == null)
             {
-                const LogLevel t = LogLevel.Warning;
-                Logger.Log(t, $"No error found with code {code}");
+                Logger.Log(LogLevel.Warning, $"No error found with code {code}");
                 return;
             }
 
@@ -122,8 +121,7 @@ namespace Common.Business.Managers
             // in the error table.
             if (!code.Equals(_printer.ClientPreemptFatalErrorCode))
             {
-                const LogLevel x = LogLevel.Trace;
-                Logger.Log(x, $"Adding alert {alert.Err} DateTime: {alert.DateAndTime.ToString("dd-MMM-yyyy HH:mm:ss.fff")} ErrorPopupable: {alert.ErrorPopupable}");
+                Logger.Log(LogLevel.Trace, $"Adding alert {alert.Err} DateTime: {alert.DateAndTime.ToString("dd-MMM-yyyy HH:mm:ss.fff")} ErrorPopupable: {alert.ErrorPopupable}");
                 _currentAlertList.Add(alert);
 
                 // The indicator is raised before subscribers are notified, so the indicator state
@@ -136,8 +134,7 @@ namespace Common.Business.Managers
             }
             else
             {
-                const LogLevel y = LogLevel.Trace;
-                Logger.Log(y, $"Not adding alert {alert.Err} it is filtered out. DateTime: {alert.DateAndTime.ToString("dd-MMM-yyyy HH:mm:ss.fff")}");
+                Logger.Log(LogLevel.Trace, $"Not adding alert {alert.Err} it is filtered out. DateTime: {alert.DateAndTime.ToString("dd-MMM-yyyy HH:mm:ss.fff")}");
             }
         }
 
@@ -160,8 +157,7 @@ namespace Common.Business.Managers
                         if (now - alert.DateAndTime > TimeSpan.FromMilliseconds(FwWarningExpirationTimeInMs))
                         {
                             removedAlerts.Add(alert);
-                            const LogLevel t = LogLevel.Trace;
-                            Logger.Log(t, $"Removed FW warning alert {alert.Err}. DateTime: {alert.DateAndTime.ToString("dd-MMM-yyyy HH:mm:ss.fff")}");
+                            Logger.Log(LogLevel.Trace, $"Removed FW warning alert {alert.Err}. DateTime: {alert.DateAndTime.ToString("dd-MMM-yyyy HH:mm:ss.fff")}");
                         }
                     }
                 }

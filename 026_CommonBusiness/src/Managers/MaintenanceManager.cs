@@ -800,19 +800,16 @@ namespace Common.Business.Managers
             // we spin until the currentoperation has set the state to error before attemping to use it or it could be null.
             if (StateMachine.State == ApplicationState.Transitioning)
             {
-                const LogLevel LogLevel2 = LogLevel.Info;
-                Logger.Log(LogLevel2, $"Start - WaitUntilApplicationStateIsNotTransitioning: ApplicationState = {StateMachine.State}");
+                Logger.Log(LogLevel.Info, $"Start - WaitUntilApplicationStateIsNotTransitioning: ApplicationState = {StateMachine.State}");
                 var ok = WaitUntilApplicationStateIsNotTransitioning();
-                const LogLevel LogLevel3 = LogLevel.Info;
-                Logger.Log(LogLevel3, $"End - WaitUntilApplicationStateIsNotTransitioning: ApplicationState = {StateMachine.State}, ok = {ok}. Continue...");
+                Logger.Log(LogLevel.Info, $"End - WaitUntilApplicationStateIsNotTransitioning: ApplicationState = {StateMachine.State}, ok = {ok}. Continue...");
             }
 
             // avoid handling user cancellation while all
             // the maintenance data is being copied aside
             lock (_embCreationLock)
             {
-                const LogLevel logLevel = LogLevel.Info;
-                Logger.Log(logLevel,
+                Logger.Log(LogLevel.Info,
                     $"Entered to MaintenanceManager.Cancel(); " +
                     $"IsInitialized = {IsInitialized}; _currentOperationRunner sequence = {_currentOperationRunner?.CurrentSequence?.UniqueName}; " +
                     $"PreparePrintFromMaintenance = {PreparePrintFromMaintenance}; cancelledByUser = {cancelledByUser}; " +
