@@ -254,14 +254,14 @@ internal partial class PrintManager : ManagerBase, IPrintManager
                 // A token with more than one dash, or a leading minus such as "-2" (which splits
                 // into "" and "2"), fails the two-part parse and is dropped without any error.
                 string[] extrema = split.Split('-');
-                int a, b;
-                if (extrema.Length == 2 && int.TryParse(extrema[0], out a) &&
-                    int.TryParse(extrema[1], out b))
+                int rangeStart, rangeEnd;
+                if (extrema.Length == 2 && int.TryParse(extrema[0], out rangeStart) &&
+                    int.TryParse(extrema[1], out rangeEnd))
                 {
                     // A reversed range such as "5-3" adds nothing because the loop starts above
                     // its end. A very wide range adds every value in it, so the array size follows
                     // the range width.
-                    for (int i = a; i <= b; i++)
+                    for (int i = rangeStart; i <= rangeEnd; i++)
                     {
                         numbers.Add(i);
                     }

@@ -96,13 +96,13 @@ namespace Common.Business.Managers
                     
                     
                     Logger.Log(LogLevel.Alg, "Cancelling print job");
-                    var j = PrintJob;
-                    if (j != null)
+                    var printJob = PrintJob;
+                    if (printJob != null)
                     {
                         // The reason is recorded on the job before Cancel so it travels with the
                         // cancelled job.
-                        j.CancelReason = _errorManager.CurrentErrorInProcessCode();
-                        j.Cancel();
+                        printJob.CancelReason = _errorManager.CurrentErrorInProcessCode();
+                        printJob.Cancel();
                     }
 
                     Logger.Log(LogLevel.Alg, "Stop writing data to head board");
