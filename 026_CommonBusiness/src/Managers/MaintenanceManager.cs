@@ -419,7 +419,7 @@ namespace Common.Business.Managers
         /// -99 marks a fresh start. Any other value is a resume index taken from a snapshot or a
         /// suspended runner.
         /// </summary>
-        public bool PrepareForMaintenance(string sequenceName, bool logToDb = false, int indexToStart = -99, bool isTopLevelSequence = true)
+        public bool PrepareForMaintenance(string sequenceName, bool logToDb = false, int indexToStart = OperationRunner.IndexToStartValue, bool isTopLevelSequence = true)
         {
             if (!IsInitialized)
                 throw new InvalidOperationException("Not initialized");
@@ -448,7 +448,7 @@ namespace Common.Business.Managers
                 // Per-run state (operation data, resume blocking, the prompt index, the start
                 // time) is reset only for a fresh top-level start, never for a resume or an
                 // embedded sequence.
-                if ((!IsSequenceStackPopulated() && indexToStart == -99) && isTopLevelSequence)
+                if ((!IsSequenceStackPopulated() && indexToStart == OperationRunner.IndexToStartValue) && isTopLevelSequence)
                 {
                     _maintenanceOperationDataManager.ClearMaintenanceOperationData();  // makes sure we always start with empty MOD, if we start maitenance from CM 
                     PreventResume = false;
@@ -800,19 +800,16 @@ namespace Common.Business.Managers
             // we spin until the currentoperation has set the state to error before attemping to use it or it could be null.
             if (StateMachine.State == ApplicationState.Transitioning)
             {
-                const LogLevel LogLevel2 = LogLevel.Info;
-                Logger.Log(LogLevel2, $"Start - WaitUntilApplicationStateIsNotTransitioning: ApplicationState = {StateMachine.State}");
+                Logger.Log(LogLevel.Info, $"Start - WaitUntilApplicationStateIsNotTransitioning: ApplicationState = {StateMachine.State}");
                 var ok = WaitUntilApplicationStateIsNotTransitioning();
-                const LogLevel LogLevel3 = LogLevel.Info;
-                Logger.Log(LogLevel3, $"End - WaitUntilApplicationStateIsNotTransitioning: ApplicationState = {StateMachine.State}, ok = {ok}. Continue...");
+                Logger.Log(LogLevel.Info, $"End - WaitUntilApplicationStateIsNotTransitioning: ApplicationState = {StateMachine.State}, ok = {ok}. Continue...");
             }
 
             // avoid handling user cancellation while all
             // the maintenance data is being copied aside
             lock (_embCreationLock)
             {
-                const LogLevel logLevel = LogLevel.Info;
-                Logger.Log(logLevel,
+                Logger.Log(LogLevel.Info,
                     $"Entered to MaintenanceManager.Cancel(); " +
                     $"IsInitialized = {IsInitialized}; _currentOperationRunner sequence = {_currentOperationRunner?.CurrentSequence?.UniqueName}; " +
                     $"PreparePrintFromMaintenance = {PreparePrintFromMaintenance}; cancelledByUser = {cancelledByUser}; " +
@@ -1345,7 +1342,7 @@ namespace Common.Business.Managers
                     }
                     Logger.Log(LogLevel.Info, $"Running embedded sequence: {e.SequenceToRun}, nextIndex: {e.NextIndex}, from HostSequence: {e.HostSequence}");
                     _isReloadedFromSnapshot = false;
-                    PrepareForMaintenance(e.SequenceToRun, false, -99, false);
+                    PrepareForMaintenance(e.SequenceToRun, false, OperationRunner.IndexToStartValue, false);
                 }
             }
         }

@@ -126,13 +126,13 @@ namespace Common.Business.Managers
         {
             // Check if there was any update in the printer/s timetag.
             bool updateCartridgeProperties = false;
-            int materialToRemove = 0;
+            int materialToRemove;
 
             // First check if something moved in the cartridge.
             ICartridgeInfo cartridgeInfo = _materials[cartridge].CartridgeInfo;
             // Consumption is flushed after 10 slices or 50 mg, whichever comes first, to limit the
             // number of updates.
-            if (cartridgeInfo.Present && cartridgeInfo.Active && (this._slicesSinceLastUpdate >= 10 || this._mgSinceLastUpdate[cartridge] >= 50))
+            if (cartridgeInfo.Present && cartridgeInfo.Active && (this._slicesSinceLastUpdate >= UpdateIntervalNumSlices || this._mgSinceLastUpdate[cartridge] >= UpdateIntervalMilligrams))
             {
                 materialToRemove = (int)Math.Floor(this._mgSinceLastUpdate[cartridge]);
                 if (cartridgeInfo.CalculatedWeightMg < materialToRemove)
@@ -620,11 +620,11 @@ namespace Common.Business.Managers
                             {
                                 if (error_urgency == CartridgeErrorUrgency.LowUrgency)
                                 {
-                                    newChannelError = channelErrors.GetWarningCode((int)channel);
+                                    newChannelError = channelErrors.GetWarningCode(channel);
                                 }
                                 else
                                 {
-                                    newChannelError = channelErrors.GetErrorCode((int)channel);
+                                    newChannelError = channelErrors.GetErrorCode(channel);
                                 }
                             }
                         }
@@ -686,7 +686,7 @@ namespace Common.Business.Managers
                                         {
                                             if (_channelsErrorsTable.TryGetValue(cartridgeErrors[i], out var channelErrors))
                                             {
-                                                newChannelError = channelErrors.GetErrorCode((int)channel);
+                                                newChannelError = channelErrors.GetErrorCode(channel);
                                             }
                                         }
                                     }
@@ -712,7 +712,7 @@ namespace Common.Business.Managers
                                     {
                                         if (_channelsErrorsTable.TryGetValue(cartridgeErrors[i], out var channelErrors))
                                         {
-                                            newChannelError = channelErrors.GetErrorCode((int)channel);
+                                            newChannelError = channelErrors.GetErrorCode(channel);
                                         }
                                     }
                                 }

@@ -161,7 +161,7 @@ namespace Common.Business.Managers
             _waitForLastTravelBeforeIjmTimer.Stop();
             // Six timeout-driven IJM starts per job are tolerated; the seventh and later raise the
             // threshold-exceeded error instead.
-            if (++_startsOfIjmDueToTimeoutCount <= 6)
+            if (++_startsOfIjmDueToTimeoutCount <= MaxNumOfIjmStartsDueToTimeoutInJob)
             {
                 Logger.Log(LogLevel.Info, $"{_startsOfIjmDueToTimeoutCount} times of IJM starts due to a timeout in current job <= configured max (6), continuing print job");
                 RaiseErrorEvent(CycloneErrorsAlerts.StartIjmDueToTimeoutError.Code);
@@ -537,7 +537,7 @@ namespace Common.Business.Managers
                 {
                     int startZPosition = GetStartZPositionForNewStudioJob();
                     // LastSlice -1 marks the record as not yet printed.
-                    var printData = new RecoverablePrintJob(true, (float)startZPosition, -1, 0, 0, jobId, 0, 0, 0, 0f);
+                    var printData = new RecoverablePrintJob(true, startZPosition, -1, 0, 0, jobId, 0, 0, 0, 0f);
 
                     Logger.Log(LogLevel.Info, $"Set in DB: LastSlice = -1 for the recoverable data of jobId = {printData.JobId}");
                     _maintenanceDataManager.UpdatePrintJobRecord(_dbRecordId, _dbJobName, printData);
