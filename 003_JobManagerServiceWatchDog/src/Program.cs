@@ -21,7 +21,7 @@ namespace JobManager.Service.WatchDog
     {
         static int Main(string[] args)
         {
-            var mutexManagementService = new Logic.Utils.Mutexes.MutexManagementService((ICommonLoggerWrapper)Logger.Instance);
+            var mutexManagementService = new Logic.Utils.Mutexes.MutexManagementService(Logger.Instance);
             var mutexOwnership = mutexManagementService.GetMutexOwner(Constants.WatchDogMutexName);
             // Any other ownership result falls through and continues to run without acquiring the
             // mutex here.

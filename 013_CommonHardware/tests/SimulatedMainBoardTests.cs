@@ -54,7 +54,7 @@ namespace Common.Hardware.Tests
             Enum.Parse(typeof(MachineType), version.ProjectName, true).Should().Be(MachineType.Solvato);
             version.BoardRevision.Should().Be("6");
             version.Headboard.AgileNumber.Should().Be(0x9001);
-            ((IDisposable)mainBoard).Dispose();
+            mainBoard.Dispose();
         }
 
         [TestMethod]
