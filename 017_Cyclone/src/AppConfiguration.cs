@@ -217,9 +217,7 @@ namespace Cyclone
 		{
 			try
 			{
-				ISystemConfiguration configuration = InitializeSystemConfiguration();
-
-				return configuration.PrimitiveSortCategories;
+				return InitializeSystemConfiguration().PrimitiveSortCategories;
 			}
 			catch (Exception ex)
 			{
@@ -673,8 +671,7 @@ namespace Cyclone
 				using (var defaultMaintenanceSource = LoadEmbeddedResource(DefaultMaintenanceSequenceConfigResource))
 				using (var reader = new StreamReader(defaultMaintenanceSource))
 				{
-					var configuration = JsonConvert.DeserializeObject<MaintenanceSequenceConfiguration>(reader.ReadToEnd());
-					return configuration;
+					return JsonConvert.DeserializeObject<MaintenanceSequenceConfiguration>(reader.ReadToEnd());
 				}
 			}
 			catch (Exception ex)

@@ -240,9 +240,7 @@ namespace Cyclone
                 errorHandler.OnError(null, new Common.Services.ErrorEventArgs(CycloneErrorsAlerts.DbMigrationFailed.Code));
             }
             
-            var repository = repositoryFactory.CreateParameterRepository(errorHandler);
-
-            return repository;
+            return repositoryFactory.CreateParameterRepository(errorHandler);
         }
 
         /// <summary>
@@ -391,9 +389,7 @@ namespace Cyclone
                     }
                 }
             }
-            var monitorsActuatorsDefinitionsConfigurated = monitorsActuatorsDefinitions;
-            
-            return monitorsActuatorsDefinitionsConfigurated;
+            return monitorsActuatorsDefinitions;
         }
 
         private static void DeleteShutdownStatus()
