@@ -398,7 +398,7 @@ namespace Cyclone
 		public static IMaintenanceSequenceConfiguration? InitializeMaintenanceSequenceConfiguration(bool loadDefaultMaintenanceJson)
 		{
 			var configurationFile = Path.Combine(PlatformSettings.DataFolderPath, MaintenanceSequencesFolderName, MaintenanceSequencesListFileName);
-			IMaintenanceSequenceConfiguration? configuration = null;
+			IMaintenanceSequenceConfiguration? configuration;
 
 			bool shouldSaveNeeded = false;
 			// Non-short-circuit '&' is used, so both sides are always evaluated. When the list
@@ -449,7 +449,7 @@ namespace Cyclone
 
 			// With shouldSaveNeeded false, files are written only when an upgrade happened;
 			// otherwise the folder is left untouched.
-			List<string> upgradeResponseMessages = UpgradeMaintenanceSequencesConfigurationAndSave(configuration, shouldSaveNeeded);
+			UpgradeMaintenanceSequencesConfigurationAndSave(configuration, shouldSaveNeeded);
 
 			return configuration;
 		}

@@ -203,7 +203,7 @@ namespace JobManager.Service
         private static string GatherLogTails()
         {
             const int BUFFER_SIZE = 48*1024; // enough for 128 lines of 160 (this space will exceed max payload size for initial request so they wont be transmitted all)
-            string logfolder = null;
+            string logfolder;
             StringBuilder result = new StringBuilder(BUFFER_SIZE);
             try
             {
