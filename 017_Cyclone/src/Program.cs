@@ -401,7 +401,7 @@ namespace Cyclone
         private static void WriteApplicationOnStatus()
         {
             Logger.Log(LogLevel.Debug, "Set application is ON status in Registry");
-            UpgradeRegistryHelper.SetApplicationStatus(1);
+            UpgradeRegistryHelper.SetApplicationStatus((uint)ApplicationStatusCode.ApplicationOnCode);
         }
 
         private static void CheckApplicationStatusTask()
@@ -418,10 +418,10 @@ namespace Cyclone
                 while (isRun)
                 {
                     var status = UpgradeRegistryHelper.GetApplicationStatus();
-                    if (status == 2 || status == 0)
+                    if (status == (int)ApplicationStatusCode.ApplicationOffCodeWithQt || status == (int)ApplicationStatusCode.ApplicationOffCode)
                     {
                         isRun = false;
-                        restartUi = status == 0;
+                        restartUi = status == (int)ApplicationStatusCode.ApplicationOffCode;
                     }
                     Thread.Sleep(1200);
                 }
