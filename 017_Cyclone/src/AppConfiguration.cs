@@ -683,19 +683,19 @@ namespace Cyclone
 			return null;
 		}
 
-		private static void LoadDefaultSimulatedGmOrFwCartridgesDataFile(string saveToPath, string defaultGmCartridgesFileName)
+		private static void LoadDefaultSimulatedGmOrFwCartridgesDataFile(string saveToPath, string defaultCartridgesFileName)
 		{
 			try
 			{
-				using (var defaultGmCartridgesSource = LoadEmbeddedResource(defaultGmCartridgesFileName))
-				using (var reader = new StreamReader(defaultGmCartridgesSource))
+				using (var defaultCartridgesSource = LoadEmbeddedResource(defaultCartridgesFileName))
+				using (var reader = new StreamReader(defaultCartridgesSource))
 				{
 					File.WriteAllText(saveToPath, reader.ReadToEnd());
 				}
 			}
 			catch (Exception ex)
 			{
-				Logger.Log(LogLevel.Fatal, "Simulated GM/FW Materials configuration " + defaultGmCartridgesFileName +
+				Logger.Log(LogLevel.Fatal, "Simulated GM/FW Materials configuration " + defaultCartridgesFileName +
 				                           " cannot be loaded from local embedded resource");
 				Logger.Log(ex);
 				Environment.Exit(-1);
@@ -779,14 +779,14 @@ namespace Cyclone
 
 			var sequenceFileName = BuildSequenceFileName(sequenceName);
 
-			var sequenceFilename = Path.Combine(configFolder, sequenceFileName);
+			var sequenceFilePath = Path.Combine(configFolder, sequenceFileName);
 			try
 			{
-				File.Delete(sequenceFilename);
+				File.Delete(sequenceFilePath);
 			}
 			catch (Exception ex)
 			{
-				Logger.Log(LogLevel.Error, "Exception thrown during deletion of sequence file " + sequenceFilename);
+				Logger.Log(LogLevel.Error, "Exception thrown during deletion of sequence file " + sequenceFilePath);
 				Logger.Log(ex);
 			}
 		}
@@ -835,14 +835,14 @@ namespace Cyclone
 			foreach (var sequenceConfiguration in maintenanceSequenceConfiguration.OperationSequenceConfigurations)
 			{
 				var sequenceFileName = BuildSequenceFileName(sequenceConfiguration.Name);
-				var sequenceFilename = Path.Combine(configFolder, sequenceFileName);
+				var sequenceFilePath = Path.Combine(configFolder, sequenceFileName);
 
 				var sequenceConfigurationWrapper = new OperationSequenceConfigurationWrapper(sequenceConfiguration);
 				try
 				{
 					// WriteThrough asks the OS to push data to disk rather than leave it in cache,
 					// which narrows the window for losing a sequence file on power loss.
-					using (var packageFileStream = File.Create(sequenceFilename, 64 * 1024, FileOptions.WriteThrough))
+					using (var packageFileStream = File.Create(sequenceFilePath, 64 * 1024, FileOptions.WriteThrough))
 					{
 						using (TextWriter writer = new StreamWriter(packageFileStream))
 						{
@@ -854,7 +854,7 @@ namespace Cyclone
 				}
 				catch (Exception ex)
 				{
-					Logger.Log(LogLevel.Error, "Exception thrown saving file " + sequenceFilename);
+					Logger.Log(LogLevel.Error, "Exception thrown saving file " + sequenceFilePath);
 					Logger.Log(ex);
 				}
 			}

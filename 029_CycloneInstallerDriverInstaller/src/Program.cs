@@ -97,10 +97,10 @@ namespace CycloneInstaller.DriverInstaller
         }
 
         /// <summary>
-        /// Returns true when the process exits within Timeout with a zero exit code. The wdregDir
+        /// Returns true when the process exits within Timeout with a zero exit code. The wdregPath
         /// parameter holds the full path to wdreg.exe.
         /// </summary>
-        private static bool InstallUninstallDriver(string driversDir, string wdregDir, string infName, bool install)
+        private static bool InstallUninstallDriver(string driversDir, string wdregPath, string infName, bool install)
         {
             var installUninstallString = install ? "install" : "uninstall";
             var installUninstall = new Process
@@ -108,7 +108,7 @@ namespace CycloneInstaller.DriverInstaller
                 StartInfo =
                 {
                     WorkingDirectory = driversDir,
-                    FileName = wdregDir,
+                    FileName = wdregPath,
                     Verb = "runas",
                     Arguments = $"-inf {infName} {installUninstallString}",
                     UseShellExecute = false,
