@@ -40,8 +40,8 @@ namespace Cyclone.Tests
         }
 
         /// <summary>
-        /// A monitors and actuators definition sized by a first-commit array size type
-        /// (numOfChannels) is loaded at the start and gets the machine's channel count.
+        /// A monitors and actuators definition sized by the numOfChannels array size type (which
+        /// the program names Printer) is loaded at the start and gets the machine's channel count.
         /// </summary>
         [TestMethod]
         public void SimulatedBackEnd_WithAMonitorDefinitionSizedByTheChannelCount_StartsAndSizesIt()
