@@ -113,14 +113,14 @@ namespace JobManager.Service.WatchDog
                     else if (ReceivedArguments.Contains("/uninstall"))
                     {
                         Console.WriteLine("Uninstall has been initiated.");
-                        var unistallStatus = ServiceHandler.Uninstall(System.Reflection.Assembly.GetExecutingAssembly().Location, "MIVOVEX.JobManager.WatchDog");
+                        var uninstallStatus = ServiceHandler.Uninstall(System.Reflection.Assembly.GetExecutingAssembly().Location, "MIVOVEX.JobManager.WatchDog");
                         if (ReceivedArguments.Contains("/silent") == false)
                         {
                             Console.WriteLine();
                             Console.WriteLine("Click any key to exit...");
                             Console.ReadLine();
                         }
-                        if (unistallStatus == false)
+                        if (uninstallStatus == false)
                         {
                             exitCode = -1;
                         }

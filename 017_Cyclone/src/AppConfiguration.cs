@@ -93,25 +93,25 @@ namespace Cyclone
 
 		public static List<IMonitorActuatorDefinition> InitializeMonitorsActuators()
 		{
-			var monitorsActuatorsreConfigFile = Path.Combine(PlatformSettings.DataFolderPath, MonitorsAndActuatorsDefinitionsFileName);
+			var monitorsActuatorsConfigFile = Path.Combine(PlatformSettings.DataFolderPath, MonitorsAndActuatorsDefinitionsFileName);
 			List<IMonitorActuatorDefinition> monitorActuatorDefinitions;
-			if (!File.Exists(monitorsActuatorsreConfigFile))
+			if (!File.Exists(monitorsActuatorsConfigFile))
 			{
-				monitorActuatorDefinitions = LoadDefaultMonitorsAndActuators(monitorsActuatorsreConfigFile);
+				monitorActuatorDefinitions = LoadDefaultMonitorsAndActuators(monitorsActuatorsConfigFile);
 			}
 			else
 			{
 				try
 				{
-					monitorActuatorDefinitions = JsonConvert.DeserializeObject<List<IMonitorActuatorDefinition>>(File.ReadAllText(monitorsActuatorsreConfigFile)) ?? LoadDefaultMonitorsAndActuators(monitorsActuatorsreConfigFile);
+					monitorActuatorDefinitions = JsonConvert.DeserializeObject<List<IMonitorActuatorDefinition>>(File.ReadAllText(monitorsActuatorsConfigFile)) ?? LoadDefaultMonitorsAndActuators(monitorsActuatorsConfigFile);
 				}
 				catch (Exception ex)
 				{
-					Logger.Log(LogLevel.Error, "Exception thrown while deserializing monitors and actuators definitions " + monitorsActuatorsreConfigFile);
+					Logger.Log(LogLevel.Error, "Exception thrown while deserializing monitors and actuators definitions " + monitorsActuatorsConfigFile);
 					Logger.Log(ex);
 					Logger.Log(LogLevel.Info, "Using default system configuration");
 
-					monitorActuatorDefinitions = LoadDefaultMonitorsAndActuators(monitorsActuatorsreConfigFile);
+					monitorActuatorDefinitions = LoadDefaultMonitorsAndActuators(monitorsActuatorsConfigFile);
 				}
 			}
 			// Flattening mutates the group objects, so the returned groups no longer hold their

@@ -132,8 +132,8 @@ namespace Cyclone
             SetLogFileName();
 
             // The machine configuration of the installed machine type.
-            _deduceMachineTypeWithUnrecognazleFw = GetDeduceMachineTypeWithUnrecognazleFw();
-            switch (_deduceMachineTypeWithUnrecognazleFw)
+            _deduceMachineTypeWithUnrecognizableFw = GetDeduceMachineTypeWithUnrecognizableFw();
+            switch (_deduceMachineTypeWithUnrecognizableFw)
             {
                 case MachineType.Generic:
                     _machineConfiguration = new MachineConfigurationArbel(dataFolderPath);
@@ -177,7 +177,7 @@ namespace Cyclone
                 TimeSpan.FromSeconds(_parameterManager.GetIntegerCountersValue(CounterIDs.UvLampWorkTime)),
                 TimeSpan.FromSeconds(_parameterManager.GetIntegerCountersValue(CounterIDs.UvLampDose)),
                 versionUpgrade != UpgradeStage.None, FansHelper.GetFansThresholdsMap(_parameterManager),
-                _parameterManager.GetIntegerValue(ParameterIDs.FwVersionStabilizationTime), _deduceMachineTypeWithUnrecognazleFw);
+                _parameterManager.GetIntegerValue(ParameterIDs.FwVersionStabilizationTime), _deduceMachineTypeWithUnrecognizableFw);
             _parameterManager.Printer = printer;
             InterfaceRepository.Add(typeof(IPrinter), printer);
 

@@ -90,7 +90,7 @@ namespace Cyclone
         private static bool _isScratchInstallation = false;
         private static bool _loadParameterWindow = false;
 
-        private static MachineType _deduceMachineTypeWithUnrecognazleFw = MachineType.Two;
+        private static MachineType _deduceMachineTypeWithUnrecognizableFw = MachineType.Two;
         private static SystemDirector _systemDirector;
         private static UnifiedLogModel _unifiedLogger;
         private static SystemPowerManager _systemPowerManager;
@@ -837,7 +837,7 @@ namespace Cyclone
             UnifiedLogger.Log("Printer SN:\t" + machineID);
         }
 
-        private static MachineType GetDeduceMachineTypeWithUnrecognazleFw()
+        private static MachineType GetDeduceMachineTypeWithUnrecognizableFw()
         {
             try
             {
@@ -888,10 +888,10 @@ namespace Cyclone
 
         private static void CloseMTConnectAgent()
         {
-            var mtconnecttProcess = Process.GetProcessesByName("agent");
-            if (mtconnecttProcess.Length > 0)
+            var mtconnectProcess = Process.GetProcessesByName("agent");
+            if (mtconnectProcess.Length > 0)
             {
-                var p = mtconnecttProcess[0];
+                var p = mtconnectProcess[0];
 
                 Logger.Log(LogLevel.Debug, "Sending agent process close command");
                 var success = p.CloseMainWindow();

@@ -43,16 +43,16 @@ namespace JobManager.Service
             {
                 // Set Global parameters
                 // Bypass the StudioDataFolder key in CDbClr.dll since this key doesn't exist in App.Config
-                var studioDataConfigKey = _configurationWrapper.AppSettings["StudioDataFolder"];
-                var dbSystemFloder = _databasesPathHelper.GetPolyJetServerDatabasePath("StudioDataFolder");
+                var studioDataFolder = _configurationWrapper.AppSettings["StudioDataFolder"];
+                var dbSystemFolder = _databasesPathHelper.GetPolyJetServerDatabasePath("StudioDataFolder");
                 _logger.Debug("ConfigurationConstants.StudioDataFolder = StudioDataFolder");
-                var dbBackupFloder = _databasesPathHelper.GetPolyJetServerDatabaseBackupPath("StudioDataFolder");
+                var dbBackupFolder = _databasesPathHelper.GetPolyJetServerDatabaseBackupPath("StudioDataFolder");
                 // A false result is turned into an exception carrying the system folder path so it
                 // reaches the failure log below.
-                if (!CDbClr.SetDefaultDatabaseFilesPath(studioDataConfigKey,
-                                                        dbSystemFloder,
-                                                        dbBackupFloder))
-                    throw new Exception(dbSystemFloder);
+                if (!CDbClr.SetDefaultDatabaseFilesPath(studioDataFolder,
+                                                        dbSystemFolder,
+                                                        dbBackupFolder))
+                    throw new Exception(dbSystemFolder);
             }
             catch (Exception ex)
             {
