@@ -110,7 +110,7 @@ namespace Common.Business.Factories
                     if (parameter == null)
                     {
                         return new MaintenanceState(stateMachine, _operationFactory, _maintenanceManager,
-                            (IMaintenanceOperationRepository)_repository, _errorHandler, new Tuple<string, int>("None",-1), _printManager);
+                            _repository, _errorHandler, new Tuple<string, int>("None",-1), _printManager);
                     }
                     // Two tuple shapes are accepted: (name, int) and (name, int, bool). Any other
                     // type, including a three-item tuple with different item types, ends in the
@@ -129,7 +129,7 @@ namespace Common.Business.Factories
                         if (string.IsNullOrEmpty(param))
                             throw new ArgumentException("parameter is not a MaintenanceOperation");
                         return new MaintenanceState(stateMachine, _operationFactory, _maintenanceManager,
-                            (IMaintenanceOperationRepository)_repository, _errorHandler, paramTup, _printManager);
+                            _repository, _errorHandler, paramTup, _printManager);
                     }
                     else
                     {
@@ -137,7 +137,7 @@ namespace Common.Business.Factories
                         if (string.IsNullOrEmpty(param))
                             throw new ArgumentException("parameter is not a MaintenanceOperation");
                         return new MaintenanceState(stateMachine, _operationFactory, _maintenanceManager,
-                            (IMaintenanceOperationRepository)_repository, _errorHandler, paramTup2, _printManager);
+                            _repository, _errorHandler, paramTup2, _printManager);
                     }
 
                 case ApplicationState.PrePrint:

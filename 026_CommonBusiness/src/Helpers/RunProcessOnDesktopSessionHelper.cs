@@ -226,7 +226,7 @@ public class RunProcessOnDesktopSessionHelper
         var SA  = new SecurityAttributes { nLength = (uint)Marshal.SizeOf(new SecurityAttributes()) };
 
         bool retVal = DuplicateTokenEx(Pi_Token,
-                                       (uint)TOKEN_ASSIGN_PRIMARY | (uint)TOKEN_DUPLICATE | (uint)TOKEN_QUERY,
+                                       TOKEN_ASSIGN_PRIMARY | TOKEN_DUPLICATE | TOKEN_QUERY,
                                        ref SA,
                                        SecurityImpersonationLevel.SecurityIdentification,
                                        TokenType.TokenPrimary, 
@@ -245,7 +245,7 @@ public class RunProcessOnDesktopSessionHelper
         // Only TOKEN_DUPLICATE is needed on the source token, since the duplicate receives the
         // query and assign rights.
         Ll_Result = OpenProcessToken(Lo_Prc.Handle,
-                                     (int)TOKEN_DUPLICATE,
+                                     TOKEN_DUPLICATE,
                                      ref Ll_Token);
 
         if (Ll_Result)
@@ -254,7 +254,7 @@ public class RunProcessOnDesktopSessionHelper
             LO_SA  = new SecurityAttributes {  nLength = (uint)Marshal.SizeOf(LO_SA) };
 
             Ll_Result = DuplicateTokenEx(Ll_Token,
-                                         (uint)(TOKEN_ASSIGN_PRIMARY | TOKEN_DUPLICATE | TOKEN_QUERY),
+                                         TOKEN_ASSIGN_PRIMARY | TOKEN_DUPLICATE | TOKEN_QUERY,
                                          ref LO_SA,
                                          SecurityImpersonationLevel.SecurityIdentification,
                                          TokenType.TokenPrimary, ref Ll_NewToken);

@@ -539,7 +539,7 @@ namespace Common.Business.StateMachines
 			// State comes from the created handler, not the requested value. Error code 0 means
 			// the state carries no error.
 			State = _currentState.State;
-			CurrentError = _currentState is IErrorState ? (uint)((IErrorState)_currentState).Error : 0;
+			CurrentError = _currentState is IErrorState ? ((IErrorState)_currentState).Error : 0;
 		}
 
 		/// <summary>

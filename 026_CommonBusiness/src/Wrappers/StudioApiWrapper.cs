@@ -401,7 +401,7 @@ namespace Common.Business.Wrappers
                 // Swaths completed is rounded up. Example: 5 travels at 4 per swath gives
                 // ceil(1.25) = 2. If GetNumTravelsPerSwath returns 0, the double division gives
                 // infinity or NaN, and the int cast of that has no meaningful value.
-                return (int)Math.Ceiling((double)_travelsCompletedThisSlice / (double)GetNumTravelsPerSwath());
+                return (int)Math.Ceiling((double)_travelsCompletedThisSlice / GetNumTravelsPerSwath());
             }
             catch (Exception ex)
             {
@@ -1241,7 +1241,7 @@ namespace Common.Business.Wrappers
         public override float GetRMotorVelocity(byte requestedMode, string[] rModelNames, string[] rSupportNames)
         {
             // The parameter is in microns per ms, which equals mm per s, so it is returned as is.
-            return (float)_parameterManager.GetIntegerValue(ParameterIDs.MaximalTrayRadialVelocity); // MaximalTrayRadialVelocity parameter returns a velocity in microns/ms, while GetRMotorVelocity asks for mm/s. The two units are equal.
+            return _parameterManager.GetIntegerValue(ParameterIDs.MaximalTrayRadialVelocity); // MaximalTrayRadialVelocity parameter returns a velocity in microns/ms, while GetRMotorVelocity asks for mm/s. The two units are equal.
         }
 
         public override float GetRNativeDPI(byte requestedMode)
@@ -1435,7 +1435,7 @@ namespace Common.Business.Wrappers
             {
                 // The total number of swaths is rounded up in the same way. Example: 10 travels at
                 // 4 per swath gives 3.
-                return (int)Math.Ceiling((double)_travelsInCurrentSlice / (double)GetNumTravelsPerSwath());
+                return (int)Math.Ceiling((double)_travelsInCurrentSlice / GetNumTravelsPerSwath());
             }
             catch (Exception ex)
             {

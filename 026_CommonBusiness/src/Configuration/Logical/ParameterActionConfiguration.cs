@@ -70,7 +70,7 @@ namespace Common.Business.Configuration.Logical
 
                     // Compares by reference, so a tuple that appears more than once is also
                     // treated as the last one. The list is walked again with Last on each pass.
-                    if ((object)tuple == this.Rule.Last())
+                    if (tuple == this.Rule.Last())
                     {
                         // Only the last rule can end the chain, and it must evaluate the branches
                         // or pick the false branch.

@@ -37,7 +37,7 @@ public sealed class WriteHeadboardRegConfiguration : OperationConfiguration, IWr
     /// Both address and value must fit in 16 bits, e.g. 0xFFFF passes and 0x10000 fails, and the
     /// base rule Index &gt; 0 must also hold.
     /// </summary>
-    public override bool IsValid => Address <= (uint)ushort.MaxValue && Value <= (uint)ushort.MaxValue && base.IsValid;
+    public override bool IsValid => Address <= ushort.MaxValue && Value <= ushort.MaxValue && base.IsValid;
 
 
     /// <summary>

@@ -709,7 +709,7 @@ namespace Common.Business.Models.PrintJobs
         protected override void UpdatePercentComplete()
         {
             // The percentage is rounded to whole numbers, and a job with no slices reports 0.
-            PercentComplete = TotalSlices > 0 ? Math.Round(((double)_slicesComplete / (double)TotalSlices) * 100.0) : 0;
+            PercentComplete = TotalSlices > 0 ? Math.Round(((double)_slicesComplete / TotalSlices) * 100.0) : 0;
         }
 
         protected override void UpdatTimeRemaining()
@@ -733,7 +733,7 @@ namespace Common.Business.Models.PrintJobs
             // the slice data upon receiving it rather than following printing
             // of travels created from the slice.
             // Need to check < sliceId instead to ensure entire slice is printed.
-            _jobComplete = sliceId + (long)numOfSkippedSlices >= TotalSlices - 1;
+            _jobComplete = sliceId + numOfSkippedSlices >= TotalSlices - 1;
 
             if (numOfSkippedSlices != 0)
             {
@@ -1213,7 +1213,7 @@ namespace Common.Business.Models.PrintJobs
                         // Outside flex mode, only the first travel of a slice carries the layer
                         // height. It does so only when doNotAddLayerHeight is still true, which
                         // means every slice after the first one processed.
-                        currentLayerHeight = doNotAddLayerHeight ? (index == 0 ? (float)PrintJobData.LayerHeightMicrons : 0) : 0; // Last travel of the printed layer is activating the Z movement
+                        currentLayerHeight = doNotAddLayerHeight ? (index == 0 ? PrintJobData.LayerHeightMicrons : 0) : 0; // Last travel of the printed layer is activating the Z movement
                     }
                     // This is the part of the slice's Z move already consumed by earlier travels.
                     // It stays 0 outside flex mode, because _zAxisFullMoveForCurrentSlice is not

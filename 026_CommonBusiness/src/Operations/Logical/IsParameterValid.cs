@@ -53,7 +53,7 @@ namespace Common.Business.Operations.Logical
             if (parameter == null) return false;
             
             var valueIsGood = true;
-            var parameterType = ((IValueType)parameter).ValueType;
+            var parameterType = parameter.ValueType;
 
             if (parameterType == Services.ValueType.Float) //float
             {
@@ -69,17 +69,17 @@ namespace Common.Business.Operations.Logical
             
                     if (rounded > parameterFloat.MaxValue || rounded < parameterFloat.MinValue)
                     {
-                        Logger.Log(LogLevel.Error, $"Parameter {((IParameterValue)parameter).ParameterIDs} (Value: {valueToCompare}, Range: [{parameterFloat.MinValue}, {parameterFloat.MaxValue}]) - NOT in range");
+                        Logger.Log(LogLevel.Error, $"Parameter {parameter.ParameterIDs} (Value: {valueToCompare}, Range: [{parameterFloat.MinValue}, {parameterFloat.MaxValue}]) - NOT in range");
                         valueIsGood = false;
                     }
                     else
                     {
-                        Logger.Log(LogLevel.Debug, $"Parameter {((IParameterValue)parameter).ParameterIDs} (Value: {valueToCompare}, Range: [{parameterFloat.MinValue}, {parameterFloat.MaxValue}]) - VALID");
+                        Logger.Log(LogLevel.Debug, $"Parameter {parameter.ParameterIDs} (Value: {valueToCompare}, Range: [{parameterFloat.MinValue}, {parameterFloat.MaxValue}]) - VALID");
                     }
                 }
                 else
                 {
-                    Logger.Log(LogLevel.Error, $"Parameter {((IParameterValue)parameter).ParameterIDs} is not a float");
+                    Logger.Log(LogLevel.Error, $"Parameter {parameter.ParameterIDs} is not a float");
                     valueIsGood = false;
                 }               
             }
@@ -96,23 +96,23 @@ namespace Common.Business.Operations.Logical
 
                     if (valueToCompare > parameterInt.MaxValue || valueToCompare < parameterInt.MinValue)
                     {
-                        Logger.Log(LogLevel.Error, $"Parameter {((IParameterValue)parameter).ParameterIDs} (Value: {valueToCompare}, Range: [{parameterInt.MinValue}, {parameterInt.MaxValue}]) - NOT in range");
+                        Logger.Log(LogLevel.Error, $"Parameter {parameter.ParameterIDs} (Value: {valueToCompare}, Range: [{parameterInt.MinValue}, {parameterInt.MaxValue}]) - NOT in range");
                         valueIsGood = false;
                     }
                     else
                     {
-                        Logger.Log(LogLevel.Debug, $"Parameter {((IParameterValue)parameter).ParameterIDs} (Value: {valueToCompare}, Range: [{parameterInt.MinValue}, {parameterInt.MaxValue}]) - VALID");
+                        Logger.Log(LogLevel.Debug, $"Parameter {parameter.ParameterIDs} (Value: {valueToCompare}, Range: [{parameterInt.MinValue}, {parameterInt.MaxValue}]) - VALID");
                     }
                 }
                 else
                 {
-                    Logger.Log(LogLevel.Error, $"Parameter {((IParameterValue)parameter).ParameterIDs} is not an integer");
+                    Logger.Log(LogLevel.Error, $"Parameter {parameter.ParameterIDs} is not an integer");
                     valueIsGood = false;
                 }     
             }
             else
             {
-                Logger.Log(LogLevel.Debug, $"Parameter {((IParameterValue)parameter).ParameterIDs} - VALID");
+                Logger.Log(LogLevel.Debug, $"Parameter {parameter.ParameterIDs} - VALID");
             }
 
             return valueIsGood;
@@ -155,7 +155,7 @@ namespace Common.Business.Operations.Logical
                     var status = SaveStatusToParameter.GetPropertyFromDotNotation(_printerStatusMonitor, statusJson);
                     if (status != null)
                     {
-                        var type = ((IValueType) parameter).ValueType;
+                        var type = parameter.ValueType;
                         if (item.Item2 != MathOperation.None &&
                             (type == Services.ValueType.Float || type == Services.ValueType.Int))
                         {
@@ -246,7 +246,7 @@ namespace Common.Business.Operations.Logical
 
                         object value = 0;
 
-                        var type = ((IValueType) item.Item4).ValueType;
+                        var type = item.Item4.ValueType;
                         if (item.Item2 != MathOperation.None && (type == Services.ValueType.Float || type == Services.ValueType.Int))
                         {
                             if (type == Services.ValueType.Float) //float

@@ -85,7 +85,7 @@ namespace Common.Business.Operations.Logical
                 {
                     if (rule.ActionItem == ActionItem.ValueChanged)
                     {
-                        Logger.Log(LogLevel.Debug, $"{rule.ParameterId} {((ICoreValue) parameter).Name} (Expected:{rule.ActionItem}) {rule.LogicItem}");
+                        Logger.Log(LogLevel.Debug, $"{rule.ParameterId} {parameter.Name} (Expected:{rule.ActionItem}) {rule.LogicItem}");
                         // ValueChanged compares the value with the cache bypassed against the
                         // cached value, and ignores the configured comparison value.
                         results[index] = !object.Equals(ParameterManager.GetValue(rule.ParameterId, true), ParameterManager.GetValue(rule.ParameterId, false));
@@ -95,10 +95,10 @@ namespace Common.Business.Operations.Logical
                         //get the latest value from the parameter
                         var status = ParameterManager.GetValue(rule.ParameterId, _bypassCache);
 
-                        Logger.Log(LogLevel.Debug, $"{rule.ParameterId} {((ICoreValue) parameter).Name} (Expected:{rule.ComparisonValue} {rule.ActionItem} Actual:{status}) {rule.LogicItem}");
+                        Logger.Log(LogLevel.Debug, $"{rule.ParameterId} {parameter.Name} (Expected:{rule.ComparisonValue} {rule.ActionItem} Actual:{status}) {rule.LogicItem}");
 
                         //compare the parameter value to the expected value
-                        switch (((IValueType) parameter).ValueType)
+                        switch (parameter.ValueType)
                         {
                             case Services.ValueType.Bool:
                                 results[index] = EvaluateBool(rule.ActionItem, status, rule.ComparisonValue);

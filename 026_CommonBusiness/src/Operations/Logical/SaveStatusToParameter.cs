@@ -98,11 +98,11 @@ namespace Common.Business.Operations.Logical
                         // instead of the configured term.
                         if(destinationParamIDstring.Contains("RepeatCount"))
                         {
-                            ParameterManager.SetValue(destinationParamID, (int)DoMath(operation, (int)destinationParam.GetValue(false), firstTerm), true);
+                            ParameterManager.SetValue(destinationParamID, DoMath(operation, (int)destinationParam.GetValue(false), firstTerm), true);
                         }
                         else
                         {
-                            ParameterManager.SetValue(destinationParamID, (int)DoMath(operation, (int)destinationParam.GetValue(false), (int)value), true);
+                            ParameterManager.SetValue(destinationParamID, DoMath(operation, (int)destinationParam.GetValue(false), (int)value), true);
                         }       
                         
                         break;

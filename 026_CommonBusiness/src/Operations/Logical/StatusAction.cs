@@ -712,7 +712,7 @@ namespace Common.Business.Operations.Logical
                         // Matching uses a prefix test, so the first object that has any property
                         // whose name starts the path wins. The order of
                         // _nonDefaultObservableObjects decides which object that is.
-                        if ((PropertyInfo)null != type.GetProperties().FirstOrDefault(i => dotNotation.StartsWith(i.Name)))
+                        if (null != type.GetProperties().FirstOrDefault(i => dotNotation.StartsWith(i.Name)))
                         {
                             observableObject = GetPropertyFromDotNotation(objInstance, dotNotation, out observableStatus);
                             break;
@@ -808,7 +808,7 @@ namespace Common.Business.Operations.Logical
                 {
                     var type = objInstance.GetType();
 
-                    if ((PropertyInfo)null != type.GetProperties().FirstOrDefault(i => expression.Item2.StartsWith(i.Name)))
+                    if (null != type.GetProperties().FirstOrDefault(i => expression.Item2.StartsWith(i.Name)))
                     {
                         observableObject = GetPropertyFromDotNotation(objInstance, expression.Item2, out observableStatus);
                         break;
@@ -852,7 +852,7 @@ namespace Common.Business.Operations.Logical
                 {
                     var type = objInstance.GetType();
 
-                    if ((PropertyInfo)null != type.GetProperties().FirstOrDefault(i => extendedExpression.Item2.StartsWith(i.Name)))
+                    if (null != type.GetProperties().FirstOrDefault(i => extendedExpression.Item2.StartsWith(i.Name)))
                     {
                         leftHandObservableObject = GetPropertyFromDotNotation(objInstance, extendedExpression.Item2, out leftHandObservableStatus);
                         break;
@@ -866,7 +866,7 @@ namespace Common.Business.Operations.Logical
                 {
                     var type = objInstance.GetType();
 
-                    if ((PropertyInfo)null != type.GetProperties().FirstOrDefault(i => extendedExpression.Item4.StartsWith(i.Name)))
+                    if (null != type.GetProperties().FirstOrDefault(i => extendedExpression.Item4.StartsWith(i.Name)))
                     {
                         rightHandObservableObject = GetPropertyFromDotNotation(objInstance, extendedExpression.Item4, out rightHandObservableStatus);
                         break;

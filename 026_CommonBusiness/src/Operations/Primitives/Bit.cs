@@ -258,7 +258,7 @@ namespace Common.Business.Operations.Primitives
                     else if (rulePart.UsesExtendedExpression)
                     {
                         var expression = _extendedExpressionsMap.FirstOrDefault(i =>
-                            i.Alias == (string)rulePart.Path);
+                            i.Alias == rulePart.Path);
                         if (expression != null)
                         {
                             var leftHandValue = GetStatus(expression.LeftHandProperty, expression.LeftHandObjectToObserve);
