@@ -123,11 +123,10 @@ namespace Common.Business.Configuration
         {
             get
             {
-                string hbVersion = string.Empty;
                 // When the version or head board is missing each part is empty, giving "--_V".
                 // With values day 0x1A, month 0x03, year 0x15, version 0x02 the result is
                 // "1A-03-15_V02".
-                hbVersion = $"{_printer.Version?.Headboard?.Day.ToString("X2")}-";
+                string hbVersion = $"{_printer.Version?.Headboard?.Day.ToString("X2")}-";
                 hbVersion += $"{_printer.Version?.Headboard?.Month.ToString("X2")}-";
                 hbVersion += $"{_printer.Version?.Headboard?.Year.ToString("X2")}_";
                 hbVersion += $"V{_printer.Version?.Headboard?.Version.ToString("X2")}";

@@ -2085,8 +2085,7 @@ namespace Common.Business.Factories
             {
                 var operationConfigurationWrapper = JsonConvert.DeserializeObject<Business.Configuration.Operation.OperationConfigurationWrapper>(operationConfigurationJsonString);
                 var operation = ConfigurationToOperation(operationConfigurationWrapper.OperationConfiguration);
-                var op_result = await operation.Run(token).ConfigureAwait(false);
-                return op_result;
+                return await operation.Run(token).ConfigureAwait(false);
             }
             catch (Exception ex)
             {

@@ -46,8 +46,7 @@ public static class ScaleHelper
                     // Reads all digits after "COM"; a line with no "COM" is skipped.
                     if (index < 0) continue;
                     var digits = new string(element.Skip(index + posCom).TakeWhile(c => c >= '0' && c <= '9').ToArray());
-                    var result = digits.Length == 0 ? -1 : double.Parse(digits);
-                    return result;
+                    return digits.Length == 0 ? -1 : double.Parse(digits);
                 }
             }
             

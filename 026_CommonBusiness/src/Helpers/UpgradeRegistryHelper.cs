@@ -173,7 +173,6 @@ namespace Common.Business.Helpers
 
         public static string GetFirmwareVersionString(FirmwareImageType code)
 		{
-			var imageVersion = string.Empty;
 			string subKey = string.Empty;
 
 			// Same name mapping as SetFirmwareVersionString; both switches must be kept in step.
@@ -343,8 +342,7 @@ namespace Common.Business.Helpers
 			{
 				// Case-insensitive parse of the enum name; an unknown name throws
 				// ArgumentException.
-				var d = (MachineType)Enum.Parse(typeof(MachineType), registryContent, true);
-				return d;
+				return (MachineType)Enum.Parse(typeof(MachineType), registryContent, true);
 			}
 
 			else

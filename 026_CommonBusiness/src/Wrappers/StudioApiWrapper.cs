@@ -159,8 +159,7 @@ namespace Common.Business.Wrappers
         public bool GetNewSlice()
         {
             ERROR_CODE res = StudioApi.ExposedCalls.Instance.GetNewSlice();
-            var bRes = res == ERROR_CODE.NO_ERROR;
-            return bRes;
+            return res == ERROR_CODE.NO_ERROR;
         }
 
         // Reports to Studio end of print job.

@@ -54,8 +54,7 @@ namespace Common.Business.Configuration.Logical
             get
             {
                 // A NextOperationIndex of -1 is allowed, which is the default in the constructors.
-                bool isValid = Index > 0 && NextOperationIndex >= -1 && Index != NextOperationIndex;
-                return isValid;
+                return Index > 0 && NextOperationIndex >= -1 && Index != NextOperationIndex;
             }
         }
     }

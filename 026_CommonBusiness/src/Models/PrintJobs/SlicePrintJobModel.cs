@@ -1081,13 +1081,12 @@ namespace Common.Business.Models.PrintJobs
             var numberOfSwaths = ParameterManager.GetIntegerValue(ParameterIDs.PRINT_HEAD_SCALE_FACTOR);
             var printModeParameters = ParameterManager.GetPrintMode(_printJobMetadata.PrintMode);
             var travelsPerSwath = 0;
-            var maxTravels = 0;
 
             if (printModeParameters != null)
             {
                 travelsPerSwath = printModeParameters.TravelsPerSwath;
             }
-            maxTravels = numberOfSwaths * travelsPerSwath;
+            var maxTravels = numberOfSwaths * travelsPerSwath;
             int outputSize = 0;
 
             // Allocate space in unmanaged space for data returned from

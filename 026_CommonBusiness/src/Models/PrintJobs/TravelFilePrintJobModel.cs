@@ -294,7 +294,7 @@ namespace Common.Business.Models.PrintJobs
                 // called here.
                 if (_travelsConcurrentQueue.Any())
                 {
-                    while (_travelsConcurrentQueue.TryDequeue(out var item)){}
+                    while (_travelsConcurrentQueue.TryDequeue(out _)){}
                 }
             }
         }

@@ -47,10 +47,9 @@ namespace Common.Business.Operations.Logical
             Jaldetia.Common.Utilities.Logging.Logger.Log(Jaldetia.Common.Utilities.Logging.LogLevel.Debug, $"Current restrictions {restrictions}");
             Jaldetia.Common.Utilities.Logging.Logger.Log(Jaldetia.Common.Utilities.Logging.LogLevel.Debug, $"Requested restrictions {Restrictions} ");
             await Task.Delay(0, cancellationToken);
-            var ruleResult = true;
             // Any overlapping bit is enough; example: current 0b0110 and requested 0b0010 give a
             // match. A requested value of 0 never matches.
-            ruleResult = ((restrictions & Restrictions) != 0);
+            var ruleResult = ((restrictions & Restrictions) != 0);
             
             Jaldetia.Common.Utilities.Logging.Logger.Log(Jaldetia.Common.Utilities.Logging.LogLevel.Debug,
                 $"CheckMachineRestrictions: Rule evaluated to {ruleResult}");
