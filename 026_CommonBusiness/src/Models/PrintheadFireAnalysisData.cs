@@ -50,7 +50,7 @@ public class PrintheadFireAnalysisData : IPrintheadFireAnalysisData
     /// </summary>
     public void GetPrintheadCurrentFireAnalysisData(double[] dropDistributionStatistics)
     {
-        int nozzlesBase = _nozzlesNumber / 8;
+        int nozzlesBase = _nozzlesNumber / BitsInByte;
         for (int byteCounter = 0; byteCounter < nozzlesBase; byteCounter++)
         {
             var b = _data[_offset + byteCounter];

@@ -762,7 +762,7 @@ namespace Common.Business.Operations.Primitives
                 else
                 {
                     float sumXY = 0, sumX = 0, sumXX = 0, sumY = 0;
-                    for (int i = 0; i < 3; i++)
+                    for (int i = 0; i < NumOfWeightTests; i++)
                     {
                         sumXY += voltages[i] * measuredWeight[i];
                         sumXX += voltages[i] * voltages[i];
@@ -772,8 +772,8 @@ namespace Common.Business.Operations.Primitives
 
                     // Least-squares sums centred on the means of the three points. Voltage is x
                     // and drop weight is y.
-                    sumXY -= sumX * sumY / 3;
-                    sumXX -= sumX * sumX / 3;
+                    sumXY -= sumX * sumY / NumOfWeightTests;
+                    sumXX -= sumX * sumX / NumOfWeightTests;
                     // The gain is Sxx / Sxy, which is volts per unit of drop weight (the inverse
                     // of the weight-over-voltage slope). Example: voltages 20, 21, 19 with weights
                     // 10, 11, 9 give Sxy = 602 - 600 = 2 and Sxx = 1202 - 1200 = 2, so the gain is

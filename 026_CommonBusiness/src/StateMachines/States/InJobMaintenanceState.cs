@@ -6,6 +6,7 @@ namespace Common.Business.StateMachines.States
     using Common.Business.Interfaces.Managers;
     using Common.Business.Interfaces.Service;
     using Common.Business.Interfaces.StateMachines;
+    using Common.Business.Operations;
     using Common.Services;
     using Common.Services.Errors;
     using Common.Services.Interfaces.Errors;
@@ -74,10 +75,10 @@ namespace Common.Business.StateMachines.States
             if (_maintenanceManager.InMaintenance) throw new InvalidOperationException("In-job Maintenance manager not ready");
 
             Subscribe();
-            // The -99 start index appears to be a fixed marker value passed for in-job runs.
+            // The IndexToStartValue start index runs the sequence from its first operation.
             // Success sets the running indicator and leaves the critical section. Failure
             // unsubscribes and goes back to Pause.
-            if (_maintenanceManager.PrepareForMaintenance(_maintenanceOperation, true, -99, true))
+            if (_maintenanceManager.PrepareForMaintenance(_maintenanceOperation, true, OperationRunner.IndexToStartValue, true))
             {
                 Logger.Log(LogLevel.Info, "InJobMaintenanceSequenceIsRunning - Set indicator");
                 _inJobMaintenanceManager.InJobMaintenanceSequenceIsRunning.Set();

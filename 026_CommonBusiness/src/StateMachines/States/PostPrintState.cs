@@ -2,6 +2,7 @@ using System.ComponentModel;
 using Common.Business.Interfaces.Factories;
 using Common.Business.Interfaces.Managers;
 using Common.Business.Interfaces.StateMachines;
+using Common.Business.Operations;
 using Common.Hardware;
 using Common.Services;
 using Common.Services.Errors;
@@ -68,10 +69,10 @@ namespace Common.Business.StateMachines.States
                             PrintManager?.Printer.Status == PrinterStatus.InJobMaintenance)
                         {
                             Logger.Log(LogLevel.Trace, "PostPrintState running post-print maintenance");
-                            // Arguments false, -99, true are passed as they stand, the same as for
+                            // Arguments false, IndexToStartValue, true are passed as they stand, the same as for
                             // the ReadyToPrint sequence.
                             _maintenanceManager.PrepareForMaintenance(_maintenanceManager.PostPrintSequence.UniqueName,
-                                false, -99, true);
+                                false, OperationRunner.IndexToStartValue, true);
                         }
                         else
                         {

@@ -4,6 +4,7 @@ using Jaldetia.Common.Utilities.Logging;
 using Common.Business.Interfaces.Factories;
 using Common.Business.Interfaces.Managers;
 using Common.Business.Interfaces.StateMachines;
+using Common.Business.Operations;
 using Common.Services;
 using Common.Services.Interfaces;
 using Common.Services.Logging;
@@ -47,7 +48,7 @@ namespace Common.Business.StateMachines.States
             _maintenanceManager.CancelledDuringReadyToPrint = false;
 
             _maintenanceManager.PrepareForMaintenance(_maintenanceManager.ReadyToPrintSequence.UniqueName,
-                    false, -99, true);
+                    false, OperationRunner.IndexToStartValue, true);
 
         }
 

@@ -1,6 +1,7 @@
 using Common.Business.Interfaces.Factories;
 using Common.Business.Interfaces.Managers;
 using Common.Business.Interfaces.StateMachines;
+using Common.Business.Operations;
 using Common.Services;
 using Common.Services.Errors;
 using Common.Services.Interfaces.Errors;
@@ -38,7 +39,7 @@ namespace Common.Business.StateMachines.States
                 // change raised by it are not missed.
                 Subscribe();
 
-                _maintenanceManager.PrepareForMaintenance(_maintenanceManager.ShutdownSequence.UniqueName, false, -99, true);
+                _maintenanceManager.PrepareForMaintenance(_maintenanceManager.ShutdownSequence.UniqueName, false, OperationRunner.IndexToStartValue, true);
             }
             else
             {
