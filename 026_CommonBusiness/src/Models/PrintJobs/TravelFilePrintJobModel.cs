@@ -241,11 +241,11 @@ namespace Common.Business.Models.PrintJobs
 
         protected override void UpdateRollingAverage()
         {
-            var temp = DateTime.Now;
+            var now = DateTime.Now;
             // The elapsed time since the previous travel completion is fed to the rolling average,
             // which gives the per-travel duration.
             RollingAverage.Add((DateTime.Now - _lastTravelTime).TotalSeconds);
-            _lastTravelTime = temp;
+            _lastTravelTime = now;
 
             base.UpdateRollingAverage();
         }

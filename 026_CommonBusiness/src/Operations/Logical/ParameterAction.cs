@@ -236,11 +236,11 @@ namespace Common.Business.Operations.Logical
 
             // Normalises "TRUE" or "tRuE" to "True"; bool.TryParse already ignores case, so this
             // does not change which inputs parse.
-            var b = input[0].ToString().ToUpper() + input.Substring(1).ToLower();
+            var normalized = input[0].ToString().ToUpper() + input.Substring(1).ToLower();
 
-            if( bool.TryParse(b, out var result)) {
+            if( bool.TryParse(normalized, out var result)) {
                 return result;
-            } else if( int.TryParse(b, out var number)) {
+            } else if( int.TryParse(normalized, out var number)) {
                 return number != 0;
             } else {
                 return false;
@@ -282,16 +282,16 @@ namespace Common.Business.Operations.Logical
         private bool EvaluateString(ActionItem action, object status, object setpoint)
         {
             // The comparison ignores case through ToLower, which uses the current culture.
-            var a = status.ToString().ToLower();
-            var b = setpoint.ToString().ToLower();
+            var statusText = status.ToString().ToLower();
+            var setpointText = setpoint.ToString().ToLower();
 
             switch (action)
             {
                 case ActionItem.IsEqualTo:
-                    return string.Equals(a, b);
+                    return string.Equals(statusText, setpointText);
                 case ActionItem.IsNotEqualTo:
                 case ActionItem.ValueChanged:
-                    return !string.Equals(a, b);
+                    return !string.Equals(statusText, setpointText);
             }
 
             // Greater-than, less-than and the other actions always return false for strings.

@@ -270,8 +270,8 @@ namespace Common.Business.Operations.Primitives
                             case ExtendedOperation.MPY:
                             case ExtendedOperation.DIV:
                                 // A null operand throws here, since GetType is called on it.
-                                var valueType1 = valueLeft.GetType();
-                                var valueType2 = valueRight.GetType();
+                                var leftValueType = valueLeft.GetType();
+                                var rightValueType = valueRight.GetType();
                                 MathOperation mathOperation = MathOperation.None;
 
                                 string mathDisplayString = "";
@@ -296,7 +296,7 @@ namespace Common.Business.Operations.Primitives
                                 }
                                 // If either side is a float, both are parsed as floats, e.g. int 3
                                 // and float 1.5 with ADD give 4.5f.
-                                if(valueType1 == typeof(float) || valueType2 == typeof(float))
+                                if(leftValueType == typeof(float) || rightValueType == typeof(float))
                                 {
                                     float valueLeftFloat;
                                     float valueRightFloat;
