@@ -33,15 +33,14 @@ namespace Common.Business.Operations.Primitives
 
             _wetWasteManager = wetWasteManager;
             // A null configuration leaves every pump setting at its default instead of throwing.
-            var configuration1 = configuration;
-            if (configuration1 != null)
+            if (configuration != null)
             {
-                WetWastePumpState = configuration1.WetWastePumpState;
-                WetWasteSpeed = configuration1.WetWasteSpeed;
-                EnableDutyCycle = configuration1.EnableDutyCycle;
-                Timeout = configuration1.Timeout;
-                WetWastePumpId = configuration1.WetWastePumpId;
-                PumpTimeout = configuration1.PumpTimeout;
+                WetWastePumpState = configuration.WetWastePumpState;
+                WetWasteSpeed = configuration.WetWasteSpeed;
+                EnableDutyCycle = configuration.EnableDutyCycle;
+                Timeout = configuration.Timeout;
+                WetWastePumpId = configuration.WetWastePumpId;
+                PumpTimeout = configuration.PumpTimeout;
             }
         }
 
