@@ -85,7 +85,7 @@ namespace Common.Business.Operations.Logical
                 {
                     if (rule.ActionItem == ActionItem.ValueChanged)
                     {
-                        Logger.Log(LogLevel.Debug, $"{rule.ParameterId} {((ICoreValue) parameter).Name} (Expected:{rule.ActionItem}) {rule.LogicItem}");
+                        Logger.Log(LogLevel.Debug, $"{rule.ParameterId} {parameter.Name} (Expected:{rule.ActionItem}) {rule.LogicItem}");
                         // ValueChanged compares the value with the cache bypassed against the
                         // cached value, and ignores the configured comparison value.
                         results[index] = !object.Equals(ParameterManager.GetValue(rule.ParameterId, true), ParameterManager.GetValue(rule.ParameterId, false));
@@ -95,10 +95,10 @@ namespace Common.Business.Operations.Logical
                         //get the latest value from the parameter
                         var status = ParameterManager.GetValue(rule.ParameterId, _bypassCache);
 
-                        Logger.Log(LogLevel.Debug, $"{rule.ParameterId} {((ICoreValue) parameter).Name} (Expected:{rule.ComparisonValue} {rule.ActionItem} Actual:{status}) {rule.LogicItem}");
+                        Logger.Log(LogLevel.Debug, $"{rule.ParameterId} {parameter.Name} (Expected:{rule.ComparisonValue} {rule.ActionItem} Actual:{status}) {rule.LogicItem}");
 
                         //compare the parameter value to the expected value
-                        switch (((IValueType) parameter).ValueType)
+                        switch (parameter.ValueType)
                         {
                             case Services.ValueType.Bool:
                                 results[index] = EvaluateBool(rule.ActionItem, status, rule.ComparisonValue);
@@ -236,11 +236,11 @@ namespace Common.Business.Operations.Logical
 
             // Normalises "TRUE" or "tRuE" to "True"; bool.TryParse already ignores case, so this
             // does not change which inputs parse.
-            var b = input[0].ToString().ToUpper() + input.Substring(1).ToLower();
+            var normalized = input[0].ToString().ToUpper() + input.Substring(1).ToLower();
 
-            if( bool.TryParse(b, out var result)) {
+            if( bool.TryParse(normalized, out var result)) {
                 return result;
-            } else if( int.TryParse(b, out var number)) {
+            } else if( int.TryParse(normalized, out var number)) {
                 return number != 0;
             } else {
                 return false;
@@ -282,16 +282,16 @@ namespace Common.Business.Operations.Logical
         private bool EvaluateString(ActionItem action, object status, object setpoint)
         {
             // The comparison ignores case through ToLower, which uses the current culture.
-            var a = status.ToString().ToLower();
-            var b = setpoint.ToString().ToLower();
+            var statusText = status.ToString().ToLower();
+            var setpointText = setpoint.ToString().ToLower();
 
             switch (action)
             {
                 case ActionItem.IsEqualTo:
-                    return string.Equals(a, b);
+                    return string.Equals(statusText, setpointText);
                 case ActionItem.IsNotEqualTo:
                 case ActionItem.ValueChanged:
-                    return !string.Equals(a, b);
+                    return !string.Equals(statusText, setpointText);
             }
 
             // Greater-than, less-than and the other actions always return false for strings.
