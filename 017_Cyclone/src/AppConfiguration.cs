@@ -93,25 +93,25 @@ namespace Cyclone
 
 		public static List<IMonitorActuatorDefinition> InitializeMonitorsActuators()
 		{
-			var monitorsActuatorsreConfigFile = Path.Combine(PlatformSettings.DataFolderPath, MonitorsAndActuatorsDefinitionsFileName);
+			var monitorsActuatorsConfigFile = Path.Combine(PlatformSettings.DataFolderPath, MonitorsAndActuatorsDefinitionsFileName);
 			List<IMonitorActuatorDefinition> monitorActuatorDefinitions;
-			if (!File.Exists(monitorsActuatorsreConfigFile))
+			if (!File.Exists(monitorsActuatorsConfigFile))
 			{
-				monitorActuatorDefinitions = LoadDefaultMonitorsAndActuators(monitorsActuatorsreConfigFile);
+				monitorActuatorDefinitions = LoadDefaultMonitorsAndActuators(monitorsActuatorsConfigFile);
 			}
 			else
 			{
 				try
 				{
-					monitorActuatorDefinitions = JsonConvert.DeserializeObject<List<IMonitorActuatorDefinition>>(File.ReadAllText(monitorsActuatorsreConfigFile)) ?? LoadDefaultMonitorsAndActuators(monitorsActuatorsreConfigFile);
+					monitorActuatorDefinitions = JsonConvert.DeserializeObject<List<IMonitorActuatorDefinition>>(File.ReadAllText(monitorsActuatorsConfigFile)) ?? LoadDefaultMonitorsAndActuators(monitorsActuatorsConfigFile);
 				}
 				catch (Exception ex)
 				{
-					Logger.Log(LogLevel.Error, "Exception thrown while deserializing monitors and actuators definitions " + monitorsActuatorsreConfigFile);
+					Logger.Log(LogLevel.Error, "Exception thrown while deserializing monitors and actuators definitions " + monitorsActuatorsConfigFile);
 					Logger.Log(ex);
 					Logger.Log(LogLevel.Info, "Using default system configuration");
 
-					monitorActuatorDefinitions = LoadDefaultMonitorsAndActuators(monitorsActuatorsreConfigFile);
+					monitorActuatorDefinitions = LoadDefaultMonitorsAndActuators(monitorsActuatorsConfigFile);
 				}
 			}
 			// Flattening mutates the group objects, so the returned groups no longer hold their
@@ -217,9 +217,7 @@ namespace Cyclone
 		{
 			try
 			{
-				ISystemConfiguration configuration = InitializeSystemConfiguration();
-
-				return configuration.PrimitiveSortCategories;
+				return InitializeSystemConfiguration().PrimitiveSortCategories;
 			}
 			catch (Exception ex)
 			{
@@ -400,7 +398,7 @@ namespace Cyclone
 		public static IMaintenanceSequenceConfiguration? InitializeMaintenanceSequenceConfiguration(bool loadDefaultMaintenanceJson)
 		{
 			var configurationFile = Path.Combine(PlatformSettings.DataFolderPath, MaintenanceSequencesFolderName, MaintenanceSequencesListFileName);
-			IMaintenanceSequenceConfiguration? configuration = null;
+			IMaintenanceSequenceConfiguration? configuration;
 
 			bool shouldSaveNeeded = false;
 			// Non-short-circuit '&' is used, so both sides are always evaluated. When the list
@@ -451,7 +449,7 @@ namespace Cyclone
 
 			// With shouldSaveNeeded false, files are written only when an upgrade happened;
 			// otherwise the folder is left untouched.
-			List<string> upgradeResponseMessages = UpgradeMaintenanceSequencesConfigurationAndSave(configuration, shouldSaveNeeded);
+			UpgradeMaintenanceSequencesConfigurationAndSave(configuration, shouldSaveNeeded);
 
 			return configuration;
 		}
@@ -673,8 +671,7 @@ namespace Cyclone
 				using (var defaultMaintenanceSource = LoadEmbeddedResource(DefaultMaintenanceSequenceConfigResource))
 				using (var reader = new StreamReader(defaultMaintenanceSource))
 				{
-					var configuration = JsonConvert.DeserializeObject<MaintenanceSequenceConfiguration>(reader.ReadToEnd());
-					return configuration;
+					return JsonConvert.DeserializeObject<MaintenanceSequenceConfiguration>(reader.ReadToEnd());
 				}
 			}
 			catch (Exception ex)
@@ -686,19 +683,19 @@ namespace Cyclone
 			return null;
 		}
 
-		private static void LoadDefaultSimulatedGmOrFwCartridgesDataFile(string saveToPath, string defaultGmCartridgesFileName)
+		private static void LoadDefaultSimulatedGmOrFwCartridgesDataFile(string saveToPath, string defaultCartridgesFileName)
 		{
 			try
 			{
-				using (var defaultGmCartridgesSource = LoadEmbeddedResource(defaultGmCartridgesFileName))
-				using (var reader = new StreamReader(defaultGmCartridgesSource))
+				using (var defaultCartridgesSource = LoadEmbeddedResource(defaultCartridgesFileName))
+				using (var reader = new StreamReader(defaultCartridgesSource))
 				{
 					File.WriteAllText(saveToPath, reader.ReadToEnd());
 				}
 			}
 			catch (Exception ex)
 			{
-				Logger.Log(LogLevel.Fatal, "Simulated GM/FW Materials configuration " + defaultGmCartridgesFileName +
+				Logger.Log(LogLevel.Fatal, "Simulated GM/FW Materials configuration " + defaultCartridgesFileName +
 				                           " cannot be loaded from local embedded resource");
 				Logger.Log(ex);
 				Environment.Exit(-1);
@@ -782,14 +779,14 @@ namespace Cyclone
 
 			var sequenceFileName = BuildSequenceFileName(sequenceName);
 
-			var sequenceFilename = Path.Combine(configFolder, sequenceFileName);
+			var sequenceFilePath = Path.Combine(configFolder, sequenceFileName);
 			try
 			{
-				File.Delete(sequenceFilename);
+				File.Delete(sequenceFilePath);
 			}
 			catch (Exception ex)
 			{
-				Logger.Log(LogLevel.Error, "Exception thrown during deletion of sequence file " + sequenceFilename);
+				Logger.Log(LogLevel.Error, "Exception thrown during deletion of sequence file " + sequenceFilePath);
 				Logger.Log(ex);
 			}
 		}
@@ -838,14 +835,14 @@ namespace Cyclone
 			foreach (var sequenceConfiguration in maintenanceSequenceConfiguration.OperationSequenceConfigurations)
 			{
 				var sequenceFileName = BuildSequenceFileName(sequenceConfiguration.Name);
-				var sequenceFilename = Path.Combine(configFolder, sequenceFileName);
+				var sequenceFilePath = Path.Combine(configFolder, sequenceFileName);
 
 				var sequenceConfigurationWrapper = new OperationSequenceConfigurationWrapper(sequenceConfiguration);
 				try
 				{
 					// WriteThrough asks the OS to push data to disk rather than leave it in cache,
 					// which narrows the window for losing a sequence file on power loss.
-					using (var packageFileStream = File.Create(sequenceFilename, 64 * 1024, FileOptions.WriteThrough))
+					using (var packageFileStream = File.Create(sequenceFilePath, 64 * 1024, FileOptions.WriteThrough))
 					{
 						using (TextWriter writer = new StreamWriter(packageFileStream))
 						{
@@ -857,7 +854,7 @@ namespace Cyclone
 				}
 				catch (Exception ex)
 				{
-					Logger.Log(LogLevel.Error, "Exception thrown saving file " + sequenceFilename);
+					Logger.Log(LogLevel.Error, "Exception thrown saving file " + sequenceFilePath);
 					Logger.Log(ex);
 				}
 			}

@@ -90,7 +90,7 @@ namespace Cyclone
         private static bool _isScratchInstallation = false;
         private static bool _loadParameterWindow = false;
 
-        private static MachineType _deduceMachineTypeWithUnrecognazleFw = MachineType.Two;
+        private static MachineType _deduceMachineTypeWithUnrecognizableFw = MachineType.Two;
         private static SystemDirector _systemDirector;
         private static UnifiedLogModel _unifiedLogger;
         private static SystemPowerManager _systemPowerManager;
@@ -240,9 +240,7 @@ namespace Cyclone
                 errorHandler.OnError(null, new Common.Services.ErrorEventArgs(CycloneErrorsAlerts.DbMigrationFailed.Code));
             }
             
-            var repository = repositoryFactory.CreateParameterRepository(errorHandler);
-
-            return repository;
+            return repositoryFactory.CreateParameterRepository(errorHandler);
         }
 
         /// <summary>
@@ -391,9 +389,7 @@ namespace Cyclone
                     }
                 }
             }
-            var monitorsActuatorsDefinitionsConfigurated = monitorsActuatorsDefinitions;
-            
-            return monitorsActuatorsDefinitionsConfigurated;
+            return monitorsActuatorsDefinitions;
         }
 
         private static void DeleteShutdownStatus()
@@ -405,7 +401,7 @@ namespace Cyclone
         private static void WriteApplicationOnStatus()
         {
             Logger.Log(LogLevel.Debug, "Set application is ON status in Registry");
-            UpgradeRegistryHelper.SetApplicationStatus(1);
+            UpgradeRegistryHelper.SetApplicationStatus((uint)ApplicationStatusCode.ApplicationOnCode);
         }
 
         private static void CheckApplicationStatusTask()
@@ -422,10 +418,10 @@ namespace Cyclone
                 while (isRun)
                 {
                     var status = UpgradeRegistryHelper.GetApplicationStatus();
-                    if (status == 2 || status == 0)
+                    if (status == (int)ApplicationStatusCode.ApplicationOffCodeWithQt || status == (int)ApplicationStatusCode.ApplicationOffCode)
                     {
                         isRun = false;
-                        restartUi = status == 0;
+                        restartUi = status == (int)ApplicationStatusCode.ApplicationOffCode;
                     }
                     Thread.Sleep(1200);
                 }
@@ -841,7 +837,7 @@ namespace Cyclone
             UnifiedLogger.Log("Printer SN:\t" + machineID);
         }
 
-        private static MachineType GetDeduceMachineTypeWithUnrecognazleFw()
+        private static MachineType GetDeduceMachineTypeWithUnrecognizableFw()
         {
             try
             {
@@ -892,10 +888,10 @@ namespace Cyclone
 
         private static void CloseMTConnectAgent()
         {
-            var mtconnecttProcess = Process.GetProcessesByName("agent");
-            if (mtconnecttProcess.Length > 0)
+            var mtconnectProcess = Process.GetProcessesByName("agent");
+            if (mtconnectProcess.Length > 0)
             {
-                var p = mtconnecttProcess[0];
+                var p = mtconnectProcess[0];
 
                 Logger.Log(LogLevel.Debug, "Sending agent process close command");
                 var success = p.CloseMainWindow();

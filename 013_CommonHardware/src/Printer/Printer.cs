@@ -1942,7 +1942,7 @@ namespace Common.Hardware.Printer
                         // flag before this line sets it, leaving the flag stuck at true.
                         lock (_waitForAsyncIdLock)
                         {
-                            ((IMessageSender)_mainBoard).Send(message, out sent, out asyncId);
+                            _mainBoard.Send(message, out sent, out asyncId);
                             // An id of 0 or less means the board did not accept an async command,
                             // so there is nothing to wait for.
                             AsyncCommandInProgress = asyncId > 0;
@@ -1950,7 +1950,7 @@ namespace Common.Hardware.Printer
                     }
                     else
                     {
-                        ((IMessageSender)_mainBoard).Send(message, out sent, out asyncId);
+                        _mainBoard.Send(message, out sent, out asyncId);
                     }
                     return asyncId;
                 }
@@ -2043,7 +2043,7 @@ namespace Common.Hardware.Printer
 
             // Each resource is tested against every branch, so one resource can go through several
             // handlers. Some branches return early and skip the error check at the end.
-            var temp = String.Empty;
+            var headBoardVersion = String.Empty;
             if (e.Resource is IVersionResource)
             {
                 Version = e.Resource as IVersionResource;
@@ -2064,19 +2064,19 @@ namespace Common.Hardware.Printer
                 // Builds a display string for the headboard date and version from two-digit hex
                 // fields. Example: day 0x15, month 0x03, year 0x22, version 0x04 give
                 // "15-03-22_V04".
-                temp = temp + Version.Headboard.Day.ToString("X2") + "-";
-                temp = temp + Version.Headboard.Month.ToString("X2") + "-";
-                temp = temp + Version.Headboard.Year.ToString("X2") + "_";
-                temp = temp + "V" + Version.Headboard.Version.ToString("X2");
+                headBoardVersion = headBoardVersion + Version.Headboard.Day.ToString("X2") + "-";
+                headBoardVersion = headBoardVersion + Version.Headboard.Month.ToString("X2") + "-";
+                headBoardVersion = headBoardVersion + Version.Headboard.Year.ToString("X2") + "_";
+                headBoardVersion = headBoardVersion + "V" + Version.Headboard.Version.ToString("X2");
 
                 RetrieveMachineTypeByVersion();
 
                 foreach (IPrinterStatusClient client in _printerStatusClients.ToList())  
                      client.UpdateGotVersion();
 
-                var versionInfoStr1 = $"ProjectName = {Version.ProjectName}, MachineTypeFw = {Version.MachineTypeFw}, Head board version = {temp}, Firmware version = {Version.FirmwareVersion}, Main board FPGA version = {Version.MainBoardFpgaVersion}, EXB version = {Version.ExpansionBoardVersion}, Secondary board version = {Version.CurrentSecondaryBoard}, Main board hardware revision = {Version.BoardRevision}, Head board hardware revision = {Version.Headboard.AssemblyVersion}";
-                Logger.Log(LogLevel.Debug, versionInfoStr1);
-                UnifiedLogger.Log(versionInfoStr1);
+                var versionInfo = $"ProjectName = {Version.ProjectName}, MachineTypeFw = {Version.MachineTypeFw}, Head board version = {headBoardVersion}, Firmware version = {Version.FirmwareVersion}, Main board FPGA version = {Version.MainBoardFpgaVersion}, EXB version = {Version.ExpansionBoardVersion}, Secondary board version = {Version.CurrentSecondaryBoard}, Main board hardware revision = {Version.BoardRevision}, Head board hardware revision = {Version.Headboard.AssemblyVersion}";
+                Logger.Log(LogLevel.Debug, versionInfo);
+                UnifiedLogger.Log(versionInfo);
                 // Resetting and then setting leaves the manual event signalled for every later
                 // waiter.
                 _versionResponseArrived.Reset();
@@ -2570,7 +2570,7 @@ namespace Common.Hardware.Printer
           
             // The result is not used further; the call only writes a trace log for failed
             // responses.
-            var succeeded = AsyncMessageSucceeded(e.Message);
+            AsyncMessageSucceeded(e.Message);
             lock (_printerClients)
             {
                 foreach (IPrinterClient client in _printerClients.ToList())
@@ -3053,8 +3053,7 @@ namespace Common.Hardware.Printer
             // The history keeps at most 100 buffers, dropping the oldest first.
             if (_thetaEncoderErrorBufferHistory.Count > 100)
             {
-                ushort[] oldestBuffer;
-                _thetaEncoderErrorBufferHistory.TryDequeue(out oldestBuffer);
+                _thetaEncoderErrorBufferHistory.TryDequeue(out _);
             }
             NotifyPropertyChanged(nameof(ThetaEncoderErrorBuffer));
         }
@@ -3325,8 +3324,7 @@ namespace Common.Hardware.Printer
             }
 
             UnifiedLogger.Log($"WetWastePump: Pump mode= {wetWastePumpMode}, Pump Id = {wetWastePumpId}, Pump Timeout = {(int)pumpTimeout.TotalMilliseconds} ms, async = {true}");
-            int asyncId = Send(_messageFactory.CreateWetWastePumpAsyncMessage(wetWastePumpMode, wetWastePumpId, pumpTimeout, true, enableDutyCycle));
-            return asyncId;
+            return Send(_messageFactory.CreateWetWastePumpAsyncMessage(wetWastePumpMode, wetWastePumpId, pumpTimeout, true, enableDutyCycle));
         }
         /// <summary>
         /// A slope of 0.01 or below counts as zero. Together with an offset of exactly 0, it means
@@ -3638,8 +3636,7 @@ namespace Common.Hardware.Printer
 
         public int HeaterEnable(int heaterId, bool isEnable)
         {
-            var heaterEnableAsyncId = Send(_messageFactory.CreateHeaterEnableMessage(heaterId, isEnable, false));
-            return heaterEnableAsyncId;
+            return Send(_messageFactory.CreateHeaterEnableMessage(heaterId, isEnable, false));
         }
 
         /// <summary>
@@ -3652,13 +3649,12 @@ namespace Common.Hardware.Printer
             {
                 var allChannelsAreFull = new bool[_machineConfiguration.NumberOfChannels];
                 var i = 0;
-                foreach (var printehead in Printheads)
+                foreach (var printhead in Printheads)
                 {
-                    allChannelsAreFull[i++] = printehead.MaterialReservoirStatus.IsFull;
+                    allChannelsAreFull[i++] = printhead.MaterialReservoirStatus.IsFull;
                 }
                 Logger.Log(LogLevel.Debug, string.Join(", ", allChannelsAreFull) ?? "");
-                var value = allChannelsAreFull.All(x => x);
-                return value;
+                return allChannelsAreFull.All(x => x);
             }
         }
 
@@ -3668,13 +3664,12 @@ namespace Common.Hardware.Printer
             {
                 var allChannelsAreAtTemperature = new bool[_machineConfiguration.NumberOfChannels];
                 var i = 0;
-                foreach (var printehead in Printheads)
+                foreach (var printhead in Printheads)
                 {
-                    allChannelsAreAtTemperature[i++] = printehead.Heater.AtTemperature;
+                    allChannelsAreAtTemperature[i++] = printhead.Heater.AtTemperature;
                 }
                 Logger.Log(LogLevel.Debug, string.Join(", ", allChannelsAreAtTemperature) ?? "");
-                var value = allChannelsAreAtTemperature.All(x => x);
-                return value;
+                return allChannelsAreAtTemperature.All(x => x);
             }
         }
 

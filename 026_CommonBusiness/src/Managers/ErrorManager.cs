@@ -1119,8 +1119,7 @@ namespace Common.Business.Managers
             {
                 runError = _runErrors.LastOrDefault(i => (timeStamp - i.TimeStamp) < ClearRunErrorsInterval);
             }
-            var state = runError?.ApplicationState ?? ApplicationState.InIdle;
-            return state;
+            return runError?.ApplicationState ?? ApplicationState.InIdle;
         }
 
         /// <summary>
@@ -1350,8 +1349,7 @@ namespace Common.Business.Managers
         /// </summary>
         private IOperationSequence PrepareEmbeddedSequence(string sequenceName)
         {
-            var sequence = _operationFactory.AllOperationsList?.FirstOrDefault(o => o != null && o.UniqueName == sequenceName);
-            return sequence;
+            return _operationFactory.AllOperationsList?.FirstOrDefault(o => o != null && o.UniqueName == sequenceName);
         }
 
         /// <summary>
@@ -1422,7 +1420,7 @@ namespace Common.Business.Managers
                 // clear the errors in queue
                 if (ErrorEvaluator.IsRestartable(RecentErrorInProcessCode()) ||
                     (ErrorEvaluator.IsNotRestartable(RecentErrorInProcessCode()) && _terminationMode == Common.Services.ErrorTerminationDefaultMode.JobCancelled)) //Need to clear error state in cyclone for Reboot / Pause/Cancel
-                    ClearErrorState((RunError)null);
+                    ClearErrorState(null);
                 _terminationMode = Common.Services.ErrorTerminationDefaultMode.None;
 
                 lock (_listOfOperationRunnersWaitingToBeDeleted)
@@ -2353,7 +2351,7 @@ namespace Common.Business.Managers
 
         private void OnPrintJobReceived(object sender, EventArgs e)
         {
-            ClearErrorState((RunError)null);
+            ClearErrorState(null);
         }
 
         /// <summary>
@@ -3346,7 +3344,7 @@ namespace Common.Business.Managers
         /// waits out any pause before entering ErrorHandler. When a top-level run ends, the error's
         /// InProcess mark is cleared.
         /// </summary>
-        private Task RunSequence(bool isTopLevelSequence, int startIndex = -99)
+        private Task RunSequence(bool isTopLevelSequence, int startIndex = OperationRunner.IndexToStartValue)
         {
             // After 130 s it proceeds anyway and tells the director the maintenance cancel timed
             // out.
@@ -3388,7 +3386,7 @@ namespace Common.Business.Managers
 
                     // Each path out of this block must release _seqRunLock, or later runs would
                     // block forever.
-                    if (isTopLevelSequence && startIndex == -99 && error.RecoveryStarted)
+                    if (isTopLevelSequence && startIndex == OperationRunner.IndexToStartValue && error.RecoveryStarted)
                     {
                         Logger.Log(LogLevel.Error, recoverySeqRef.CurrentSequenceName + " already running, run request ignored");
                         _stateMachine.ResetErrorCancelInProcessIndicator();

@@ -740,14 +740,14 @@ namespace Common.CommandServer.Utilities
 
         public static PropertyValue BuildPropertyValue(ICoreValue prop)
         {
-            var prop1 = new PropertyValue();
+            var propertyValue = new PropertyValue();
 
-            prop1.Name = Utils.AssignString(prop.Name);
-            prop1.Description = Utils.AssignString(prop.Description);
-            prop1.ValueType = prop.ValueTypeVal;
-            prop1.Units = prop.UnitsVal;
+            propertyValue.Name = Utils.AssignString(prop.Name);
+            propertyValue.Description = Utils.AssignString(prop.Description);
+            propertyValue.ValueType = prop.ValueTypeVal;
+            propertyValue.Units = prop.UnitsVal;
 
-            return prop1;
+            return propertyValue;
         }
 
         public static IntegerProperty BuildIntegerProperty(ICoreValue prop)
@@ -1673,7 +1673,6 @@ namespace Common.CommandServer.Utilities
                 return message;
 
             message.Length = getJobSnapshotResult.Length;
-            string data = getJobSnapshotResult.Stream.ToString();
             // The snapshot's bytes are copied into the ByteString, so later changes to the source
             // do not affect the message. Length is sent as reported, not taken from the copy.
             message.ByteStream = Google.Protobuf.ByteString.CopyFrom(getJobSnapshotResult.Stream);

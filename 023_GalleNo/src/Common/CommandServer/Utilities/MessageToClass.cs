@@ -970,7 +970,7 @@ namespace Common.CommandServer.Utilities
                 return null;
 
             // Every position and limit is narrowed from double to float.
-            return (ILinearAxisData)new Services.LinearAxisData
+            return new Services.LinearAxisData
             {
                 Moving = linearAxisData.Moving,
                 Enabled = linearAxisData.Enabled,
@@ -987,7 +987,7 @@ namespace Common.CommandServer.Utilities
             if (rotationalAxisData == null)
                 return null;
 
-            return (IRotationalAxisData)new Services.RotationalAxisData
+            return new Services.RotationalAxisData
             {
                 Moving = rotationalAxisData.Moving,
                 Enabled = rotationalAxisData.Enabled,
@@ -1122,8 +1122,7 @@ namespace Common.CommandServer.Utilities
                 CopyCartridgeGmInfoFromMessage(gmCartridge, gmCartridgeInfoArray[gmCartridge.Cartridge]);
             }
 
-            Common.Business.Interfaces.Wrappers.ICartridgeGmInfo[] gmCartridges = gmCartridgeInfoArray;
-            return gmCartridges;
+            return gmCartridgeInfoArray;
         }
 
         public static void CopyCartridgeGmInfoFromMessage(CartridgeGmInfoMessage gmCartridgeMessage, ICartridgeGmInfo cartridgeGmInfo)
@@ -1171,8 +1170,7 @@ namespace Common.CommandServer.Utilities
                 CopyFwCartridgeFromMessage(fwCartridge, fwCartridgeArray[fwCartridge.Cartridge]);
             }
 
-            FwCartridge[] fwCartridges = fwCartridgeArray;
-            return fwCartridges;
+            return fwCartridgeArray;
         }
 
         public static void CopyFwCartridgeFromMessage(SimulatedFwCartridgeMessage simulatedFwCartridgeMessage, FwCartridge fwCartridge)

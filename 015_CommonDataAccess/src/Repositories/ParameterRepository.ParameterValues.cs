@@ -172,8 +172,7 @@ namespace Common.DataAccess.Repositories
                 }
             }
 
-            var res = (parIdList.ToArray());
-            return res;
+            return parIdList.ToArray();
         }
 
         public IParameter[] GetParametersBackupToHasp()
@@ -203,8 +202,7 @@ namespace Common.DataAccess.Repositories
                 HandleDatabaseException(e);
             }
 
-            var res = (parameters.ToArray());
-            return res;
+            return parameters.ToArray();
         }
 
         public ResponseCode Clear()
@@ -410,7 +408,7 @@ namespace Common.DataAccess.Repositories
             }
 
             // Null entries stay null, so the stored fields they correspond to are not overwritten.
-            return UpdateParameterAllValues(parameterData, (values.NewValue, (int?)values.DefaultValue, (int?)values.Min, (int?)values.Max), bypassCache);
+            return UpdateParameterAllValues(parameterData, (values.NewValue, values.DefaultValue, values.Min, values.Max), bypassCache);
         }
 
         public ResponseCode SetFloatValue(ParameterIDs parameterType, float value, bool bypassCache = false)
