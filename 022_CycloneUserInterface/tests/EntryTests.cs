@@ -1,7 +1,12 @@
 using System;
+using System.Collections.Generic;
 using System.Globalization;
 using System.Linq;
 using System.Threading;
+using Common.Business.Configuration.Logical;
+using Common.Business.Factories;
+using Common.Business.Interfaces.Configuration.Logical;
+using Common.Business.Interfaces.Configuration.Primitives;
 using Common.Business.Interfaces.Factories;
 using Common.CommandClient.Interfaces;
 using Common.DataAccess.Interfaces;
@@ -100,6 +105,20 @@ namespace Cyclone.UserInterface.Tests
 
             tree.Should().ContainSingle().Which.Children.Cast<ParameterTypeViewModel>().Should().ContainSingle()
                 .Which.ParameterIDs.Should().Be(ParameterIDs.ScanningCycles);
+        }
+
+        [TestMethod]
+        public void EmbeddedSequenceBranchCreateConfiguration_WhenEntriesWereEdited_SavesTheEditedEntries()
+        {
+            var stored = new EmbeddedSequenceBranchConfiguration("Branch", 2, new List<Tuple<string, int, int>> { Tuple.Create("Purge", 7, 2) });
+            var vm = new EmbeddedSequenceBranchViewModel(new OperationConfigurationFactory(Mock.Of<IPrimitivesConfiguration>()), TimeSpan.FromSeconds(30), stored);
+            vm.SequenceIntervals[0].Multiple = 3;
+            vm.Add("Wipe");
+
+            var configuration = (IEmbeddedSequenceBranchConfiguration)vm.CreateConfiguration(2, 3);
+
+            configuration.Sequences.Should().Equal(Tuple.Create("Purge", 7, 3), Tuple.Create("Wipe", -1, 1));
+            vm.HasChanges.Should().BeFalse();
         }
 
         [TestMethod]

@@ -90,9 +90,12 @@ namespace Cyclone.UserInterface.ViewModels.Logical
 
         public IOperationConfiguration CreateConfiguration(int id, int nextOperationId)
         {
-            // Builds from Sequences, not SequenceIntervals, so edits made in the interval list are
-            // not included on this path.
-            Configuration = OperationConfigurationFactory.CreateEmbeddedSequenceBranchConfiguration(Alias, id, _sequences);
+            // Builds from SequenceIntervals; an entry keeps the step index stored for its name, or
+            // -1 when the stored configuration has none.
+            var storedSequences = (Configuration as IEmbeddedSequenceBranchConfiguration)?.Sequences;
+            var sequences = SequenceIntervals.Select(i => new Tuple<string, int, int>(i.Name,
+                storedSequences?.FirstOrDefault(s => s.Item1 == i.Name)?.Item2 ?? -1, i.Multiple)).ToList();
+            Configuration = OperationConfigurationFactory.CreateEmbeddedSequenceBranchConfiguration(Alias, id, sequences);
             return Configuration;
         }
         public IOperationConfiguration CreateConfiguration(int id, IList<Tuple<string, int, int>> sequences)
