@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.Globalization;
+using System.IO;
 using System.Linq;
 using System.Threading;
 using Common.Business.Configuration.Logical;
@@ -119,6 +120,29 @@ namespace Cyclone.UserInterface.Tests
 
             configuration.Sequences.Should().Equal(Tuple.Create("Purge", 7, 3), Tuple.Create("Wipe", -1, 1));
             vm.HasChanges.Should().BeFalse();
+        }
+
+        [TestMethod]
+        public void ParametersLoaderLoadParameters_WhenARowMidwayHasInvalidAccessRights_LeavesTheDatabaseUntouched()
+        {
+            var adapter = new Mock<IParameterManagerAdapter>();
+            InterfaceRepository.Remove(typeof(IParameterManagerAdapter));
+            InterfaceRepository.Add(typeof(IParameterManagerAdapter), adapter.Object);
+            var file = Path.GetTempFileName();
+            File.WriteAllLines(file, new[]
+            {
+                "ScanningCycles,Cycles,Maintenance,Status,,,a,String,,,,Full,0",
+                "AirBlastPurgeDuration,Purge,Maintenance,Status,,,b,String,,,,Nobody,0",
+                "AirPressurePurgeDuration,Purge,Maintenance,Status,,,c,String,,,,Full,0"
+            });
+            var vm = new ParametersLoaderViewModel(new Mock<IParameterFactory> { DefaultValue = DefaultValue.Mock }.Object);
+
+            vm.LoadParameters(file);
+            File.Delete(file);
+
+            vm.LoadResults.Should().Contain(r => r.StartsWith("Exception loading parameters file"));
+            adapter.Verify(a => a.ClearDatabase(), Times.Never());
+            adapter.Verify(a => a.SetParameters(It.IsAny<IParameter[]>(), It.IsAny<bool>()), Times.Never());
         }
 
         [TestMethod]

@@ -46,7 +46,7 @@ namespace Cyclone.UserInterface.ViewModels
       ReadParameters(filePath);
 
       // The database is cleared and rewritten only when at least one row parsed; a file with no
-      // valid rows leaves it untouched.
+      // valid rows, or whose reading failed part way, leaves it untouched.
       if (_parameterList.Any())
       {
         _parameterManagerAdapter.ClearDatabase();
@@ -219,6 +219,8 @@ namespace Cyclone.UserInterface.ViewModels
       }
       catch (Exception ex)
       {
+        // A file that fails part way is not applied: the rows read so far are dropped.
+        _parameterList.Clear();
         LoadResults.Add("Exception loading parameters file " + ex.Message);
       }
       finally
