@@ -1,7 +1,13 @@
 using System;
+using System.Collections.Generic;
 using System.Globalization;
+using System.IO;
 using System.Linq;
 using System.Threading;
+using Common.Business.Configuration.Logical;
+using Common.Business.Factories;
+using Common.Business.Interfaces.Configuration.Logical;
+using Common.Business.Interfaces.Configuration.Primitives;
 using Common.Business.Interfaces.Factories;
 using Common.CommandClient.Interfaces;
 using Common.DataAccess.Interfaces;
@@ -100,6 +106,43 @@ namespace Cyclone.UserInterface.Tests
 
             tree.Should().ContainSingle().Which.Children.Cast<ParameterTypeViewModel>().Should().ContainSingle()
                 .Which.ParameterIDs.Should().Be(ParameterIDs.ScanningCycles);
+        }
+
+        [TestMethod]
+        public void EmbeddedSequenceBranchCreateConfiguration_WhenEntriesWereEdited_SavesTheEditedEntries()
+        {
+            var stored = new EmbeddedSequenceBranchConfiguration("Branch", 2, new List<Tuple<string, int, int>> { Tuple.Create("Purge", 7, 2) });
+            var vm = new EmbeddedSequenceBranchViewModel(new OperationConfigurationFactory(Mock.Of<IPrimitivesConfiguration>()), TimeSpan.FromSeconds(30), stored);
+            vm.SequenceIntervals[0].Multiple = 3;
+            vm.Add("Wipe");
+
+            var configuration = (IEmbeddedSequenceBranchConfiguration)vm.CreateConfiguration(2, 3);
+
+            configuration.Sequences.Should().Equal(Tuple.Create("Purge", 7, 3), Tuple.Create("Wipe", -1, 1));
+            vm.HasChanges.Should().BeFalse();
+        }
+
+        [TestMethod]
+        public void ParametersLoaderLoadParameters_WhenARowMidwayHasInvalidAccessRights_LeavesTheDatabaseUntouched()
+        {
+            var adapter = new Mock<IParameterManagerAdapter>();
+            InterfaceRepository.Remove(typeof(IParameterManagerAdapter));
+            InterfaceRepository.Add(typeof(IParameterManagerAdapter), adapter.Object);
+            var file = Path.GetTempFileName();
+            File.WriteAllLines(file, new[]
+            {
+                "ScanningCycles,Cycles,Maintenance,Status,,,a,String,,,,Full,0",
+                "AirBlastPurgeDuration,Purge,Maintenance,Status,,,b,String,,,,Nobody,0",
+                "AirPressurePurgeDuration,Purge,Maintenance,Status,,,c,String,,,,Full,0"
+            });
+            var vm = new ParametersLoaderViewModel(new Mock<IParameterFactory> { DefaultValue = DefaultValue.Mock }.Object);
+
+            vm.LoadParameters(file);
+            File.Delete(file);
+
+            vm.LoadResults.Should().Contain(r => r.StartsWith("Exception loading parameters file"));
+            adapter.Verify(a => a.ClearDatabase(), Times.Never());
+            adapter.Verify(a => a.SetParameters(It.IsAny<IParameter[]>(), It.IsAny<bool>()), Times.Never());
         }
 
         [TestMethod]
