@@ -133,14 +133,15 @@ namespace Cyclone.UserInterface.ViewModels.Primitives
         }
 
         /// <summary>
-        /// Radio-button style flag: it reads true when this stage is selected, and any assignment,
-        /// true or false, selects this stage.
+        /// Radio-button style flag: it reads true when this stage is selected, and assigning true
+        /// selects this stage; the false written by an unchecked radio is ignored.
         /// </summary>
         public bool MissingNozzlesId
         {
             get { return _selectedStage == CheckMissingNozzlesStage.MissingNozzlesId; }
             set
             {
+                if (!value) return;
                 _selectedStage = CheckMissingNozzlesStage.MissingNozzlesId;                
                 // Selecting a stage through the flag also clears MustGetData.
                 MustGetData = false;
@@ -153,6 +154,7 @@ namespace Cyclone.UserInterface.ViewModels.Primitives
             get { return _selectedStage == CheckMissingNozzlesStage.MissingNozzlesAndMissmatchMaterialsId; }
             set
             {
+                if (!value) return;
                 _selectedStage = CheckMissingNozzlesStage.MissingNozzlesAndMissmatchMaterialsId;                
                 MustGetData = false;
                 NotifyStageChanged();

@@ -1,0 +1,38 @@
+using System;
+using System.Threading;
+using Common.Business;
+using Common.Business.Configuration.Primitives;
+using Common.Business.Interfaces.Factories;
+using Common.CommandClient.Interfaces;
+using Common.Utilities;
+using Cyclone.UserInterface.ViewModels.Primitives;
+using FluentAssertions;
+using Microsoft.VisualStudio.TestTools.UnitTesting;
+using Moq;
+
+namespace Cyclone.UserInterface.Tests
+{
+    /// <summary>Primitive step editors, built from a saved configuration as the sequence editor builds them.</summary>
+    [TestClass]
+    public class PrimitiveTests
+    {
+        [TestInitialize]
+        public void AddTheMaintenanceAdapter()
+        {
+            InterfaceRepository.Remove(typeof(IMaintenanceSequencesAdapter));
+            InterfaceRepository.Add(typeof(IMaintenanceSequencesAdapter), Mock.Of<IMaintenanceSequencesAdapter>());
+        }
+
+        [TestMethod]
+        public void MissingNozzlesId_WhenTheOtherRadioIsChosen_KeepsTheChosenStage()
+        {
+            var step = new CheckMissingNozzlesViewModel(new CancellationTokenSource(), Mock.Of<IOperationConfigurationFactory>(),
+                new CheckMissingNozzlesConfiguration("check", 1, -1, TimeSpan.Zero, CheckMissingNozzlesStage.MissingNozzlesId));
+
+            step.MissingNozzlesAndMismatchMaterialsId = true;
+            step.MissingNozzlesId = false;
+
+            step.CheckMissingNozzlesStage.Should().Be(CheckMissingNozzlesStage.MissingNozzlesAndMismatchMaterialsId);
+        }
+    }
+}
