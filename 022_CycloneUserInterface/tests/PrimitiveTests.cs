@@ -34,5 +34,18 @@ namespace Cyclone.UserInterface.Tests
 
             step.CheckMissingNozzlesStage.Should().Be(CheckMissingNozzlesStage.MissingNozzlesAndMismatchMaterialsId);
         }
+
+        [TestMethod]
+        public void ExportC2VFileCancel_WhenTheSavedFolderIsUsedWithoutUsb_RestoresThePath()
+        {
+            var step = new ExportC2VFileViewModel(new CancellationTokenSource(), Mock.Of<IOperationConfigurationFactory>(),
+                new ExportC2VFileConfiguration("export", 1, -1, @"C:\Licences", false));
+
+            step.FolderPath = @"C:\Other";
+            step.Cancel();
+
+            step.FolderPath.Should().Be(@"C:\Licences");
+            step.HasChanges.Should().BeFalse();
+        }
     }
 }

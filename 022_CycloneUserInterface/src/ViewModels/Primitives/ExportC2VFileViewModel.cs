@@ -107,11 +107,10 @@ namespace Cyclone.UserInterface.ViewModels.Primitives
 
             if (Configuration is IExportC2VFileConfiguration configuration)
             {
-                // FolderPath has to be restored before ExportToUsb. If the restored flag is false,
-                // its setter sets the path back to null, so a saved path is kept only while USB
-                // export is on.
-                FolderPath = configuration.FolderPath;
+                // ExportToUsb has to be restored before FolderPath: if the restored flag is false,
+                // its setter clears the path, which the saved path then replaces.
                 ExportToUsb = configuration.ExportToUsb;
+                FolderPath = configuration.FolderPath;
             }
         }
 
