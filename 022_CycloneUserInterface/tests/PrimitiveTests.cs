@@ -47,5 +47,18 @@ namespace Cyclone.UserInterface.Tests
             step.FolderPath.Should().Be(@"C:\Licences");
             step.HasChanges.Should().BeFalse();
         }
+
+        [TestMethod]
+        public void LoadV2CFileCancel_WhenTheSavedFolderIsUsedWithoutUsb_RestoresThePath()
+        {
+            var step = new LoadV2CFileViewModel(new CancellationTokenSource(), Mock.Of<IOperationConfigurationFactory>(),
+                new LoadV2CFileConfiguration("load", 1, -1, @"C:\Licences", false));
+
+            step.FolderPath = @"C:\Other";
+            step.Cancel();
+
+            step.FolderPath.Should().Be(@"C:\Licences");
+            step.HasChanges.Should().BeFalse();
+        }
     }
 }

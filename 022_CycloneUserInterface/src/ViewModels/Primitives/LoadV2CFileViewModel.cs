@@ -108,16 +108,16 @@ namespace Cyclone.UserInterface.ViewModels.Primitives
     #region Methods
 
     /// <summary>
-    /// Reverts through the properties, so both settings raise notifications, and the LoadFromUsb
-    /// setter's clearing rule applies during the revert.
+    /// Reverts through the properties, so both settings raise notifications. LoadFromUsb is
+    /// restored first, so the path that its setter clears is then replaced by the stored one.
     /// </summary>
     public override void Cancel()
     {
       base.Cancel();
       if (Configuration is ILoadV2CFileConfiguration configuration)
       {
-        FolderPath = configuration.FolderPath;
         LoadFromUsb = configuration.LoadFromUsb;
+        FolderPath = configuration.FolderPath;
       }
     }
 
