@@ -1,3 +1,4 @@
+using Common.Business.Helpers;
 using Common.Business.Interfaces.Managers;
 using Common.Business.Models.PrintJobs;
 using Common.Services;
@@ -25,6 +26,22 @@ namespace Common.Business.Tests
             parser.InitializeFromFile("plan.json", 0, "HighMix", out var error).Should().BeFalse();
 
             error.Should().Be("File contains no travels");
+        }
+
+        /// <summary>
+        /// A run still open at the end of the travel ends on its last set bit, as a run that a clear
+        /// bit closes does.
+        /// </summary>
+        [TestMethod]
+        public void FinishTravel_WhenTheLastWordEndsWithSetBits_EndsTheRunOnItsLastBit()
+        {
+            var parser = new EncoderEventParser();
+
+            parser.AddData(0xC000).Should().BeEmpty();
+            var fragment = parser.FinishTravel().Should().ContainSingle().Subject;
+
+            fragment.Describe().Should().Be("14-15");
+            fragment.Length.Should().Be(2);
         }
     }
 }

@@ -63,9 +63,9 @@ public class EncoderEventParser
         var allFragments = new List<TravelFragment>();
         if (!(this._lastFragmentStart == NotInFragment))
         {
-            // An open run is closed at the current position, one past its last bit, unlike the end
-            // used in AddData.
-            allFragments.Add(new TravelFragment(startIndex: (uint)this._lastFragmentStart, endIndex: this._currentPosition));
+            // An open run is closed at its last bit, the position before the current one, as in
+            // AddData.
+            allFragments.Add(new TravelFragment(startIndex: (uint)this._lastFragmentStart, endIndex: this._currentPosition - 1));
         }
 
         this._lastFragmentStart = NotInFragment;
