@@ -233,6 +233,29 @@ namespace Common.Business.Tests
             }
         }
 
+        /// <summary>
+        /// Shared data whose channel status is a plain property rather than a list element.
+        /// </summary>
+        private class HowSharedDataWithStatus : Operations.DataSharing.HowSharedData
+        {
+            public HowSharedDataWithStatus() : base(1) { }
+
+            public HOWChannelStatus Status { get; set; }
+        }
+
+        [TestMethod]
+        public void GenericTrueFalse_WhenAnEnumRuleEndsOnAProperty_ComparesThePropertysValue()
+        {
+            var shared = new SharedOperationData();
+            shared.TrySet(shared.GenerateKey("test", "how"), new SharedData(new HowSharedDataWithStatus { Status = HOWChannelStatus.Calibrated }));
+            int Branch(ActionItem action) => Run(new Operations.Logical.GenericTrueFalse(new GenericTrueFalseConfiguration("check", 1, 2, 3, "", "",
+                new[] { Tuple.Create("HowSharedData.Status", action, (object)"Calibrated", typeof(HOWChannelStatus), LogicItem.SelectTrueBranch) }, "how"),
+                Mock.Of<IErrorHandler>(), Mock.Of<IParameterManager>(), shared)).NextOperationId;
+
+            Branch(ActionItem.IsEqualTo).Should().Be(2);
+            Branch(ActionItem.IsNotEqualTo).Should().Be(3);
+        }
+
         [TestMethod]
         public void FileExists_ConfiguredPathOfAnExistingFile_TakesTheOkBranch()
         {

@@ -119,7 +119,7 @@ namespace Common.Business.Operations.Logical
                 }
                 else if (dataForMapping.Item6 == typeof(HOWChannelStatus))
                 {
-                    results[i] = this.EvaluateEnum(dataForMapping.Item4, currentSP, objSetpoint);
+                    results[i] = this.EvaluateEnum(dataForMapping.Item4, currentSP ?? objStatus, objSetpoint);
                 }else
 				{
 					// A rule type outside bool, int, float, string and HOWChannelStatus rejects
