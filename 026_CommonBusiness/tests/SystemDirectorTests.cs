@@ -84,5 +84,24 @@ namespace Common.Business.Tests
                     TelnedexSolvatoTriggerId.ApplicationManagerStateService);
             }
         }
+
+        [TestMethod]
+        public void MaintError_WhenTheApplicationReportsInJobMaintenance_StaysInTheMaintChain()
+        {
+            using (var director = new SystemDirector())
+            {
+                void Expect(TelnedexSolvatoStateId state, params TelnedexSolvatoTriggerId[] triggers)
+                {
+                    foreach (var trigger in triggers) director.EnqueueTrigger(trigger);
+                    WaitFor(() => director.CurrentState == state);
+                    director.CurrentState.Should().Be(state);
+                }
+
+                Expect(TelnedexSolvatoStateId.PowerUpError, TelnedexSolvatoTriggerId.ApplicationManagerStatePowerUp, TelnedexSolvatoTriggerId.ErrorManagerAddErrorInProcess);
+                Expect(TelnedexSolvatoStateId.Maint, TelnedexSolvatoTriggerId.ErrorManagerResumeIdle, TelnedexSolvatoTriggerId.MaintenanceManagerPropertyCurrentSequenceOther);
+                Expect(TelnedexSolvatoStateId.MaintError, TelnedexSolvatoTriggerId.ErrorManagerAddErrorInProcess);
+                Expect(TelnedexSolvatoStateId.MaintInJobMaint, TelnedexSolvatoTriggerId.ApplicationManagerStateInJobMaintenance);
+            }
+        }
     }
 }

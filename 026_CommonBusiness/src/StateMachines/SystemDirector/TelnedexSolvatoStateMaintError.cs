@@ -19,7 +19,7 @@ internal class TelnedexSolvatoStateMaintError : TelnedexSolvatoStateErrorBase
 
         // In-job maintenance is taken at once, with no resume needed.
         if (newTrigger == TelnedexSolvatoTriggerId.ApplicationManagerStateInJobMaintenance)
-            return TelnedexSolvatoStateId.InJobMaint;
+            return TelnedexSolvatoStateId.MaintInJobMaint;
         
         return base.AcceptTrigger(newTrigger);
     }
