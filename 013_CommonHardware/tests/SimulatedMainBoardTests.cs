@@ -3,7 +3,9 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Text;
 using System.Threading;
+using System.Threading.Tasks;
 using Common.Hardware.Configuration;
+using Common.Hardware.Devices;
 using Common.Hardware.Factories;
 using Common.Hardware.Interfaces.Devices;
 using Common.Hardware.Interfaces.Messages;
@@ -16,6 +18,7 @@ using Common.Services;
 using Common.Services.Interfaces.Errors;
 using FluentAssertions;
 using Jaldetia.Common.Utilities.Helpers;
+using Jaldetia.Devices.Common.Interfaces;
 using Microsoft.VisualStudio.TestTools.UnitTesting;
 using Moq;
 
@@ -55,6 +58,20 @@ namespace Common.Hardware.Tests
             version.BoardRevision.Should().Be("6");
             version.Headboard.AgileNumber.Should().Be(0x9001);
             mainBoard.Dispose();
+        }
+
+        [TestMethod]
+        public void LowLatencySend_WhenNoReplyMatchesWhileTheDeviceStaysConnected_ReturnsNullAfterTheResponseTimeout()
+        {
+            var factory = new HardwareFactory(Mock.Of<IDeviceFactory>(), new MessageRouter(new ResourceFactory()),
+                new MainBoardConfiguration { UsbResponseTimeout = TimeSpan.FromMilliseconds(500) }, Mock.Of<IErrorHandler>(), 30000);
+            factory.CreateMessageCommunicationsManager(Mock.Of<IPollingUsbDevice>(d => d.IsConnected && d.Write(It.IsAny<ICollection<byte>>())));
+
+            var send = Task.Run(() => factory.GetLowLatencyCommunicationsManager().LowLatencySend(
+                new JsonRequestMessage("cartridge", "gm_read_block", JsonMethod.Post, false, new Newtonsoft.Json.Linq.JObject()), "\"gm_read_block\""));
+
+            send.Wait(30000).Should().BeTrue();
+            send.Result.Should().BeNull();
         }
 
         [TestMethod]

@@ -228,8 +228,9 @@ namespace Common.Hardware.Managers
                 }
 
                 var replyValid = false;
-                // Loops in 200 ms waits while the device reports connected. With no matching reply
-                // and a connected device, this never returns.
+                var startTime = DateTime.Now;
+                // Loops in 200 ms waits while the device reports connected, until the response
+                // timeout passes with no matching reply.
                 while (true)
                 {
                     if (handshake.AwaitReply)
@@ -239,7 +240,7 @@ namespace Common.Hardware.Managers
                     }
                     // Note, this is a temporary fix - see Phase +2
                     // In Phase 0, we want to investigate further about latency.
-                    else if (_device?.IsConnected != true)
+                    else if (_device?.IsConnected != true || DateTime.Now.Subtract(startTime) > _responseTimeout)
                     {
                         replyValid = false;
                         break;
