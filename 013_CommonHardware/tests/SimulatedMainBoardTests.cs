@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Concurrent;
 using System.Collections.Generic;
 using System.Linq;
 using System.Text;
@@ -57,6 +58,43 @@ namespace Common.Hardware.Tests
             Enum.Parse(typeof(MachineType), version.ProjectName, true).Should().Be(MachineType.Solvato);
             version.BoardRevision.Should().Be("6");
             version.Headboard.AgileNumber.Should().Be(0x9001);
+            mainBoard.Dispose();
+        }
+
+        [TestMethod]
+        public void AsyncCompletion_WhenAnotherAsyncRequestArrivesDuringTheDelay_CarriesItsOwnAsyncId()
+        {
+            var router = new MessageRouter(new ResourceFactory());
+            var completions = new BlockingCollection<IJsonResponseMessage>();
+            router.AsyncResponseReceived += (sender, e) => { if (e.Message.Resource == "tcl") completions.Add(e.Message); };
+            var mainBoard = CreateFactory(router).CreateMainBoard(null);
+            mainBoard.Initialize();
+
+            // The simulated board answers a request it does not route with its completion 5 s later.
+            mainBoard.Send(new JsonRequestMessage("tcl", "abort", JsonMethod.Post, true, new Newtonsoft.Json.Linq.JObject()), out _, out var abortId);
+            mainBoard.Send(new JsonRequestMessage("utils", "sleep", JsonMethod.Post, true, new Newtonsoft.Json.Linq.JObject { ["time_ms"] = 0 }), out _, out var sleepId);
+
+            completions.TryTake(out var completion, 30000).Should().BeTrue();
+            sleepId.Should().NotBe(abortId);
+            completion.AsyncId.Should().Be(abortId);
+            mainBoard.Dispose();
+        }
+
+        [TestMethod]
+        public void SleepCompletion_WhenAnotherAsyncRequestArrivesDuringTheSleep_CarriesTheSleepsAsyncId()
+        {
+            var router = new MessageRouter(new ResourceFactory());
+            var completions = new BlockingCollection<IJsonResponseMessage>();
+            router.AsyncResponseReceived += (sender, e) => { if (e.Message.Action == "sleep") completions.Add(e.Message); };
+            var mainBoard = CreateFactory(router).CreateMainBoard(null);
+            mainBoard.Initialize();
+
+            mainBoard.Send(new JsonRequestMessage("utils", "sleep", JsonMethod.Post, true, new Newtonsoft.Json.Linq.JObject { ["time_ms"] = 2000 }), out _, out var longSleepId);
+            mainBoard.Send(new JsonRequestMessage("utils", "sleep", JsonMethod.Post, true, new Newtonsoft.Json.Linq.JObject { ["time_ms"] = 0 }), out _, out var shortSleepId);
+
+            completions.TryTake(out var first, 30000).Should().BeTrue();
+            completions.TryTake(out var second, 30000).Should().BeTrue();
+            (first.AsyncId, second.AsyncId).Should().Be((shortSleepId, longSleepId));
             mainBoard.Dispose();
         }
 

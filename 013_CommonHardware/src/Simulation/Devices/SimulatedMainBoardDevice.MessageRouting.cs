@@ -182,10 +182,10 @@ namespace Common.Hardware.Simulation.Devices
         /// <summary>
         /// Builds a reply carrying only resource, action, method, async and error. For request
         /// messages with async set, the first (sync) reply allocates a new async_id by incrementing
-        /// _asyncId. The later async reply (async == true) reuses the current value without
-        /// incrementing, so the pair shares an id as long as nothing else increments in between.
-        /// The method becomes the Async description for the completion and otherwise copies the
-        /// request's method.
+        /// _asyncId and keeps it for that request. The later async reply (async == true) reuses the
+        /// request's kept id without incrementing, so the pair shares an id even when other
+        /// requests increment in between. The method becomes the Async description for the
+        /// completion and otherwise copies the request's method.
         /// </summary>
         private static IJsonResponseMessage CreateJsonResponse(IJsonMessage message, bool async,
             uint error = default(uint))
@@ -203,7 +203,7 @@ namespace Common.Hardware.Simulation.Devices
                     ["async"] = jsonRequestMessage.Async
                 };
                 if (jsonRequestMessage.Async)
-                    jsonObject["async_id"] = async ? _asyncId : ++_asyncId;
+                    jsonObject["async_id"] = async ? _requestAsyncIds.GetOrCreateValue(message).Value : (_requestAsyncIds.GetOrCreateValue(message).Value = ++_asyncId);
 
                 jsonObject["error"] = error;
                 var json = JsonConvert.SerializeObject(jsonObject);

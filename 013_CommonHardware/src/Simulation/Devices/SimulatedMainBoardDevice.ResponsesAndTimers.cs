@@ -56,14 +56,16 @@ namespace Common.Hardware.Simulation.Devices
             {
                 SendResponse(jsonResponse);
                 var rwCycles = (int)jsonRequest.Request["rw_cycles"];
+                // The reported failure count is fixed at 1 on every run.
+                const int randomNum = 1;
+                // The reply is built now, before the task starts, so it takes the async_id
+                // allocated by this request's sync reply.
+                var response = GetHeadboardBitSerdesResponse(rwCycles, randomNum);
 
                 Task.Run(() =>
                 {
-                    // The reported failure count is fixed at 1 on every run.
-                    const int randomNum = 1;
                     SendLogMessage(FirmwareLogLevel.Info, $"Start r/w BIT Ser/Des with RwCycles = {rwCycles}, numOfFailures = {randomNum}");
                     Task.Delay(LevelSenseMovePumpSpeed).Wait();
-                    var response = GetHeadboardBitSerdesResponse(rwCycles, randomNum);
                     SendResponse(response);
                 });
             }

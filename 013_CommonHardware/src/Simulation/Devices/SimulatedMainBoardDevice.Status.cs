@@ -142,6 +142,9 @@ namespace Common.Hardware.Simulation.Devices
             {
                 SendLogMessage(FirmwareLogLevel.Trace, "Reading R-axis compensation tables");
                 SendResponse(responseMessage);
+                // The table is built now, before the task starts, so it takes the async_id
+                // allocated by this request's sync reply.
+                IJsonResponseMessage response = GetRAxisCompTable();
 
                 // The nested Task.Run adds nothing to the ordering. The delayed send still runs on
                 // a pool thread after this method returns.
@@ -152,7 +155,6 @@ namespace Common.Hardware.Simulation.Devices
                     {
                         // LevelSenseMovePumpSpeed is reused here as the delay in milliseconds.
                         Task.Delay(LevelSenseMovePumpSpeed).Wait();
-                        IJsonResponseMessage response = GetRAxisCompTable();
                         IJsonMessage iJsonResponseMessage = response;
                         SendResponse(iJsonResponseMessage);
                     });
@@ -162,6 +164,9 @@ namespace Common.Hardware.Simulation.Devices
             {
                 SendLogMessage(FirmwareLogLevel.Trace, "Reading Z-axis compensation tables");
                 SendResponse(responseMessage);
+                // The table is built now, before the task starts, so it takes the async_id
+                // allocated by this request's sync reply.
+                IJsonResponseMessage response = GetZAxisCompTable();
 
                 Task.Run(() =>
                 {
@@ -169,7 +174,6 @@ namespace Common.Hardware.Simulation.Devices
                     Task.Run(() =>
                     {
                         Task.Delay(LevelSenseMovePumpSpeed).Wait();
-                        IJsonResponseMessage response = GetZAxisCompTable();
                         IJsonMessage iJsonResponseMessage = response;
                         SendResponse(iJsonResponseMessage);
                     });

@@ -21,6 +21,7 @@ using System;
 using System.Collections.Concurrent;
 using System.Collections.Generic;
 using System.Linq;
+using System.Runtime.CompilerServices;
 using System.Text;
 using System.Threading;
 using System.Threading.Tasks;
@@ -88,6 +89,11 @@ namespace Common.Hardware.Simulation.Devices
         PumpStatus[] _pumpsStatuses;
         Dictionary<WastePumpIds_ForCyclone, WastePumpStatus> _wastePumpsStatuses;
         static int _asyncId;
+        /// <summary>
+        /// The async_id each async request's sync reply was given, so its completion carries the
+        /// same id however many requests came in between.
+        /// </summary>
+        static readonly ConditionalWeakTable<IJsonMessage, StrongBox<int>> _requestAsyncIds = new ConditionalWeakTable<IJsonMessage, StrongBox<int>>();
         TimeSpan _travelDoneDelay;
         TimeSpan _travelDoneWhenPlatterMovementDelay;
         TimeSpan _platterMovementDelay;
