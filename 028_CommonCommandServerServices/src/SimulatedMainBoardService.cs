@@ -145,8 +145,8 @@ namespace Common.CommandServer.Services
                     if (_simulatedMainBoard != null)
                     {
                         _simulatedMainBoard.WithValuePropertyChanged += handlerWithValuePropertyChanged;
-                        _simulatedMainBoardEventHandlersList.Add(handlerWithValuePropertyChanged);
                     }
+                    _simulatedMainBoardEventHandlersList.Add(handlerWithValuePropertyChanged);
                 }
 
                 // The IsSimulated notification is tied to this service, not to a board, so it is
@@ -174,8 +174,8 @@ namespace Common.CommandServer.Services
                     if (_simulatedMainBoard != null)
                     {
                         _simulatedMainBoard.WithValuePropertyChanged -= handlerWithValuePropertyChanged;
-                        _simulatedMainBoardEventHandlersList.Remove(handlerWithValuePropertyChanged);
                     }
+                    _simulatedMainBoardEventHandlersList.Remove(handlerWithValuePropertyChanged);
                 }
 
                 IsSimulatedEvent -= handlerIsSimulatedChanged;

@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.ComponentModel;
 using System.Net;
 using System.Net.Sockets;
 using System.Reflection;
@@ -14,8 +15,10 @@ using Common.Business.Interfaces.Wrappers;
 using Common.Business.Managers;
 using Common.Business.StateMachines;
 using Common.CommandServer.Services;
+using Common.Hardware.Interfaces.Devices;
 using Common.Hardware.Interfaces.Messages;
 using Common.Hardware.Interfaces.Printer;
+using Common.Hardware.Simulation.Interfaces;
 using Common.Services;
 using Common.Services.Configurations;
 using Common.Services.Interfaces;
@@ -108,6 +111,38 @@ namespace Common.CommandServer.Tests
 
                 client.ExitTranslationMode(new VoidMessage());
                 (await Next(call)).BoolValue.Should().BeFalse();
+            }
+        }
+
+        [TestMethod]
+        public async Task SimulatedMainBoardService_WhenASimulatedBoardReplacesRealHardware_StreamsItsChangesToAnEarlierSubscriber()
+        {
+            var mainBoard = Mock.Get(InterfaceRepository.Get<IPrinter>().MainBoard);
+            var realDevice = mainBoard.Object.MainBoardDevice;
+            var simulatedBoard = new Mock<ISimulatedMainBoardDevice>();
+            var service = typeof(CycloneGrpcCommicationManager).GetField("_simulatedMainBoardService", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(_manager);
+            var client = new GalleNo.SimulatedMainBoardService.SimulatedMainBoardServiceClient(_channel);
+            async Task<PropertyChangedResponseMessage> NextChange(AsyncDuplexStreamingCall<ChangePropertyMessage, PropertyChangedResponseMessage> subscription)
+            {
+                var next = subscription.ResponseStream.MoveNext(CancellationToken.None);
+                (await Task.WhenAny(next, Task.Delay(30000))).Should().BeSameAs(next, "the server streams the change");
+                next.Result.Should().BeTrue();
+                return subscription.ResponseStream.Current;
+            }
+
+            using (var call = client.PropertyChangedSubscribe())
+            {
+                var isSimulatedEvent = service.GetType().GetField("IsSimulatedEvent", BindingFlags.Instance | BindingFlags.NonPublic);
+                SpinWait.SpinUntil(() => isSimulatedEvent.GetValue(service) != null, 30000).Should().BeTrue();
+                mainBoard.Setup(m => m.MainBoardDevice).Returns(simulatedBoard.Object);
+                mainBoard.Raise(m => m.PropertyChanged += null, new PropertyChangedEventArgs(nameof(IMainBoard.MainBoardDevice)));
+                (await NextChange(call)).Should().Match<PropertyChangedResponseMessage>(m => m.PropertyName == "IsSimulated" && m.BoolValue);
+
+                simulatedBoard.Raise(b => b.WithValuePropertyChanged += null, new PropertyChangedWithValueEventArgs("ScaleWeight", 2.5f));
+                (await NextChange(call)).Should().Match<PropertyChangedResponseMessage>(m => m.PropertyName == "ScaleWeight" && m.FloatValue == 2.5f);
+
+                mainBoard.Setup(m => m.MainBoardDevice).Returns(realDevice);
+                mainBoard.Raise(m => m.PropertyChanged += null, new PropertyChangedEventArgs(nameof(IMainBoard.MainBoardDevice)));
             }
         }
 
