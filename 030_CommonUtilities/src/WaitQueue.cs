@@ -60,7 +60,7 @@ public class WaitQueue<T> : IProducerConsumerCollection<T>
         {
             _queue.Enqueue(item);
             // An auto-reset event wakes one waiter per Set; several quick enqueues can collapse
-            // into one signal, and the loop retries the dequeue after every wake.
+            // into one signal, so a waiter that dequeues passes it on while items remain.
             _justEnqueued.Set();  //signal threads waiting for queue
         }
     }
@@ -98,6 +98,8 @@ public class WaitQueue<T> : IProducerConsumerCollection<T>
                 //try to get item from queue
                 if (_queue.TryDequeue(out item))
                 {
+                    if (!_queue.IsEmpty)
+                        _justEnqueued.Set();   //pass the signal on for the items still queued
                     output = true;
                     break;
                 }

@@ -85,5 +85,29 @@ namespace Common.Utilities.Tests
                 waiter.Join(30000).Should().BeTrue();
             dequeued.Should().Equal(false, false);
         }
+
+        [TestMethod]
+        public void WaitQueue_WhenTwoItemsAreEnqueuedForTwoWaiters_WakesBoth()
+        {
+            var queue = new WaitQueue<string>();
+            var items = new string[2];
+            var waiters = new Thread[2];
+            for (int i = 0; i < waiters.Length; i++)
+            {
+                int index = i;
+                waiters[i] = new Thread(() => queue.WaitDequeue(out items[index])) { IsBackground = true };
+                waiters[i].Start();
+            }
+            foreach (var waiter in waiters)
+                SpinWait.SpinUntil(() => (waiter.ThreadState & ThreadState.WaitSleepJoin) != 0, 30000).Should().BeTrue();
+            Task.Delay(100).Wait();
+
+            queue.Enqueue("first");
+            queue.Enqueue("second");
+
+            foreach (var waiter in waiters)
+                waiter.Join(30000).Should().BeTrue();
+            items.Should().BeEquivalentTo("first", "second");
+        }
     }
 }
