@@ -1,9 +1,12 @@
 using System;
+using System.Collections.Concurrent;
 using System.Collections.Generic;
 using System.Linq;
 using System.Text;
 using System.Threading;
+using System.Threading.Tasks;
 using Common.Hardware.Configuration;
+using Common.Hardware.Devices;
 using Common.Hardware.Factories;
 using Common.Hardware.Interfaces.Devices;
 using Common.Hardware.Interfaces.Messages;
@@ -16,6 +19,7 @@ using Common.Services;
 using Common.Services.Interfaces.Errors;
 using FluentAssertions;
 using Jaldetia.Common.Utilities.Helpers;
+using Jaldetia.Devices.Common.Interfaces;
 using Microsoft.VisualStudio.TestTools.UnitTesting;
 using Moq;
 
@@ -55,6 +59,57 @@ namespace Common.Hardware.Tests
             version.BoardRevision.Should().Be("6");
             version.Headboard.AgileNumber.Should().Be(0x9001);
             mainBoard.Dispose();
+        }
+
+        [TestMethod]
+        public void AsyncCompletion_WhenAnotherAsyncRequestArrivesDuringTheDelay_CarriesItsOwnAsyncId()
+        {
+            var router = new MessageRouter(new ResourceFactory());
+            var completions = new BlockingCollection<IJsonResponseMessage>();
+            router.AsyncResponseReceived += (sender, e) => { if (e.Message.Resource == "tcl") completions.Add(e.Message); };
+            var mainBoard = CreateFactory(router).CreateMainBoard(null);
+            mainBoard.Initialize();
+
+            // The simulated board answers a request it does not route with its completion 5 s later.
+            mainBoard.Send(new JsonRequestMessage("tcl", "abort", JsonMethod.Post, true, new Newtonsoft.Json.Linq.JObject()), out _, out var abortId);
+            mainBoard.Send(new JsonRequestMessage("utils", "sleep", JsonMethod.Post, true, new Newtonsoft.Json.Linq.JObject { ["time_ms"] = 0 }), out _, out var sleepId);
+
+            completions.TryTake(out var completion, 30000).Should().BeTrue();
+            sleepId.Should().NotBe(abortId);
+            completion.AsyncId.Should().Be(abortId);
+            mainBoard.Dispose();
+        }
+
+        [TestMethod]
+        public void SleepCompletion_WhenAnotherAsyncRequestArrivesDuringTheSleep_CarriesTheSleepsAsyncId()
+        {
+            var router = new MessageRouter(new ResourceFactory());
+            var completions = new BlockingCollection<IJsonResponseMessage>();
+            router.AsyncResponseReceived += (sender, e) => { if (e.Message.Action == "sleep") completions.Add(e.Message); };
+            var mainBoard = CreateFactory(router).CreateMainBoard(null);
+            mainBoard.Initialize();
+
+            mainBoard.Send(new JsonRequestMessage("utils", "sleep", JsonMethod.Post, true, new Newtonsoft.Json.Linq.JObject { ["time_ms"] = 2000 }), out _, out var longSleepId);
+            mainBoard.Send(new JsonRequestMessage("utils", "sleep", JsonMethod.Post, true, new Newtonsoft.Json.Linq.JObject { ["time_ms"] = 0 }), out _, out var shortSleepId);
+
+            completions.TryTake(out var first, 30000).Should().BeTrue();
+            completions.TryTake(out var second, 30000).Should().BeTrue();
+            (first.AsyncId, second.AsyncId).Should().Be((shortSleepId, longSleepId));
+            mainBoard.Dispose();
+        }
+
+        [TestMethod]
+        public void LowLatencySend_WhenNoReplyMatchesWhileTheDeviceStaysConnected_ReturnsNullAfterTheResponseTimeout()
+        {
+            var factory = new HardwareFactory(Mock.Of<IDeviceFactory>(), new MessageRouter(new ResourceFactory()),
+                new MainBoardConfiguration { UsbResponseTimeout = TimeSpan.FromMilliseconds(500) }, Mock.Of<IErrorHandler>(), 30000);
+            factory.CreateMessageCommunicationsManager(Mock.Of<IPollingUsbDevice>(d => d.IsConnected && d.Write(It.IsAny<ICollection<byte>>())));
+
+            var send = Task.Run(() => factory.GetLowLatencyCommunicationsManager().LowLatencySend(
+                new JsonRequestMessage("cartridge", "gm_read_block", JsonMethod.Post, false, new Newtonsoft.Json.Linq.JObject()), "\"gm_read_block\""));
+
+            send.Wait(30000).Should().BeTrue();
+            send.Result.Should().BeNull();
         }
 
         [TestMethod]
