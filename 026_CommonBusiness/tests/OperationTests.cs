@@ -37,6 +37,7 @@ using Common.Services.Interfaces;
 using Common.Services.Interfaces.Errors;
 using Common.Services.Models;
 using Common.Utilities;
+using Common.Utilities.Interfaces;
 using FluentAssertions;
 using Jaldetia.Common.Utilities.Helpers;
 using Microsoft.VisualStudio.TestTools.UnitTesting;
@@ -278,6 +279,38 @@ namespace Common.Business.Tests
             primitives.Upgrade(ref messages).Should().BeTrue();
             primitives.AirBlast.PressureMilliPsi.Should().Be(5000);
             primitives.AirBlast.IsValid.Should().BeTrue();
+        }
+
+        [TestMethod]
+        public void ConfigurationZipper_WhenASubfolderFileIsRetriedFromACopy_KeepsTheFoldersEntryPath()
+        {
+            var root = Path.Combine(Path.GetTempPath(), Guid.NewGuid().ToString());
+            var data = Path.Combine(root, "Cyclone");
+            Directory.CreateDirectory(Path.Combine(data, "Sub", "Deeper"));
+            File.WriteAllText(Path.Combine(data, "configuration.json"), "{}");
+            File.WriteAllText(Path.Combine(data, "Sub", "locked.json"), "{}");
+            File.WriteAllText(Path.Combine(data, "Sub", "Deeper", "deeper.json"), "{}");
+            // The zipper cannot add locked.json directly, so it is retried from a copy.
+            var entries = new List<string>();
+            var zipper = new Mock<IZipFiles>();
+            zipper.Setup(z => z.AddToArchive(It.IsAny<System.IO.Compression.ZipArchive>(), It.IsAny<IEnumerable<string>>(), It.IsAny<string>(), It.IsAny<bool>()))
+                .Returns((System.IO.Compression.ZipArchive zip, IEnumerable<string> files, string folder, bool firstTry) =>
+                {
+                    var failed = files.Where(f => firstTry && Path.GetFileName(f) == "locked.json").ToList();
+                    entries.AddRange(files.Except(failed).Select(f => folder + "/" + Path.GetFileName(f)));
+                    return failed;
+                });
+            try
+            {
+                new ConfigurationZipper(zipper.Object, data, Path.Combine(root, "temp")).ZipAndSaveConfiguration(root, "configuration.zip");
+
+                var separator = Path.DirectorySeparatorChar;
+                entries.Should().BeEquivalentTo("Cyclone/configuration.json", $"Cyclone{separator}Sub/locked.json", $"Cyclone{separator}Sub{separator}Deeper/deeper.json");
+            }
+            finally
+            {
+                Directory.Delete(root, true);
+            }
         }
 
         [TestMethod]

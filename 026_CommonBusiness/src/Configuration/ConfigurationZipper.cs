@@ -183,9 +183,8 @@ namespace Common.Business.Configuration
 
                             config = Directory.GetFiles(tempFolder, _searchPattern, SearchOption.TopDirectoryOnly);
 
-                            // For the retry the entry path is built from the directory of the
-                            // first leftover file plus the current root.
-                            rootFolder = GetRootFolder(dirName, rootFolder);
+                            // The copies are retried under the same entry path as the folder's
+                            // other files.
                             _zipper.AddToArchive(zip, config, rootFolder, false);
 
                             if (Directory.Exists(tempFolder))
