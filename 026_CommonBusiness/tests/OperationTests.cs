@@ -282,6 +282,17 @@ namespace Common.Business.Tests
         }
 
         [TestMethod]
+        public void SelectChannelsAndPrintheads_WhenCreatedAsTheEditorCreatesThem_BecomeOperations()
+        {
+            var factory = CreateOperationFactory(Mock.Of<IPrinter>());
+
+            factory.ConfigurationToOperation(factory.CreateSelectChannelsConfiguration("Channels?", false, "channels", TimeSpan.Zero, 1, 2))
+                .Should().BeOfType<Operations.Logical.SelectChannels>();
+            factory.ConfigurationToOperation(factory.CreateSelectPrintheadsConfiguration("Heads?", true, "heads", TimeSpan.Zero, 1, 2))
+                .Should().BeOfType<Operations.Logical.SelectPrintheads>();
+        }
+
+        [TestMethod]
         public void ConfigurationZipper_WhenASubfolderFileIsRetriedFromACopy_KeepsTheFoldersEntryPath()
         {
             var root = Path.Combine(Path.GetTempPath(), Guid.NewGuid().ToString());

@@ -20,6 +20,7 @@ namespace Common.Business.Configuration.Logical
             this.Primitive = OperationPrimitive.SelectChannels;
             this.Prompt = "Select Channels";
             this.SelectSingle = false;
+            this.RequiredAction = UserAction.SelectChannels;
             this.Timeout = TimeSpan.Zero;
         }
 
@@ -29,6 +30,7 @@ namespace Common.Business.Configuration.Logical
             this.Primitive = OperationPrimitive.SelectChannels;
             this.Prompt = prompt;
             this.SelectSingle = selectSingle;
+            this.RequiredAction = selectSingle ? UserAction.SelectSingleChannel : UserAction.SelectChannels;
             this.Timeout = timeout;
         }
 

@@ -20,6 +20,7 @@ namespace Common.Business.Configuration.Logical
             this.Primitive = OperationPrimitive.SelectPrintheads;
             this.Prompt = "Select Printheads";
             this.SelectSingle = true;
+            this.RequiredAction = UserAction.SelectSinglePrinhead;
             this.Timeout = TimeSpan.Zero;
         }
 
@@ -29,6 +30,7 @@ namespace Common.Business.Configuration.Logical
             this.Primitive = OperationPrimitive.SelectPrintheads;
             this.Prompt = prompt;
             this.SelectSingle = selectSingle;
+            this.RequiredAction = selectSingle ? UserAction.SelectSinglePrinhead : UserAction.SelectPrintheads;
             this.Timeout = timeout;
         }
 
