@@ -282,6 +282,22 @@ namespace Common.Business.Tests
         }
 
         [TestMethod]
+        public void ReadyToPrintAndServiceSequences_WhenStoredAtVersion1_0_UpgradeToTheCurrentVersion()
+        {
+            var messages = new List<string>();
+            foreach (var sequence in new Configuration.Operation.OperationSequenceConfigurationBase[]
+            {
+                new Configuration.Operation.ReadyToPrintSequenceConfiguration("Ready To Print", Guid.NewGuid(), "", true, 0, 3, new List<IOperationConfiguration>()) { SchemaVersion = "1.0" },
+                new Configuration.Operation.ServiceSequenceConfiguration("Service", Guid.NewGuid(), "", true, 0, 3, new List<IOperationConfiguration>()) { SchemaVersion = "1.0" }
+            })
+            {
+                sequence.Upgrade(ref messages).Should().BeTrue();
+                sequence.UpgradeRequired().Should().BeFalse();
+                sequence.Retries.Should().Be(3, "only files at 0.0 get ten retries");
+            }
+        }
+
+        [TestMethod]
         public void SelectChannelsAndPrintheads_WhenCreatedAsTheEditorCreatesThem_BecomeOperations()
         {
             var factory = CreateOperationFactory(Mock.Of<IPrinter>());

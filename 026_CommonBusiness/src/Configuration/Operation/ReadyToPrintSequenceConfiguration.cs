@@ -11,7 +11,7 @@ namespace Common.Business.Configuration.Operation;
 public sealed class ReadyToPrintSequenceConfiguration : OperationSequenceConfigurationBase
 {
     /// <summary>
-    /// Ready-to-print sequence; schema version 1.3 though its migrations only reach 1.0.
+    /// Ready-to-print sequence; schema version 1.3.
     /// </summary>
     private static readonly Version Version = new(1, 3);
 
@@ -34,13 +34,14 @@ public sealed class ReadyToPrintSequenceConfiguration : OperationSequenceConfigu
     }
     
     /// <summary>
-    /// The only step sets Retries to 10, not the 3 used by most other sequences.
+    /// The first step sets Retries to 10, not the 3 used by most other sequences.
     /// </summary>
     protected override IEnumerable<VersionedConfiguration.ConfigMigration> GetMigrations()
     {
         return new[]
         {
             new VersionedConfiguration.ConfigMigration(new Version(0, 0), new Version(1, 0), () => Retries = 10),
+            new VersionedConfiguration.ConfigMigration(new Version(1, 0), new Version(1, 3), () => { }),
         };
     }
     #endregion

@@ -11,7 +11,7 @@ namespace Common.Business.Configuration.Operation;
 public sealed class ServiceSequenceConfiguration : OperationSequenceConfigurationBase
 {
     /// <summary>
-    /// Service sequence; schema version 1.3 though its migrations only reach 1.0.
+    /// Service sequence; schema version 1.3.
     /// </summary>
     private static readonly Version Version = new(1, 3);
 
@@ -41,6 +41,7 @@ public sealed class ServiceSequenceConfiguration : OperationSequenceConfiguratio
         return new[]
         {
             new VersionedConfiguration.ConfigMigration(new Version(0, 0), new Version(1, 0), () => Retries = 10),
+            new VersionedConfiguration.ConfigMigration(new Version(1, 0), new Version(1, 3), () => { }),
         };
     }
     #endregion
