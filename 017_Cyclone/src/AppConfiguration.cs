@@ -358,8 +358,8 @@ namespace Cyclone
 
 					if (!File.Exists(sequenceConfigFile))
 					{
-						// Load from default
-						if (AddDefaultOperationSequenceConfiguration(sequenceFileName, maintenanceSequenceConfiguration, true))
+						// Load from default; a user-created sequence has none and is left out.
+						if (AddDefaultOperationSequenceConfiguration(sequenceFileName, maintenanceSequenceConfiguration, false))
 							wasDefaultConfigurationLoaded = true;
 					}
 					else

@@ -69,6 +69,25 @@ namespace Cyclone.Tests
             }
         }
 
+        [TestMethod]
+        public void SequenceList_WhenAListedUserSequenceFileIsMissing_StartsWithTheOthers()
+        {
+            // The shipped list plus a user-created sequence whose file is gone from the data folder.
+            if (Directory.Exists(PlatformSettings.DataFolderPath)) Directory.Delete(PlatformSettings.DataFolderPath, true);
+            var folder = Path.Combine(PlatformSettings.DataFolderPath, "MaintenanceSequences");
+            Directory.CreateDirectory(folder);
+            File.WriteAllText(Path.Combine(folder, "maintenanceSequencesList.txt"),
+                "sequence_generated_startup.json\nsequence_generated_ready_to_print.json\nsequence_generated_post_print.json\nsequence_generated_saved_check.json\n");
+            using (var backEnd = BackEnd.Restart())
+            {
+                backEnd.Process.HasExited.Should().BeFalse();
+                using (var sequences = new MaintenanceSequencesAdapter(backEnd.Channel))
+                    sequences.SequenceNames.Should().Contain(new[] { "Startup", "Ready To Print", "Post Print" });
+                Common.Business.Helpers.UpgradeRegistryHelper.SetApplicationStatus(0);
+                backEnd.Process.WaitForExit(60000);
+            }
+        }
+
         /// <summary>
         /// Each test of the round runs its sequence, which returns to Idle; the round then goes on to
         /// the next test. The tests are read from the data folder's BitDefinitions.json at the start.
