@@ -37,6 +37,7 @@ using Common.Services.Interfaces;
 using Common.Services.Interfaces.Errors;
 using Common.Services.Models;
 using Common.Utilities;
+using Common.Utilities.Interfaces;
 using FluentAssertions;
 using Jaldetia.Common.Utilities.Helpers;
 using Microsoft.VisualStudio.TestTools.UnitTesting;
@@ -233,6 +234,29 @@ namespace Common.Business.Tests
             }
         }
 
+        /// <summary>
+        /// Shared data whose channel status is a plain property rather than a list element.
+        /// </summary>
+        private class HowSharedDataWithStatus : Operations.DataSharing.HowSharedData
+        {
+            public HowSharedDataWithStatus() : base(1) { }
+
+            public HOWChannelStatus Status { get; set; }
+        }
+
+        [TestMethod]
+        public void GenericTrueFalse_WhenAnEnumRuleEndsOnAProperty_ComparesThePropertysValue()
+        {
+            var shared = new SharedOperationData();
+            shared.TrySet(shared.GenerateKey("test", "how"), new SharedData(new HowSharedDataWithStatus { Status = HOWChannelStatus.Calibrated }));
+            int Branch(ActionItem action) => Run(new Operations.Logical.GenericTrueFalse(new GenericTrueFalseConfiguration("check", 1, 2, 3, "", "",
+                new[] { Tuple.Create("HowSharedData.Status", action, (object)"Calibrated", typeof(HOWChannelStatus), LogicItem.SelectTrueBranch) }, "how"),
+                Mock.Of<IErrorHandler>(), Mock.Of<IParameterManager>(), shared)).NextOperationId;
+
+            Branch(ActionItem.IsEqualTo).Should().Be(2);
+            Branch(ActionItem.IsNotEqualTo).Should().Be(3);
+        }
+
         [TestMethod]
         public void FileExists_ConfiguredPathOfAnExistingFile_TakesTheOkBranch()
         {
@@ -278,6 +302,65 @@ namespace Common.Business.Tests
             primitives.Upgrade(ref messages).Should().BeTrue();
             primitives.AirBlast.PressureMilliPsi.Should().Be(5000);
             primitives.AirBlast.IsValid.Should().BeTrue();
+        }
+
+        [TestMethod]
+        public void ReadyToPrintAndServiceSequences_WhenStoredAtVersion1_0_UpgradeToTheCurrentVersion()
+        {
+            var messages = new List<string>();
+            foreach (var sequence in new Configuration.Operation.OperationSequenceConfigurationBase[]
+            {
+                new Configuration.Operation.ReadyToPrintSequenceConfiguration("Ready To Print", Guid.NewGuid(), "", true, 0, 3, new List<IOperationConfiguration>()) { SchemaVersion = "1.0" },
+                new Configuration.Operation.ServiceSequenceConfiguration("Service", Guid.NewGuid(), "", true, 0, 3, new List<IOperationConfiguration>()) { SchemaVersion = "1.0" }
+            })
+            {
+                sequence.Upgrade(ref messages).Should().BeTrue();
+                sequence.UpgradeRequired().Should().BeFalse();
+                sequence.Retries.Should().Be(3, "only files at 0.0 get ten retries");
+            }
+        }
+
+        [TestMethod]
+        public void SelectChannelsAndPrintheads_WhenCreatedAsTheEditorCreatesThem_BecomeOperations()
+        {
+            var factory = CreateOperationFactory(Mock.Of<IPrinter>());
+
+            factory.ConfigurationToOperation(factory.CreateSelectChannelsConfiguration("Channels?", false, "channels", TimeSpan.Zero, 1, 2))
+                .Should().BeOfType<Operations.Logical.SelectChannels>();
+            factory.ConfigurationToOperation(factory.CreateSelectPrintheadsConfiguration("Heads?", true, "heads", TimeSpan.Zero, 1, 2))
+                .Should().BeOfType<Operations.Logical.SelectPrintheads>();
+        }
+
+        [TestMethod]
+        public void ConfigurationZipper_WhenASubfolderFileIsRetriedFromACopy_KeepsTheFoldersEntryPath()
+        {
+            var root = Path.Combine(Path.GetTempPath(), Guid.NewGuid().ToString());
+            var data = Path.Combine(root, "Cyclone");
+            Directory.CreateDirectory(Path.Combine(data, "Sub", "Deeper"));
+            File.WriteAllText(Path.Combine(data, "configuration.json"), "{}");
+            File.WriteAllText(Path.Combine(data, "Sub", "locked.json"), "{}");
+            File.WriteAllText(Path.Combine(data, "Sub", "Deeper", "deeper.json"), "{}");
+            // The zipper cannot add locked.json directly, so it is retried from a copy.
+            var entries = new List<string>();
+            var zipper = new Mock<IZipFiles>();
+            zipper.Setup(z => z.AddToArchive(It.IsAny<System.IO.Compression.ZipArchive>(), It.IsAny<IEnumerable<string>>(), It.IsAny<string>(), It.IsAny<bool>()))
+                .Returns((System.IO.Compression.ZipArchive zip, IEnumerable<string> files, string folder, bool firstTry) =>
+                {
+                    var failed = files.Where(f => firstTry && Path.GetFileName(f) == "locked.json").ToList();
+                    entries.AddRange(files.Except(failed).Select(f => folder + "/" + Path.GetFileName(f)));
+                    return failed;
+                });
+            try
+            {
+                new ConfigurationZipper(zipper.Object, data, Path.Combine(root, "temp")).ZipAndSaveConfiguration(root, "configuration.zip");
+
+                var separator = Path.DirectorySeparatorChar;
+                entries.Should().BeEquivalentTo("Cyclone/configuration.json", $"Cyclone{separator}Sub/locked.json", $"Cyclone{separator}Sub{separator}Deeper/deeper.json");
+            }
+            finally
+            {
+                Directory.Delete(root, true);
+            }
         }
 
         [TestMethod]
