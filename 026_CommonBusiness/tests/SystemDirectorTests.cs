@@ -19,6 +19,14 @@ namespace Common.Business.Tests
                 Thread.Sleep(20);
         }
 
+        /// <summary>Enqueues the triggers and waits for the director to reach the state.</summary>
+        private static void Expect(SystemDirector director, TelnedexSolvatoStateId state, params TelnedexSolvatoTriggerId[] triggers)
+        {
+            foreach (var trigger in triggers) director.EnqueueTrigger(trigger);
+            WaitFor(() => director.CurrentState == state);
+            director.CurrentState.Should().Be(state);
+        }
+
         [TestMethod]
         public void ManagerChanges_DriveTheStates_AndMaintenancePermission()
         {
@@ -66,21 +74,14 @@ namespace Common.Business.Tests
         {
             using (var director = new SystemDirector())
             {
-                void Expect(TelnedexSolvatoStateId state, params TelnedexSolvatoTriggerId[] triggers)
-                {
-                    foreach (var trigger in triggers) director.EnqueueTrigger(trigger);
-                    WaitFor(() => director.CurrentState == state);
-                    director.CurrentState.Should().Be(state);
-                }
-
-                Expect(TelnedexSolvatoStateId.PowerUpError, TelnedexSolvatoTriggerId.ApplicationManagerStatePowerUp, TelnedexSolvatoTriggerId.ErrorManagerAddErrorInProcess);
-                Expect(TelnedexSolvatoStateId.IdleError, TelnedexSolvatoTriggerId.ApplicationManagerRequestUserCancel, TelnedexSolvatoTriggerId.ErrorManagerAddErrorInProcess);
+                Expect(director, TelnedexSolvatoStateId.PowerUpError, TelnedexSolvatoTriggerId.ApplicationManagerStatePowerUp, TelnedexSolvatoTriggerId.ErrorManagerAddErrorInProcess);
+                Expect(director, TelnedexSolvatoStateId.IdleError, TelnedexSolvatoTriggerId.ApplicationManagerRequestUserCancel, TelnedexSolvatoTriggerId.ErrorManagerAddErrorInProcess);
                 // IdleError lets ApplicationManagerStateIdle through only after ErrorManagerResume, on each visit.
-                Expect(TelnedexSolvatoStateId.Idle, TelnedexSolvatoTriggerId.ErrorManagerResume, TelnedexSolvatoTriggerId.ApplicationManagerStateIdle);
-                Expect(TelnedexSolvatoStateId.IdleError, TelnedexSolvatoTriggerId.ErrorManagerAddErrorInProcess);
-                Expect(TelnedexSolvatoStateId.ClientPreemption, TelnedexSolvatoTriggerId.ApplicationManagerStateIdle, TelnedexSolvatoTriggerId.PrintManagerRequestEnterErrorState);
+                Expect(director, TelnedexSolvatoStateId.Idle, TelnedexSolvatoTriggerId.ErrorManagerResume, TelnedexSolvatoTriggerId.ApplicationManagerStateIdle);
+                Expect(director, TelnedexSolvatoStateId.IdleError, TelnedexSolvatoTriggerId.ErrorManagerAddErrorInProcess);
+                Expect(director, TelnedexSolvatoStateId.ClientPreemption, TelnedexSolvatoTriggerId.ApplicationManagerStateIdle, TelnedexSolvatoTriggerId.PrintManagerRequestEnterErrorState);
                 director.CurrentProperties.Should().Be(TelnedexSolvatoStateProperty.None);
-                Expect(TelnedexSolvatoStateId.Service, TelnedexSolvatoTriggerId.ErrorManagerResumeIdle, TelnedexSolvatoTriggerId.ErrorManagerAddErrorInProcess,
+                Expect(director, TelnedexSolvatoStateId.Service, TelnedexSolvatoTriggerId.ErrorManagerResumeIdle, TelnedexSolvatoTriggerId.ErrorManagerAddErrorInProcess,
                     TelnedexSolvatoTriggerId.ApplicationManagerStateService);
             }
         }
@@ -90,17 +91,10 @@ namespace Common.Business.Tests
         {
             using (var director = new SystemDirector())
             {
-                void Expect(TelnedexSolvatoStateId state, params TelnedexSolvatoTriggerId[] triggers)
-                {
-                    foreach (var trigger in triggers) director.EnqueueTrigger(trigger);
-                    WaitFor(() => director.CurrentState == state);
-                    director.CurrentState.Should().Be(state);
-                }
-
-                Expect(TelnedexSolvatoStateId.PowerUpError, TelnedexSolvatoTriggerId.ApplicationManagerStatePowerUp, TelnedexSolvatoTriggerId.ErrorManagerAddErrorInProcess);
-                Expect(TelnedexSolvatoStateId.Maint, TelnedexSolvatoTriggerId.ErrorManagerResumeIdle, TelnedexSolvatoTriggerId.MaintenanceManagerPropertyCurrentSequenceOther);
-                Expect(TelnedexSolvatoStateId.MaintError, TelnedexSolvatoTriggerId.ErrorManagerAddErrorInProcess);
-                Expect(TelnedexSolvatoStateId.MaintInJobMaint, TelnedexSolvatoTriggerId.ApplicationManagerStateInJobMaintenance);
+                Expect(director, TelnedexSolvatoStateId.PowerUpError, TelnedexSolvatoTriggerId.ApplicationManagerStatePowerUp, TelnedexSolvatoTriggerId.ErrorManagerAddErrorInProcess);
+                Expect(director, TelnedexSolvatoStateId.Maint, TelnedexSolvatoTriggerId.ErrorManagerResumeIdle, TelnedexSolvatoTriggerId.MaintenanceManagerPropertyCurrentSequenceOther);
+                Expect(director, TelnedexSolvatoStateId.MaintError, TelnedexSolvatoTriggerId.ErrorManagerAddErrorInProcess);
+                Expect(director, TelnedexSolvatoStateId.MaintInJobMaint, TelnedexSolvatoTriggerId.ApplicationManagerStateInJobMaintenance);
             }
         }
     }
