@@ -350,15 +350,21 @@ namespace Common.Utilities
             return _mrwTravelFileNames.First().Value;
         }
 
+        /// <summary>
+        /// A target channel or partner without mix templates falls back to the target channel's
+        /// own two interlace templates, so its travels are still written.
+        /// </summary>
         private static IReadOnlyList<string> GetMrwMixTravelFileNamesList(int channel, int partner)
         {
-            if (!_mrwMixTravelFileNamesList.TryGetValue(channel, out _))
+            if (!_mrwMixTravelFileNamesList.TryGetValue(channel, out var partnerChannels))
             {
                 Logger.Log(LogLevel.Warn, $"Could not find mix travel files for travel of channel {channel} ");
             }
-            if (!_mrwMixTravelFileNamesList[channel].TryGetValue(partner, out var mixTravelFileNamesList))
+            if (partnerChannels?.TryGetValue(partner, out var mixTravelFileNamesList) != true)
             {
                 Logger.Log(LogLevel.Warn, $"Could not find mix travel files for travel of channel {channel} partner {partner}, using default instead");
+                var travelFileNames = GetMrwTravelFileNames(channel);
+                mixTravelFileNamesList = new() { travelFileNames.filenameInt1, travelFileNames.filenameInt2 };
             }
             return mixTravelFileNamesList;
         }
