@@ -364,6 +364,30 @@ namespace Common.Business.Tests
         }
 
         [TestMethod]
+        public void ConfigurationZipper_WhenAFolderHoldsOnlySubfolders_ZipsTheirFiles()
+        {
+            var root = Path.Combine(Path.GetTempPath(), Guid.NewGuid().ToString());
+            var data = Path.Combine(root, "Cyclone");
+            Directory.CreateDirectory(Path.Combine(data, "Sub"));
+            File.WriteAllText(Path.Combine(data, "Sub", "sub.json"), "{}");
+            var entries = new List<string>();
+            var zipper = new Mock<IZipFiles>();
+            zipper.Setup(z => z.AddToArchive(It.IsAny<System.IO.Compression.ZipArchive>(), It.IsAny<IEnumerable<string>>(), It.IsAny<string>(), It.IsAny<bool>()))
+                .Callback((System.IO.Compression.ZipArchive zip, IEnumerable<string> files, string folder, bool firstTry) => entries.AddRange(files.Select(f => folder + "/" + Path.GetFileName(f))))
+                .Returns(new List<string>());
+            try
+            {
+                new ConfigurationZipper(zipper.Object, data, Path.Combine(root, "temp")).ZipAndSaveConfiguration(root, "configuration.zip");
+
+                entries.Should().BeEquivalentTo($"Cyclone{Path.DirectorySeparatorChar}Sub/sub.json");
+            }
+            finally
+            {
+                Directory.Delete(root, true);
+            }
+        }
+
+        [TestMethod]
         public void LoadCellCalibrationCalculate_WhenItemsWaitForALaterCycle_LeavesThemNotTested()
         {
             // Cycle 0 of a wizard with more cartridges than channels: cartridge 0 was weighed empty

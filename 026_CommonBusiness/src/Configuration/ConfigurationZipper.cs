@@ -143,9 +143,9 @@ namespace Common.Business.Configuration
         private void ZipFolder(ZipArchive zip, string folderToZip, string rootFolder)
         {
             var config = Directory.GetFiles(folderToZip, _searchPattern, SearchOption.TopDirectoryOnly); // Get the file(s); don't recurse        
-            // A folder with no matching files returns before its subfolders are visited, so deeper
-            // files under it are not zipped.
-            if (!config.Any()) // Ensure there's a  files
+            // A folder with no matching files still has its subfolders visited; only a folder
+            // with neither returns here.
+            if (!config.Any() && !Directory.GetDirectories(folderToZip).Any()) // Ensure there's a file or a subfolder
             {
                 return;
             }
