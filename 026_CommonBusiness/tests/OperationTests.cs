@@ -388,6 +388,27 @@ namespace Common.Business.Tests
         }
 
         [TestMethod]
+        public void ConfigurationZipper_WhenAnExportFolderIsMissing_StillZipsTheNextExport()
+        {
+            var root = Path.Combine(Path.GetTempPath(), Guid.NewGuid().ToString());
+            var data = Path.Combine(root, "Cyclone");
+            Directory.CreateDirectory(data);
+            File.WriteAllText(Path.Combine(data, "configuration.json"), "{}");
+            var zipper = new ConfigurationZipper(new Common.Utilities.ZipFileCreator(), data, Path.Combine(root, "temp"));
+            try
+            {
+                zipper.ZipAndSaveConfiguration(Path.Combine(root, "missing"), "configuration.zip");
+                zipper.ZipAndSaveConfiguration(root, "configuration.zip");
+
+                File.Exists(Path.Combine(root, "configuration.zip")).Should().BeTrue();
+            }
+            finally
+            {
+                Directory.Delete(root, true);
+            }
+        }
+
+        [TestMethod]
         public void LoadCellCalibrationCalculate_WhenItemsWaitForALaterCycle_LeavesThemNotTested()
         {
             // Cycle 0 of a wizard with more cartridges than channels: cartridge 0 was weighed empty

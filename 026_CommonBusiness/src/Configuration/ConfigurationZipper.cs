@@ -120,8 +120,8 @@ namespace Common.Business.Configuration
                 finally
                 {
                     // Disposing the archive writes the central directory; the file is not a valid
-                    // zip until this runs. The flag is cleared here so a failure never leaves
-                    // further calls blocked.
+                    // zip until this runs. The flag is cleared here, and by the outer finally for a
+                    // failure before zipping, so a failure never leaves further calls blocked.
                     zip?.Dispose(); // close the zip so we can copy our saved file
 
                     _inProcess = false;
@@ -132,6 +132,10 @@ namespace Common.Business.Configuration
             catch (IOException ex)
             {
                 Logger.Log(LogLevel.Warn, "Failed to zip all files " + ex.Message);
+            }
+            finally
+            {
+                _inProcess = false;
             }
         }
 
