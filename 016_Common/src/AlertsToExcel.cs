@@ -606,10 +606,10 @@ namespace Common
                 //No translation in both files. good_ test passed
                 LogUtils.Log(LogUtils.LogOptions.LogFile, $"Warning: {FirstSheetFieldsNames[0]} {alertCode_English_CurrentFile}, Current Line #{rowNumber_CurrentFile} => Both files have Empty English translation of Short Name. No translation is taken for Short Name.");
             }
-            else if (!string.Equals(languageSheet_CurrentFile_Data[rowNumber_CurrentFile, 3]?.ToString(), languageSheet_TranslatedFile_AlertShortName))
+            else if (!string.IsNullOrEmpty(languageSheet_TranslatedFile_AlertShortName) && !string.Equals(languageSheet_CurrentFile_Data[rowNumber_CurrentFile, 3]?.ToString(), languageSheet_TranslatedFile_AlertShortName))
             {
-                // A matching translation replaces whatever is in the cell, including a translation
-                // that was already there.
+                // A matching, non-empty translation replaces whatever is in the cell, including a
+                // translation that was already there.
                 languageSheet_CurrentFile_Data[rowNumber_CurrentFile, 3] = languageSheet_TranslatedFile_AlertShortName;
                 SaveChangedExcelFile = true;
             }
@@ -625,7 +625,7 @@ namespace Common
                 //No translation in both files. good_ test passed
                 LogUtils.Log(LogUtils.LogOptions.LogFile, $"Warning: {FirstSheetFieldsNames[0]} {alertCode_English_CurrentFile}, Current Line #{rowNumber_CurrentFile} => Both files have Empty English translation of Description. No translation is taken for Description.");
             }
-            else if (!string.Equals(languageSheet_CurrentFile_Data[rowNumber_CurrentFile, 4]?.ToString(), languageSheet_TranslatedFile_AlertDescription))
+            else if (!string.IsNullOrEmpty(languageSheet_TranslatedFile_AlertDescription) && !string.Equals(languageSheet_CurrentFile_Data[rowNumber_CurrentFile, 4]?.ToString(), languageSheet_TranslatedFile_AlertDescription))
             {
                 languageSheet_CurrentFile_Data[rowNumber_CurrentFile, 4] = languageSheet_TranslatedFile_AlertDescription;
                 SaveChangedExcelFile = true;
@@ -642,7 +642,7 @@ namespace Common
                 //No translation in both files. good_ test passed
                 LogUtils.Log(LogUtils.LogOptions.LogFile, $"Warning: {FirstSheetFieldsNames[0]} {alertCode_English_CurrentFile}, Current Line #{rowNumber_CurrentFile} => Both files have Empty English translation of Resolution. No translation is taken for Resolution.");
             }
-            else if (!string.Equals(languageSheet_CurrentFile_Data[rowNumber_CurrentFile, 5]?.ToString(), languageSheet_TranslatedFile_AlertResolution))
+            else if (!string.IsNullOrEmpty(languageSheet_TranslatedFile_AlertResolution) && !string.Equals(languageSheet_CurrentFile_Data[rowNumber_CurrentFile, 5]?.ToString(), languageSheet_TranslatedFile_AlertResolution))
             {
                 languageSheet_CurrentFile_Data[rowNumber_CurrentFile, 5] = languageSheet_TranslatedFile_AlertResolution;
                 SaveChangedExcelFile = true;
@@ -659,7 +659,7 @@ namespace Common
                 //No translation in both files. good_ test passed
                 LogUtils.Log(LogUtils.LogOptions.LogFile, $"Warning: {FirstSheetFieldsNames[0]} {alertCode_English_CurrentFile}, Current Line #{rowNumber_CurrentFile} => Both files have Empty English translation of Resolution CSE. No translation is taken for Resolution CSE.");
             }
-            else if (!string.Equals(languageSheet_CurrentFile_Data[rowNumber_CurrentFile, 6]?.ToString(), languageSheet_TranslatedFile_AlertCSEResolution))
+            else if (!string.IsNullOrEmpty(languageSheet_TranslatedFile_AlertCSEResolution) && !string.Equals(languageSheet_CurrentFile_Data[rowNumber_CurrentFile, 6]?.ToString(), languageSheet_TranslatedFile_AlertCSEResolution))
             {
                 languageSheet_CurrentFile_Data[rowNumber_CurrentFile, 6] = languageSheet_TranslatedFile_AlertCSEResolution;
                 SaveChangedExcelFile = true;

@@ -558,7 +558,7 @@ namespace Common
       else if (String.IsNullOrEmpty(translation_English_EnglishFile))
       {
         var translation = languageSheet_CurrentFile_Data[rowNumber_CurrentFile, 3]?.ToString();
-        if (!String.Equals(translation, translation_NeededLanguage_LanguageFile))
+        if (!String.IsNullOrEmpty(translation_NeededLanguage_LanguageFile) && !String.Equals(translation, translation_NeededLanguage_LanguageFile))
         {
           languageSheet_CurrentFile_Data[rowNumber_CurrentFile, 3] = translation_NeededLanguage_LanguageFile;
           SaveChangedExcelFile = true;
@@ -567,7 +567,7 @@ namespace Common
       else
       {
         var translation = languageSheet_CurrentFile_Data[rowNumber_CurrentFile, 3]?.ToString();
-        if (!String.Equals(translation, translation_NeededLanguage_LanguageFile))
+        if (!String.IsNullOrEmpty(translation_NeededLanguage_LanguageFile) && !String.Equals(translation, translation_NeededLanguage_LanguageFile))
         {
           languageSheet_CurrentFile_Data[rowNumber_CurrentFile, 3] = translation_NeededLanguage_LanguageFile;
           SaveChangedExcelFile = true;

@@ -417,7 +417,7 @@ namespace Common
             {
                 LogUtils.Log(LogUtils.LogOptions.LogFile, $"Warning: {FirstSheetFieldsNames[0]} {name_English_CurrentFile}, Current Line #{rowNumber_CurrentFile} => Both files have Empty English translation of Short Name. No translation is taken for Short Name.");
             }
-            else if (!string.Equals(languageSheet_CurrentFile_Data[rowNumber_CurrentFile, 3]?.ToString(), shortName_TranslatedFile))
+            else if (!string.IsNullOrEmpty(shortName_TranslatedFile) && !string.Equals(languageSheet_CurrentFile_Data[rowNumber_CurrentFile, 3]?.ToString(), shortName_TranslatedFile))
             {
                 languageSheet_CurrentFile_Data[rowNumber_CurrentFile, 3] = shortName_TranslatedFile;
                 SaveChangedExcelFile = true;
@@ -434,7 +434,7 @@ namespace Common
             {
                 LogUtils.Log(LogUtils.LogOptions.LogFile, $"Warning: {FirstSheetFieldsNames[0]} {name_English_CurrentFile}, Current Line #{rowNumber_CurrentFile} => Both files have Empty English translation of Description. No translation is taken for Description.");
             }
-            else if (!string.Equals(languageSheet_CurrentFile_Data[rowNumber_CurrentFile, 4]?.ToString(), descriptionTranslation_TranslatedFile))
+            else if (!string.IsNullOrEmpty(descriptionTranslation_TranslatedFile) && !string.Equals(languageSheet_CurrentFile_Data[rowNumber_CurrentFile, 4]?.ToString(), descriptionTranslation_TranslatedFile))
             {
                 languageSheet_CurrentFile_Data[rowNumber_CurrentFile, 4] = descriptionTranslation_TranslatedFile;
                 SaveChangedExcelFile = true;

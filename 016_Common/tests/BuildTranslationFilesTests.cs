@@ -106,6 +106,25 @@ namespace Common.Tests
         }
 
         [TestMethod]
+        public void MergeExcelFiles_WhenTheTranslatedFileLeavesARowEmpty_KeepsTheExistingTranslation()
+        {
+            new BuildTranslationFiles(false).CreateExcelFiles("monitors", false, false, _excelDir, _db, null, null);
+            var current = Path.Combine(_excelDir, "SolvatoEmbeddedMonitors.xlsx");
+            var translated = Path.Combine(_root, "translated.xlsx");
+            File.Copy(current, translated);
+            using (var book = new XLWorkbook(current))
+            {
+                book.Worksheet("Japanese").Cell(2, 3).Value = "既存";
+                book.Save();
+            }
+
+            new BuildTranslationFiles(false).MergeExcelFiles("monitors", "Japanese", current, translated).Should().BeTrue();
+
+            using (var book = new XLWorkbook(current))
+                book.Worksheet("Japanese").Cell(2, 3).GetText().Should().Be("既存");
+        }
+
+        [TestMethod]
         public void CreateTsFiles_WritesEachLanguagesTranslationsAndSkipsArchivedRows()
         {
             CreateExcelFiles();
