@@ -146,6 +146,20 @@ namespace Cyclone.UserInterface.Tests
         }
 
         [TestMethod]
+        public void ParametersLoaderLoadParameters_WhenTheFileCannotBeOpened_ReportsTheError()
+        {
+            var adapter = new Mock<IParameterManagerAdapter>();
+            InterfaceRepository.Remove(typeof(IParameterManagerAdapter));
+            InterfaceRepository.Add(typeof(IParameterManagerAdapter), adapter.Object);
+            var vm = new ParametersLoaderViewModel(Mock.Of<IParameterFactory>());
+
+            vm.LoadParameters(Path.Combine(Path.GetTempPath(), Path.GetRandomFileName()));
+
+            vm.LoadResults.Should().Contain(r => r.StartsWith("Exception loading parameters file"));
+            adapter.Verify(a => a.ClearDatabase(), Times.Never());
+        }
+
+        [TestMethod]
         public void EditorsRefuseEmptyTextAndMarkEditedDocumentsDirty()
         {
             var json = CommandTests.Create<IDocumentViewModel>("Dock.JsonEditorViewModel", "/tmp/a.json");

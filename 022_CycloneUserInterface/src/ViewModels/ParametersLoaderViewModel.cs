@@ -74,11 +74,12 @@ namespace Cyclone.UserInterface.ViewModels
     private void ReadParameters(string fileName)
     {
       _parameterList = new List<IParameter>();
-      // A file that cannot be opened throws here, outside the try, so LoadParameters does not
-      // catch it.
-      var reader = new StreamReader(fileName); //path is here comes from openfiledialog
+      // A file that cannot be opened is reported through the catch below like any other read
+      // failure.
+      StreamReader reader = null;
       try
       {
+        reader = new StreamReader(fileName); //path is here comes from openfiledialog
         var line = "";
         while ((line = reader.ReadLine()) != null)
         {
@@ -225,7 +226,7 @@ namespace Cyclone.UserInterface.ViewModels
       }
       finally
       {
-        reader.Close();
+        reader?.Close();
       }
     }
 
