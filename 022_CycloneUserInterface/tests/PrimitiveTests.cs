@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using System.Threading;
 using Common.Business;
 using Common.Business.Configuration.Primitives;
@@ -59,6 +60,21 @@ namespace Cyclone.UserInterface.Tests
 
             step.FolderPath.Should().Be(@"C:\Licences");
             step.HasChanges.Should().BeFalse();
+        }
+
+        [TestMethod]
+        public void ReadWritePrintheadDataCancel_WhenAFlagWasEdited_NotifiesTheRestoredFlag()
+        {
+            var step = new ReadWritePrintheadDataViewModel(new CancellationTokenSource(), Mock.Of<IOperationConfigurationFactory>(),
+                new ReadWritePrintheadDataConfiguration(true, false, false, "printheads", 1, -1));
+            step.ReadPrinthead = false;
+            var changed = new List<string>();
+            step.PropertyChanged += (s, e) => changed.Add(e.PropertyName);
+
+            step.Cancel();
+
+            step.ReadPrinthead.Should().BeTrue();
+            changed.Should().Contain(nameof(step.ReadPrinthead));
         }
     }
 }

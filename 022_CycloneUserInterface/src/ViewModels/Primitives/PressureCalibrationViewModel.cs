@@ -47,11 +47,12 @@ public class PressureCalibrationViewModel : PrimitiveViewModel, IPressureCalibra
 
   #region Properties
 
+  private TimeSpan _timeout;
   /// <summary>
   /// The configuration timeout.
   /// </summary>
   [DisplayName("Timeout")]
-  public TimeSpan Timeout { get; set; }
+  public TimeSpan Timeout { get => _timeout; set { _timeout = value; NotifyPropertyChanged(); } }
 
   #endregion
 

@@ -28,8 +28,7 @@ namespace Cyclone.UserInterface.ViewModels.Primitives
             var configuration = (opConfiguration ?? operationConfigurationFactory.GetConfiguration(OperationPrimitive.ReadWritePrintheadData)) as IReadWritePrintheadDataConfiguration;
             if (configuration != null)
             {
-                // These are plain auto-properties with no change notification, so bound controls
-                // do not see values set here or in Cancel.
+                // Each flag raises a change, so bound controls see values set here or in Cancel.
                 ReadPrinthead = configuration.ReadPrinthead;
                 WritePrinthead = configuration.WritePrinthead;
                 SavePrintheadSerialNumbersToDB = configuration.SavePrintheadSerialNumbersToDB;
@@ -41,18 +40,22 @@ namespace Cyclone.UserInterface.ViewModels.Primitives
 
         #region Properties
 
+        private bool _readPrinthead;
+        private bool _writePrinthead;
+        private bool _savePrintheadSerialNumbersToDB;
+
         [DisplayName("Read Selected Printheads EEPROM")]
         public bool ReadPrinthead
-        { get; set; }
+        { get => _readPrinthead; set { _readPrinthead = value; NotifyPropertyChanged(); } }
 
         [DisplayName("Write to Selected Printheads EEPROM")]
         public bool WritePrinthead
-        { get; set; }
+        { get => _writePrinthead; set { _writePrinthead = value; NotifyPropertyChanged(); } }
 
         [DisplayName("Save to Printheads Serial Numbers into DB")]
         public bool SavePrintheadSerialNumbersToDB
 
-        { get; set; }
+        { get => _savePrintheadSerialNumbersToDB; set { _savePrintheadSerialNumbersToDB = value; NotifyPropertyChanged(); } }
 
         #endregion
 

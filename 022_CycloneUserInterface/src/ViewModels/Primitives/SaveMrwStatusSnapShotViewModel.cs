@@ -15,9 +15,12 @@ namespace Cyclone.UserInterface.ViewModels.Primitives
     /// </summary>
     public class SaveMrwStatusSnapShotViewModel : PrimitiveViewModel, ISaveMrwStatusSnapShot
     {
-        public bool IsUpdateTypeBegin { get; set; }
+        private bool _isUpdateTypeBegin;
+        private bool _isUpdateTypeProgress;
 
-        public bool IsUpdateTypeProgress { get; set; }
+        public bool IsUpdateTypeBegin { get => _isUpdateTypeBegin; set { _isUpdateTypeBegin = value; NotifyPropertyChanged(); } }
+
+        public bool IsUpdateTypeProgress { get => _isUpdateTypeProgress; set { _isUpdateTypeProgress = value; NotifyPropertyChanged(); } }
 
         public SaveMrwStatusSnapShotViewModel(CancellationTokenSource tokenSource, IOperationConfigurationFactory operationConfigurationFactory, 
             IOperationConfiguration opConfiguration, IDragCanvas dragCanvas = null) : 

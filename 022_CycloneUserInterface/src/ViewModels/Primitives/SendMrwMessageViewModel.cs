@@ -8,16 +8,19 @@ using Cyclone.UserInterface.Interfaces;
 namespace Cyclone.UserInterface.ViewModels.Primitives
 {
     /// <summary>
-    /// Three plain flags with no change notification; bound controls only read them again when the
-    /// view refreshes.
+    /// Three flags, each raising a change when set, so bound controls follow Cancel.
     /// </summary>
     public class SendMrwMessageViewModel : PrimitiveViewModel, Common.Business.Interfaces.Operations.ISendMrwMessage
     {
-        public bool IsSendCleansersMrwSuccessful { get; set; }
+        private bool _isSendCleansersMrwSuccessful;
+        private bool _isSendMrwHowSuccessful;
+        private bool _isSendMrwPurgeStarted;
 
-        public bool IsSendMrwHowSuccessful { get; set; }
+        public bool IsSendCleansersMrwSuccessful { get => _isSendCleansersMrwSuccessful; set { _isSendCleansersMrwSuccessful = value; NotifyPropertyChanged(); } }
 
-        public bool IsSendMrwPurgeStarted { get; set; }
+        public bool IsSendMrwHowSuccessful { get => _isSendMrwHowSuccessful; set { _isSendMrwHowSuccessful = value; NotifyPropertyChanged(); } }
+
+        public bool IsSendMrwPurgeStarted { get => _isSendMrwPurgeStarted; set { _isSendMrwPurgeStarted = value; NotifyPropertyChanged(); } }
 
         public SendMrwMessageViewModel(
             CancellationTokenSource tokenSource,

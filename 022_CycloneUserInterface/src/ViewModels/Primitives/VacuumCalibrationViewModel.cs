@@ -51,7 +51,8 @@ namespace Cyclone.UserInterface.ViewModels.Primitives
             }
         }
 
+        private TimeSpan _timeout;
         [DisplayName("Timeout")]
-        public TimeSpan Timeout { get; set; }
+        public TimeSpan Timeout { get => _timeout; set { _timeout = value; NotifyPropertyChanged(); } }
     }
 }
