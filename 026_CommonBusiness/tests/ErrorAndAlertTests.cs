@@ -158,5 +158,17 @@ namespace Common.Business.Tests
             _resumes.Should().Be(2);
             Codes.Should().Equal(MaskedError);
         }
+
+        [TestMethod]
+        public void ErrorRecovery_WhenAFatalErrorWasResetOnEnteringService_ResumesAgain()
+        {
+            var manager = CreateErrorManager(handleErrors: true);
+            manager.OnFatalError(this, null);
+            manager.ResetClientPreemptFatal();
+
+            manager.OnError(this, new ErrorEventArgs(CycloneError));
+            WaitFor(() => _resumes == 1);
+            _resumes.Should().Be(1);
+        }
     }
 }

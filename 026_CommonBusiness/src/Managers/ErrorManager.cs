@@ -1558,6 +1558,7 @@ namespace Common.Business.Managers
         {
             Logger.Log(LogLevel.Info, "Resetting error 0x00000011 (17) in firmware.");
             _printManager.Printer.ResetError(0x11);
+            _isCurrentFatalError = false;
         }
 
         /// <summary>
