@@ -85,6 +85,16 @@ namespace Common.DataAccess.Tests
         }
 
         [TestMethod]
+        public void SetParameter_WhenTheDatabaseHasNoTables_ReturnsDatabaseError()
+        {
+            PlatformSettings.DataFolderPath = Directory.CreateDirectory(Path.Combine(_folder, "empty")).FullName;
+            var parameter = new FloatParameter(ParameterIDs.FirstLayerPlatterPosition, "first layer", Category.None, SubCategory.None, Units.None,
+                "fw", "", AccessRights.Full, false, DateTime.Now, 0, 2, 1, 1.5f, true, false);
+
+            _repository.SetParameter(parameter).Should().Be(ResponseCode.DatabaseError);
+        }
+
+        [TestMethod]
         public void Setters_RejectValuesOutOfRange_AndValuesOfAnotherType()
         {
             _repository.SetIntegerValue(ParameterIDs.PlatterPosition, 11).Should().Be(ResponseCode.GeneralFailure);

@@ -241,6 +241,7 @@ public partial class ParameterRepository : RepositoryBase, IParameterRepository,
         {
             // Database exceptions are passed to the handler here instead of reaching the caller.
             HandleDatabaseException( ex );
+            rc = ResponseCode.DatabaseError;
         }
 
         return rc;
