@@ -697,8 +697,7 @@ namespace Common.Business.Managers
 
             Logger.Log(LogLevel.Info, $"Start progamming secondary board FPGA, byte size = {imageRaw.Length}");
 
-            // Each started upgrade is closed by EndUpgradeSecondaryBoard only on the normal path.
-            // The cancel path returns without calling it.
+            // Each started upgrade is closed by EndUpgradeSecondaryBoard, on the cancel path too.
             Printer.StartUpgradeSecondaryBoard();
             uint percent = 1;
             int imageSize = imageRaw.Length;
@@ -740,6 +739,7 @@ namespace Common.Business.Managers
                 // abort mission if cancelation is requested
                 if (cancellationToken.IsCancellationRequested)
                 {
+                    Printer.EndUpgradeSecondaryBoard();
                     // emit cancellation event
                     FirmwareUpdateEventHandler.RaiseEvent(this, new FirmwareUpdateEventArgs(FirmwareImageType.SecondaryBoard, FirmwareUpdateEventType.UserCancelled, 0));
                     Logger.Log(LogLevel.Info, "Secondary board FPGA Programming Cancelled");
