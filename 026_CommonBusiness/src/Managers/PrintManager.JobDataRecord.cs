@@ -151,9 +151,8 @@ namespace Common.Business.Managers
 
             //initialize statistics for current job
             InitializePrintJobSummary();
-            // Every counter already present in the per-temperature timeout table is reset to zero
-            // for the new job. Keys are kept, not removed.
-            foreach (int temperatureKey in _timeoutCountForCurrentJob)
+            // Every channel's filling-timeout counter is reset to zero for the new job.
+            for (int temperatureKey = 0; temperatureKey < _timeoutCountForCurrentJob.Length; temperatureKey++)
             {
                 _timeoutCountForCurrentJob[temperatureKey] = 0;
             }
