@@ -257,6 +257,28 @@ namespace Common.Business.Tests
             Branch(ActionItem.IsNotEqualTo).Should().Be(3);
         }
 
+        /// <summary>
+        /// Runs a GenericTrueFalse step whose source shared the given data, and returns its branch.
+        /// </summary>
+        private static int GenericTrueFalseBranch(object data, params Tuple<string, ActionItem, object, Type, LogicItem>[] rule)
+        {
+            var shared = new SharedOperationData();
+            shared.TrySet(shared.GenerateKey("test", "source"), new SharedData(data));
+            return Run(new Operations.Logical.GenericTrueFalse(new GenericTrueFalseConfiguration("check", 1, 2, 3, "", "", rule, "source"),
+                Mock.Of<IErrorHandler>(), Mock.Of<IParameterManager>(), shared)).NextOperationId;
+        }
+
+        [TestMethod]
+        public void GenericTrueFalse_WhenAStringRuleComparesOrder_IsLessThanWhenTheValueSortsFirst()
+        {
+            var data = new Operations.DataSharing.DatabaseMigrationSharedData { DBPathValid = "a.db" };
+            int Branch(ActionItem action) => GenericTrueFalseBranch(data,
+                Tuple.Create("DatabaseMigrationSharedData.DBPathValid", action, (object)"b.db", typeof(string), LogicItem.SelectTrueBranch));
+
+            Branch(ActionItem.IsLessThan).Should().Be(2);
+            Branch(ActionItem.IsGreaterThan).Should().Be(3);
+        }
+
         [TestMethod]
         public void FileExists_ConfiguredPathOfAnExistingFile_TakesTheOkBranch()
         {

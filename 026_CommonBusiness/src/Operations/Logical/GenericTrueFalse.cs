@@ -265,8 +265,8 @@ namespace Common.Business.Operations.Logical
 		}
 		private bool EvaluateString(ActionItem action, object status, object setpoint)
 		{
-			// Both sides are lowercased before the ordinal compare. Note that IsLessThan is true
-			// when the status sorts after the setpoint.
+			// Both sides are lowercased before the ordinal compare. IsLessThan is true when the
+			// status sorts before the setpoint.
 			var statusString = status.ToString().ToLower();
 			var setpointString = setpoint.ToString().ToLower();
 			switch (action)
@@ -276,9 +276,9 @@ namespace Common.Business.Operations.Logical
 				case ActionItem.IsNotEqualTo:
 					return !string.Equals(statusString, setpointString);
 				case ActionItem.IsLessThan:
-					return string.CompareOrdinal(statusString, setpointString) > 0;
-				case ActionItem.IsGreaterThan:
 					return string.CompareOrdinal(statusString, setpointString) < 0;
+				case ActionItem.IsGreaterThan:
+					return string.CompareOrdinal(statusString, setpointString) > 0;
 				default:
 					return false;
 			}
