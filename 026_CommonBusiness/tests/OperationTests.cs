@@ -280,6 +280,17 @@ namespace Common.Business.Tests
         }
 
         [TestMethod]
+        public void GenericTrueFalse_WhenTheClosingRuleIsForAnotherDataType_TakesTheBranchOfTheRest()
+        {
+            var data = new Operations.DataSharing.DatabaseMigrationSharedData { InputDBPathValid = true };
+
+            GenericTrueFalseBranch(data,
+                Tuple.Create("DatabaseMigrationSharedData.InputDBPathValid", ActionItem.IsTrue, (object)true, typeof(bool), LogicItem.AND),
+                Tuple.Create("GeoCalSharedData.InputPathValid", ActionItem.IsTrue, (object)true, typeof(bool), LogicItem.SelectTrueBranch))
+                .Should().Be(2);
+        }
+
+        [TestMethod]
         public void FileExists_ConfiguredPathOfAnExistingFile_TakesTheOkBranch()
         {
             var file = Path.GetTempFileName();

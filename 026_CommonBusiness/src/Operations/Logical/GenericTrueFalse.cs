@@ -131,17 +131,18 @@ namespace Common.Business.Operations.Logical
 			}
 
 			// Results are combined left to right with no precedence. Entry j's logic item joins
-			// result j+1, so A AND B OR C means (A && B) || C.
+			// result j+1, so A AND B OR C means (A && B) || C. The last kept entry takes the
+			// closing logic item of the last configured rule, which may have been dropped above.
 			var finalResult = results[0];
 
 			// Logic Operation Evaluation
 			for (var j = 0; j < initializedMap.Count; j++)
 			{
 				var dataForMapping = initializedMap[j];
-				switch (dataForMapping.Item7)
+				switch (j == initializedMap.Count - 1 ? _rule.Last().Item5 : dataForMapping.Item7)
 				{
 					case LogicItem.AND:
-						// The last entry must carry a Select item or leave the switch unmatched,
+						// The closing item must be a Select item or leave the switch unmatched,
 						// or j + 1 runs past the results array.
 						finalResult = finalResult && results[j + 1];
 						break;
