@@ -291,6 +291,14 @@ namespace Common.Business.Tests
         }
 
         [TestMethod]
+        public void GenericTrueFalse_WhenAStringRuleReadsAnUnsetValue_TakesTheFalseBranch()
+        {
+            GenericTrueFalseBranch(new Operations.DataSharing.DatabaseMigrationSharedData { DBPathValid = null },
+                Tuple.Create("DatabaseMigrationSharedData.DBPathValid", ActionItem.IsEqualTo, (object)"a.db", typeof(string), LogicItem.SelectTrueBranch))
+                .Should().Be(3);
+        }
+
+        [TestMethod]
         public void FileExists_ConfiguredPathOfAnExistingFile_TakesTheOkBranch()
         {
             var file = Path.GetTempFileName();

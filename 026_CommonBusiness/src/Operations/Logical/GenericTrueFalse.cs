@@ -268,7 +268,7 @@ namespace Common.Business.Operations.Logical
 		{
 			// Both sides are lowercased before the ordinal compare. IsLessThan is true when the
 			// status sorts before the setpoint.
-			var statusString = status.ToString().ToLower();
+			var statusString = status?.ToString().ToLower();
 			var setpointString = setpoint.ToString().ToLower();
 			switch (action)
 			{

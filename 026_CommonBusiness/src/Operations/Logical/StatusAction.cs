@@ -469,8 +469,8 @@ namespace Common.Business.Operations.Logical
             {
                 var type = objectToObserve.GetType();
                 var info = type.GetProperty(stringTypeMonitoredProperty);
-                // An unknown property name gives null rather than throwing, and the comparison
-                // that follows then fails on ToString.
+                // An unknown property name gives null rather than throwing, and a comparison
+                // other than a string one then fails on ToString.
                 status = @info?.GetValue(objectToObserve, null);
             }
             else if (property is PropertyInfo)
@@ -668,7 +668,7 @@ namespace Common.Business.Operations.Logical
 
         private bool EvaluateString(ActionItem action, object status, object setpoint)
         {
-            var statusVal = status.ToString().ToLower();
+            var statusVal = status?.ToString().ToLower();
             var setpointVal = setpoint.ToString().ToLower();
 
             switch (action)

@@ -896,7 +896,7 @@ namespace Common.Business.Operations.Primitives
 
         private bool EvaluateString(ActionItem action, object status, object setpoint)
         {
-            var s = status.ToString().ToLower();
+            var s = status?.ToString().ToLower();
             var set = setpoint.ToString().ToLower();
             switch (action)
             {
