@@ -137,6 +137,24 @@ namespace Common.Business.Tests
         }
 
         [TestMethod]
+        public void EnterValue_WhenTwoStepsMapTheSameProperty_WritesEachStepsOwnAnswer()
+        {
+            Operations.Logical.Repeat Repeat(string alias) => new Operations.Logical.Repeat(new RepeatConfiguration(alias, 2, 3, 1, 0, false, ParameterIDs.NONE, false),
+                Mock.Of<IErrorHandler>(), Mock.Of<IParameterManager>());
+            var steps = new[] { Repeat("first"), Repeat("second") };
+            var enter = new Operations.Logical.EnterValue(new EnterValueConfiguration("enter", 1, 2,
+                new[] { Tuple.Create("first", "NumRepeats", "Repeats"), Tuple.Create("second", "NumRepeats", "Repeats") }, TimeSpan.Zero),
+                Mock.Of<IErrorHandler>(), Mock.Of<IParameterManager>());
+            enter.OperationsAccessor(Mock.Of<IOperationsAccessor>(a => a.GetOperations(It.IsAny<IList<string>>()) == steps.ToList<IOperation>()));
+            ICoreValue[] shown = null;
+            enter.RequestPrompt += (s, e) => shown = (ICoreValue[])e.Parameter;
+
+            RunAndAnswer(enter, commands => commands.UpdateProperties(shown.Select((v, i) => (IPropertyValue)new IntegerPropertyValue(v.Name, v.Description, 5 + i)).ToArray()));
+
+            steps.Select(r => r.NumRepeats).Should().Equal(5, 6);
+        }
+
+        [TestMethod]
         public void SetParameter_PromptAnsweredWithANewValue_WritesTheValue()
         {
             var folder = ParameterManagerTests.CreateParameterDatabase(ParameterManagerTests.Row(ParameterIDs.ScanningCycles, ValueType.Integer, "2", "0", "10"),

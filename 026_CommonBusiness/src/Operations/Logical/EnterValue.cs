@@ -45,10 +45,10 @@ public class EnterValue : PromptUser
     private IOperationsAccessor? _operationsAccessor;
     private IList<IOperation>? _operationsToUpdate;
     /// <summary>
-    /// Keyed by property name. The tuple holds the owning primitive, display name, descriptor, list
-    /// element count (0 for a scalar), list type, units and the value read when the prompt was
-    /// built. Because the key is only the property name, two map entries naming the same property
-    /// on different primitives collide, and Dictionary.Add throws.
+    /// Keyed by primitive alias and property name, so two map entries naming the same property on
+    /// different primitives stay apart. The tuple holds the owning primitive, display name,
+    /// descriptor, list element count (0 for a scalar), list type, units and the value read when
+    /// the prompt was built.
     /// </summary>
     private readonly Dictionary<string, Tuple<IOperation, string, PropertyDescriptor, int, Type, Units, object>?>
         _propertyDictionary;
@@ -206,9 +206,9 @@ public class EnterValue : PromptUser
                     {
                         foreach (var fVal in propList)
                         {
-                            // These elements keep their own names, descriptions and units rather
-                            // than those of the mapped property.
-                            data.Add(new FloatCoreValue(fVal.Name, fVal.Description, fVal.Units, fVal.Value));
+                            // These elements keep their own names and units rather than those of
+                            // the mapped property.
+                            data.Add(new FloatCoreValue(fVal.Name, item.Key, fVal.Units, fVal.Value));
                         }
                     }
                 }
@@ -219,7 +219,7 @@ public class EnterValue : PromptUser
                     {
                         foreach (var iVal in propList)
                         {
-                            data.Add(new IntegerCoreValue(iVal.Name, iVal.Description, iVal.Units, iVal.Value));
+                            data.Add(new IntegerCoreValue(iVal.Name, item.Key, iVal.Units, iVal.Value));
                         }
                     }
                 }
@@ -230,7 +230,7 @@ public class EnterValue : PromptUser
                     {
                         foreach (var bVal in propList)
                         {
-                            data.Add(new BooleanCoreValue(bVal.Name, bVal.Description, bVal.Units, bVal.Value));
+                            data.Add(new BooleanCoreValue(bVal.Name, item.Key, bVal.Units, bVal.Value));
                         }
                     }
                 }
@@ -241,7 +241,7 @@ public class EnterValue : PromptUser
                     {
                         foreach (var sVal in propList)
                         {
-                            data.Add(new StringCoreValue(sVal.Name, sVal.Description, sVal.Units, sVal.Value));
+                            data.Add(new StringCoreValue(sVal.Name, item.Key, sVal.Units, sVal.Value));
                         }
                     }
                 }
@@ -614,7 +614,7 @@ public class EnterValue : PromptUser
 
             // An entry is added even when the list or value could not be read, and the method
             // still returns true.
-            _propertyDictionary.Add(val.Key, new Tuple<IOperation, string, PropertyDescriptor, int, Type, Units, object>
+            _propertyDictionary.Add($"{operation.Alias}.{val.Key}", new Tuple<IOperation, string, PropertyDescriptor, int, Type, Units, object>
             (operation, displayName, val.Value, count, listType!, units, itemVal!));
 
             return true;
