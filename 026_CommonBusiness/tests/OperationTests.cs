@@ -137,6 +137,24 @@ namespace Common.Business.Tests
         }
 
         [TestMethod]
+        public void EnterValue_WhenTwoStepsMapTheSameProperty_WritesEachStepsOwnAnswer()
+        {
+            Operations.Logical.Repeat Repeat(string alias) => new Operations.Logical.Repeat(new RepeatConfiguration(alias, 2, 3, 1, 0, false, ParameterIDs.NONE, false),
+                Mock.Of<IErrorHandler>(), Mock.Of<IParameterManager>());
+            var steps = new[] { Repeat("first"), Repeat("second") };
+            var enter = new Operations.Logical.EnterValue(new EnterValueConfiguration("enter", 1, 2,
+                new[] { Tuple.Create("first", "NumRepeats", "Repeats"), Tuple.Create("second", "NumRepeats", "Repeats") }, TimeSpan.Zero),
+                Mock.Of<IErrorHandler>(), Mock.Of<IParameterManager>());
+            enter.OperationsAccessor(Mock.Of<IOperationsAccessor>(a => a.GetOperations(It.IsAny<IList<string>>()) == steps.ToList<IOperation>()));
+            ICoreValue[] shown = null;
+            enter.RequestPrompt += (s, e) => shown = (ICoreValue[])e.Parameter;
+
+            RunAndAnswer(enter, commands => commands.UpdateProperties(shown.Select((v, i) => (IPropertyValue)new IntegerPropertyValue(v.Name, v.Description, 5 + i)).ToArray()));
+
+            steps.Select(r => r.NumRepeats).Should().Equal(5, 6);
+        }
+
+        [TestMethod]
         public void SetParameter_PromptAnsweredWithANewValue_WritesTheValue()
         {
             var folder = ParameterManagerTests.CreateParameterDatabase(ParameterManagerTests.Row(ParameterIDs.ScanningCycles, ValueType.Integer, "2", "0", "10"),
@@ -255,6 +273,47 @@ namespace Common.Business.Tests
 
             Branch(ActionItem.IsEqualTo).Should().Be(2);
             Branch(ActionItem.IsNotEqualTo).Should().Be(3);
+        }
+
+        /// <summary>
+        /// Runs a GenericTrueFalse step whose source shared the given data, and returns its branch.
+        /// </summary>
+        private static int GenericTrueFalseBranch(object data, params Tuple<string, ActionItem, object, Type, LogicItem>[] rule)
+        {
+            var shared = new SharedOperationData();
+            shared.TrySet(shared.GenerateKey("test", "source"), new SharedData(data));
+            return Run(new Operations.Logical.GenericTrueFalse(new GenericTrueFalseConfiguration("check", 1, 2, 3, "", "", rule, "source"),
+                Mock.Of<IErrorHandler>(), Mock.Of<IParameterManager>(), shared)).NextOperationId;
+        }
+
+        [TestMethod]
+        public void GenericTrueFalse_WhenAStringRuleComparesOrder_IsLessThanWhenTheValueSortsFirst()
+        {
+            var data = new Operations.DataSharing.DatabaseMigrationSharedData { DBPathValid = "a.db" };
+            int Branch(ActionItem action) => GenericTrueFalseBranch(data,
+                Tuple.Create("DatabaseMigrationSharedData.DBPathValid", action, (object)"b.db", typeof(string), LogicItem.SelectTrueBranch));
+
+            Branch(ActionItem.IsLessThan).Should().Be(2);
+            Branch(ActionItem.IsGreaterThan).Should().Be(3);
+        }
+
+        [TestMethod]
+        public void GenericTrueFalse_WhenTheClosingRuleIsForAnotherDataType_TakesTheBranchOfTheRest()
+        {
+            var data = new Operations.DataSharing.DatabaseMigrationSharedData { InputDBPathValid = true };
+
+            GenericTrueFalseBranch(data,
+                Tuple.Create("DatabaseMigrationSharedData.InputDBPathValid", ActionItem.IsTrue, (object)true, typeof(bool), LogicItem.AND),
+                Tuple.Create("GeoCalSharedData.InputPathValid", ActionItem.IsTrue, (object)true, typeof(bool), LogicItem.SelectTrueBranch))
+                .Should().Be(2);
+        }
+
+        [TestMethod]
+        public void GenericTrueFalse_WhenAStringRuleReadsAnUnsetValue_TakesTheFalseBranch()
+        {
+            GenericTrueFalseBranch(new Operations.DataSharing.DatabaseMigrationSharedData { DBPathValid = null },
+                Tuple.Create("DatabaseMigrationSharedData.DBPathValid", ActionItem.IsEqualTo, (object)"a.db", typeof(string), LogicItem.SelectTrueBranch))
+                .Should().Be(3);
         }
 
         [TestMethod]

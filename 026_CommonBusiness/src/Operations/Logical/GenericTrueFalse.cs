@@ -131,17 +131,18 @@ namespace Common.Business.Operations.Logical
 			}
 
 			// Results are combined left to right with no precedence. Entry j's logic item joins
-			// result j+1, so A AND B OR C means (A && B) || C.
+			// result j+1, so A AND B OR C means (A && B) || C. The last kept entry takes the
+			// closing logic item of the last configured rule, which may have been dropped above.
 			var finalResult = results[0];
 
 			// Logic Operation Evaluation
 			for (var j = 0; j < initializedMap.Count; j++)
 			{
 				var dataForMapping = initializedMap[j];
-				switch (dataForMapping.Item7)
+				switch (j == initializedMap.Count - 1 ? _rule.Last().Item5 : dataForMapping.Item7)
 				{
 					case LogicItem.AND:
-						// The last entry must carry a Select item or leave the switch unmatched,
+						// The closing item must be a Select item or leave the switch unmatched,
 						// or j + 1 runs past the results array.
 						finalResult = finalResult && results[j + 1];
 						break;
@@ -265,9 +266,9 @@ namespace Common.Business.Operations.Logical
 		}
 		private bool EvaluateString(ActionItem action, object status, object setpoint)
 		{
-			// Both sides are lowercased before the ordinal compare. Note that IsLessThan is true
-			// when the status sorts after the setpoint.
-			var statusString = status.ToString().ToLower();
+			// Both sides are lowercased before the ordinal compare. IsLessThan is true when the
+			// status sorts before the setpoint.
+			var statusString = status?.ToString().ToLower();
 			var setpointString = setpoint.ToString().ToLower();
 			switch (action)
 			{
@@ -276,9 +277,9 @@ namespace Common.Business.Operations.Logical
 				case ActionItem.IsNotEqualTo:
 					return !string.Equals(statusString, setpointString);
 				case ActionItem.IsLessThan:
-					return string.CompareOrdinal(statusString, setpointString) > 0;
-				case ActionItem.IsGreaterThan:
 					return string.CompareOrdinal(statusString, setpointString) < 0;
+				case ActionItem.IsGreaterThan:
+					return string.CompareOrdinal(statusString, setpointString) > 0;
 				default:
 					return false;
 			}
