@@ -236,7 +236,7 @@ namespace Common.Business.Managers
         {
             get
             {
-                // Cancel is disabled outside the pausing, paused, busy and post-print states, or
+                // Cancel is disabled in the pausing, paused, busy and post-print states, or
                 // while a user cancel is already in process. It is always disabled during an error
                 // cancel.
                 return !(State != ApplicationState.Pausing && State != ApplicationState.Paused &&  
