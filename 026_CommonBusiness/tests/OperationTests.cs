@@ -137,6 +137,24 @@ namespace Common.Business.Tests
         }
 
         [TestMethod]
+        public void EnterValue_WhenTwoStepsMapTheSameProperty_WritesEachStepsOwnAnswer()
+        {
+            Operations.Logical.Repeat Repeat(string alias) => new Operations.Logical.Repeat(new RepeatConfiguration(alias, 2, 3, 1, 0, false, ParameterIDs.NONE, false),
+                Mock.Of<IErrorHandler>(), Mock.Of<IParameterManager>());
+            var steps = new[] { Repeat("first"), Repeat("second") };
+            var enter = new Operations.Logical.EnterValue(new EnterValueConfiguration("enter", 1, 2,
+                new[] { Tuple.Create("first", "NumRepeats", "Repeats"), Tuple.Create("second", "NumRepeats", "Repeats") }, TimeSpan.Zero),
+                Mock.Of<IErrorHandler>(), Mock.Of<IParameterManager>());
+            enter.OperationsAccessor(Mock.Of<IOperationsAccessor>(a => a.GetOperations(It.IsAny<IList<string>>()) == steps.ToList<IOperation>()));
+            ICoreValue[] shown = null;
+            enter.RequestPrompt += (s, e) => shown = (ICoreValue[])e.Parameter;
+
+            RunAndAnswer(enter, commands => commands.UpdateProperties(shown.Select((v, i) => (IPropertyValue)new IntegerPropertyValue(v.Name, v.Description, 5 + i)).ToArray()));
+
+            steps.Select(r => r.NumRepeats).Should().Equal(5, 6);
+        }
+
+        [TestMethod]
         public void SetParameter_PromptAnsweredWithANewValue_WritesTheValue()
         {
             var folder = ParameterManagerTests.CreateParameterDatabase(ParameterManagerTests.Row(ParameterIDs.ScanningCycles, ValueType.Integer, "2", "0", "10"),
@@ -257,6 +275,47 @@ namespace Common.Business.Tests
             Branch(ActionItem.IsNotEqualTo).Should().Be(3);
         }
 
+        /// <summary>
+        /// Runs a GenericTrueFalse step whose source shared the given data, and returns its branch.
+        /// </summary>
+        private static int GenericTrueFalseBranch(object data, params Tuple<string, ActionItem, object, Type, LogicItem>[] rule)
+        {
+            var shared = new SharedOperationData();
+            shared.TrySet(shared.GenerateKey("test", "source"), new SharedData(data));
+            return Run(new Operations.Logical.GenericTrueFalse(new GenericTrueFalseConfiguration("check", 1, 2, 3, "", "", rule, "source"),
+                Mock.Of<IErrorHandler>(), Mock.Of<IParameterManager>(), shared)).NextOperationId;
+        }
+
+        [TestMethod]
+        public void GenericTrueFalse_WhenAStringRuleComparesOrder_IsLessThanWhenTheValueSortsFirst()
+        {
+            var data = new Operations.DataSharing.DatabaseMigrationSharedData { DBPathValid = "a.db" };
+            int Branch(ActionItem action) => GenericTrueFalseBranch(data,
+                Tuple.Create("DatabaseMigrationSharedData.DBPathValid", action, (object)"b.db", typeof(string), LogicItem.SelectTrueBranch));
+
+            Branch(ActionItem.IsLessThan).Should().Be(2);
+            Branch(ActionItem.IsGreaterThan).Should().Be(3);
+        }
+
+        [TestMethod]
+        public void GenericTrueFalse_WhenTheClosingRuleIsForAnotherDataType_TakesTheBranchOfTheRest()
+        {
+            var data = new Operations.DataSharing.DatabaseMigrationSharedData { InputDBPathValid = true };
+
+            GenericTrueFalseBranch(data,
+                Tuple.Create("DatabaseMigrationSharedData.InputDBPathValid", ActionItem.IsTrue, (object)true, typeof(bool), LogicItem.AND),
+                Tuple.Create("GeoCalSharedData.InputPathValid", ActionItem.IsTrue, (object)true, typeof(bool), LogicItem.SelectTrueBranch))
+                .Should().Be(2);
+        }
+
+        [TestMethod]
+        public void GenericTrueFalse_WhenAStringRuleReadsAnUnsetValue_TakesTheFalseBranch()
+        {
+            GenericTrueFalseBranch(new Operations.DataSharing.DatabaseMigrationSharedData { DBPathValid = null },
+                Tuple.Create("DatabaseMigrationSharedData.DBPathValid", ActionItem.IsEqualTo, (object)"a.db", typeof(string), LogicItem.SelectTrueBranch))
+                .Should().Be(3);
+        }
+
         [TestMethod]
         public void FileExists_ConfiguredPathOfAnExistingFile_TakesTheOkBranch()
         {
@@ -356,6 +415,51 @@ namespace Common.Business.Tests
 
                 var separator = Path.DirectorySeparatorChar;
                 entries.Should().BeEquivalentTo("Cyclone/configuration.json", $"Cyclone{separator}Sub/locked.json", $"Cyclone{separator}Sub{separator}Deeper/deeper.json");
+            }
+            finally
+            {
+                Directory.Delete(root, true);
+            }
+        }
+
+        [TestMethod]
+        public void ConfigurationZipper_WhenAFolderHoldsOnlySubfolders_ZipsTheirFiles()
+        {
+            var root = Path.Combine(Path.GetTempPath(), Guid.NewGuid().ToString());
+            var data = Path.Combine(root, "Cyclone");
+            Directory.CreateDirectory(Path.Combine(data, "Sub"));
+            File.WriteAllText(Path.Combine(data, "Sub", "sub.json"), "{}");
+            var entries = new List<string>();
+            var zipper = new Mock<IZipFiles>();
+            zipper.Setup(z => z.AddToArchive(It.IsAny<System.IO.Compression.ZipArchive>(), It.IsAny<IEnumerable<string>>(), It.IsAny<string>(), It.IsAny<bool>()))
+                .Callback((System.IO.Compression.ZipArchive zip, IEnumerable<string> files, string folder, bool firstTry) => entries.AddRange(files.Select(f => folder + "/" + Path.GetFileName(f))))
+                .Returns(new List<string>());
+            try
+            {
+                new ConfigurationZipper(zipper.Object, data, Path.Combine(root, "temp")).ZipAndSaveConfiguration(root, "configuration.zip");
+
+                entries.Should().BeEquivalentTo($"Cyclone{Path.DirectorySeparatorChar}Sub/sub.json");
+            }
+            finally
+            {
+                Directory.Delete(root, true);
+            }
+        }
+
+        [TestMethod]
+        public void ConfigurationZipper_WhenAnExportFolderIsMissing_StillZipsTheNextExport()
+        {
+            var root = Path.Combine(Path.GetTempPath(), Guid.NewGuid().ToString());
+            var data = Path.Combine(root, "Cyclone");
+            Directory.CreateDirectory(data);
+            File.WriteAllText(Path.Combine(data, "configuration.json"), "{}");
+            var zipper = new ConfigurationZipper(new Common.Utilities.ZipFileCreator(), data, Path.Combine(root, "temp"));
+            try
+            {
+                zipper.ZipAndSaveConfiguration(Path.Combine(root, "missing"), "configuration.zip");
+                zipper.ZipAndSaveConfiguration(root, "configuration.zip");
+
+                File.Exists(Path.Combine(root, "configuration.zip")).Should().BeTrue();
             }
             finally
             {

@@ -120,8 +120,8 @@ namespace Common.Business.Configuration
                 finally
                 {
                     // Disposing the archive writes the central directory; the file is not a valid
-                    // zip until this runs. The flag is cleared here so a failure never leaves
-                    // further calls blocked.
+                    // zip until this runs. The flag is cleared here, and by the outer finally for a
+                    // failure before zipping, so a failure never leaves further calls blocked.
                     zip?.Dispose(); // close the zip so we can copy our saved file
 
                     _inProcess = false;
@@ -133,6 +133,10 @@ namespace Common.Business.Configuration
             {
                 Logger.Log(LogLevel.Warn, "Failed to zip all files " + ex.Message);
             }
+            finally
+            {
+                _inProcess = false;
+            }
         }
 
 
@@ -143,9 +147,9 @@ namespace Common.Business.Configuration
         private void ZipFolder(ZipArchive zip, string folderToZip, string rootFolder)
         {
             var config = Directory.GetFiles(folderToZip, _searchPattern, SearchOption.TopDirectoryOnly); // Get the file(s); don't recurse        
-            // A folder with no matching files returns before its subfolders are visited, so deeper
-            // files under it are not zipped.
-            if (!config.Any()) // Ensure there's a  files
+            // A folder with no matching files still has its subfolders visited; only a folder
+            // with neither returns here.
+            if (!config.Any() && !Directory.GetDirectories(folderToZip).Any()) // Ensure there's a file or a subfolder
             {
                 return;
             }
