@@ -120,11 +120,8 @@ namespace Common.Business.Configuration
                 finally
                 {
                     // Disposing the archive writes the central directory; the file is not a valid
-                    // zip until this runs. The flag is cleared here, and by the outer finally for a
-                    // failure before zipping, so a failure never leaves further calls blocked.
+                    // zip until this runs.
                     zip?.Dispose(); // close the zip so we can copy our saved file
-
-                    _inProcess = false;
 
                     Logger.Log(LogLevel.Info, "End configuration zip");
                 }
@@ -135,6 +132,8 @@ namespace Common.Business.Configuration
             }
             finally
             {
+                // The flag is cleared here so a failure, before or during zipping, never leaves
+                // further calls blocked.
                 _inProcess = false;
             }
         }
