@@ -265,11 +265,9 @@ namespace Common.Business.Tests
         [TestMethod]
         public void GenericTrueFalse_WhenAnEnumRuleEndsOnAProperty_ComparesThePropertysValue()
         {
-            var shared = new SharedOperationData();
-            shared.TrySet(shared.GenerateKey("test", "how"), new SharedData(new HowSharedDataWithStatus { Status = HOWChannelStatus.Calibrated }));
-            int Branch(ActionItem action) => Run(new Operations.Logical.GenericTrueFalse(new GenericTrueFalseConfiguration("check", 1, 2, 3, "", "",
-                new[] { Tuple.Create("HowSharedData.Status", action, (object)"Calibrated", typeof(HOWChannelStatus), LogicItem.SelectTrueBranch) }, "how"),
-                Mock.Of<IErrorHandler>(), Mock.Of<IParameterManager>(), shared)).NextOperationId;
+            var data = new HowSharedDataWithStatus { Status = HOWChannelStatus.Calibrated };
+            int Branch(ActionItem action) => GenericTrueFalseBranch(data,
+                Tuple.Create("HowSharedData.Status", action, (object)"Calibrated", typeof(HOWChannelStatus), LogicItem.SelectTrueBranch));
 
             Branch(ActionItem.IsEqualTo).Should().Be(2);
             Branch(ActionItem.IsNotEqualTo).Should().Be(3);
